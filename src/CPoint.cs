@@ -1,0 +1,14 @@
+public class CPoint
+{
+    public int x;
+    public int y;
+
+    /// <summary>
+    /// A default point is the origin.
+    /// </summary>
+    public CPoint()
+    {
+        x = 0;
+        y = 0;
+    }
+}

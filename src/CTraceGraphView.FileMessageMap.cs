@@ -1,0 +1,7 @@
+public partial class CTraceGraphView
+{
+    public new AFX_MSGMAP GetMessageMap()
+    {
+        return _GetBaseMessageMap();
+    }
+}

@@ -1,0 +1,7 @@
+public partial class CTraceListDoc
+{
+    public new AFX_MSGMAP GetMessageMap()
+    {
+        return _GetBaseMessageMap();
+    }
+}

@@ -1,0 +1,961 @@
+using System;
+
+internal partial class Module1
+{
+    private const double UndefinedTraceValue = -1.23456e+31;
+    private const int EventLossInvalidFlag = 0x4000000;
+    private const int DisplaySettingsMask = 204288;
+
+    private const int VK_CONTROL = 17;
+    private const int VK_LEFT = 37;
+    private const int VK_UP = 38;
+    private const int VK_RIGHT = 39;
+    private const int VK_DOWN = 40;
+
+    private const int DisplayEventListOffset = 128;
+    private const int DisplayDocumentOffset = 16544;
+
+    private const int DocTraceOffset = 216;
+    private const int DocDisplayFlagsOffset = 2236;
+    private const int DocDisplayOptionOffset = 2520;
+    private const int DocDefaultSaveFormatOffset = 2896;
+    private const int DocSaveFormatOffset = 2900;
+    private const int DocStoredRangeOffset = 2912;
+
+    private const int GraphXOriginOffset = 120;
+    private const int GraphYOriginOffset = 128;
+    private const int GraphXExtentOffset = 136;
+    private const int GraphYExtentOffset = 144;
+    private const int GraphDocumentOffset = 152;
+    private const int GraphWidthOffset = 188;
+    private const int GraphGridOffset = 228;
+    private const int GraphDisplayModeOffset = 240;
+    private const int GraphLeftCursorOffset = 648;
+    private const int GraphRightCursorOffset = 656;
+    private const int GraphCursorModeOffset = 664;
+    private const int GraphFullXExtentOffset = 1312;
+    private const int GraphZoomScaleOffset = 1328;
+
+    private static unsafe double* DoubleAt(void* p, int offset)
+    {
+        return (double*)((byte*)p + offset);
+    }
+
+    private static unsafe int* IntAt(void* p, int offset)
+    {
+        return (int*)((byte*)p + offset);
+    }
+
+    private static unsafe CT6* TraceOf(CTraceDoc* doc)
+    {
+        return (CT6*)((byte*)doc + DocTraceOffset);
+    }
+
+    internal static unsafe void SetOKToAlign(CTraceDisplay* b, int bOKToAlign)
+    {
+        *IntAt(b, 12) = bOKToAlign;
+    }
+
+    internal static unsafe void SetOKToStack(CTraceDisplay* b, int bOKToStack)
+    {
+        *IntAt(b, 16) = bOKToStack;
+    }
+
+    internal static unsafe CTraceDoc* GetTraceDocument(CTraceDisplay* b)
+    {
+        return jhr(*IntAt(b, DisplayDocumentOffset), 0);
+    }
+
+    internal static unsafe __POSITION* FindEvent(CTraceDisplay* b, CEventDisplay* pEvent)
+    {
+        return kmo((CPtrList*)((byte*)b + DisplayEventListOffset), (void*)pEvent, null);
+    }
+
+    internal static unsafe CEventDisplay* GetEventDisplay(CTraceDisplay* b, int nEvent)
+    {
+        CPtrList* events = (CPtrList*)((byte*)b + DisplayEventListOffset);
+        // Clamps the requested index to the list count; the list is walked with a zero-based index
+        // one below it, so events are numbered from 1 and nEvent 0 or less returns null.
+        int index = nEvent < hkd(events) ? nEvent : hkd(events);
+        __POSITION* position = null;
+        if (index > 0)
+        {
+            position = kkz(events, index - 1);
+        }
+        if (position == null)
+        {
+            return null;
+        }
+        CEventDisplay* eventDisplay = *(CEventDisplay**)hwo(events, position);
+        // The returned event display is passed to ijb with 1 before the caller receives it.
+        ijb(eventDisplay, 1);
+        return eventDisplay;
+    }
+
+    internal static unsafe void** GetNext(CPtrList* b, __POSITION** rPosition)
+    {
+        // The position handle is the list node itself: the next link sits 4 bytes in and the
+        // stored element 8 bytes in.
+        CPtrList.CNode* node = *(CPtrList.CNode**)rPosition;
+        // A null position means the walk has run past the tail; this throws instead of returning a
+        // slot.
+        if (node == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        *rPosition = *(__POSITION**)((byte*)node + 4);
+        return (void**)((byte*)node + 8);
+    }
+
+    internal static unsafe void** GetHead(CPtrList* b)
+    {
+        // Reads the head node pointer at offset 4 of the list without checking it, so an empty
+        // list must not reach here.
+        return (void**)(*(byte**)((byte*)b + 4) + 8);
+    }
+
+    internal static unsafe void** GetTail(CPtrList* b)
+    {
+        // Same as GetHead but through the tail node pointer at offset 8; an empty list must not
+        // reach here either.
+        return (void**)(*(byte**)((byte*)b + 8) + 8);
+    }
+
+    internal static unsafe int DrawRectangle(CDC* b, tagRECT* lpRect)
+    {
+        int* rect = (int*)lpRect;
+        return Rectangle(*IntAt(b, 4), rect[0], rect[1], rect[2], rect[3]);
+    }
+
+    internal static unsafe CRuntimeClass* GetTraceDocRuntimeClass()
+    {
+        return kdl();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetTraceDocMessageMap(CTraceDoc* b)
+    {
+        return ikf();
+    }
+
+    internal static unsafe int IsModified(CTraceDoc* b)
+    {
+        return kdi((CDocument*)b) == 0 ? 0 : 1;
+    }
+
+    internal static unsafe void UpdateDocument(CTraceDoc* b)
+    {
+        kqf((CDocument*)b);
+    }
+
+    internal static unsafe void SetTitle(CTraceDoc* b, char* lpszTitle)
+    {
+        kqc((CDocument*)b, lpszTitle);
+    }
+
+    internal static unsafe void Save(CTraceDoc* b)
+    {
+        SaveInDefaultFormat(b);
+    }
+
+    internal static unsafe void SaveInDefaultFormat(CTraceDoc* b)
+    {
+        *IntAt(b, DocSaveFormatOffset) = *IntAt(b, DocDefaultSaveFormatOffset);
+        khk((CDocument*)b);
+    }
+
+    internal static unsafe double GetRange(CTraceDoc* b)
+    {
+        return kcx(TraceOf(b), 0);
+    }
+
+    internal static unsafe int GetPulseWidth(CTraceDoc* b)
+    {
+        return (int)kpt(TraceOf(b));
+    }
+
+    internal static unsafe double GetAveragingTime(CTraceDoc* b)
+    {
+        return kpo(TraceOf(b));
+    }
+
+    internal static unsafe ushort GetWavelength(CTraceDoc* b)
+    {
+        return (ushort)kcw(TraceOf(b), 0);
+    }
+
+    internal static unsafe double GetEventReflectance(CTraceDoc* b, int nEvent)
+    {
+        double reflectance = koy(TraceOf(b), nEvent);
+        // The trace layer reports a missing value with this sentinel; reflectance maps it to 32 so
+        // callers receive an ordinary number.
+        if (reflectance == UndefinedTraceValue)
+        {
+            reflectance = 32d;
+        }
+        return reflectance;
+    }
+
+    internal static unsafe void SetEventLossMode(CTraceDoc* b, int nEvent, int eLossMode)
+    {
+        klo(TraceOf(b), nEvent, eLossMode);
+    }
+
+    internal static unsafe void GetEventCursors(CTraceDoc* b, int nEvent, double* dLeftCursor, double* dLeftLSAStart, double* dLeftLSAEnd, double* dRightCursor, double* dRightLSAStart, double* dRightLSAEnd)
+    {
+        CT6* trace = TraceOf(b);
+        *dLeftCursor = kav(trace, nEvent);
+        *dLeftLSAStart = kli(trace, nEvent, 1);
+        *dLeftLSAEnd = klh(trace, nEvent, 1);
+        *dRightCursor = kcv(trace, nEvent);
+        *dRightLSAStart = kli(trace, nEvent, 0);
+        *dRightLSAEnd = klh(trace, nEvent, 0);
+    }
+
+    internal static unsafe void SetEventCursors(CTraceDoc* b, int nEvent, double dLeftCursor, double dLeftLSAStart, double dLeftLSAEnd, double dRightCursor, double dRightLSAStart, double dRightLSAEnd)
+    {
+        CT6* trace = TraceOf(b);
+        kls(trace, nEvent, dLeftCursor);
+        kll(trace, nEvent, dRightCursor);
+        klg(trace, nEvent, dLeftLSAStart, dLeftLSAEnd, dRightLSAStart, dRightLSAEnd);
+    }
+
+    internal static unsafe double GetEventLoss(CTraceDoc* b, int nEvent)
+    {
+        double loss = jyp(TraceOf(b), nEvent);
+        // A set invalid bit in the event flags overrides whatever loss is stored, and the sentinel
+        // goes back to the caller.
+        if ((jyo(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
+        {
+            loss = UndefinedTraceValue;
+        }
+        return loss;
+    }
+
+    internal static unsafe double GetEventLossOrMaximum(CTraceDoc* b, int nEvent)
+    {
+        double loss = jyp(TraceOf(b), nEvent);
+        // Same test as GetEventLoss, but an invalid loss becomes 32767 so callers that take a
+        // maximum or sort still see a finite number.
+        if ((jyo(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
+        {
+            loss = 32767d;
+        }
+        return loss;
+    }
+
+    internal static unsafe double GetEndDistance(CTraceDoc* b)
+    {
+        double distance = 0d;
+        // Gives 0 when kot reports no end distance, so callers never read kcs for a trace that has
+        // none.
+        if (kot(TraceOf(b)) != 0)
+        {
+            distance = kcs(TraceOf(b));
+        }
+        return distance;
+    }
+
+    internal static unsafe void SetEventComment(CTraceDoc* b, int nEvent, ATL.aq* comment)
+    {
+        kol(TraceOf(b), nEvent, jya((ATL.ap*)comment));
+    }
+
+    internal static unsafe short GetLaserCode(CTraceDoc* b)
+    {
+        return (short)koj(TraceOf(b), 0);
+    }
+
+    internal static unsafe double GetBackscatterCoefficient(CTraceDoc* b)
+    {
+        return koi(TraceOf(b), 0);
+    }
+
+    private static int GetLsaLossType(_FCURSOR_LOSS eLsaType)
+    {
+        switch (eLsaType)
+        {
+            case _FCURSOR_LOSS.FCURSOR_LOSS_SPLICE:
+                return 2;
+            case _FCURSOR_LOSS.FCURSOR_LOSS_ATTENUATION:
+                return 4;
+            default:
+                return 0;
+        }
+    }
+
+    internal static unsafe double GetLsaStart(CTraceDoc* b, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
+    {
+        // The trace layer numbers the sides in reverse: 0 is the right LSA part and 1 the left,
+        // the same order GetEventCursors uses.
+        int side = eLsaPart == LsaCursorPart.Right ? 0 : 1;
+        return koa(TraceOf(b), GetLsaLossType(eLsaType), side);
+    }
+
+    internal static unsafe double GetLsaEnd(CTraceDoc* b, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
+    {
+        int side = eLsaPart == LsaCursorPart.Right ? 0 : 1;
+        return knz(TraceOf(b), GetLsaLossType(eLsaType), side);
+    }
+
+    internal static unsafe int FindEventAtDistance(CTraceDoc* b, double dDistance)
+    {
+        int eventCount = jzm(TraceOf(b));
+        // Starts at 1, so event 0 is never returned; the first event whose position is at or
+        // beyond the distance wins, and -1 means none is.
+        for (int nEvent = 1; nEvent < eventCount; nEvent++)
+        {
+            if (jzj(TraceOf(b), nEvent) >= dDistance)
+            {
+                return nEvent;
+            }
+        }
+        return -1;
+    }
+
+    internal static unsafe double GetMaximumDistance(CTraceDoc* b)
+    {
+        return knw(TraceOf(b));
+    }
+
+    internal static unsafe double GetMaximumLoss(CTraceDoc* b)
+    {
+        return knv(TraceOf(b));
+    }
+
+    internal static unsafe void Recalculate(CTraceDoc* b, int bForce)
+    {
+        knu(TraceOf(b), bForce);
+    }
+
+    internal static unsafe void SetPathName(CTraceDoc* b, char* lpszPathName, int bAddToMRU)
+    {
+        knt((CDocument*)b, lpszPathName, 0);
+    }
+
+    internal static unsafe int GetLossAtDistance(CTraceDoc* b, double dDistance, double* dLoss)
+    {
+        *dLoss = kns(TraceOf(b), dDistance);
+        // An undefined loss yields 0 and return 0; the out value is still written, so callers must
+        // test the return before using it.
+        if (*dLoss == UndefinedTraceValue)
+        {
+            *dLoss = 0d;
+            return 0;
+        }
+        *dLoss = kbf(TraceOf(b)) - *dLoss;
+        return 1;
+    }
+
+    internal static unsafe _DISPLAY_FROM_MODE GetDisplayMode(CTraceDoc* b)
+    {
+        int mode = knr(TraceOf(b));
+        // The trace stores this view mode as 3 and the display enum uses 4; GetDisplayExtents does
+        // the reverse mapping, so the two must change together.
+        if (mode == 3)
+        {
+            mode = 4;
+        }
+        return (_DISPLAY_FROM_MODE)mode;
+    }
+
+    internal static unsafe void GetDisplayExtents(CTraceDoc* b, _DISPLAY_FROM_MODE eViewMode, double* dDistanceOrigin, double* dDistanceExtent, double* dDBOrigin, double* dDBExtent)
+    {
+        int mode = (int)eViewMode;
+        // Maps display mode 4 back to the trace's 3 before the call, mirroring GetDisplayMode.
+        if (mode == 4)
+        {
+            mode = 3;
+        }
+        knm(TraceOf(b), mode, dDistanceOrigin, dDistanceExtent, dDBOrigin, dDBExtent);
+    }
+
+    internal static unsafe void SetSaveFormat(CTraceDoc* b, int nSaveFormatType)
+    {
+        int* saveFormat = IntAt(b, DocSaveFormatOffset);
+        // Converts the caller's format number to the document's internal save format code; 0, 1
+        // and every unlisted value fall back to the default format.
+        switch (nSaveFormatType)
+        {
+            case 2:
+                *saveFormat = 5;
+                break;
+            case 3:
+                *saveFormat = 4;
+                break;
+            case 4:
+                *saveFormat = 6;
+                break;
+            case 5:
+                *saveFormat = 8;
+                break;
+            case 6:
+                *saveFormat = 9;
+                break;
+            case 7:
+                *saveFormat = 10;
+                break;
+            case 8:
+                *saveFormat = 11;
+                break;
+            case 9:
+                *saveFormat = 14;
+                break;
+            case 10:
+                *saveFormat = 15;
+                break;
+            default:
+                *saveFormat = *IntAt(b, DocDefaultSaveFormatOffset);
+                break;
+        }
+    }
+
+    internal static unsafe double GetRefractiveIndex(CTraceDoc* b)
+    {
+        return knj(TraceOf(b), 0);
+    }
+
+    internal static unsafe void SetRefractiveIndex(CTraceDoc* b, double index)
+    {
+        double previous = knj(TraceOf(b), 0);
+        knk(TraceOf(b), 0, index);
+        kjf(TraceOf(b));
+        // The notice is shown only when the flag esf is set and the value actually changed, and
+        // clearing esf limits it to once until something sets the flag again.
+        if (esf != 0 && index != previous)
+        {
+            AfxMessageBox(2240u, 0u, uint.MaxValue);
+            esf = 0;
+        }
+    }
+
+    internal static unsafe void Rename(CTraceDoc* b, ATL.aq* csNewName, ushort nType)
+    {
+    }
+
+    internal static unsafe void SaveDisplaySettings(CTraceDoc* b)
+    {
+        // Keeps only the bits in DisplaySettingsMask, so RestoreDisplaySettings leaves every other
+        // flag of the target document as it is.
+        ese = *IntAt(b, DocDisplayFlagsOffset) & DisplaySettingsMask;
+        esd = *IntAt(b, DocDisplayOptionOffset);
+    }
+
+    internal static unsafe void RestoreDisplaySettings(CTraceDoc* b)
+    {
+        *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) & ~DisplaySettingsMask;
+        *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) | ese;
+        *IntAt(b, DocDisplayOptionOffset) = esd;
+    }
+
+    internal static unsafe void StoreRange(CTraceDoc* b)
+    {
+        *DoubleAt(b, DocStoredRangeOffset) = GetRange(b);
+    }
+
+    internal static unsafe double GetStoredRange(CTraceDoc* b)
+    {
+        return *DoubleAt(b, DocStoredRangeOffset);
+    }
+
+    internal static unsafe void Refresh(CTraceDoc* b)
+    {
+    }
+
+    internal static unsafe void ShowKeyboard(CTraceDoc* b)
+    {
+        RunSWKBD();
+    }
+
+    internal static unsafe int StretchCopy(CDC* b, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, int nSrcWidth, int nSrcHeight, uint dwRop)
+    {
+        return StretchBlt(*IntAt(b, 4), x, y, nWidth, nHeight, fzi(pSrcDC), xSrc, ySrc, nSrcWidth, nSrcHeight, dwRop);
+    }
+
+    internal static unsafe uint GetDCBackgroundColor(CDC* b)
+    {
+        return GetBkColor(*IntAt(b, 8));
+    }
+
+    internal static unsafe uint GetDCTextColor(CDC* b)
+    {
+        return GetTextColor(*IntAt(b, 8));
+    }
+
+    internal static unsafe int DrawRectangle(CDC* b, int x1, int y1, int x2, int y2)
+    {
+        return Rectangle(*IntAt(b, 4), x1, y1, x2, y2);
+    }
+
+    internal static unsafe int IsMarkedForRemoval(CTrcListElement* b)
+    {
+        return *IntAt(b, 8);
+    }
+
+    internal static unsafe CRuntimeClass* GetTraceFrameRuntimeClass()
+    {
+        return kdp();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetTraceFrameMessageMap(CTraceFrame* b)
+    {
+        return iqn();
+    }
+
+    internal static unsafe void CloseIfMarked(CTraceFrame* b)
+    {
+        CTraceView* view = (CTraceView*)kqw((CFrameWnd*)b);
+        CDocument* document = gai((CView*)view);
+        CTrcListElement* element = *(CTrcListElement**)((byte*)b + 280);
+        // The frame is closed only when it has a list element and that element is marked for
+        // removal; the view is detached from its document before the frame goes.
+        if (jhs(element) != 0 && IsMarkedForRemoval(element) != 0)
+        {
+            kqv(document, (CView*)view);
+            keq((CFrameWnd*)b);
+        }
+    }
+
+    internal static unsafe int GetGraphState(CTraceGraphBase* b)
+    {
+        return *IntAt(b, 184);
+    }
+
+    internal static unsafe int GetZoomDepth(CZoomStack* b)
+    {
+        return hkd((CPtrList*)b);
+    }
+
+    internal static unsafe AFX_MSGMAP* GetTraceGraphMessageMap(CTraceGraph* b)
+    {
+        return iqz();
+    }
+
+    internal static unsafe void SetLeftCursorAtPoint(CTraceGraph* b, CPoint* point)
+    {
+        // Converts a pixel column to a distance: with an extent of 20 km over 400 pixels, pixel
+        // 100 lands at the origin plus 5 km.
+        double kmPerPixel = *DoubleAt(b, GraphXExtentOffset) / *IntAt(b, GraphWidthOffset);
+        irm(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
+    }
+
+    internal static unsafe double GetLeftCursor(CTraceGraph* b)
+    {
+        return *DoubleAt(b, GraphLeftCursorOffset);
+    }
+
+    internal static unsafe double GetRightCursor(CTraceGraph* b)
+    {
+        return *DoubleAt(b, GraphRightCursorOffset);
+    }
+
+    internal static unsafe void SetRightCursorAtPoint(CTraceGraph* b, CPoint* point)
+    {
+        double kmPerPixel = *DoubleAt(b, GraphXExtentOffset) / *IntAt(b, GraphWidthOffset);
+        irp(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
+    }
+
+    internal static unsafe int PreTranslateGraphMessage(CTraceGraph* b, tagMSG* pMsg)
+    {
+        return kre((CWnd*)b, pMsg);
+    }
+
+    internal static unsafe int IsFullView(CTraceGraph* b)
+    {
+        // Counts as the full view only when both extents equal their maxima (the full X extent and
+        // 64 dB) and both origins are exactly 0; these are exact floating point comparisons.
+        if (*DoubleAt(b, GraphXExtentOffset) == *DoubleAt(b, GraphFullXExtentOffset)
+            && *DoubleAt(b, GraphYExtentOffset) == 64d
+            && *DoubleAt(b, GraphXOriginOffset) == 0d
+            && *DoubleAt(b, GraphYOriginOffset) == 0d)
+        {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe void SetGrid(CTraceGraph* b, int nState)
+    {
+        int* grid = IntAt(b, GraphGridOffset);
+        // -1 toggles the grid; any other value is stored as the new state.
+        if (nState == -1)
+        {
+            *grid = *grid == 0 ? 1 : 0;
+        }
+        else
+        {
+            *grid = nState;
+        }
+        gln((CWnd*)b, 1);
+    }
+
+    internal static unsafe void SetEventMode(CTraceGraph* b, EventMode mode)
+    {
+        *IntAt(b, 620) = (int)mode;
+        gln((CWnd*)b, 1);
+    }
+
+    internal static unsafe void ZoomHorizontal(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
+    {
+        double* extent = DoubleAt(b, GraphXExtentOffset);
+        // The centre is taken before the extent changes, so a zoom in a non-zero display mode
+        // stays centred on the same distance.
+        double center = *DoubleAt(b, GraphXOriginOffset) + *extent / 2d;
+        switch (nSBCode)
+        {
+            case 0:
+                *extent = *extent * 0.8;
+                break;
+            case 1:
+                *extent = *extent * 1.2;
+                break;
+            case 2:
+                *extent = *extent / 2d;
+                break;
+            case 3:
+                *extent = *extent * 2d;
+                break;
+            case 4:
+            case 5:
+                *extent = 6d * Math.Exp(nPos * *DoubleAt(b, GraphZoomScaleOffset)) - 5.99;
+                break;
+            case 6:
+                *extent = 0.01;
+                break;
+            case 7:
+                *extent = *DoubleAt(b, GraphFullXExtentOffset);
+                break;
+            default:
+                return;
+        }
+        // In display mode 0 the view stays pinned to 0; any other mode keeps the old centre.
+        if (*IntAt(b, GraphDisplayModeOffset) == 0)
+        {
+            *DoubleAt(b, GraphXOriginOffset) = 0d;
+        }
+        else
+        {
+            *DoubleAt(b, GraphXOriginOffset) = center - *extent / 2d;
+        }
+    }
+
+    internal static unsafe void ZoomVertical(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
+    {
+        double* extent = DoubleAt(b, GraphYExtentOffset);
+        double center = *DoubleAt(b, GraphYOriginOffset) + *extent / 2d;
+        switch (nSBCode)
+        {
+            case 0:
+                *extent = *extent * 0.8;
+                break;
+            case 1:
+                *extent = *extent * 1.2;
+                break;
+            case 2:
+                *extent = *extent / 2d;
+                break;
+            case 3:
+                *extent = *extent * 2d;
+                break;
+            case 4:
+            case 5:
+                *extent = nPos / 100d;
+                break;
+            case 6:
+                *extent = 0.1;
+                break;
+            case 7:
+                *extent = 64d;
+                break;
+            default:
+                return;
+        }
+        if (*IntAt(b, GraphDisplayModeOffset) == 0)
+        {
+            *DoubleAt(b, GraphYOriginOffset) = 0d;
+        }
+        else
+        {
+            *DoubleAt(b, GraphYOriginOffset) = center - *extent / 2d;
+        }
+    }
+
+    private static bool IsControlDown()
+    {
+        // Bit 15 of GetKeyState means the key is down right now.
+        return (GetKeyState(VK_CONTROL) & 32768) != 0;
+    }
+
+    private static int GetArrowKeyStep(uint nChar, uint nRepCnt)
+    {
+        bool fine = IsControlDown();
+        if (nChar == VK_LEFT || nChar == VK_DOWN)
+        {
+            // Left and down both move backwards; Ctrl gives a fine step of 2 pixels instead of 10,
+            // scaled by the repeat count, so 3 repeats of a coarse press give 30.
+            return (int)nRepCnt * (fine ? -2 : -10);
+        }
+        if (nChar == VK_RIGHT || nChar == VK_UP)
+        {
+            return (int)nRepCnt * (fine ? 2 : 10);
+        }
+        return 0;
+    }
+
+    internal static unsafe int HandleMarkerKeys1(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        int step = GetArrowKeyStep(nChar, nRepCnt);
+        // A 0 return tells the caller the key was not handled and must be passed on.
+        if (step == 0)
+        {
+            return 0;
+        }
+        iux(b, step);
+        return 1;
+    }
+
+    internal static unsafe int HandleMarkerKeys2(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        int step = GetArrowKeyStep(nChar, nRepCnt);
+        if (step == 0)
+        {
+            return 0;
+        }
+        iuy(b, step);
+        return 1;
+    }
+
+    internal static unsafe int HandleMarkerKeys3(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        int step = GetArrowKeyStep(nChar, nRepCnt);
+        if (step == 0)
+        {
+            return 0;
+        }
+        iuz(b, step);
+        return 1;
+    }
+
+    internal static unsafe int HandleMarkerKeys4(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        int step = GetArrowKeyStep(nChar, nRepCnt);
+        if (step == 0)
+        {
+            return 0;
+        }
+        iva(b, step);
+        return 1;
+    }
+
+    internal static unsafe int HandleMarkerKeys5(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        int step = GetArrowKeyStep(nChar, nRepCnt);
+        if (step == 0)
+        {
+            return 0;
+        }
+        ivb(b, step);
+        return 1;
+    }
+
+    internal static unsafe int HandleMarkerKeys6(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        int step = GetArrowKeyStep(nChar, nRepCnt);
+        if (step == 0)
+        {
+            return 0;
+        }
+        ivc(b, step);
+        return 1;
+    }
+
+    internal static unsafe int HandleZoomKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        bool fine = IsControlDown();
+        switch (nChar)
+        {
+            case VK_LEFT:
+                // Without Ctrl, left and up use codes 2 and 3, halving or doubling the extent;
+                // with Ctrl they use 0 and 1, which scale by 0.8 or 1.2.
+                isy(b, fine ? 0u : 2u, 0u, null);
+                return 1;
+            case VK_UP:
+                ita(b, fine ? 0u : 2u, 0u, null);
+                return 1;
+            case VK_RIGHT:
+                isy(b, fine ? 1u : 3u, 0u, null);
+                return 1;
+            case VK_DOWN:
+                ita(b, fine ? 1u : 3u, 0u, null);
+                return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int HandleScrollKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        bool fine = IsControlDown();
+        switch (nChar)
+        {
+            case VK_LEFT:
+                ito(b, fine ? -1 : -10, 0);
+                return 1;
+            case VK_UP:
+                ito(b, 0, fine ? 1 : 10);
+                return 1;
+            case VK_RIGHT:
+                ito(b, fine ? 1 : 10, 0);
+                return 1;
+            case VK_DOWN:
+                ito(b, 0, fine ? -1 : -10);
+                return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int HandleLeftCursorKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        bool fine = IsControlDown();
+        switch (nChar)
+        {
+            case VK_LEFT:
+                MoveLeftCursor(b, (int)nRepCnt * (fine ? -1 : -10));
+                return 1;
+            case VK_RIGHT:
+                MoveLeftCursor(b, (int)nRepCnt * (fine ? 1 : 10));
+                return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int HandleRightCursorKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    {
+        bool fine = IsControlDown();
+        switch (nChar)
+        {
+            case VK_LEFT:
+                MoveRightCursor(b, (int)nRepCnt * (fine ? -1 : -10));
+                return 1;
+            case VK_RIGHT:
+                MoveRightCursor(b, (int)nRepCnt * (fine ? 1 : 10));
+                return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe void MoveLeftCursor(CTraceGraph* b, int nPixels)
+    {
+        // Moves by a pixel count converted to distance: with 400 pixels over 20 km, 10 pixels move
+        // the cursor by 0.5 km.
+        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
+        irm(b, *DoubleAt(b, GraphLeftCursorOffset) + nPixels / pixelsPerKm);
+    }
+
+    internal static unsafe void MoveRightCursor(CTraceGraph* b, int nPixels)
+    {
+        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
+        irp(b, *DoubleAt(b, GraphRightCursorOffset) + nPixels / pixelsPerKm);
+    }
+
+    internal static unsafe void ResetAndRedraw(CTraceGraph* b)
+    {
+        iwr((CTraceGraphBase*)b);
+        gln((CWnd*)b, 1);
+    }
+
+    internal static unsafe void MoveLeftCursorKm(CTraceGraph* b, double dKm)
+    {
+        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
+        // Goes through whole pixels, so any distance shorter than one pixel is truncated toward
+        // zero and the cursor does not move.
+        MoveLeftCursor(b, (int)(dKm * pixelsPerKm));
+    }
+
+    internal static unsafe void MoveRightCursorKm(CTraceGraph* b, double dKm)
+    {
+        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
+        MoveRightCursor(b, (int)(dKm * pixelsPerKm));
+    }
+
+    private static unsafe void LoadViewExtents(CTraceDoc* doc, _DISPLAY_FROM_MODE mode, CTraceGraph* graph, int offset)
+    {
+        // Each stored extent block is four doubles: the distance origin at +0, the dB origin at
+        // +8, the distance extent at +16 and the dB extent at +24.
+        GetDisplayExtents(doc, mode, DoubleAt(graph, offset), DoubleAt(graph, offset + 16), DoubleAt(graph, offset + 8), DoubleAt(graph, offset + 24));
+    }
+
+    private static unsafe void StoreViewExtents(CTraceDoc* doc, _DISPLAY_FROM_MODE mode, CTraceGraph* graph, int offset)
+    {
+        ipe(doc, mode, *DoubleAt(graph, offset), *DoubleAt(graph, offset + 16), *DoubleAt(graph, offset + 8), *DoubleAt(graph, offset + 24));
+    }
+
+    internal static unsafe void LoadSettingsFromDocument(CTraceGraph* b)
+    {
+        *IntAt(b, 236) = 0;
+        // The zoom stack is reset before the document values load, so earlier zoom levels never
+        // apply to the new settings.
+        juw((CZoomStack*)((byte*)b + 588));
+        CTraceDoc* doc = jhr(*IntAt(b, GraphDocumentOffset), 0);
+        CT6* trace = TraceOf(doc);
+        *DoubleAt(b, GraphLeftCursorOffset) = kra(trace);
+        *DoubleAt(b, GraphRightCursorOffset) = kqz(trace);
+        *IntAt(b, GraphCursorModeOffset) = kqy(trace);
+        irq(b, kqx(trace));
+        *IntAt(b, GraphDisplayModeOffset) = (int)GetDisplayMode(doc);
+        // The current mode is loaded into the live view first; the per-mode blocks after it are
+        // loaded separately, and the live view is not overwritten.
+        LoadViewExtents(doc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)), b, GraphXOriginOffset);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, b, 440);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, b, 472);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, b, 536);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, b, 408);
+    }
+
+    internal static unsafe void SaveSettingsToDocument(CTraceGraph* b, CTraceDoc* pDoc)
+    {
+        // A null document means the graph's own document.
+        if (pDoc == null)
+        {
+            pDoc = jhr(*IntAt(b, GraphDocumentOffset), 0);
+        }
+        ipa(pDoc, *DoubleAt(b, GraphLeftCursorOffset));
+        ipb(pDoc, *DoubleAt(b, GraphRightCursorOffset));
+        ipc(pDoc, *IntAt(b, GraphCursorModeOffset));
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, b, 440);
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, b, 472);
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, b, 536);
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, b, 408);
+        // The display mode must be stored before the live extents, since those are saved under the
+        // same mode.
+        ioz(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)));
+        StoreViewExtents(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)), b, GraphXOriginOffset);
+        iod(pDoc, *IntAt(b, 628));
+    }
+
+    internal static unsafe void ZoomToEvent(CTraceGraph* b, double dEventKM, double dExtentX, double dExtentY)
+    {
+        double* extentX = DoubleAt(b, GraphXExtentOffset);
+        *extentX = dExtentX;
+        // Clamps the requested extents to 0.01 to 400 km and 0.1 to 64 dB, the same limits the
+        // zoom code uses at its ends.
+        if (*extentX < 0.01)
+        {
+            *extentX = 0.01;
+        }
+        if (*extentX > 400d)
+        {
+            *extentX = 400d;
+        }
+        double* extentY = DoubleAt(b, GraphYExtentOffset);
+        *extentY = dExtentY;
+        if (*extentY < 0.1)
+        {
+            *extentY = 0.1;
+        }
+        if (*extentY > 64d)
+        {
+            *extentY = 64d;
+        }
+        *IntAt(b, GraphDisplayModeOffset) = 1;
+        irm(b, dEventKM);
+    }
+}

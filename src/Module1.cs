@@ -1,0 +1,958 @@
+using System;
+using Microsoft.VisualC;
+using System.Runtime.InteropServices;
+
+internal partial class Module1 {
+    internal static unsafe void fxb(CAboutDlg* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Text(pDX, 1011, (CString*)((nint)self + 148));
+        DDX_Text(pDX, 1012, (CString*)((nint)self + 152));
+        DDX_Text(pDX, 1013, (CString*)((nint)self + 156));
+        DDX_Text(pDX, 1304, (CString*)((nint)self + 160));
+        DDX_Text(pDX, 1305, (CString*)((nint)self + 164));
+        DDX_Text(pDX, 1306, (CString*)((nint)self + 168));
+        DDX_Text(pDX, 1403, (CString*)((nint)self + 172));
+    }
+
+    internal static unsafe AFX_MSGMAP* fxc(CAboutDlg* self) {
+        AFX_MSGMAP* messageMap = fxd();
+        return messageMap;
+    }
+
+    /// <summary>
+    /// The template ID is narrowed to 16 bits before the overload taking a ushort is called.
+    /// </summary>
+    internal static unsafe int fxh(CDialog* self, uint nIDTemplate, CWnd* pParentWnd) {
+        int result = fxh(self, (ushort)(nIDTemplate), pParentWnd);
+        return result;
+    }
+
+    internal static unsafe void fxi(CWnd* self) {
+        EnableWindow(*(int*)((nint)self + 32), 1);
+    }
+
+    internal static unsafe void fxj(CWnd* self) {
+        EnableWindow(*(int*)((nint)self + 32), 0);
+    }
+
+    internal static unsafe void fxk(CObject* self, CDumpContext* dc) {
+    }
+
+    internal static unsafe void fxl(CObject* self) {
+    }
+
+    internal static unsafe void fxm(CObject* self, CArchive* ar) {
+    }
+
+    internal static unsafe void fxn(CWnd* self, CDataExchange* pDX) {
+    }
+
+    internal static unsafe void fxo(void* p) {
+        delete(p);
+    }
+
+    internal static unsafe void fxs(CAnalysisPage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Control(pDX, 1166, (CWnd*)((nint)self + 188));
+        DDX_Control(pDX, 1092, (CWnd*)((nint)self + 304));
+        DDX_Control(pDX, 1167, (CWnd*)((nint)self + 420));
+        DDX_Control(pDX, 1165, (CWnd*)((nint)self + 536));
+        DDX_Control(pDX, 1112, (CWnd*)((nint)self + 652));
+        DDX_Control(pDX, 1109, (CWnd*)((nint)self + 768));
+        DDX_Text(pDX, 1100, (CString*)((nint)self + 912));
+        DDX_Text(pDX, 1163, (CString*)((nint)self + 916));
+        DDX_Text(pDX, 1098, (CString*)((nint)self + 920));
+        DDX_Text(pDX, 1164, (CString*)((nint)self + 924));
+        DDX_Text(pDX, 1099, (CString*)((nint)self + 928));
+        DDX_Text(pDX, 1162, (CString*)((nint)self + 932));
+        DDX_Text(pDX, 1141, (CString*)((nint)self + 936));
+        DDX_Text(pDX, 1102, (CString*)((nint)self + 952));
+    }
+
+    internal static unsafe AFX_MSGMAP* fxt(CAnalysisPage* self) {
+        AFX_MSGMAP* messageMap = fxu();
+        return messageMap;
+    }
+
+    internal static unsafe void fxx(CAnalysisPage* self) {
+    }
+
+    internal static unsafe void fxy(CAnalysisPage* self) {
+    }
+
+    internal static unsafe void fya(cr* self) {
+        fyb((ct*)(self));
+    }
+
+    internal static unsafe void fyb(ct* self) {
+        jzf((CObList*)(self));
+    }
+
+    internal static unsafe void fyg(CAnalysisPage* self) {
+    }
+
+    internal static unsafe void fyh(CAnalysisPage* self) {
+    }
+
+    internal static int fyl() {
+        int result = 1;
+        return result;
+    }
+
+    internal static unsafe int fym(CAnalysisPage* self, tagMSG* pMsg) {
+        int result = jyy((CDialog*)(self), pMsg);
+        return result;
+    }
+
+    internal static unsafe void fyn(CAnalysisPage* self, int bAttach) {
+    }
+
+    internal static unsafe int fyo(CAnalysisPage* self, CPoint point) {
+        int result = 0;
+        return result;
+    }
+
+    /// <summary>
+    /// The list box reports -1 when nothing is selected, so any other value counts as a selection.
+    /// </summary>
+    internal static unsafe int fyq(CAnalysisPage* self) {
+        int result;
+        int selection = fzy((CListBox*)((nint)self + 768));
+        int hasSelection;
+        if (selection != -1) {
+            hasSelection = 1;
+        }
+        else {
+            hasSelection = 0;
+        }
+
+        result = hasSelection;
+        return result;
+    }
+
+    internal static unsafe void fyr(CAnalysisPage* self, int nNewCurrent) {
+    }
+
+    /// <summary>
+    /// nEvent is held at offset 156 only while fxv runs, and reset to 0 afterwards, so fxv sees it
+    /// only during this call.
+    /// </summary>
+    internal static unsafe void fys(CAnalysisPage* self, int nEvent) {
+        CTraceDoc* document = (CTraceDoc*)(gai(*(int*)((nint)self + 164)));
+        *(int*)((nint)self + 156) = nEvent;
+        fxv(self, 3);
+        *(int*)((nint)self + 156) = 0;
+    }
+
+    /// <summary>
+    /// Sets the height of an owner-drawn item from the value at offset 172, doubled for entries
+    /// whose flag at offset 200 is set.
+    /// </summary>
+    internal static unsafe void fyt(CAnalysisPage* self, int nIDCtl, tagMEASUREITEMSTRUCT* lpMeasureItemStruct) {
+        _lbentry* entry = (_lbentry*)(*(int*)((nint)lpMeasureItemStruct + 20));
+        // The item data points 8 bytes into the _lbentry; stepping back 8 recovers its start, so
+        // the item data must always be stored with that offset.
+        entry = (_lbentry*)((nint)entry - 8);
+        // Example: with 16 at offset 172 the height is 36 for a flagged entry and 20 otherwise.
+        if (*(ushort*)((nint)entry + 200) != 0) {
+            *(int*)((nint)lpMeasureItemStruct + 16) = *(int*)((nint)self + 172) * 2 + 4;
+        }
+        else {
+            *(int*)((nint)lpMeasureItemStruct + 16) = *(int*)((nint)self + 172) + 4;
+        }
+    }
+
+    internal static unsafe void fyw(CAnalysisPage* self) {
+        fyc(self);
+    }
+
+    /// <summary>
+    /// 45 and 46 are the Win32 Insert and Delete virtual keys. Other keys go straight to the
+    /// default handling.
+    /// </summary>
+    internal static unsafe int fyx(CAnalysisPage* self, uint nKey, CListBox* pListBox, uint nIndex) {
+        uint key = nKey;
+        switch (key) {
+            case 45:
+                fye(self);
+                break;
+
+            case 46:
+                fyf(self);
+                break;
+
+        }
+
+        // The default handling runs for every key, including Insert and Delete, and its result
+        // goes back to the list box.
+        int result = jyl((CWnd*)(self), nKey, pListBox, nIndex);
+        return result;
+    }
+
+    /// <summary>
+    /// Selects the 1-based event nEvent in the list, clamped to 1..count. An empty list or a -1
+    /// count does nothing.
+    /// </summary>
+    internal static unsafe void fyy(CAnalysisPage* self, int nEvent) {
+        int count = gae((CListBox*)((nint)self + 768));
+        if (count == -1 || count <= 0) {
+        }
+        else {
+            int lowerBound;
+            if (nEvent > 1) {
+                lowerBound = nEvent;
+            }
+            else {
+                lowerBound = 1;
+            }
+
+            nEvent = lowerBound;
+            int upperBound;
+            if (nEvent < count) {
+                upperBound = nEvent;
+            }
+            else {
+                upperBound = count;
+            }
+
+            nEvent = upperBound;
+            // The list is 0-based: with 5 items, nEvent 9 selects index 4 and nEvent 0 or less
+            // selects index 0.
+            fzz((CListBox*)((nint)self + 768), nEvent - 1);
+            fyi(self);
+        }
+
+    }
+
+    internal static unsafe __POSITION* fza(cr* self, CTrcListElement* newElement) {
+        __POSITION* position = jyk((CObList*)(self), (CObject*)(newElement));
+        return position;
+    }
+
+    internal static unsafe void fze(CDC* self, tagRECT* lpRect) {
+        DrawFocusRect(*(int*)((nint)self + 4), lpRect);
+    }
+
+    internal static unsafe int fzf(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop) {
+        int result = BitBlt(*(int*)((nint)self + 4), x, y, nWidth, nHeight, fzi(pSrcDC), xSrc, ySrc, dwRop);
+        return result;
+    }
+
+    /// <summary>
+    /// A null object gives a null handle, never a read through null.
+    /// </summary>
+    internal static unsafe void* fzg(CGdiObject* self) {
+        int handleValue;
+        if (self == null) {
+            handleValue = 0;
+        }
+        else {
+            handleValue = *(int*)((nint)self + 4);
+        }
+
+        void* handle = (void*)handleValue;
+        return handle;
+    }
+
+    internal static unsafe CBitmap* fzh(CDC* self, CBitmap* pBitmap) {
+        CBitmap* previous = (CBitmap*)(jyr(*(int*)((nint)self + 4), fzg((CGdiObject*)(pBitmap))));
+        return previous;
+    }
+
+    /// <summary>
+    /// Same rule as fzg: null in, null handle out, so BitBlt from a null source gets a null source
+    /// context.
+    /// </summary>
+    internal static unsafe HDC__* fzi(CDC* self) {
+        int handleValue;
+        if (self == null) {
+            handleValue = 0;
+        }
+        else {
+            handleValue = *(int*)((nint)self + 4);
+        }
+
+        HDC__* handle = (HDC__*)handleValue;
+        return handle;
+    }
+
+    /// <summary>
+    /// A null pDC gives a null handle, which makes a memory context compatible with the screen.
+    /// </summary>
+    internal static unsafe int fzj(CDC* self, CDC* pDC) {
+        int result = jys(self, CreateCompatibleDC(fzi(pDC)));
+        return result;
+    }
+
+    internal static unsafe int fzk(CWnd* self, CDC* pDC) {
+        int result = ReleaseDC(*(int*)((nint)self + 32), *(int*)((nint)pDC + 4));
+        return result;
+    }
+
+    internal static unsafe int fzn(CFont* self, tagLOGFONTW* lpLogFont) {
+        int result = jza((CGdiObject*)(self), (void*)(CreateFontIndirectW(lpLogFont)));
+        return result;
+    }
+
+    internal static unsafe void* fzr(uint nSize) {
+        void* block = @new(nSize);
+        return block;
+    }
+
+    internal static unsafe int GetTextMetrics(HDC__* hdc, tagTEXTMETRICW* lptm) {
+        int result = GetTextMetricsW(hdc, lptm);
+        return result;
+    }
+
+    /// <summary>
+    /// Uses the handle at offset 8, not the output handle at offset 4 used by the drawing calls, so
+    /// metrics come from the attribute context.
+    /// </summary>
+    internal static unsafe int fzs(CDC* self, tagTEXTMETRICW* lpMetrics) {
+        int result = GetTextMetrics(*(int*)((nint)self + 8), lpMetrics);
+        return result;
+    }
+
+    internal static unsafe int fzt(CDC* self, tagTEXTMETRICW* lpMetrics) {
+        int result = fzs(self, lpMetrics);
+        return result;
+    }
+
+    /// <summary>
+    /// A context got here must be given back with fzk on the same window.
+    /// </summary>
+    internal static unsafe CDC* fzu(CWnd* self) {
+        CDC* deviceContext = jyw(GetDC(*(int*)((nint)self + 32)));
+        return deviceContext;
+    }
+
+    internal static unsafe int fzv(CWnd* self, uint message, uint wParam, int lParam) {
+        int result = SendMessage(*(int*)((nint)self + 32), message, wParam, lParam);
+        return result;
+    }
+
+    internal static unsafe int fzw(CWnd* self, uint message, uint wParam, int lParam) {
+        int result = fzv(self, message, wParam, lParam);
+        return result;
+    }
+
+    /// <summary>
+    /// The resource ID is narrowed to 16 bits, so IDs above 65535 are truncated; 2 selects bitmap
+    /// resources.
+    /// </summary>
+    internal static unsafe int fzx(CBitmap* self, uint nIDResource) {
+        int result = jza((CGdiObject*)(self), (void*)(LoadBitmapW(AfxFindResourceHandle((ushort)(nIDResource), 2), (ushort)(nIDResource))));
+        return result;
+    }
+
+    internal static unsafe int fzy(CListBox* self) {
+        int result = SendMessage(*(int*)((nint)self + 32), 392u, 0u, 0);
+        return result;
+    }
+
+    internal static unsafe int fzz(CListBox* self, int nSelect) {
+        int result = SendMessage(*(int*)((nint)self + 32), 390u, (uint)(nSelect), 0);
+        return result;
+    }
+
+    internal static unsafe int gaa(CListBox* self, int nIndex, uint dwItemData) {
+        int result = SendMessage(*(int*)((nint)self + 32), 410u, (uint)(nIndex), (int)(dwItemData));
+        return result;
+    }
+
+    internal static unsafe int gab(CListBox* self, char* lpszItem) {
+        int result = SendMessage(*(int*)((nint)self + 32), 384u, 0u, lpszItem);
+        return result;
+    }
+
+    internal static unsafe void gac(CListBox* self) {
+        SendMessage(*(int*)((nint)self + 32), 388u, 0u, 0);
+    }
+
+    internal static unsafe uint gad(CListBox* self, int nIndex) {
+        uint result = (uint)(SendMessage(*(int*)((nint)self + 32), 409u, (uint)(nIndex), 0));
+        return result;
+    }
+
+    internal static unsafe int SendMessage(HWND__* hWnd, uint Msg, uint wParam, int lParam) {
+        int result = SendMessageW(hWnd, Msg, wParam, lParam);
+        return result;
+    }
+
+    internal static unsafe int gae(CListBox* self) {
+        int result = SendMessage(*(int*)((nint)self + 32), 395u, 0u, 0);
+        return result;
+    }
+
+    internal static unsafe tagRECT* gaf(CRect* self) {
+        tagRECT* rect = (tagRECT*)(self);
+        return rect;
+    }
+
+    internal static unsafe void gag(CWnd* self, tagRECT* lpRect) {
+        GetWindowRect(*(int*)((nint)self + 32), lpRect);
+    }
+
+    /// <summary>
+    /// Zeroes all four edges and returns the same rect, so the call can be chained.
+    /// </summary>
+    internal static unsafe CRect* gah(CRect* self) {
+        *(int*)(self) = 0;
+        *(int*)((nint)self + 4) = 0;
+        *(int*)((nint)self + 8) = 0;
+        *(int*)((nint)self + 12) = 0;
+        return self;
+    }
+
+    internal static unsafe CDocument* gai(CView* self) {
+        CDocument* document = (CDocument*)(*(int*)((nint)self + 116));
+        return document;
+    }
+
+    internal static unsafe CObject* gap(CObject* self) {
+        return (CObject*)(self);
+    }
+
+    internal static unsafe void gas(CObject* self) {
+    }
+
+    internal static unsafe void gba(CAnalysisProgress* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Control(pDX, 1156, (CWnd*)((nint)self + 148));
+        DDX_Text(pDX, 1157, (CString*)((nint)self + 264));
+    }
+
+    internal static unsafe AFX_MSGMAP* gbb(CAnalysisProgress* self) {
+        AFX_MSGMAP* messageMap = gbc();
+        return messageMap;
+    }
+
+    internal static unsafe CRuntimeClass* gbg() {
+        CRuntimeClass* runtimeClass = jzy();
+        return runtimeClass;
+    }
+
+    /// <summary>
+    /// Each range check follows its own exchange; the two floats allow 0..200 and 0..1e8.
+    /// </summary>
+    internal static unsafe void gbm(CAuto1BiAdvancedPage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Check(pDX, 1136, (int*)((nint)self + 168));
+        DDX_Check(pDX, 1135, (int*)((nint)self + 172));
+        DDX_Radio(pDX, 1134, (int*)((nint)self + 176));
+        DDX_Check(pDX, 1210, (int*)((nint)self + 180));
+        DDX_Text(pDX, 1214, (float*)((nint)self + 184));
+        DDV_MinMaxFloat(pDX, (float*)((nint)self + 184), 0f, 200f);
+        DDX_Text(pDX, 1215, (float*)((nint)self + 188));
+        DDV_MinMaxFloat(pDX, (float*)((nint)self + 188), 0f, 1e+08f);
+        DDX_Radio(pDX, 1133, (int*)((nint)self + 192));
+    }
+
+    internal static unsafe AFX_MSGMAP* gbn(CAuto1BiAdvancedPage* self) {
+        AFX_MSGMAP* messageMap = gbo();
+        return messageMap;
+    }
+
+    internal static unsafe void gbs(CButton* self, int nCheck) {
+        SendMessage(*(int*)((nint)self + 32), 241u, (uint)(nCheck), 0);
+    }
+
+    internal static unsafe CRuntimeClass* gbt() {
+        CRuntimeClass* runtimeClass = kad();
+        return runtimeClass;
+    }
+
+    internal static unsafe AFX_MSGMAP* gbz(CAuto1BiDirDialog* self) {
+        AFX_MSGMAP* messageMap = gca();
+        return messageMap;
+    }
+
+    internal static unsafe CRuntimeClass* gcd() {
+        CRuntimeClass* runtimeClass = jzy();
+        return runtimeClass;
+    }
+
+    internal static unsafe void gcj(CAuto1BiExceptPage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Check(pDX, 1134, (int*)((nint)self + 168));
+        DDX_Check(pDX, 1135, (int*)((nint)self + 172));
+        DDX_Check(pDX, 1136, (int*)((nint)self + 176));
+        DDX_Check(pDX, 1137, (int*)((nint)self + 180));
+        DDX_Check(pDX, 1138, (int*)((nint)self + 184));
+        DDX_Check(pDX, 1139, (int*)((nint)self + 188));
+        DDX_Check(pDX, 1140, (int*)((nint)self + 192));
+        DDX_Check(pDX, 1141, (int*)((nint)self + 196));
+        DDX_Check(pDX, 1142, (int*)((nint)self + 200));
+        DDX_Check(pDX, 1143, (int*)((nint)self + 204));
+        DDX_Check(pDX, 1144, (int*)((nint)self + 208));
+        DDX_Check(pDX, 1145, (int*)((nint)self + 212));
+        DDX_Check(pDX, 1148, (int*)((nint)self + 216));
+        DDX_Check(pDX, 1147, (int*)((nint)self + 220));
+        DDX_Check(pDX, 1152, (int*)((nint)self + 224));
+        DDX_Text(pDX, 1311, (double*)((nint)self + 232));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 232), 0d, 100d);
+        DDX_Check(pDX, 1153, (int*)((nint)self + 240));
+        DDX_Text(pDX, 1312, (double*)((nint)self + 248));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 248), 0d, 100d);
+        DDX_Check(pDX, 1154, (int*)((nint)self + 256));
+        DDX_Text(pDX, 1313, (double*)((nint)self + 264));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 264), 0d, 100d);
+        DDX_Check(pDX, 1156, (int*)((nint)self + 272));
+        DDX_Text(pDX, 1315, (double*)((nint)self + 280));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 280), 0d, 100d);
+        DDX_Text(pDX, 1317, (double*)((nint)self + 288));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 288), 0d, 100000d);
+        DDX_Check(pDX, 1157, (int*)((nint)self + 296));
+        DDX_Text(pDX, 1316, (double*)((nint)self + 304));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 304), 0d, 100d);
+        DDX_Check(pDX, 1158, (int*)((nint)self + 312));
+        DDX_Text(pDX, 1319, (int*)((nint)self + 316));
+        DDV_MinMaxInt(pDX, *(int*)((nint)self + 316), 0, 999);
+        DDX_Check(pDX, 1326, (int*)((nint)self + 320));
+        DDX_Check(pDX, 1159, (int*)((nint)self + 324));
+        DDX_Check(pDX, 1340, (int*)((nint)self + 328));
+        DDX_Check(pDX, 1339, (int*)((nint)self + 332));
+        DDX_Check(pDX, 1162, (int*)((nint)self + 336));
+        DDX_Text(pDX, 1320, (double*)((nint)self + 344));
+        // Unlike the other limits on this page, these two allow negative values, -999 to 999.
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 344), -999d, 999d);
+        DDX_Text(pDX, 1321, (double*)((nint)self + 352));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 352), -999d, 999d);
+        DDX_Check(pDX, 1160, (int*)((nint)self + 360));
+        DDX_Check(pDX, 1161, (int*)((nint)self + 364));
+        DDX_Check(pDX, 1322, (int*)((nint)self + 368));
+        DDX_Check(pDX, 1155, (int*)((nint)self + 372));
+        DDX_Text(pDX, 1314, (double*)((nint)self + 376));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 376), 0d, 10d);
+        DDX_Check(pDX, 1163, (int*)((nint)self + 384));
+        DDX_Text(pDX, 1335, (int*)((nint)self + 388));
+        DDV_MinMaxInt(pDX, *(int*)((nint)self + 388), 0, 1000000);
+        DDX_Check(pDX, 1327, (int*)((nint)self + 392));
+        DDX_Check(pDX, 1391, (int*)((nint)self + 396));
+    }
+
+    internal static unsafe AFX_MSGMAP* gck(CAuto1BiExceptPage* self) {
+        AFX_MSGMAP* messageMap = gcl();
+        return messageMap;
+    }
+
+    internal static unsafe void gco(CAuto1BiExceptPage* self) {
+        gcs(self, 0);
+    }
+
+    internal static unsafe void gcp(CAuto1BiExceptPage* self) {
+        gcs(self, 1);
+    }
+
+    internal static unsafe void gcq(CAuto1BiExceptPage* self) {
+        gcs(self, 2);
+    }
+
+    internal static unsafe void gcr(CAuto1BiExceptPage* self) {
+        gcs(self, 3);
+    }
+
+    /// <summary>
+    /// Equal only when kae returns 0.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool gcu(CString* str1, CString* str2) {
+        int isEqual;
+        if (kae(str1, jya((CStringT*)(str2))) == 0) {
+            isEqual = 1;
+        }
+        else {
+            isEqual = 0;
+        }
+
+        bool result = isEqual != 0;
+        return result;
+    }
+
+    internal static unsafe int gcv(CButton* self) {
+        int result = SendMessage(*(int*)((nint)self + 32), 240u, 0u, 0);
+        return result;
+    }
+
+    internal static unsafe CRuntimeClass* gcx() {
+        CRuntimeClass* runtimeClass = jzy();
+        return runtimeClass;
+    }
+
+    /// <summary>
+    /// Each range check directly follows the exchange for its field, as MFC requires, so a failing
+    /// value leaves focus on its own control.
+    /// </summary>
+    internal static unsafe void gdd(CAuto1BiGeneralPage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Check(pDX, 1134, (int*)((nint)self + 172));
+        DDX_Check(pDX, 1135, (int*)((nint)self + 176));
+        DDX_Check(pDX, 1494, (int*)((nint)self + 180));
+        DDX_Check(pDX, 1137, (int*)((nint)self + 184));
+        DDX_Text(pDX, 1354, (CString*)((nint)self + 188));
+        DDX_Text(pDX, 1268, (CString*)((nint)self + 192));
+        DDX_Text(pDX, 1374, (int*)((nint)self + 196));
+        DDV_MinMaxInt(pDX, *(int*)((nint)self + 196), 1, 999);
+        DDX_Text(pDX, 1269, (float*)((nint)self + 200));
+        DDV_MinMaxFloat(pDX, (float*)((nint)self + 200), 0.001f, 99f);
+        DDX_Text(pDX, 1503, (double*)((nint)self + 208));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 208), 0d, 5d);
+        DDX_Text(pDX, 1504, (double*)((nint)self + 216));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 216), 0d, 5d);
+        DDX_Text(pDX, 1370, (CString*)((nint)self + 224));
+        DDX_Text(pDX, 1371, (CString*)((nint)self + 228));
+        DDX_Text(pDX, 1372, (CString*)((nint)self + 232));
+        DDX_Text(pDX, 1299, (double*)((nint)self + 240));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 240), 0d, 6d);
+        DDX_Text(pDX, 1300, (double*)((nint)self + 248));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 248), 0d, 4d);
+        DDX_Text(pDX, 1280, (CString*)((nint)self + 256));
+        DDX_Text(pDX, 1281, (CString*)((nint)self + 260));
+        DDX_Text(pDX, 1282, (CString*)((nint)self + 264));
+        DDX_Text(pDX, 1283, (CString*)((nint)self + 268));
+        DDX_Check(pDX, 1516, (int*)((nint)self + 272));
+        // The filename checks on the text at offset 188 run only when the flag at offset 168 is 0;
+        // gdh uses the same flag to hand control 1354 to jyz with 0.
+        if (*(int*)((nint)self + 168) == 0) {
+            DDV_FilenameConv(pDX, (CString*)((nint)self + 188));
+            DDV_FilenameConv2(pDX, (CString*)((nint)self + 188));
+        }
+    }
+
+    internal static unsafe AFX_MSGMAP* gde(CAuto1BiGeneralPage* self) {
+        AFX_MSGMAP* messageMap = gdf();
+        return messageMap;
+    }
+
+    /// <summary>
+    /// Returns 1 so the dialog's default focus handling is kept.
+    /// </summary>
+    internal static unsafe int gdh(CAuto1BiGeneralPage* self) {
+        jxy((CDialog*)(self));
+        if (*(int*)((nint)self + 168) != 0) {
+            jyz(jzb((CWnd*)(self), 1354), 0);
+        }
+
+        int result = 1;
+        return result;
+    }
+
+    internal static unsafe CRuntimeClass* gdk() {
+        CRuntimeClass* runtimeClass = jzy();
+        return runtimeClass;
+    }
+
+    internal static unsafe void gdq(CAuto1BiTemplatePage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Text(pDX, 1378, (double*)((nint)self + 168));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 168), 0d, 1d);
+        DDX_Text(pDX, 1381, (int*)((nint)self + 176));
+        DDV_MinMaxInt(pDX, *(int*)((nint)self + 176), 1, 9999);
+        DDX_Check(pDX, 1134, (int*)((nint)self + 180));
+        DDX_Radio(pDX, 1132, (int*)((nint)self + 184));
+    }
+
+    internal static unsafe AFX_MSGMAP* gdr(CAuto1BiTemplatePage* self) {
+        AFX_MSGMAP* messageMap = gds();
+        return messageMap;
+    }
+
+    internal static unsafe CRuntimeClass* gdx() {
+        CRuntimeClass* runtimeClass = jzy();
+        return runtimeClass;
+    }
+
+    internal static unsafe void ged(CBatchPrintPage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Check(pDX, 1134, (int*)((nint)self + 168));
+        DDX_Check(pDX, 1139, (int*)((nint)self + 172));
+        DDX_Check(pDX, 1136, (int*)((nint)self + 176));
+        DDX_Check(pDX, 1137, (int*)((nint)self + 180));
+        DDX_Check(pDX, 1135, (int*)((nint)self + 184));
+        DDX_Radio(pDX, 1159, (int*)((nint)self + 188));
+        DDX_Check(pDX, 1200, (int*)((nint)self + 192));
+        DDX_Text(pDX, 1384, (int*)((nint)self + 196));
+        DDV_MinMaxInt(pDX, *(int*)((nint)self + 196), 1, 8);
+    }
+
+    internal static unsafe AFX_MSGMAP* gee(CBatchPrintPage* self) {
+        AFX_MSGMAP* messageMap = gef();
+        return messageMap;
+    }
+
+    internal static unsafe int geh(CTrcListElement* self) {
+        int value = *(int*)((nint)self + 12);
+        return value;
+    }
+
+    /// <summary>
+    /// The opposite test of gcu: true when kae reports any difference.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool geo(CString* str1, char* psz2) {
+        int isDifferent;
+        if (kae(str1, psz2) != 0) {
+            isDifferent = 1;
+        }
+        else {
+            isDifferent = 0;
+        }
+
+        bool result = isDifferent != 0;
+        return result;
+    }
+
+    internal static unsafe CTrcListElement** gep(ct* self, __POSITION** rPosition) {
+        CTrcListElement** element = (CTrcListElement**)(geq((CObList*)(self), rPosition));
+        return element;
+    }
+
+    /// <summary>
+    /// Returns the element at rPosition and advances rPosition to the next node, so after the last
+    /// element it becomes null.
+    /// </summary>
+    internal static unsafe CObject** geq(CObList* self, __POSITION** rPosition) {
+        CObList.CNode* node = (CObList.CNode*)(*(int*)(rPosition));
+        // A null position means iteration has already ended; it throws instead of reading through
+        // a null node.
+        if (node == null) {
+            AfxThrowInvalidArgException();
+        }
+
+        *(int*)(rPosition) = *(int*)(node);
+        // The node holds the next link first and the data at offset 8, so the returned pointer
+        // lets the caller change the stored element.
+        CObject** data = (CObject**)((nint)node + 8);
+        return data;
+    }
+
+    /// <summary>
+    /// Null when the list is empty.
+    /// </summary>
+    internal static unsafe __POSITION* ger(CObList* self) {
+        __POSITION* head = (__POSITION*)(*(int*)((nint)self + 4));
+        return head;
+    }
+
+    internal static unsafe int ges(CWnd* self, char* lpszText, char* lpszCaption, uint nType) {
+        int result = kbb(self, lpszText, lpszCaption, nType);
+        return result;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool gcu(CString* str1, char* psz2) {
+        int isEqual;
+        if (kae(str1, psz2) == 0) {
+            isEqual = 1;
+        }
+        else {
+            isEqual = 0;
+        }
+
+        bool result = isEqual != 0;
+        return result;
+    }
+
+    internal static unsafe int geu(CObList* self) {
+        int count = *(int*)((nint)self + 12);
+        return count;
+    }
+
+    internal static unsafe CString* gev(CDocument* self) {
+        CString* path = (CString*)((nint)self + 36);
+        return path;
+    }
+
+    internal static unsafe CRuntimeClass* gex() {
+        CRuntimeClass* runtimeClass = jzy();
+        return runtimeClass;
+    }
+
+    internal static unsafe void gfd(CBiDirPrintPage* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Check(pDX, 1135, (int*)((nint)self + 168));
+        DDX_Check(pDX, 1137, (int*)((nint)self + 172));
+        DDX_Check(pDX, 1388, (int*)((nint)self + 176));
+        DDX_Check(pDX, 1134, (int*)((nint)self + 180));
+        DDX_Check(pDX, 1139, (int*)((nint)self + 184));
+        DDX_Radio(pDX, 1132, (int*)((nint)self + 188));
+    }
+
+    internal static unsafe AFX_MSGMAP* gfe(CBiDirPrintPage* self) {
+        AFX_MSGMAP* messageMap = gff();
+        return messageMap;
+    }
+
+    /// <summary>
+    /// The text of control 1276 is exchanged twice: as a string always, and as an int only under
+    /// the test below.
+    /// </summary>
+    internal static unsafe void gfk(CBiDirPrintSpec* self, CDataExchange* pDX) {
+        fxn((CWnd*)self, pDX);
+        DDX_Text(pDX, 1269, (float*)((nint)self + 152));
+        DDV_MinMaxFloat(pDX, (float*)((nint)self + 152), 0.001f, 99f);
+        DDX_Text(pDX, 1354, (CString*)((nint)self + 156));
+        DDX_Text(pDX, 1282, (CString*)((nint)self + 160));
+        DDX_Text(pDX, 1283, (CString*)((nint)self + 164));
+        DDX_Text(pDX, 1280, (CString*)((nint)self + 168));
+        DDX_Text(pDX, 1281, (CString*)((nint)self + 172));
+        DDX_Text(pDX, 1276, (CString*)((nint)self + 176));
+        DDX_Radio(pDX, 1389, (int*)((nint)self + 180));
+        DDX_Text(pDX, 1295, (double*)((nint)self + 184));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 184), 0d, 5d);
+        DDX_Text(pDX, 1293, (double*)((nint)self + 192));
+        DDV_MinMaxDouble(pDX, (double*)((nint)self + 192), 0d, 5d);
+        // The filename check is skipped when the flag at offset 148 is nonzero, the same flag gfn
+        // uses for control 1354.
+        if (*(int*)((nint)self + 148) == 0) {
+            DDV_FilenameConv(pDX, (CString*)((nint)self + 156));
+        }
+
+        // The first int of a CDataExchange is its save flag, so the 1..9999 check runs only when
+        // saving and only when jxp reports false for the text. When jxp reports true the int at
+        // offset 200 is left as it was.
+        if (!jxp((CStringT*)((nint)self + 176)) && *(int*)(pDX) != 0) {
+            DDX_Text(pDX, 1276, (int*)((nint)self + 200));
+            DDV_MinMaxInt(pDX, *(int*)((nint)self + 200), 1, 9999);
+        }
+    }
+
+    internal static unsafe AFX_MSGMAP* gfl(CBiDirPrintSpec* self) {
+        AFX_MSGMAP* messageMap = gfm();
+        return messageMap;
+    }
+
+    internal static unsafe int gfn(CBiDirPrintSpec* self) {
+        jxy((CDialog*)(self));
+        if (*(int*)((nint)self + 148) != 0) {
+            jyz(jzb((CWnd*)(self), 1354), 0);
+        }
+
+        int result = 1;
+        return result;
+    }
+
+    /// <summary>
+    /// Returns 0 only when kbi gives the no-result value -1.23456e+31, otherwise 1.
+    /// </summary>
+    internal static unsafe int gfp(CTraceDoc* self, double* value) {
+        int isValid;
+        double measured = kbi((CT6*)((nint)self + 216));
+        if (measured == -1.23456e+31) {
+            isValid = 0;
+        }
+        else {
+            isValid = 1;
+        }
+
+        return isValid;
+    }
+
+    internal static unsafe double gfq(CTraceDoc* self) {
+        double result = kbh((CT6*)((nint)self + 216));
+        return result;
+    }
+
+    internal static unsafe double gfs(CTraceDoc* self, double dAPosition, double dBPosition, int bManual, int* nReflFlags) {
+        double result = kbg((CT6*)((nint)self + 216), dAPosition, dBPosition, bManual, nReflFlags);
+        return result;
+    }
+
+    /// <summary>
+    /// Turns the position and the two outputs from kbe into distances from the other end of the
+    /// trace by subtracting each from the length kbf reports. Example: length 20 and position 5
+    /// give 15.
+    /// </summary>
+    internal static unsafe double gft(CTraceDoc* self, double first, double second, double third, double* firstResult, double* secondResult) {
+        double position;
+        double length = kbf((CT6*)((nint)self + 216));
+        position = kbe((CT6*)((nint)self + 216), first, second, third, firstResult, secondResult);
+        // -1.23456e+31 is the no-result value; then the return value and both outputs are set to
+        // 0, not to the length.
+        if (position == -1.23456e+31) {
+            position = 0d;
+            *(double*)(firstResult) = 0d;
+            *(double*)(secondResult) = 0d;
+        }
+        else {
+            position = length - position;
+            *(double*)(firstResult) = length - *(double*)(firstResult);
+            *(double*)(secondResult) = length - *(double*)(secondResult);
+        }
+
+        double result = position;
+        return result;
+    }
+
+    /// <summary>
+    /// Returns -1 when kbc finds nothing; otherwise the index divided by the int at offset 2768.
+    /// </summary>
+    internal static unsafe double gfx(CTraceDoc* self) {
+        ushort index;
+        double distance = -1d;
+        // abs drops the sign of the value at offset 2840, so a negative setting searches the same
+        // as a positive one.
+        index = kbc((CT6*)((nint)self + 216), abs(*(int*)((nint)self + 2840)), *(int*)((nint)self + 2836), 0.01);
+        if (index != 65535) {
+            // Example: index 500 with 100 at offset 2768 gives 5.0.
+            distance = index / (double)(*(int*)((nint)self + 2768));
+        }
+
+        double result = distance;
+        return result;
+    }
+
+    internal static int abs(int _X) {
+        int result = labs(_X);
+        return result;
+    }
+
+    /// <summary>
+    /// 40 is the size of the bitmap info header. A bit count of 0 with no bits buffer and 0 scan
+    /// lines makes GetDIBits fill in only the header of bm.
+    /// </summary>
+    internal static unsafe void InitBitmapHeader(CBitmap* bm, tagBITMAPINFO* bmi, CDC* dc) {
+        *(int*)(bmi) = 40;
+        *(short*)((nint)bmi + 14) = 0;
+        GetDIBits(ggm(dc), ggn(bm), 0u, 0u, 0, bmi, 0u);
+    }
+
+    /// <summary>
+    /// The value is passed both by address, for storing on save, and by current value, for display
+    /// with nPrecision digits.
+    /// </summary>
+    internal static unsafe void DDX_Double(CDataExchange* pDX, int nIDC, double* value, int nPrecision) {
+        TextFloatFormat(pDX, nIDC, (void*)(value), (double)(*(double*)(value)), nPrecision);
+    }
+
+    /// <summary>
+    /// Returns the bit length of no_pts, the smallest b with 2^b greater than no_pts: 5 gives 3, 8
+    /// gives 4, 0 gives 0. The post-increment also runs on the failing test, so the loop leaves
+    /// bits one past the answer and the decrement takes it back.
+    /// </summary>
+    internal static ushort log2_ceil(ushort no_pts) {
+        ushort bits = 0;
+        do {
+        }
+        while (1 << bits++ <= no_pts);
+        --bits;
+        ushort result = bits;
+        return result;
+    }
+
+    /// <summary>
+    /// Shifts a time by the C runtime timezone value minus 28800 seconds (eight hours), then clamps
+    /// so the result is always at least 1.
+    /// </summary>
+    internal static unsafe int UTCAdjustAdd(int UTCtime) {
+        // Example: with a timezone value of 0, a time of 100000 becomes 71200.
+        UTCtime = UTCtime + (*__timezone() - 28800);
+        // Zero and negative results are replaced by 1, so callers never get a non-positive time.
+        if (UTCtime <= 0) {
+            UTCtime = 1;
+        }
+
+        int result = UTCtime;
+        return result;
+    }
+}
