@@ -1,4 +1,4 @@
-public class CPoint
+public struct CPoint
 {
     public int x;
     public int y;

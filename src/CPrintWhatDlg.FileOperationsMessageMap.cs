@@ -1,4 +1,4 @@
-public partial class CPrintWhatDlg
+public partial struct CPrintWhatDlg
 {
     public void SetTopMarginOffset(int nTopMarginOffset)
     {

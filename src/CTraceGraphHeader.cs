@@ -7,10 +7,12 @@ public partial class CTraceGraphHeader : CDialogBar
 
     public void OnNextevent()
     {
+        m_pGraph.NextEvent(-1);
     }
 
     public void OnPrevevent()
     {
+        m_pGraph.PreviousEvent(-1);
     }
 
     public void SetDate(string date)

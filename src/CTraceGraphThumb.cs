@@ -22,10 +22,22 @@ public partial class CTraceGraphThumb : CTraceGraphBase
 
     public void OnLButtonDown(uint nFlags, CPoint point)
     {
+        m_bFixed = 1;
+        m_ptDrag = point;
+        Module1.SetCapture(this);
     }
 
     public void OnMouseMove(uint nFlags, CPoint point)
     {
+        if (m_bFixed != 0)
+        {
+            m_rectView.left += point.x - m_ptDrag.x;
+            m_rectView.right += point.x - m_ptDrag.x;
+            m_rectView.top += point.y - m_ptDrag.y;
+            m_rectView.bottom += point.y - m_ptDrag.y;
+            m_ptDrag = point;
+            Invalidate();
+        }
     }
 
     public void OnLButtonUp(uint nFlags, CPoint point)

@@ -45,11 +45,14 @@ public partial class CTraceListDoc : CDocument
 
     public void InitializeDocu()
     {
-        CreateEvent(0, 12, 0);
+        CreateEvent(null, 12);
     }
 
     public void AddTraceToDoc(CTrcListElement pEvent)
     {
+        m_traceList.AddTail(pEvent);
+        m_trace = pEvent;
+        m_bHasTrace = 1;
     }
 
     public void SaveEventTrace()
@@ -64,6 +67,13 @@ public partial class CTraceListDoc : CDocument
 
     public void DeleteTraceFromDoc()
     {
+        if (m_trace == null)
+        {
+            return;
+        }
+        m_traceList.RemoveAt(m_traceList.Find(m_trace));
+        m_trace = m_traceList[m_traceList.Count - 1];
+        m_bHasTrace = m_trace != null ? 1 : 0;
     }
 
     public CTrcListElement CreateEvent(
@@ -71,6 +81,7 @@ public partial class CTraceListDoc : CDocument
         ushort nType)
     {
         CTrcListElement trcEvent = null;
+        trcEvent = new CTrcListElement(strName, nType);
 
         return trcEvent;
     }

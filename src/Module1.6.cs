@@ -618,7 +618,7 @@ internal unsafe partial class Module1
             // Hide the old page before showing the new one so two pages are never visible at once.
             kcc(*(int*)((nint)view + 304), 268435456u, 134217728u, 0u);
             jtr(view, page, pageNew);
-            gln(*(int*)((nint)view + 304), 1);
+            gln((CWnd*)*(int*)((nint)view + 304), 1);
         }
     }
 
@@ -637,7 +637,7 @@ internal unsafe partial class Module1
         // not jump into the page.
         if (focus == null || *(int*)((nint)focus + 32) != *(int*)((nint)tabCtrl + 32))
         {
-            focus = gli(*(int*)((nint)view + 304), 0, 0);
+            focus = gli((CWnd*)*(int*)((nint)view + 304), (CWnd*)0, 0);
             // Focus moves to the page's first control only when it exists and has the tab-stop
             // style (65536); otherwise the tab control gets focus.
             if (*(int*)((nint)focus + 32) != 0 && (kil(focus) & 65536u) != 0u)
@@ -654,7 +654,7 @@ internal unsafe partial class Module1
 
     internal static void jts(CTraceView* view, int bAttach)
     {
-        fyn(*(int*)((nint)view + 196), bAttach);
+        fyn((CAnalysisPage*)*(int*)((nint)view + 196), bAttach);
     }
 
 
@@ -736,7 +736,7 @@ internal unsafe partial class Module1
         }
         // The message is consumed only when focus would wrap past the first tab stop of the page;
         // inside the page the dialog navigates normally.
-        if (*(int*)((nint)gli((CWnd*)pPage, 0, 0) + 32) != *(int*)((nint)target + 32))
+        if (*(int*)((nint)gli((CWnd*)pPage, (CWnd*)0, 0) + 32) != *(int*)((nint)target + 32))
         {
             return 0;
         }
@@ -1272,7 +1272,7 @@ internal unsafe partial class Module1
     {
         // The handle wraps null; it reserves a slot that is filled in later.
         IntPtr gcHandle = (IntPtr)GCHandle.Alloc((object)null);
-        *(int*)handle = (int)gcHandle.ToPointer();
+        *(nint*)handle = (nint)gcHandle.ToPointer();
         return handle;
     }
 }

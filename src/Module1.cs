@@ -138,7 +138,7 @@ internal partial class Module1 {
     /// only during this call.
     /// </summary>
     internal static unsafe void fys(CAnalysisPage* self, int nEvent) {
-        CTraceDoc* document = (CTraceDoc*)(gai(*(int*)((nint)self + 164)));
+        CTraceDoc* document = (CTraceDoc*)(gai((CView*)*(int*)((nint)self + 164)));
         *(int*)((nint)self + 156) = nEvent;
         fxv(self, 3);
         *(int*)((nint)self + 156) = 0;
@@ -309,7 +309,7 @@ internal partial class Module1 {
     /// metrics come from the attribute context.
     /// </summary>
     internal static unsafe int fzs(CDC* self, tagTEXTMETRICW* lpMetrics) {
-        int result = GetTextMetrics(*(int*)((nint)self + 8), lpMetrics);
+        int result = GetTextMetrics((HDC__*)*(int*)((nint)self + 8), lpMetrics);
         return result;
     }
 

@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// The template page of the bidirectional auto dialog: the values 168…184 that gdq exchanges.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 188)]
+public unsafe struct CAuto1BiTemplatePage
+{
+}

@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// The property page's native image as Module1.3 reads it: the MFC page, then its own members from +148.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 156)]
+public unsafe struct CPreferenceLanguage
+{
+    [FieldOffset(148)]
+    public int m_nPMLanguageIndex;
+
+    [FieldOffset(152)]
+    public int m_nPrintLanguageIndex;
+}

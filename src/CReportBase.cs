@@ -1,0 +1,36 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// The reports' common native image. The pointer slots (selected traces, export file, power
+/// meter document) are declared with the types that Module1.3 assigns, so they take 8 bytes;
+/// m_ExportFile is the gcroot slot (8 bytes, wide enough for a GCHandle); m_PageIndexList is
+/// the CPtrList of SReportPageStart records. m_nPrintedPage is the page the base print step
+/// (hvh) last printed.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 80)]
+public unsafe struct CReportBase
+{
+    [FieldOffset(4)]
+    public int m_nPageCount;
+
+    [FieldOffset(8)]
+    public int m_nCurrentLeftMarginPct;
+
+    [FieldOffset(12)]
+    public int m_bTestOnly;
+
+    [FieldOffset(16)]
+    public int m_nPrintedPage;
+
+    [FieldOffset(24)]
+    public cr* m_pSelectedTraces;
+
+    [FieldOffset(32)]
+    public _iobuf* m_pExportFile;
+
+    [FieldOffset(40)]
+    public ij m_ExportFile;
+
+    [FieldOffset(48)]
+    public ii m_PageIndexList;
+}

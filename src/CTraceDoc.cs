@@ -1,0 +1,20 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// The trace document's native image as the pointer routines read it: CDocument's path slot at
+/// +36, the trace (CT6) at +216, display flags at +2236, display option at +2520, the ints at
+/// +2768, +2836 and +2840 that gfx reads, default and current save format at +2896 and +2900,
+/// the stored range at +2912.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 2920)]
+public unsafe struct CTraceDoc
+{
+    [FieldOffset(216)]
+    public CT6 m_trace;
+
+    /// <summary>A zero-filled document image in the arena, as a document slot holds it.</summary>
+    public static CTraceDoc* Create()
+    {
+        return (CTraceDoc*)Module1.@new((uint)sizeof(CTraceDoc));
+    }
+}

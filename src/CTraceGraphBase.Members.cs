@@ -1,0 +1,55 @@
+public partial class CTraceGraphBase
+{
+    /// <summary>The frame of the visible range, in client pixels (the thumbnail draws it).</summary>
+    public tagRECT m_rectView;
+
+    /// <summary>The extents that the full client area stands for, in km and dB.</summary>
+    public double m_dBaseExtentX;
+    public double m_dBaseExtentY;
+
+    /// <summary>Set while the mouse holds the view frame.</summary>
+    public int m_bFixed;
+
+    /// <summary>The trace list whose position the window shows.</summary>
+    public CTrcElementList m_pTraceList;
+
+    protected override int ImageSize
+    {
+        get { return System.Math.Max(base.ImageSize, 200); }
+    }
+
+    /// <summary>The state that GetGraphState reads at +184.</summary>
+    public int m_nGraphState
+    {
+        get { return ImageInt(184); }
+        set { SetImageInt(184, value); }
+    }
+
+    /// <summary>The client width at +188, read by the pixel-to-km routines of Module1.4.</summary>
+    public int m_nClientWidth
+    {
+        get { return ImageInt(188); }
+        set { SetImageInt(188, value); }
+    }
+
+    public int m_nClientHeight
+    {
+        get { return ImageInt(192); }
+        set { SetImageInt(192, value); }
+    }
+
+    public new int OnCreate(CREATESTRUCT lpCreateStruct)
+    {
+        if (base.OnCreate(lpCreateStruct) == -1)
+        {
+            return -1;
+        }
+        return 0;
+    }
+
+    /// <summary>Takes the trace list whose position the window stands for.</summary>
+    public void SimulateScrollBarPos(CTrcElementList pList)
+    {
+        m_pTraceList = pList;
+    }
+}

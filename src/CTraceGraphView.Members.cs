@@ -1,0 +1,92 @@
+public partial class CTraceGraphView
+{
+    // The panes of the view: the header bar above, the graph, its thumbnail and the footer bar.
+    public CTraceGraph m_pGraph;
+    public CTraceGraphHeader m_pHeader;
+    public CTraceGraphFooter m_pFooter;
+    public CTraceGraphThumb m_pThumb;
+
+    /// <summary>The trace list that the view shows (SetEventList).</summary>
+    public CTrcElementList m_pEventList;
+
+    public int m_bShowHeader = 1;
+    public int m_bShowThumb = 1;
+
+    /// <summary>Sets and reports state: whether the graph's scale is shown (ToggleScale).</summary>
+    public int m_bShowScale = 1;
+
+    // Twelve cached trace bitmaps with their masks and sizes (ReleaseTraceBitmaps).
+    public readonly CBitmap[] m_apTraceBitmap = new CBitmap[12];
+    public readonly CBitmap[] m_apMaskBitmap = new CBitmap[12];
+    public readonly int[] m_anBitmapWidth = new int[12];
+    public readonly int[] m_anBitmapHeight = new int[12];
+
+    /// <summary>Creates the panes: the header and footer bars from their templates, the graph and the thumbnail.</summary>
+    public new int OnCreate(CREATESTRUCT lpCreateStruct)
+    {
+        if (base.OnCreate(lpCreateStruct) == -1)
+        {
+            return -1;
+        }
+        m_pHeader = new CTraceGraphHeader();
+        m_pFooter = new CTraceGraphFooter();
+        m_pGraph = new CTraceGraph();
+        m_pThumb = new CTraceGraphThumb();
+        BarTemplates.CreateBar(m_pHeader, this, BarTemplates.HeaderId, BarTemplates.Header);
+        BarTemplates.CreateBar(m_pFooter, this, BarTemplates.FooterId, BarTemplates.Footer);
+        BarTemplates.CreatePane(m_pGraph, this, BarTemplates.GraphId);
+        BarTemplates.CreatePane(m_pThumb, this, BarTemplates.ThumbId);
+        m_pHeader.m_pGraph = m_pGraph;
+        RecalcLayout();
+        return 0;
+    }
+
+    /// <summary>Shows or hides the header and the thumbnail as their flags say; the graph is redrawn.</summary>
+    public void RecalcLayout()
+    {
+        if (m_pGraph == null)
+        {
+            return;
+        }
+        m_pHeader.ShowWindow(m_bShowHeader != 0 ? SW_SHOW : SW_HIDE);
+        m_pThumb.ShowWindow(m_bShowThumb != 0 ? SW_SHOW : SW_HIDE);
+        m_pGraph.Invalidate();
+    }
+
+    public void ToggleScale()
+    {
+        m_bShowScale = m_bShowScale == 0 ? 1 : 0;
+        m_pGraph.Invalidate();
+    }
+
+    public void SetLsaMode(LsaPart part)
+    {
+        m_pGraph.SetLsaState((int)part);
+    }
+
+    public void OnUpdateLsaMode(LsaPart part, CCmdUI pCmdUI)
+    {
+        pCmdUI.SetRadio(m_pGraph.m_nLsaState == (int)part ? 1 : 0);
+    }
+
+    public void OnUpdateTraceNavigation(CCmdUI pCmdUI)
+    {
+        m_pGraph.OnUpdateTraceNavigation(pCmdUI);
+    }
+
+    public void OnUpdateGrid(CCmdUI pCmdUI)
+    {
+        pCmdUI.SetCheck(m_pGraph.m_bGrid != 0 ? 1 : 0);
+    }
+
+    public void OnUpdateEventMode(EventMode mode, CCmdUI pCmdUI)
+    {
+        pCmdUI.SetRadio(Module1.GetEventMode(m_pGraph) == mode ? 1 : 0);
+    }
+
+    /// <summary>Resetting the zoom has something to do only away from the full view.</summary>
+    public void OnUpdateResetZoom(CCmdUI pCmdUI)
+    {
+        pCmdUI.Enable(m_pGraph.IsFullView() == 0 ? 1 : 0);
+    }
+}

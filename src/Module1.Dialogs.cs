@@ -1,0 +1,212 @@
+using System;
+using System.Globalization;
+
+internal unsafe partial class Module1
+{
+    /// <summary>Set while the event window is in use; gkw clears it on hide unless bia is set.</summary>
+    internal static int bhx;
+
+    /// <summary>Keeps bhx set when the event window is hidden (gkw).</summary>
+    internal static int bia;
+
+    /// <summary>The consistency test flags that ConsistentInit stores.</summary>
+    internal static int arn;
+
+    /// <summary>The consistency length, vertical and horizontal shifts as fractions (ConsistentInit).</summary>
+    internal static double aqw;
+
+    internal static double aqx;
+
+    internal static double aqy;
+
+    /// <summary>The event end limits that GetMinMaxEVEnd reports.</summary>
+    internal static double dMinEVEnd;
+
+    internal static double dMaxEVEnd;
+
+    /// <summary>Set once the trace-list views' one-time setup has run (jrx).</summary>
+    internal static int fqo;
+
+    /// <summary>
+    /// The backscatter coefficient limits that ggy checks with. Their values are not in the first
+    /// commit: the whole double range until the host sets them.
+    /// </summary>
+    internal static double dMinBSCoef = double.MinValue;
+
+    internal static double dMaxBSCoef = double.MaxValue;
+
+    /// <summary>
+    /// Refreshes the page: the members go to the controls, and in mode 3 the event that fys holds
+    /// at offset 156 (0 for none) is selected in the list.
+    /// </summary>
+    internal static void fxv(CAnalysisPage* self, int nMode)
+    {
+        jzl((CWnd*)self, 0);
+        if (nMode == 3 && *(int*)((nint)self + 156) != 0)
+        {
+            fyy(self, *(int*)((nint)self + 156));
+        }
+    }
+
+    /// <summary>The view's refresh command: the page refresh in mode 3.</summary>
+    internal static void fxz(CAnalysisPage* self)
+    {
+        fxv(self, 3);
+    }
+
+    /// <summary>
+    /// The list's double-click (fyw) and the view's command. What the action does to the events is
+    /// not in the first commit: it changes no state.
+    /// </summary>
+    internal static void fyc(CAnalysisPage* self)
+    {
+    }
+
+    /// <summary>The Insert action (key 45, the view's command); changes no state, as fyc.</summary>
+    internal static void fye(CAnalysisPage* self)
+    {
+    }
+
+    /// <summary>The Delete action (key 46, the view's command); changes no state, as fyc.</summary>
+    internal static void fyf(CAnalysisPage* self)
+    {
+    }
+
+    /// <summary>
+    /// A new selection in the event list. The selection is the list box's own state (fyq reads it);
+    /// nothing more is in the first commit.
+    /// </summary>
+    internal static void fyi(CAnalysisPage* self)
+    {
+    }
+
+    // Module1.6's view handlers pass the page as the int slot at view + 196.
+    internal static void fxz(int page)
+    {
+        fxz((CAnalysisPage*)page);
+    }
+
+    internal static void fyc(int page)
+    {
+        fyc((CAnalysisPage*)page);
+    }
+
+    internal static void fye(int page)
+    {
+        fye((CAnalysisPage*)page);
+    }
+
+    internal static void fyf(int page)
+    {
+        fyf((CAnalysisPage*)page);
+    }
+
+    /// <summary>Chooses exception set 0…3 on the page (gco…gcr) and keeps the choice.</summary>
+    internal static void gcs(CAuto1BiExceptPage* self, int nSet)
+    {
+        self->m_nExceptionSet = nSet;
+    }
+
+    /// <summary>Chooses exception set 0…3 in the dialog (glw…glz) and keeps the choice.</summary>
+    internal static void gma(CExceptionDlg* self, int nSet)
+    {
+        self->m_nExceptionSet = nSet;
+    }
+
+    /// <summary>
+    /// After a check box of the batch dialog changes (ghb…ghl): the controls' state is taken into
+    /// the members.
+    /// </summary>
+    internal static void gho(CDialogBatchTraceProc* self)
+    {
+        jzl((CWnd*)self, 1);
+    }
+
+    /// <summary>After the dialog starts (gid) or a choice changes (gih, gii), as gho.</summary>
+    internal static void gie(CDlgApplyFASTemplate* self)
+    {
+        jzl((CWnd*)self, 1);
+    }
+
+    /// <summary>After the event changes (gkp, gkr…gkt): the texts go to the controls.</summary>
+    internal static void gku(CEventWindow* self)
+    {
+        jzl((CWnd*)self, 0);
+    }
+
+    /// <summary>
+    /// An index of refraction is at least 1, that of a vacuum. The range check and its message are
+    /// DDV_MinMaxDouble's.
+    /// </summary>
+    internal static void DDV_IOR(CDataExchange* pDX, double value)
+    {
+        DDV_MinMaxDouble(pDX, &value, 1d, double.MaxValue);
+    }
+
+    internal static void DDV_BackScatterCoef(CDataExchange* pDX, double value, double dMin, double dMax)
+    {
+        DDV_MinMaxDouble(pDX, &value, dMin, dMax);
+    }
+
+    /// <summary>
+    /// When saving, a name holding a character that Windows does not allow in a file name (control
+    /// characters and \ / : * ? " &lt; &gt; |) shows MFC's invalid file name prompt (0xF100) and fails.
+    /// </summary>
+    internal static void DDV_FilenameConv(CDataExchange* pDX, CString* str)
+    {
+        if (*(int*)pDX == 0)
+        {
+            return;
+        }
+        foreach (char c in CString.Get(str))
+        {
+            if (c < 32 || "\\/:*?\"<>|".IndexOf(c) >= 0)
+            {
+                FailFilename(pDX);
+            }
+        }
+    }
+
+    /// <summary>
+    /// When saving, a name that Windows reserves (a device name such as CON or LPT1, with or
+    /// without an extension) or that ends in a space or a period fails as DDV_FilenameConv does.
+    /// </summary>
+    internal static void DDV_FilenameConv2(CDataExchange* pDX, CString* str)
+    {
+        if (*(int*)pDX == 0)
+        {
+            return;
+        }
+        string name = CString.Get(str);
+        string stem = name.Split('.')[0].TrimEnd(' ').ToUpperInvariant();
+        bool reserved = stem == "CON" || stem == "PRN" || stem == "AUX" || stem == "NUL"
+            || (stem.Length == 4 && (stem.StartsWith("COM") || stem.StartsWith("LPT")) && stem[3] >= '1' && stem[3] <= '9');
+        if (reserved || name.EndsWith(" ") || name.EndsWith("."))
+        {
+            FailFilename(pDX);
+        }
+    }
+
+    private static void FailFilename(CDataExchange* pDX)
+    {
+        AfxMessageBox(0xF100u, 0u, uint.MaxValue);
+        kbx(pDX);
+    }
+
+    /// <summary>
+    /// The float exchange of DDX_Double: saving parses the control's text into the double at pData
+    /// (DDX_Text's parse and failure); loading shows the value with nSizeGcvt significant digits,
+    /// as "%.*g" does.
+    /// </summary>
+    internal static void TextFloatFormat(CDataExchange* pDX, int nIDC, void* pData, double value, int nSizeGcvt)
+    {
+        if (*(int*)pDX != 0)
+        {
+            DDX_Text(pDX, nIDC, (double*)pData);
+            return;
+        }
+        CString text;
+        CString.Set(&text, value.ToString("G" + nSizeGcvt, CultureInfo.InvariantCulture));
+        DDX_Text(pDX, nIDC, &text);
+    }
+}

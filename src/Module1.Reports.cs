@@ -1,0 +1,94 @@
+/// <summary>
+/// The program's members that Module1.3's preference, power meter and report routines and
+/// Module1.6's view routines call.
+/// </summary>
+internal unsafe partial class Module1
+{
+    /// <summary>Non-zero when the document's values go back as stored (hlw skips substitution).</summary>
+    internal static int hlc(CPowerMeterDoc* self)
+    {
+        return self->m_bRawValues;
+    }
+
+    /// <summary>How many values an item of the document holds, 1 to 4.</summary>
+    internal static int hlq(CPowerMeterDoc* self)
+    {
+        return self->m_nValuesPerItem;
+    }
+
+    /// <summary>
+    /// Steps the view's current item: 1 to the next, 0 to the previous; it does not go below
+    /// the first item.
+    /// </summary>
+    internal static void hnn(CPowerMeterView* self, int bNext)
+    {
+        if (bNext != 0)
+        {
+            self->m_nCurrentItem++;
+        }
+        else if (self->m_nCurrentItem > 0)
+        {
+            self->m_nCurrentItem--;
+        }
+    }
+
+    /// <summary>Chooses the relative reflectance type (1 to 4).</summary>
+    internal static void hpm(CPreferenceDisplay* self, int nType)
+    {
+        self->m_RelReflType = (ReflType)nType;
+    }
+
+    /// <summary>Chooses the absolute reflectance type (0 to 5).</summary>
+    internal static void hpn(CPreferenceDisplay* self, int nType)
+    {
+        self->m_AbsReflType = (ReflType)nType;
+    }
+
+    /// <summary>Refreshes the page's controls from its members (UpdateData without saving).</summary>
+    internal static void hpo(CPreferenceDisplay* self)
+    {
+        jzl((CWnd*)self, 0);
+    }
+
+    /// <summary>
+    /// The reports' base destructor: frees the page start records that hvt allocated and empties
+    /// the page index.
+    /// </summary>
+    internal static void hah(CReportBase* self)
+    {
+        __POSITION* position = hwq((CPtrList*)&self->m_PageIndexList);
+        while (position != null)
+        {
+            delete((void*)*hwl(&self->m_PageIndexList, &position));
+        }
+        kif((CPtrList*)&self->m_PageIndexList);
+    }
+
+    /// <summary>The reports' base print step: records the page being printed.</summary>
+    internal static void hvh(CReportBase* self, CDC* pDC, CPrintInfo* pInfo)
+    {
+        self->m_nPrintedPage = (int)pInfo->m_nCurPage;
+    }
+
+    /// <summary>Marks the event display in use (1) or not (0).</summary>
+    internal static void ijb(CEventDisplay* self, int bInUse)
+    {
+        self->m_bInUse = bInUse;
+    }
+
+    /// <summary>
+    /// The list views' one-time setup. Its image lists would be built from the program's
+    /// bitmaps and icons, which are resources not in the first commit, so there is nothing to
+    /// build and the setup succeeds.
+    /// </summary>
+    internal static int jrn(CTraceListView* view)
+    {
+        return 1;
+    }
+
+    /// <summary>Releases one of the view's trace bitmaps.</summary>
+    internal static void DeleteTraceBitmap(CBitmap pBitmap)
+    {
+        pBitmap.DeleteObject();
+    }
+}

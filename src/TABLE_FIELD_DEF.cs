@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// One field of a report table; hvo reads its length.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 4)]
+public unsafe struct TABLE_FIELD_DEF
+{
+    [FieldOffset(0)]
+    public int nLen;
+}

@@ -1,0 +1,189 @@
+// Stand-in for the C++/CLI module support (vcclr, msclr): the e.* types of the module's start-up
+// and shut-down, the gcroot xc, the __native_* states and Module1's helpers jvt ... jwx.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.VisualC
+{
+    /// <summary>Only makes the namespace exist for `using Microsoft.VisualC;`.</summary>
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace e
+{
+    /// <summary>The module's load support object: its first member is the message gcroot.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct LanguageSupport
+    {
+        public xc m_message;
+    }
+
+    /// <summary>Runs the registered unload handlers, newest first, when the process exits.</summary>
+    public class ModuleUninitializer
+    {
+        public static readonly ModuleUninitializer _ModuleUninitializer = new ModuleUninitializer();
+
+        private readonly List<EventHandler> m_handlers = new List<EventHandler>();
+
+        private ModuleUninitializer()
+        {
+            AppDomain.CurrentDomain.ProcessExit += Uninitialize;
+        }
+
+        public void AddHandler(EventHandler handler)
+        {
+            lock (m_handlers)
+            {
+                m_handlers.Add(handler);
+            }
+        }
+
+        public void Uninitialize(object source, EventArgs arguments)
+        {
+            EventHandler[] handlers;
+            lock (m_handlers)
+            {
+                handlers = m_handlers.ToArray();
+            }
+            for (int i = handlers.Length - 1; i >= 0; i--)
+            {
+                handlers[i](source, arguments);
+            }
+        }
+    }
+
+    public class ModuleLoadException : Exception
+    {
+        public ModuleLoadException(string message)
+            : base(message)
+        {
+        }
+
+        public ModuleLoadException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+
+    /// <summary>A failure during the rollback of a failed load, kept with the first failure.</summary>
+    public class ModuleLoadExceptionHandlerException : ModuleLoadException
+    {
+        public ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException)
+            : base(message, innerException)
+        {
+            NestedException = nestedException;
+        }
+
+        public Exception NestedException { get; }
+    }
+
+    public class Progress
+    {
+        public enum State
+        {
+            NotStarted = 0
+        }
+    }
+}
+
+/// <summary>A gcroot: a slot holding a GCHandle (pointer-wide).</summary>
+[StructLayout(LayoutKind.Sequential)]
+public struct xc
+{
+    public nint m_handle;
+}
+
+internal enum __enative_startup_state
+{
+    __uninitialized,
+    __initializing,
+    __initialized
+}
+
+internal unsafe partial class Module1
+{
+    /// <summary>The native DllMain and vcclrit reasons; uint.MaxValue when none is recorded.</summary>
+    internal static uint __native_dllmain_reason = uint.MaxValue;
+    internal static uint __native_vcclrit_reason = uint.MaxValue;
+    internal static __enative_startup_state __native_startup_state;
+
+    /// <summary>fvx: default-domain start-up done; fvz: native start-up done; fwi: this module started the C runtime.</summary>
+    internal static bool fvx;
+    internal static bool fvy;
+    internal static bool fvz;
+    internal static bool fvk;
+    internal static bool fwi;
+
+    /// <summary>fvp: initialization begun; fvf: the unload handler has run; fwa: modules in use.</summary>
+    internal static int fvp;
+    internal static int fvf;
+    internal static int fwa;
+
+    internal static e.Progress.State fvi;
+    internal static e.Progress.State fvn;
+    internal static e.Progress.State fvs;
+    internal static e.Progress.State fvv;
+
+    /// <summary>The default-domain start-up path applies: the current domain is the default one.</summary>
+    internal static bool jvt()
+    {
+        return AppDomain.CurrentDomain.IsDefaultAppDomain();
+    }
+
+    /// <summary>The native start-up path applies: a native DllMain reason is recorded.</summary>
+    internal static bool jvu()
+    {
+        return jvh();
+    }
+
+    /// <summary>Initializes the default domain: marks that start-up path done.</summary>
+    internal static void jvx()
+    {
+        fvx = true;
+    }
+
+    /// <summary>The module's initialization: begun, the default domain, then the unload handler.</summary>
+    internal static void jwl(e.LanguageSupport* support)
+    {
+        fvp = 1;
+        jwg(support);
+        jwk(support);
+    }
+
+    /// <summary>The last module's teardown: the domain exit callback.</summary>
+    internal static void jwo()
+    {
+        jwn(null);
+    }
+
+    /// <summary>Frees the gcroot's handle.</summary>
+    internal static void jwv(xc* root)
+    {
+        if (root->m_handle != 0)
+        {
+            GCHandle.FromIntPtr(root->m_handle).Free();
+            root->m_handle = 0;
+        }
+    }
+
+    /// <summary>Puts the message in the gcroot (allocating its handle when jwu has not).</summary>
+    internal static void jww(xc* root, string message)
+    {
+        if (root->m_handle == 0)
+        {
+            root->m_handle = GCHandle.ToIntPtr(GCHandle.Alloc(message));
+            return;
+        }
+        GCHandle handle = GCHandle.FromIntPtr(root->m_handle);
+        handle.Target = message;
+    }
+
+    /// <summary>The gcroot's message, or null.</summary>
+    internal static string jwx(xc* root)
+    {
+        return root->m_handle == 0 ? null : (string)GCHandle.FromIntPtr(root->m_handle).Target;
+    }
+}

@@ -1,0 +1,745 @@
+// Stand-in for the MFC members that Module1 calls under short names: window, dialog, CString,
+// CObList/CPtrList, GDI wrapper, list view, document and frame members, runtime classes and
+// message maps, all acting on the native images at the offsets the routines read.
+using System;
+using System.Collections.Generic;
+
+internal unsafe partial class Module1
+{
+    /// <summary>A window's DoDataExchange as UpdateData runs it.</summary>
+    internal delegate void DataExchangeProc(CWnd* wnd, CDataExchange* pDX);
+
+    private static readonly Dictionary<nint, DataExchangeProc> s_dataExchange = new Dictionary<nint, DataExchangeProc>();
+    private static readonly Dictionary<nint, nint> s_activeViews = new Dictionary<nint, nint>();
+    private static readonly HashSet<nint> s_pagesActivated = new HashSet<nint>();
+    private static readonly Dictionary<string, nint> s_classImages = new Dictionary<string, nint>();
+    private static readonly Dictionary<long, nint> s_gdiWrappers = new Dictionary<long, nint>();
+    private static int* s_listItem;
+
+    /// <summary>The MFC base of each class whose runtime class or message map Module1 asks for.</summary>
+    private static readonly Dictionary<string, string> s_mfcBases = new Dictionary<string, string>
+    {
+        { "CCmdTarget", "CObject" }, { "CWnd", "CCmdTarget" }, { "CDocument", "CCmdTarget" },
+        { "CDialog", "CWnd" }, { "CPropertyPage", "CDialog" }, { "CPropertySheet", "CWnd" },
+        { "CView", "CWnd" }, { "CScrollView", "CView" }, { "CFormView", "CScrollView" },
+        { "CCtrlView", "CView" }, { "CListView", "CCtrlView" }, { "CFrameWnd", "CWnd" },
+        { "CMDIChildWnd", "CFrameWnd" }, { "CControlBar", "CWnd" }, { "CDialogBar", "CControlBar" },
+        { "CTraceGraphBase", "CWnd" },
+    };
+
+    /// <summary>Registers the DoDataExchange that jzl (UpdateData) runs for a routine's window image.</summary>
+    internal static void RegisterDataExchange(CWnd* wnd, DataExchangeProc proc)
+    {
+        s_dataExchange[(nint)wnd] = proc;
+    }
+
+    /// <summary>Records a frame image's active view, which kqw answers.</summary>
+    internal static void SetActiveView(CFrameWnd* frame, CView* view)
+    {
+        s_activeViews[(nint)frame] = (nint)view;
+    }
+
+    private static int Hwnd(void* wnd)
+    {
+        return wnd == null ? 0 : *(int*)((nint)wnd + 32);
+    }
+
+    // ---- CWnd ----
+
+    internal static CWnd* jzb(CWnd* wnd, int nID)
+    {
+        return kcl(Win32.FindChild(Hwnd(wnd), nID));
+    }
+
+    internal static int jyz(CWnd* wnd, int nCmdShow)
+    {
+        return ShowWindow(Hwnd(wnd), nCmdShow);
+    }
+
+    internal static CWnd* kcd(CWnd* wnd)
+    {
+        return kcl(SetFocus(Hwnd(wnd)));
+    }
+
+    internal static CWnd* gvz()
+    {
+        return kcl(GetFocus());
+    }
+
+    internal static CWnd* gxq(CWnd* wnd)
+    {
+        return kcl(GetParent(Hwnd(wnd)));
+    }
+
+    /// <summary>CWnd::FromHandle: the one CWnd image of the handle, null for no handle.</summary>
+    internal static CWnd* kcl(int hWnd)
+    {
+        return hWnd == 0 ? null : (CWnd*)CWnd.FromHandle(hWnd).m_pThis;
+    }
+
+    /// <summary>The style as the window table holds it, with the visible and disabled bits in step.</summary>
+    internal static uint kil(CWnd* wnd)
+    {
+        Win32Window w = Win32.Get(Hwnd(wnd));
+        if (w == null)
+        {
+            return 0u;
+        }
+        uint style = w.Visible ? w.Style | 0x10000000u : w.Style & ~0x10000000u;
+        return w.Enabled ? style & ~0x08000000u : style | 0x08000000u;
+    }
+
+    internal static int kcc(CWnd* wnd, uint dwRemove, uint dwAdd, uint nFlags)
+    {
+        Win32Window w = Win32.Get(Hwnd(wnd));
+        if (w == null)
+        {
+            return 0;
+        }
+        uint style = kil(wnd);
+        uint newStyle = (style & ~dwRemove) | dwAdd;
+        if (style == newStyle)
+        {
+            return 0;
+        }
+        w.Style = newStyle;
+        w.Visible = (newStyle & 0x10000000u) != 0;
+        w.Enabled = (newStyle & 0x08000000u) == 0;
+        return 1;
+    }
+
+    internal static void ivt(CWnd* wnd, tagRECT* lpRect)
+    {
+        ScreenToClient(Hwnd(wnd), (tagPOINT*)lpRect);
+        ScreenToClient(Hwnd(wnd), (tagPOINT*)lpRect + 1);
+    }
+
+    /// <summary>
+    /// UpdateData: a window object runs its own; a routine's window image runs the registered
+    /// DoDataExchange. A failed exchange answers 0.
+    /// </summary>
+    internal static int jzl(CWnd* wnd, int bSaveAndValidate)
+    {
+        CWnd obj = CObject.FromImage((nint)wnd) as CWnd;
+        if (obj != null)
+        {
+            return obj.UpdateData(bSaveAndValidate);
+        }
+        DataExchangeProc proc;
+        if (!s_dataExchange.TryGetValue((nint)wnd, out proc))
+        {
+            return 1;
+        }
+        var dx = new CDataExchange(CWnd.FromHandle(Hwnd(wnd)), bSaveAndValidate);
+        try
+        {
+            proc(wnd, (CDataExchange*)dx.m_pThis);
+        }
+        catch (CUserException)
+        {
+            return 0;
+        }
+        return 1;
+    }
+
+    internal static int kbb(CWnd* wnd, char* lpszText, char* lpszCaption, uint nType)
+    {
+        return MessageBoxW((HWND__*)Hwnd(wnd), lpszText, lpszCaption, nType);
+    }
+
+    internal static void kbx(CDataExchange* pDX)
+    {
+        ((CDataExchange)CObject.FromImage((nint)pDX)).Fail();
+    }
+
+    // ---- dialogs, pages, bars and default handlers ----
+
+    /// <summary>CDialog::OnInitDialog: the controls get the members' values.</summary>
+    internal static int jxy(CDialog* dlg)
+    {
+        jzl((CWnd*)dlg, 0);
+        return 1;
+    }
+
+    /// <summary>CDialog::OnOK: the members get the controls' values; the dialog ends (is hidden) only if that succeeds.</summary>
+    internal static void jxv(CDialog* dlg)
+    {
+        if (jzl((CWnd*)dlg, 1) != 0)
+        {
+            ShowWindow(Hwnd(dlg), 0);
+        }
+    }
+
+    /// <summary>The base destructor: the window goes with the object.</summary>
+    internal static void jyh(CDialog* dlg)
+    {
+        DestroyWindow(Hwnd(dlg));
+        *(int*)((nint)dlg + 32) = 0;
+    }
+
+    internal static void ktc(CCtrlView* view)
+    {
+        jyh((CDialog*)view);
+    }
+
+    internal static void jzv(CPropertyPage* page)
+    {
+    }
+
+    /// <summary>CPropertyPage::OnSetActive: the first activation leaves the controls; later ones reload them.</summary>
+    internal static int kkw(CPropertyPage* page)
+    {
+        if (!s_pagesActivated.Add((nint)page))
+        {
+            jzl((CWnd*)page, 0);
+        }
+        return 1;
+    }
+
+    internal static int jyy(CDialog* dlg, tagMSG* pMsg)
+    {
+        return 0;
+    }
+
+    internal static int kre(CWnd* wnd, tagMSG* pMsg)
+    {
+        return 0;
+    }
+
+    internal static int kik(CFormView* view, tagMSG* pMsg)
+    {
+        return 0;
+    }
+
+    internal static int kco(CControlBar* bar, tagMSG* pMsg)
+    {
+        return 0;
+    }
+
+    /// <summary>The bar's show step: the window is shown (without activation) or hidden.</summary>
+    internal static void kcn(CControlBar* bar, int bShow)
+    {
+        ShowWindow(Hwnd(bar), bShow != 0 ? 4 : 0);
+    }
+
+    /// <summary>WM_VKEYTOITEM's default: -1, the list box does its own action.</summary>
+    internal static int jyl(CWnd* wnd, uint nKey, CListBox* pListBox, uint nIndex)
+    {
+        return -1;
+    }
+
+    internal static void guj(CWnd* wnd, uint nFlags, CPoint point)
+    {
+    }
+
+    internal static void ivk(CWnd* wnd, uint nChar, uint nRepCnt, uint nFlags)
+    {
+    }
+
+    internal static int ket(CWnd* wnd)
+    {
+        return 0;
+    }
+
+    internal static int krt(CView* view, tagCREATESTRUCTW* lpCreateStruct)
+    {
+        return 0;
+    }
+
+    // ---- CString ----
+
+    internal static bool jxp(ATL.aq* str)
+    {
+        return ATL.aq.Get(str).Length == 0;
+    }
+
+    internal static void kby(ATL.ap* str)
+    {
+        ATL.aq.Set((ATL.aq*)str, "");
+    }
+
+    internal static char* jya(ATL.ap* str)
+    {
+        if (str->m_pszData == 0)
+        {
+            kby(str);
+        }
+        return (char*)str->m_pszData;
+    }
+
+    internal static char* jya(ATL.aq* str)
+    {
+        return jya((ATL.ap*)str);
+    }
+
+    internal static char* ktg(ATL.ap* str)
+    {
+        return jya(str);
+    }
+
+    internal static ATL.aq* jyc(ATL.aq* str, ATL.aq* source)
+    {
+        ATL.aq.Set(str, ATL.aq.Get(source));
+        return str;
+    }
+
+    /// <summary>LoadString: the program's string table is not present, so no string is found and the text stays.</summary>
+    internal static int jyd(ATL.aq* str, uint nID)
+    {
+        return 0;
+    }
+
+    internal static int kae(ATL.aq* str, char* psz)
+    {
+        return Math.Sign(string.CompareOrdinal(ATL.aq.Get(str), psz == null ? "" : new string(psz)));
+    }
+
+    // ---- CObList (node: next +0, previous +4, data +8) and CPtrList (node: previous +0, next +4, data +8);
+    //      both lists: head +4, tail +8, count +12 ----
+
+    private static __POSITION* ListAdd(void* list, void* data, bool atTail, int next, int prev)
+    {
+        byte* node = (byte*)@new(12u);
+        int* head = (int*)((byte*)list + 4);
+        int* tail = (int*)((byte*)list + 8);
+        *(int*)(node + 8) = (int)(nint)data;
+        if (atTail)
+        {
+            *(int*)(node + prev) = *tail;
+            if (*tail != 0)
+            {
+                *(int*)(*tail + next) = (int)(nint)node;
+            }
+            else
+            {
+                *head = (int)(nint)node;
+            }
+            *tail = (int)(nint)node;
+        }
+        else
+        {
+            *(int*)(node + next) = *head;
+            if (*head != 0)
+            {
+                *(int*)(*head + prev) = (int)(nint)node;
+            }
+            else
+            {
+                *tail = (int)(nint)node;
+            }
+            *head = (int)(nint)node;
+        }
+        (*(int*)((byte*)list + 12))++;
+        return (__POSITION*)node;
+    }
+
+    private static void ListRemove(void* list, void* position, int next, int prev)
+    {
+        if (position == null)
+        {
+            AfxThrowInvalidArgException();
+        }
+        int after = *(int*)((byte*)position + next);
+        int before = *(int*)((byte*)position + prev);
+        if (before != 0)
+        {
+            *(int*)(before + next) = after;
+        }
+        else
+        {
+            *(int*)((byte*)list + 4) = after;
+        }
+        if (after != 0)
+        {
+            *(int*)(after + prev) = before;
+        }
+        else
+        {
+            *(int*)((byte*)list + 8) = before;
+        }
+        (*(int*)((byte*)list + 12))--;
+        delete(position);
+    }
+
+    private static void ListRemoveAll(void* list, int next)
+    {
+        int node = *(int*)((byte*)list + 4);
+        while (node != 0)
+        {
+            int after = *(int*)(node + next);
+            delete((void*)node);
+            node = after;
+        }
+        *(int*)((byte*)list + 4) = 0;
+        *(int*)((byte*)list + 8) = 0;
+        *(int*)((byte*)list + 12) = 0;
+    }
+
+    internal static __POSITION* jyk(CObList* list, CObject* newElement)
+    {
+        return ListAdd(list, newElement, true, 0, 4);
+    }
+
+    internal static void jzf(CObList* list)
+    {
+        ListRemoveAll(list, 0);
+    }
+
+    internal static int hkd(CPtrList* list)
+    {
+        return *(int*)((nint)list + 12);
+    }
+
+    internal static int iib(CPtrList* list)
+    {
+        return hkd(list) == 0 ? 1 : 0;
+    }
+
+    internal static __POSITION* kkz(CPtrList* list, int nIndex)
+    {
+        if (nIndex < 0 || nIndex >= hkd(list))
+        {
+            return null;
+        }
+        int node = *(int*)((nint)list + 4);
+        while (nIndex-- > 0)
+        {
+            node = *(int*)(node + 4);
+        }
+        return (__POSITION*)node;
+    }
+
+    internal static __POSITION* kky(CPtrList* list, void* newElement)
+    {
+        return ListAdd(list, newElement, true, 4, 0);
+    }
+
+    internal static __POSITION* kts(CPtrList* list, void* newElement)
+    {
+        return ListAdd(list, newElement, false, 4, 0);
+    }
+
+    internal static void* kmr(CPtrList* list)
+    {
+        int head = *(int*)((nint)list + 4);
+        if (head == 0)
+        {
+            AfxThrowInvalidArgException();
+        }
+        void* data = (void*)*(int*)(head + 8);
+        ListRemove(list, (void*)head, 4, 0);
+        return data;
+    }
+
+    internal static void ktt(CPtrList* list, __POSITION* position)
+    {
+        ListRemove(list, position, 4, 0);
+    }
+
+    internal static void kif(CPtrList* list)
+    {
+        ListRemoveAll(list, 4);
+    }
+
+    internal static __POSITION* kmo(CPtrList* list, void* searchValue, __POSITION* startAfter)
+    {
+        int node = startAfter == null ? *(int*)((nint)list + 4) : *(int*)((nint)startAfter + 4);
+        while (node != 0 && *(int*)(node + 8) != (int)(nint)searchValue)
+        {
+            node = *(int*)(node + 4);
+        }
+        return (__POSITION*)node;
+    }
+
+    // ---- GDI wrappers: one image per handle (handle at +4; a CDC also at +8) ----
+
+    private static void* GdiWrapper(int kind, int handle, uint size)
+    {
+        if (handle == 0)
+        {
+            return null;
+        }
+        long key = ((long)kind << 32) | (uint)handle;
+        nint image;
+        if (!s_gdiWrappers.TryGetValue(key, out image))
+        {
+            image = (nint)@new(size);
+            *(int*)(image + 4) = handle;
+            if (kind == 1)
+            {
+                *(int*)(image + 8) = handle;
+            }
+            s_gdiWrappers[key] = image;
+        }
+        return (void*)image;
+    }
+
+    internal static CGdiObject* jyr(int hDC, void* hObject)
+    {
+        return (CGdiObject*)GdiWrapper(0, (int)SelectObject(hDC, (int)(nint)hObject), 8u);
+    }
+
+    internal static int jys(CDC* dc, int hDC)
+    {
+        *(int*)((nint)dc + 4) = hDC;
+        *(int*)((nint)dc + 8) = hDC;
+        return hDC != 0 ? 1 : 0;
+    }
+
+    internal static int jys(CDC* dc, HDC__* hDC)
+    {
+        return jys(dc, (int)(nint)hDC);
+    }
+
+    internal static CDC* jyw(int hDC)
+    {
+        return (CDC*)GdiWrapper(1, hDC, 16u);
+    }
+
+    internal static CDC* jyw(HDC__* hDC)
+    {
+        return jyw((int)(nint)hDC);
+    }
+
+    internal static int jza(CGdiObject* obj, void* hObject)
+    {
+        *(int*)((nint)obj + 4) = (int)(nint)hObject;
+        return hObject != null ? 1 : 0;
+    }
+
+    internal static CFont* grn(int hFont)
+    {
+        return (CFont*)GdiWrapper(0, hFont, 8u);
+    }
+
+    internal static CImageList* ksz(int hImageList)
+    {
+        return (CImageList*)GdiWrapper(2, hImageList, 8u);
+    }
+
+    // ---- list view and tab control ----
+
+    /// <summary>An LVITEMW block in the arena, so its address fits the message's int lParam.</summary>
+    private static int* ListItem(int mask, int nItem)
+    {
+        if (s_listItem == null)
+        {
+            s_listItem = (int*)@new(60u);
+        }
+        new Span<int>(s_listItem, 15).Clear();
+        s_listItem[0] = mask;
+        s_listItem[1] = nItem;
+        return s_listItem;
+    }
+
+    internal static CListCtrl* jje(CListView* view)
+    {
+        return (CListCtrl*)view;
+    }
+
+    internal static int jjd(CListCtrl* listCtrl)
+    {
+        return SendMessage(Hwnd(listCtrl), 4100u, 0u, 0);
+    }
+
+    internal static int ksl(CListCtrl* listCtrl, int nItem, uint nState, uint nMask)
+    {
+        int* item = ListItem(8, nItem);
+        item[3] = (int)nState;
+        item[4] = (int)nMask;
+        return SendMessage(Hwnd(listCtrl), 4139u, (uint)nItem, (int)(nint)item);
+    }
+
+    /// <summary>The element kept in the item's data (LVM_GETITEMW with LVIF_PARAM).</summary>
+    internal static CTrcListElement* kta(CListCtrl* listCtrl, int nItem)
+    {
+        int* item = ListItem(4, nItem);
+        SendMessage(Hwnd(listCtrl), 4171u, 0u, (int)(nint)item);
+        return (CTrcListElement*)item[8];
+    }
+
+    internal static int hbz(CTabCtrl* tabCtrl, int nItem)
+    {
+        return SendMessage(Hwnd(tabCtrl), 4876u, (uint)nItem, 0);
+    }
+
+    // ---- CDocument (an object runs its own; an image: title +32, path +36, views CPtrList +44,
+    //      modified +72), CFrameWnd, CView ----
+
+    private static CDocument DocumentObject(CDocument* doc)
+    {
+        return CObject.FromImage((nint)doc) as CDocument;
+    }
+
+    internal static int kdi(CDocument* doc)
+    {
+        CDocument obj = DocumentObject(doc);
+        return obj != null ? obj.IsModified() : *(int*)((nint)doc + 72);
+    }
+
+    internal static void kqf(CDocument* doc)
+    {
+        CDocument obj = DocumentObject(doc);
+        if (obj != null)
+        {
+            obj.UpdateAllViews(null);
+        }
+    }
+
+    internal static void kqc(CDocument* doc, char* lpszTitle)
+    {
+        CDocument obj = DocumentObject(doc);
+        if (obj != null)
+        {
+            obj.SetTitle(new string(lpszTitle));
+            return;
+        }
+        ATL.aq.Set((ATL.aq*)((nint)doc + 32), new string(lpszTitle));
+    }
+
+    /// <summary>An image document has nothing to serialize: saving only clears the modified flag.</summary>
+    internal static int khk(CDocument* doc)
+    {
+        CDocument obj = DocumentObject(doc);
+        if (obj != null)
+        {
+            return obj.DoFileSave();
+        }
+        *(int*)((nint)doc + 72) = 0;
+        return 1;
+    }
+
+    internal static void knt(CDocument* doc, char* lpszPathName, int bAddToMRU)
+    {
+        CDocument obj = DocumentObject(doc);
+        if (obj != null)
+        {
+            obj.SetPathName(new string(lpszPathName), bAddToMRU);
+            return;
+        }
+        ATL.aq.Set((ATL.aq*)((nint)doc + 36), new string(lpszPathName));
+    }
+
+    internal static void kqv(CDocument* doc, CView* view)
+    {
+        CDocument obj = DocumentObject(doc);
+        if (obj != null)
+        {
+            obj.RemoveView((CView)CObject.FromImage((nint)view));
+            return;
+        }
+        __POSITION* position = kmo((CPtrList*)((nint)doc + 44), view, null);
+        if (position != null)
+        {
+            ktt((CPtrList*)((nint)doc + 44), position);
+        }
+        *(int*)((nint)view + 116) = 0;
+    }
+
+    /// <summary>Closing the frame destroys its window.</summary>
+    internal static void keq(CFrameWnd* frame)
+    {
+        DestroyWindow(Hwnd(frame));
+        *(int*)((nint)frame + 32) = 0;
+    }
+
+    internal static CView* kqw(CFrameWnd* frame)
+    {
+        CFrameWnd obj = CObject.FromImage((nint)frame) as CFrameWnd;
+        if (obj != null)
+        {
+            CView view = obj.GetActiveView();
+            return view == null ? null : (CView*)view.m_pThis;
+        }
+        nint image;
+        s_activeViews.TryGetValue((nint)frame, out image);
+        return (CView*)image;
+    }
+
+    /// <summary>No print dialog is shown: preparing always succeeds.</summary>
+    internal static int kih(CView* view, CPrintInfo* pInfo)
+    {
+        return 1;
+    }
+
+    internal static void kij(CView* view)
+    {
+    }
+
+    // ---- runtime classes (name +0, base +16) and message maps (base +0, name +8) ----
+
+    private static nint ClassImage(string kind, string name, string baseName)
+    {
+        nint image;
+        if (s_classImages.TryGetValue(kind + name, out image))
+        {
+            return image;
+        }
+        image = (nint)@new(24u);
+        s_classImages[kind + name] = image;
+        ATL.aq.Set((ATL.aq*)(image + (kind == "R" ? 0 : 8)), name);
+        string baseOfBase;
+        if (baseName == null && s_mfcBases.TryGetValue(name, out baseOfBase))
+        {
+            baseName = baseOfBase;
+        }
+        if (baseName != null && !(kind == "M" && baseName == "CObject"))
+        {
+            *(int*)(image + (kind == "R" ? 16 : 0)) = (int)ClassImage(kind, baseName, null);
+        }
+        return image;
+    }
+
+    private static CRuntimeClass* RuntimeClassOf(string name)
+    {
+        return (CRuntimeClass*)ClassImage("R", name, null);
+    }
+
+    private static AFX_MSGMAP* MessageMap(string name, string baseName)
+    {
+        return (AFX_MSGMAP*)ClassImage("M", name, baseName);
+    }
+
+    internal static CRuntimeClass* jzy() { return RuntimeClassOf("CPropertyPage"); }
+    internal static CRuntimeClass* kad() { return RuntimeClassOf("CPropertySheet"); }
+    internal static CRuntimeClass* kdl() { return RuntimeClassOf("CDocument"); }
+    internal static CRuntimeClass* kdp() { return RuntimeClassOf("CMDIChildWnd"); }
+    internal static CRuntimeClass* kir() { return RuntimeClassOf("CFormView"); }
+    internal static CRuntimeClass* ktd() { return RuntimeClassOf("CListView"); }
+
+    internal static AFX_MSGMAP* fxd() { return MessageMap("CAboutDlg", "CDialog"); }
+    internal static AFX_MSGMAP* fxu() { return MessageMap("CAnalysisPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gbc() { return MessageMap("CAnalysisProgress", "CDialog"); }
+    internal static AFX_MSGMAP* gbo() { return MessageMap("CAuto1BiAdvancedPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gca() { return MessageMap("CAuto1BiDirDialog", "CPropertySheet"); }
+    internal static AFX_MSGMAP* gcl() { return MessageMap("CAuto1BiExceptPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gdf() { return MessageMap("CAuto1BiGeneralPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gds() { return MessageMap("CAuto1BiTemplatePage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gef() { return MessageMap("CBatchPrintPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gff() { return MessageMap("CBiDirPrintPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* gfm() { return MessageMap("CBiDirPrintSpec", "CDialog"); }
+    internal static AFX_MSGMAP* gha() { return MessageMap("CDialogBatchTraceProc", "CDialog"); }
+    internal static AFX_MSGMAP* gic() { return MessageMap("CDlgApplyFASTemplate", "CDialog"); }
+    internal static AFX_MSGMAP* gix() { return MessageMap("CDlgGenProgress", "CDialog"); }
+    internal static AFX_MSGMAP* gjd() { return MessageMap("CDlgUpgrade", "CDialog"); }
+    internal static AFX_MSGMAP* gjt() { return MessageMap("CEditEvent", "CDialog"); }
+    internal static AFX_MSGMAP* gkm() { return MessageMap("CEventWindow", "CDialogBar"); }
+    internal static AFX_MSGMAP* glu() { return MessageMap("CExceptionDlg", "CDialog"); }
+    internal static AFX_MSGMAP* hmj() { return MessageMap("CPowerMeterFrame", "CMDIChildWnd"); }
+    internal static AFX_MSGMAP* hmz() { return MessageMap("CPowerMeterView", "CFormView"); }
+    internal static AFX_MSGMAP* hou() { return MessageMap("CPreferenceDisplay", "CPropertyPage"); }
+    internal static AFX_MSGMAP* hqb() { return MessageMap("CPreferenceLanguage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* hqs() { return MessageMap("CPreferenceP6PMT", "CPropertyPage"); }
+    internal static AFX_MSGMAP* hrc() { return MessageMap("CPreferencesAnalysis", "CPropertyPage"); }
+    internal static AFX_MSGMAP* hst() { return MessageMap("CPreferencesDialog", "CPropertySheet"); }
+    internal static AFX_MSGMAP* hti() { return MessageMap("CPreferencesTimeDate", "CPropertyPage"); }
+    internal static AFX_MSGMAP* htu() { return MessageMap("CPreferencesUnits", "CPropertyPage"); }
+    internal static AFX_MSGMAP* huf() { return MessageMap("CPrintViewPage", "CPropertyPage"); }
+    internal static AFX_MSGMAP* huq() { return MessageMap("CPrintWhatDlg", "CDialog"); }
+    internal static AFX_MSGMAP* huy() { return MessageMap("CPurchaseDlg", "CDialog"); }
+    internal static AFX_MSGMAP* ikf() { return MessageMap("CTraceDoc", "CDocument"); }
+    internal static AFX_MSGMAP* iqn() { return MessageMap("CTraceFrame", "CMDIChildWnd"); }
+    internal static AFX_MSGMAP* iqz() { return MessageMap("CTraceGraph", "CTraceGraphBase"); }
+    internal static AFX_MSGMAP* jrd() { return MessageMap("CTraceListView", "CListView"); }
+    internal static AFX_MSGMAP* jth() { return MessageMap("CTraceView", "CFormView"); }
+}

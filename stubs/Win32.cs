@@ -1,0 +1,622 @@
+// Stand-in for user32 and kernel32 as the program calls them: messages answered from the window
+// table, focus, capture, coordinates, the message queue, key states, message boxes, and module and
+// resource loading (which finds no resource). Types in their 32-bit Win32 layouts.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagRECT
+{
+    public int left;
+    public int top;
+    public int right;
+    public int bottom;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagPOINT
+{
+    public int x;
+    public int y;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagMSG
+{
+    public int hwnd;
+    public uint message;
+    public uint wParam;
+    public int lParam;
+    public uint time;
+    public tagPOINT pt;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagSCROLLINFO
+{
+    public uint cbSize;
+    public uint fMask;
+    public int nMin;
+    public int nMax;
+    public uint nPage;
+    public int nPos;
+    public int nTrackPos;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagNMHDR
+{
+    public int hwndFrom;
+    public uint idFrom;
+    public uint code;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagMEASUREITEMSTRUCT
+{
+    public uint CtlType;
+    public uint CtlID;
+    public uint itemID;
+    public uint itemWidth;
+    public uint itemHeight;
+    public uint itemData;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct tagCREATESTRUCTW
+{
+    public int lpCreateParams;
+    public int hInstance;
+    public int hMenu;
+    public int hwndParent;
+    public int cy;
+    public int cx;
+    public int y;
+    public int x;
+    public int style;
+    public int lpszName;
+    public int lpszClass;
+    public uint dwExStyle;
+}
+
+/// <summary>LVITEMW up to iIndent; pszText is a 4-byte slot holding the text's arena address.</summary>
+[StructLayout(LayoutKind.Sequential)]
+public struct tagLVITEMW
+{
+    public uint mask;
+    public int iItem;
+    public int iSubItem;
+    public uint state;
+    public uint stateMask;
+    public int pszText;
+    public int cchTextMax;
+    public int iImage;
+    public int lParam;
+    public int iIndent;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public unsafe struct _GUID
+{
+    public uint Data1;
+    public ushort Data2;
+    public ushort Data3;
+    public fixed byte Data4[8];
+}
+
+public struct HWND__
+{
+    public int unused;
+}
+
+public struct HINSTANCE__
+{
+    public int unused;
+}
+
+public struct HICON__
+{
+    public int unused;
+}
+
+public struct _IMAGELIST
+{
+    public int unused;
+}
+
+public static unsafe partial class Win32
+{
+    private static int s_focus;
+    private static int s_capture;
+    private static readonly Dictionary<int, short> s_keyStates = new Dictionary<int, short>();
+
+    /// <summary>Posted messages, oldest first.</summary>
+    public static readonly List<tagMSG> Queue = new List<tagMSG>();
+
+    /// <summary>Every message box shown: text, caption and type.</summary>
+    public static readonly List<(string Text, string Caption, uint Type)> MessageBoxes = new List<(string, string, uint)>();
+
+    /// <summary>Answers for the next message boxes, in order; when empty, MessageBoxAnswer.</summary>
+    public static readonly Queue<int> MessageBoxAnswers = new Queue<int>();
+    public static int MessageBoxAnswer = IDOK;
+
+    public static string LastMessageBoxText
+    {
+        get { return MessageBoxes.Count == 0 ? null : MessageBoxes[MessageBoxes.Count - 1].Text; }
+    }
+
+    /// <summary>Sets what GetKeyState reports for a key: 0x8000 down, 1 toggled, 0 up.</summary>
+    public static void SetKeyState(int vk, int state)
+    {
+        s_keyStates[vk] = (short)state;
+    }
+
+    public static short GetKeyState(int vk)
+    {
+        short state;
+        s_keyStates.TryGetValue(vk, out state);
+        return state;
+    }
+
+    /// <summary>Records the message box and answers what the host set (IDOK unless set).</summary>
+    public static int MessageBox(int hWnd, string text, string caption, uint type)
+    {
+        MessageBoxes.Add((text ?? "", caption ?? "", type));
+        return MessageBoxAnswers.Count > 0 ? MessageBoxAnswers.Dequeue() : MessageBoxAnswer;
+    }
+
+    public static int Focus
+    {
+        get { return s_focus; }
+    }
+
+    public static int Capture
+    {
+        get { return s_capture; }
+    }
+
+    public static int SetFocus(int hWnd)
+    {
+        int previous = s_focus;
+        s_focus = hWnd;
+        return previous;
+    }
+
+    public static int SetCapture(int hWnd)
+    {
+        int previous = s_capture;
+        s_capture = hWnd;
+        return previous;
+    }
+
+    public static int ShowWindow(int hWnd, int nCmdShow)
+    {
+        Win32Window w = Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        int wasVisible = w.Visible ? 1 : 0;
+        w.Visible = nCmdShow != SW_HIDE;
+        w.Style = w.Visible ? w.Style | WS_VISIBLE : w.Style & ~(uint)WS_VISIBLE;
+        if (nCmdShow == SW_SHOWMAXIMIZED)
+        {
+            w.Style = (w.Style | WS_MAXIMIZE) & ~(uint)WS_MINIMIZE;
+        }
+        else if (nCmdShow == SW_SHOWMINIMIZED || nCmdShow == SW_MINIMIZE)
+        {
+            w.Style = (w.Style | WS_MINIMIZE) & ~(uint)WS_MAXIMIZE;
+        }
+        else if (nCmdShow == SW_SHOWNORMAL || nCmdShow == SW_RESTORE)
+        {
+            w.Style &= ~(uint)(WS_MAXIMIZE | WS_MINIMIZE);
+        }
+        return wasVisible;
+    }
+
+    public static int EnableWindow(int hWnd, int bEnable)
+    {
+        Win32Window w = Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        int wasDisabled = w.Enabled ? 0 : 1;
+        w.Enabled = bEnable != 0;
+        w.Style = w.Enabled ? w.Style & ~(uint)WS_DISABLED : w.Style | WS_DISABLED;
+        return wasDisabled;
+    }
+
+    /// <summary>Destroys the window and its children.</summary>
+    public static int DestroyWindow(int hWnd)
+    {
+        if (Get(hWnd) == null)
+        {
+            return 0;
+        }
+        foreach (Win32Window child in Children(hWnd))
+        {
+            DestroyWindow(child.hWnd);
+        }
+        Destroy(hWnd);
+        s_focus = s_focus == hWnd ? 0 : s_focus;
+        s_capture = s_capture == hWnd ? 0 : s_capture;
+        return 1;
+    }
+
+    /// <summary>The screen position of the window's origin: Rect is kept in the parent's client coordinates.</summary>
+    public static tagPOINT Origin(int hWnd)
+    {
+        var origin = new tagPOINT();
+        for (Win32Window w = Get(hWnd); w != null; w = Get(w.Parent))
+        {
+            origin.x += w.Rect.left;
+            origin.y += w.Rect.top;
+        }
+        return origin;
+    }
+
+    public static int MapWindowPoints(int hWndFrom, int hWndTo, tagPOINT* lpPoints, uint cPoints)
+    {
+        tagPOINT from = Origin(hWndFrom);
+        tagPOINT to = Origin(hWndTo);
+        int dx = from.x - to.x;
+        int dy = from.y - to.y;
+        for (uint i = 0; i < cPoints; i++)
+        {
+            lpPoints[i].x += dx;
+            lpPoints[i].y += dy;
+        }
+        return (dx & 0xFFFF) | (dy << 16);
+    }
+
+    /// <summary>
+    /// The next (or previous) enabled, visible tab-stop child of the dialog after hCtl, wrapping
+    /// around; with no hCtl the first (or last) one.
+    /// </summary>
+    public static int GetNextDlgTabItem(int hDlg, int hCtl, int bPrevious)
+    {
+        List<Win32Window> children = Children(hDlg);
+        Predicate<Win32Window> isStop = w => (w.Style & WS_TABSTOP) != 0 && w.Visible && w.Enabled && (w.Style & WS_DISABLED) == 0;
+        List<Win32Window> stops = children.FindAll(isStop);
+        if (stops.Count == 0)
+        {
+            return 0;
+        }
+        int start = children.FindIndex(w => w.hWnd == hCtl);
+        if (start < 0)
+        {
+            return bPrevious != 0 ? stops[stops.Count - 1].hWnd : stops[0].hWnd;
+        }
+        int n = children.Count;
+        for (int k = 1; k <= n; k++)
+        {
+            Win32Window w = children[((start + (bPrevious != 0 ? -k : k)) % n + n) % n];
+            if (isStop(w))
+            {
+                return w.hWnd;
+            }
+        }
+        return 0;
+    }
+
+    public static int PostMessage(int hWnd, uint msg, uint wParam, int lParam)
+    {
+        Queue.Add(new tagMSG { hwnd = hWnd, message = msg, wParam = wParam, lParam = lParam });
+        return 1;
+    }
+
+    /// <summary>
+    /// Takes the oldest posted message that matches the window and range. An empty queue answers as
+    /// WM_QUIT does (0), since nothing else can post while the caller waits.
+    /// </summary>
+    public static int GetMessage(tagMSG* lpMsg, int hWnd, uint min, uint max)
+    {
+        int index = Queue.FindIndex(m => (hWnd == 0 || m.hwnd == hWnd) && (min == 0 && max == 0 || m.message >= min && m.message <= max));
+        if (index < 0)
+        {
+            *lpMsg = new tagMSG { message = WM_QUIT };
+            return 0;
+        }
+        *lpMsg = Queue[index];
+        Queue.RemoveAt(index);
+        return lpMsg->message == WM_QUIT ? 0 : 1;
+    }
+}
+
+internal unsafe partial class Module1
+{
+    private static readonly string[] s_modules = { "kernel32", "user32", "gdi32", "comctl32" };
+
+    internal static int SendMessage(int hWnd, uint Msg, uint wParam, int lParam)
+    {
+        return Win32.Send(hWnd, Msg, wParam, lParam);
+    }
+
+    internal static int SendMessage(int hWnd, uint Msg, uint wParam, void* lParam)
+    {
+        return Win32.Send(hWnd, Msg, wParam, lParam);
+    }
+
+    internal static int SendMessageW(HWND__* hWnd, uint Msg, uint wParam, int lParam)
+    {
+        return Win32.Send((int)hWnd, Msg, wParam, lParam);
+    }
+
+    internal static int PostMessageW(int hWnd, uint Msg, uint wParam, int lParam)
+    {
+        return Win32.PostMessage(hWnd, Msg, wParam, lParam);
+    }
+
+    internal static int GetMessageW(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax)
+    {
+        return Win32.GetMessage(lpMsg, (int)hWnd, wMsgFilterMin, wMsgFilterMax);
+    }
+
+    internal static int DispatchMessageW(tagMSG* lpMsg)
+    {
+        return Win32.Send(lpMsg->hwnd, lpMsg->message, lpMsg->wParam, lpMsg->lParam);
+    }
+
+    internal static int ShowWindow(int hWnd, int nCmdShow)
+    {
+        return Win32.ShowWindow(hWnd, nCmdShow);
+    }
+
+    internal static int EnableWindow(int hWnd, int bEnable)
+    {
+        return Win32.EnableWindow(hWnd, bEnable);
+    }
+
+    internal static int IsWindowEnabled(int hWnd)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        return w != null && w.Enabled ? 1 : 0;
+    }
+
+    internal static int IsWindowVisible(int hWnd)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        return w != null && w.Visible ? 1 : 0;
+    }
+
+    internal static int DestroyWindow(int hWnd)
+    {
+        return Win32.DestroyWindow(hWnd);
+    }
+
+    /// <summary>Nothing is painted: the window counts the invalidation.</summary>
+    internal static int InvalidateRect(int hWnd, tagRECT* lpRect, int bErase)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        w.InvalidateCount++;
+        return 1;
+    }
+
+    internal static int GetDlgItem(int hDlg, int nIDDlgItem)
+    {
+        return Win32.FindChild(hDlg, nIDDlgItem);
+    }
+
+    internal static int SetDlgItemTextW(int hDlg, int nIDDlgItem, string lpString)
+    {
+        Win32Window w = Win32.Get(Win32.FindChild(hDlg, nIDDlgItem));
+        if (w == null)
+        {
+            return 0;
+        }
+        w.Text = lpString ?? "";
+        return 1;
+    }
+
+    internal static int SetFocus(int hWnd)
+    {
+        return Win32.SetFocus(hWnd);
+    }
+
+    internal static int GetFocus()
+    {
+        return Win32.Focus;
+    }
+
+    internal static int GetParent(int hWnd)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        return w == null ? 0 : w.Parent;
+    }
+
+    internal static int GetNextDlgTabItem(int hDlg, HWND__* hCtl, int bPrevious)
+    {
+        return Win32.GetNextDlgTabItem(hDlg, (int)hCtl, bPrevious);
+    }
+
+    internal static int MoveWindow(int hWnd, int X, int Y, int nWidth, int nHeight, int bRepaint)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        w.Rect = new tagRECT { left = X, top = Y, right = X + nWidth, bottom = Y + nHeight };
+        return 1;
+    }
+
+    internal static int GetWindowRect(int hWnd, tagRECT* lpRect)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        tagPOINT origin = Win32.Origin(hWnd);
+        *lpRect = new tagRECT { left = origin.x, top = origin.y, right = origin.x + w.Rect.right - w.Rect.left, bottom = origin.y + w.Rect.bottom - w.Rect.top };
+        return 1;
+    }
+
+    internal static int GetClientRect(int hWnd, tagRECT* lpRect)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        *lpRect = new tagRECT { right = w.Rect.right - w.Rect.left, bottom = w.Rect.bottom - w.Rect.top };
+        return 1;
+    }
+
+    internal static int ScreenToClient(int hWnd, tagPOINT* lpPoint)
+    {
+        Win32.MapWindowPoints(0, hWnd, lpPoint, 1);
+        return 1;
+    }
+
+    internal static int ScreenToClient(int hWnd, ref tagPOINT lpPoint)
+    {
+        fixed (tagPOINT* p = &lpPoint)
+        {
+            return ScreenToClient(hWnd, p);
+        }
+    }
+
+    internal static int ClientToScreen(int hWnd, tagPOINT* lpPoint)
+    {
+        Win32.MapWindowPoints(hWnd, 0, lpPoint, 1);
+        return 1;
+    }
+
+    internal static int ClientToScreen(int hWnd, ref tagPOINT lpPoint)
+    {
+        fixed (tagPOINT* p = &lpPoint)
+        {
+            return ClientToScreen(hWnd, p);
+        }
+    }
+
+    internal static int MapWindowPoints(int hWndFrom, int hWndTo, tagPOINT[] lpPoints, uint cPoints)
+    {
+        fixed (tagPOINT* p = lpPoints)
+        {
+            return Win32.MapWindowPoints(hWndFrom, hWndTo, p, cPoints);
+        }
+    }
+
+    internal static int SetCapture(int hWnd)
+    {
+        return Win32.SetCapture(hWnd);
+    }
+
+    internal static int ReleaseCapture()
+    {
+        Win32.SetCapture(0);
+        return 1;
+    }
+
+    internal static int GetCapture()
+    {
+        return Win32.Capture;
+    }
+
+    internal static short GetKeyState(int nVirtKey)
+    {
+        return Win32.GetKeyState(nVirtKey);
+    }
+
+    internal static int MessageBoxW(HWND__* hWnd, char* lpText, char* lpCaption, uint uType)
+    {
+        return Win32.MessageBox((int)hWnd, lpText == null ? "" : new string(lpText), lpCaption == null ? "" : new string(lpCaption), uType);
+    }
+
+    internal static int GetScrollInfo(int hWnd, int nBar, ref tagSCROLLINFO lpsi)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        if ((lpsi.fMask & SIF_RANGE) != 0)
+        {
+            lpsi.nMin = w.RangeMin;
+            lpsi.nMax = w.RangeMax;
+        }
+        if ((lpsi.fMask & SIF_PAGE) != 0)
+        {
+            lpsi.nPage = (uint)w.Page;
+        }
+        if ((lpsi.fMask & (SIF_POS | SIF_TRACKPOS)) != 0)
+        {
+            lpsi.nPos = w.Pos;
+            lpsi.nTrackPos = w.Pos;
+        }
+        return 1;
+    }
+
+    internal static int SetScrollInfo(int hWnd, int nBar, ref tagSCROLLINFO lpsi, int bRedraw)
+    {
+        Win32Window w = Win32.Get(hWnd);
+        if (w == null)
+        {
+            return 0;
+        }
+        if ((lpsi.fMask & SIF_RANGE) != 0)
+        {
+            w.RangeMin = lpsi.nMin;
+            w.RangeMax = lpsi.nMax;
+        }
+        if ((lpsi.fMask & SIF_PAGE) != 0)
+        {
+            w.Page = (int)lpsi.nPage;
+        }
+        if ((lpsi.fMask & SIF_POS) != 0)
+        {
+            w.Pos = lpsi.nPos;
+        }
+        return w.Pos;
+    }
+
+    /// <summary>The four system modules are loaded; any other module name finds nothing.</summary>
+    internal static int GetModuleHandleW(char* lpModuleName)
+    {
+        if (lpModuleName == null)
+        {
+            return 0x400000;
+        }
+        string name = new string(lpModuleName).ToLowerInvariant();
+        name = name.EndsWith(".dll") ? name.Substring(0, name.Length - 4) : name;
+        int index = Array.IndexOf(s_modules, name);
+        return index < 0 ? 0 : 0x70000000 + index * 0x100000;
+    }
+
+    internal static int LoadLibraryW(char* lpLibFileName)
+    {
+        return lpLibFileName == null ? 0 : GetModuleHandleW(lpLibFileName);
+    }
+
+    internal static int LoadCursorW(HINSTANCE__* hInstance, ushort lpCursorName)
+    {
+        return 0;
+    }
+
+    internal static HICON__* LoadIconW(HINSTANCE__* hInstance, ushort lpIconName)
+    {
+        return null;
+    }
+
+    internal static int LoadBitmapW(HINSTANCE__* hInstance, ushort lpBitmapName)
+    {
+        return 0;
+    }
+
+    internal static int LoadStringW(HINSTANCE__* hInstance, uint uID, char* lpBuffer, int cchBufferMax)
+    {
+        if (lpBuffer != null && cchBufferMax > 0)
+        {
+            *lpBuffer = '\0';
+        }
+        return 0;
+    }
+}
