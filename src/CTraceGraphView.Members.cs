@@ -32,10 +32,10 @@ public partial class CTraceGraphView
         m_pFooter = new CTraceGraphFooter();
         m_pGraph = new CTraceGraph();
         m_pThumb = new CTraceGraphThumb();
-        BarTemplates.CreateBar(m_pHeader, this, BarTemplates.HeaderId, BarTemplates.Header);
-        BarTemplates.CreateBar(m_pFooter, this, BarTemplates.FooterId, BarTemplates.Footer);
-        BarTemplates.CreatePane(m_pGraph, this, BarTemplates.GraphId);
-        BarTemplates.CreatePane(m_pThumb, this, BarTemplates.ThumbId);
+        BarTemplates.CreateHeader(m_pHeader, this);
+        BarTemplates.CreatePane(m_pGraph, this);
+        BarTemplates.CreatePane(m_pThumb, this);
+        BarTemplates.CreateFooter(m_pFooter, this);
         m_pHeader.m_pGraph = m_pGraph;
         RecalcLayout();
         return 0;

@@ -22,6 +22,24 @@ public partial class CTraceListDoc
         m_bHasTrace = 0;
     }
 
+    /// <summary>Takes the element out of the trace list; the others keep their order.</summary>
+    private void RemoveFromList(CTrcListElement element)
+    {
+        var kept = new System.Collections.Generic.List<CTrcListElement>();
+        for (int i = 0; i < m_traceList.Count; i++)
+        {
+            if (m_traceList[i] != element)
+            {
+                kept.Add(m_traceList[i]);
+            }
+        }
+        m_traceList.RemoveAll();
+        foreach (CTrcListElement trace in kept)
+        {
+            m_traceList.AddTail(trace);
+        }
+    }
+
     public void StoreTraces(int bPlain)
     {
         m_bPlainStore = bPlain;

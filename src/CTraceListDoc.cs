@@ -71,7 +71,7 @@ public partial class CTraceListDoc : CDocument
         {
             return;
         }
-        m_traceList.RemoveAt(m_traceList.Find(m_trace));
+        RemoveFromList(m_trace);
         m_trace = m_traceList[m_traceList.Count - 1];
         m_bHasTrace = m_trace != null ? 1 : 0;
     }

@@ -487,17 +487,17 @@ partial class Module1
     internal unsafe static void gjr(CEditEvent* pThis)
     {
         int num = *(int*) ((byte*)pThis + (ulong) 400*4/4);
-        jyz(num, 1);
+        jyz((CWnd*)num, 1);
         int num2 = *(int*) ((byte*)pThis + (ulong) 408*4/4);
-        jyz(num2, 1);
+        jyz((CWnd*)num2, 1);
         int num3 = *(int*) ((byte*)pThis + (ulong) 412*4/4);
-        jyz(num3, 1);
+        jyz((CWnd*)num3, 1);
         int num4 = *(int*) ((byte*)pThis + (ulong) 404*4/4);
-        jyz(num4, 1);
+        jyz((CWnd*)num4, 1);
         if (*(int*) ((byte*)pThis + (ulong) 392*4/4) == 2)
         {
-            jyz(*(int*) ((byte*)pThis + (ulong) 408*4/4), 0);
-            jyz(*(int*) ((byte*)pThis + (ulong) 412*4/4), 0);
+            jyz((CWnd*)*(int*) ((byte*)pThis + (ulong) 408*4/4), 0);
+            jyz((CWnd*)*(int*) ((byte*)pThis + (ulong) 412*4/4), 0);
         }
     }
 

@@ -616,7 +616,7 @@ internal unsafe partial class Module1
         if ((nint)page != (nint)(uint)(*(int*)((nint)view + 304)))
         {
             // Hide the old page before showing the new one so two pages are never visible at once.
-            kcc(*(int*)((nint)view + 304), 268435456u, 134217728u, 0u);
+            kcc((CWnd*)*(int*)((nint)view + 304), 268435456u, 134217728u, 0u);
             jtr(view, page, pageNew);
             gln((CWnd*)*(int*)((nint)view + 304), 1);
         }
@@ -629,7 +629,7 @@ internal unsafe partial class Module1
         *(int*)((nint)view + 304) = (int)pPage;
         // The new page is made visible before the tab is selected so the tab and page stay in
         // step.
-        kcc(*(int*)((nint)view + 304), 134217728u, 268435456u, 0u);
+        kcc((CWnd*)*(int*)((nint)view + 304), 134217728u, 268435456u, 0u);
         CTabCtrl* tabCtrl = (CTabCtrl*)jzb((CWnd*)view, 1071);
         hbz(tabCtrl, *(int*)((nint)view + 308));
         CWnd* focus = gvz();
@@ -642,7 +642,7 @@ internal unsafe partial class Module1
             // style (65536); otherwise the tab control gets focus.
             if (*(int*)((nint)focus + 32) != 0 && (kil(focus) & 65536u) != 0u)
             {
-                kcd(*(int*)((nint)view + 304));
+                kcd((CWnd*)*(int*)((nint)view + 304));
             }
             else
             {

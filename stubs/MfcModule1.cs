@@ -476,7 +476,7 @@ internal unsafe partial class Module1
 
     internal static CGdiObject* jyr(int hDC, void* hObject)
     {
-        return (CGdiObject*)GdiWrapper(0, (int)SelectObject(hDC, (int)(nint)hObject), 8u);
+        return (CGdiObject*)GdiWrapper(0, SelectObject(hDC, hObject), 8u);
     }
 
     internal static int jys(CDC* dc, int hDC)
@@ -486,19 +486,9 @@ internal unsafe partial class Module1
         return hDC != 0 ? 1 : 0;
     }
 
-    internal static int jys(CDC* dc, HDC__* hDC)
-    {
-        return jys(dc, (int)(nint)hDC);
-    }
-
     internal static CDC* jyw(int hDC)
     {
         return (CDC*)GdiWrapper(1, hDC, 16u);
-    }
-
-    internal static CDC* jyw(HDC__* hDC)
-    {
-        return jyw((int)(nint)hDC);
     }
 
     internal static int jza(CGdiObject* obj, void* hObject)
@@ -519,7 +509,7 @@ internal unsafe partial class Module1
 
     // ---- list view and tab control ----
 
-    /// <summary>An LVITEMW block in the arena, so its address fits the message's int lParam.</summary>
+    /// <summary>An LVITEMW block (mask, iItem, iSubItem, state, stateMask ... lParam at +32) in the arena.</summary>
     private static int* ListItem(int mask, int nItem)
     {
         if (s_listItem == null)
@@ -547,14 +537,14 @@ internal unsafe partial class Module1
         int* item = ListItem(8, nItem);
         item[3] = (int)nState;
         item[4] = (int)nMask;
-        return SendMessage(Hwnd(listCtrl), 4139u, (uint)nItem, (int)(nint)item);
+        return SendMessage(Hwnd(listCtrl), 4139u, (uint)nItem, (void*)item);
     }
 
     /// <summary>The element kept in the item's data (LVM_GETITEMW with LVIF_PARAM).</summary>
     internal static CTrcListElement* kta(CListCtrl* listCtrl, int nItem)
     {
         int* item = ListItem(4, nItem);
-        SendMessage(Hwnd(listCtrl), 4171u, 0u, (int)(nint)item);
+        SendMessage(Hwnd(listCtrl), 4171u, 0u, (void*)item);
         return (CTrcListElement*)item[8];
     }
 

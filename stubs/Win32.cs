@@ -44,40 +44,22 @@ public struct tagSCROLLINFO
     public int nTrackPos;
 }
 
-[StructLayout(LayoutKind.Sequential)]
+/// <summary>NMHDR (hwndFrom, idFrom, code); read by offset only.</summary>
+[StructLayout(LayoutKind.Sequential, Size = 12)]
 public struct tagNMHDR
 {
-    public int hwndFrom;
-    public uint idFrom;
-    public uint code;
 }
 
-[StructLayout(LayoutKind.Sequential)]
+/// <summary>MEASUREITEMSTRUCT; the routines read itemHeight (+16) and itemData (+20) by offset.</summary>
+[StructLayout(LayoutKind.Sequential, Size = 24)]
 public struct tagMEASUREITEMSTRUCT
 {
-    public uint CtlType;
-    public uint CtlID;
-    public uint itemID;
-    public uint itemWidth;
-    public uint itemHeight;
-    public uint itemData;
 }
 
-[StructLayout(LayoutKind.Sequential)]
+/// <summary>CREATESTRUCTW; passed through only.</summary>
+[StructLayout(LayoutKind.Sequential, Size = 48)]
 public struct tagCREATESTRUCTW
 {
-    public int lpCreateParams;
-    public int hInstance;
-    public int hMenu;
-    public int hwndParent;
-    public int cy;
-    public int cx;
-    public int y;
-    public int x;
-    public int style;
-    public int lpszName;
-    public int lpszClass;
-    public uint dwExStyle;
 }
 
 /// <summary>LVITEMW up to iIndent; pszText is a 4-byte slot holding the text's arena address.</summary>
@@ -134,36 +116,14 @@ public static unsafe partial class Win32
     /// <summary>Posted messages, oldest first.</summary>
     public static readonly List<tagMSG> Queue = new List<tagMSG>();
 
-    /// <summary>Every message box shown: text, caption and type.</summary>
+    /// <summary>Every message box shown (text, caption, type), and the answers the host set: queued, else MessageBoxAnswer.</summary>
     public static readonly List<(string Text, string Caption, uint Type)> MessageBoxes = new List<(string, string, uint)>();
-
-    /// <summary>Answers for the next message boxes, in order; when empty, MessageBoxAnswer.</summary>
     public static readonly Queue<int> MessageBoxAnswers = new Queue<int>();
     public static int MessageBoxAnswer = IDOK;
 
     public static string LastMessageBoxText
     {
         get { return MessageBoxes.Count == 0 ? null : MessageBoxes[MessageBoxes.Count - 1].Text; }
-    }
-
-    /// <summary>Sets what GetKeyState reports for a key: 0x8000 down, 1 toggled, 0 up.</summary>
-    public static void SetKeyState(int vk, int state)
-    {
-        s_keyStates[vk] = (short)state;
-    }
-
-    public static short GetKeyState(int vk)
-    {
-        short state;
-        s_keyStates.TryGetValue(vk, out state);
-        return state;
-    }
-
-    /// <summary>Records the message box and answers what the host set (IDOK unless set).</summary>
-    public static int MessageBox(int hWnd, string text, string caption, uint type)
-    {
-        MessageBoxes.Add((text ?? "", caption ?? "", type));
-        return MessageBoxAnswers.Count > 0 ? MessageBoxAnswers.Dequeue() : MessageBoxAnswer;
     }
 
     public static int Focus
@@ -174,6 +134,23 @@ public static unsafe partial class Win32
     public static int Capture
     {
         get { return s_capture; }
+    }
+
+    /// <summary>Sets what GetKeyState reports for a virtual key: 0x8000 down, 1 toggled, 0 up.</summary>
+    public static void SetKeyState(int vk, int state)
+    {
+        s_keyStates[vk] = (short)state;
+    }
+
+    public static short GetKeyState(int vk)
+    {
+        return s_keyStates.GetValueOrDefault(vk);
+    }
+
+    public static int MessageBox(int hWnd, string text, string caption, uint type)
+    {
+        MessageBoxes.Add((text ?? "", caption ?? "", type));
+        return MessageBoxAnswers.Count > 0 ? MessageBoxAnswers.Dequeue() : MessageBoxAnswer;
     }
 
     public static int SetFocus(int hWnd)
@@ -190,6 +167,7 @@ public static unsafe partial class Win32
         return previous;
     }
 
+    /// <summary>Shows or hides; SW_SHOWMAXIMIZED also sets WS_MAXIMIZE. Answers whether it was visible.</summary>
     public static int ShowWindow(int hWnd, int nCmdShow)
     {
         Win32Window w = Get(hWnd);
@@ -200,18 +178,7 @@ public static unsafe partial class Win32
         int wasVisible = w.Visible ? 1 : 0;
         w.Visible = nCmdShow != SW_HIDE;
         w.Style = w.Visible ? w.Style | WS_VISIBLE : w.Style & ~(uint)WS_VISIBLE;
-        if (nCmdShow == SW_SHOWMAXIMIZED)
-        {
-            w.Style = (w.Style | WS_MAXIMIZE) & ~(uint)WS_MINIMIZE;
-        }
-        else if (nCmdShow == SW_SHOWMINIMIZED || nCmdShow == SW_MINIMIZE)
-        {
-            w.Style = (w.Style | WS_MINIMIZE) & ~(uint)WS_MAXIMIZE;
-        }
-        else if (nCmdShow == SW_SHOWNORMAL || nCmdShow == SW_RESTORE)
-        {
-            w.Style &= ~(uint)(WS_MAXIMIZE | WS_MINIMIZE);
-        }
+        w.Style = nCmdShow == SW_SHOWMAXIMIZED ? w.Style | WS_MAXIMIZE : nCmdShow == SW_SHOWNORMAL || nCmdShow == SW_RESTORE ? w.Style & ~(uint)WS_MAXIMIZE : w.Style;
         return wasVisible;
     }
 
@@ -245,7 +212,7 @@ public static unsafe partial class Win32
         return 1;
     }
 
-    /// <summary>The screen position of the window's origin: Rect is kept in the parent's client coordinates.</summary>
+    /// <summary>The screen position of a window: each Rect is in its parent's client coordinates.</summary>
     public static tagPOINT Origin(int hWnd)
     {
         var origin = new tagPOINT();
@@ -259,10 +226,8 @@ public static unsafe partial class Win32
 
     public static int MapWindowPoints(int hWndFrom, int hWndTo, tagPOINT* lpPoints, uint cPoints)
     {
-        tagPOINT from = Origin(hWndFrom);
-        tagPOINT to = Origin(hWndTo);
-        int dx = from.x - to.x;
-        int dy = from.y - to.y;
+        int dx = Origin(hWndFrom).x - Origin(hWndTo).x;
+        int dy = Origin(hWndFrom).y - Origin(hWndTo).y;
         for (uint i = 0; i < cPoints; i++)
         {
             lpPoints[i].x += dx;
@@ -271,26 +236,19 @@ public static unsafe partial class Win32
         return (dx & 0xFFFF) | (dy << 16);
     }
 
-    /// <summary>
-    /// The next (or previous) enabled, visible tab-stop child of the dialog after hCtl, wrapping
-    /// around; with no hCtl the first (or last) one.
-    /// </summary>
+    /// <summary>The next (previous) enabled visible tab-stop child after hCtl, wrapping; with no hCtl the first (last).</summary>
     public static int GetNextDlgTabItem(int hDlg, int hCtl, int bPrevious)
     {
         List<Win32Window> children = Children(hDlg);
-        Predicate<Win32Window> isStop = w => (w.Style & WS_TABSTOP) != 0 && w.Visible && w.Enabled && (w.Style & WS_DISABLED) == 0;
+        Predicate<Win32Window> isStop = w => (w.Style & WS_TABSTOP) != 0 && w.Visible && w.Enabled;
         List<Win32Window> stops = children.FindAll(isStop);
-        if (stops.Count == 0)
-        {
-            return 0;
-        }
         int start = children.FindIndex(w => w.hWnd == hCtl);
-        if (start < 0)
+        if (stops.Count == 0 || start < 0)
         {
-            return bPrevious != 0 ? stops[stops.Count - 1].hWnd : stops[0].hWnd;
+            return stops.Count == 0 ? 0 : stops[bPrevious != 0 ? stops.Count - 1 : 0].hWnd;
         }
         int n = children.Count;
-        for (int k = 1; k <= n; k++)
+        for (int k = 1; ; k++)
         {
             Win32Window w = children[((start + (bPrevious != 0 ? -k : k)) % n + n) % n];
             if (isStop(w))
@@ -298,30 +256,6 @@ public static unsafe partial class Win32
                 return w.hWnd;
             }
         }
-        return 0;
-    }
-
-    public static int PostMessage(int hWnd, uint msg, uint wParam, int lParam)
-    {
-        Queue.Add(new tagMSG { hwnd = hWnd, message = msg, wParam = wParam, lParam = lParam });
-        return 1;
-    }
-
-    /// <summary>
-    /// Takes the oldest posted message that matches the window and range. An empty queue answers as
-    /// WM_QUIT does (0), since nothing else can post while the caller waits.
-    /// </summary>
-    public static int GetMessage(tagMSG* lpMsg, int hWnd, uint min, uint max)
-    {
-        int index = Queue.FindIndex(m => (hWnd == 0 || m.hwnd == hWnd) && (min == 0 && max == 0 || m.message >= min && m.message <= max));
-        if (index < 0)
-        {
-            *lpMsg = new tagMSG { message = WM_QUIT };
-            return 0;
-        }
-        *lpMsg = Queue[index];
-        Queue.RemoveAt(index);
-        return lpMsg->message == WM_QUIT ? 0 : 1;
     }
 }
 
@@ -346,12 +280,23 @@ internal unsafe partial class Module1
 
     internal static int PostMessageW(int hWnd, uint Msg, uint wParam, int lParam)
     {
-        return Win32.PostMessage(hWnd, Msg, wParam, lParam);
+        Win32.Queue.Add(new tagMSG { hwnd = hWnd, message = Msg, wParam = wParam, lParam = lParam });
+        return 1;
     }
 
+    /// <summary>
+    /// Takes the oldest posted message for the window and range. An empty queue answers as WM_QUIT
+    /// (0): nothing else could post while the caller waited.
+    /// </summary>
     internal static int GetMessageW(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax)
     {
-        return Win32.GetMessage(lpMsg, (int)hWnd, wMsgFilterMin, wMsgFilterMax);
+        int index = Win32.Queue.FindIndex(m => (hWnd == null || m.hwnd == (int)hWnd) && (wMsgFilterMax == 0 || m.message >= wMsgFilterMin && m.message <= wMsgFilterMax));
+        *lpMsg = index < 0 ? new tagMSG { message = WM_QUIT } : Win32.Queue[index];
+        if (index >= 0)
+        {
+            Win32.Queue.RemoveAt(index);
+        }
+        return lpMsg->message == WM_QUIT ? 0 : 1;
     }
 
     internal static int DispatchMessageW(tagMSG* lpMsg)
@@ -369,18 +314,6 @@ internal unsafe partial class Module1
         return Win32.EnableWindow(hWnd, bEnable);
     }
 
-    internal static int IsWindowEnabled(int hWnd)
-    {
-        Win32Window w = Win32.Get(hWnd);
-        return w != null && w.Enabled ? 1 : 0;
-    }
-
-    internal static int IsWindowVisible(int hWnd)
-    {
-        Win32Window w = Win32.Get(hWnd);
-        return w != null && w.Visible ? 1 : 0;
-    }
-
     internal static int DestroyWindow(int hWnd)
     {
         return Win32.DestroyWindow(hWnd);
@@ -390,12 +323,11 @@ internal unsafe partial class Module1
     internal static int InvalidateRect(int hWnd, tagRECT* lpRect, int bErase)
     {
         Win32Window w = Win32.Get(hWnd);
-        if (w == null)
+        if (w != null)
         {
-            return 0;
+            w.InvalidateCount++;
         }
-        w.InvalidateCount++;
-        return 1;
+        return w == null ? 0 : 1;
     }
 
     internal static int GetDlgItem(int hDlg, int nIDDlgItem)
@@ -406,12 +338,11 @@ internal unsafe partial class Module1
     internal static int SetDlgItemTextW(int hDlg, int nIDDlgItem, string lpString)
     {
         Win32Window w = Win32.Get(Win32.FindChild(hDlg, nIDDlgItem));
-        if (w == null)
+        if (w != null)
         {
-            return 0;
+            w.Text = lpString ?? "";
         }
-        w.Text = lpString ?? "";
-        return 1;
+        return w == null ? 0 : 1;
     }
 
     internal static int SetFocus(int hWnd)
@@ -435,17 +366,7 @@ internal unsafe partial class Module1
         return Win32.GetNextDlgTabItem(hDlg, (int)hCtl, bPrevious);
     }
 
-    internal static int MoveWindow(int hWnd, int X, int Y, int nWidth, int nHeight, int bRepaint)
-    {
-        Win32Window w = Win32.Get(hWnd);
-        if (w == null)
-        {
-            return 0;
-        }
-        w.Rect = new tagRECT { left = X, top = Y, right = X + nWidth, bottom = Y + nHeight };
-        return 1;
-    }
-
+    /// <summary>The window's rectangle in screen coordinates.</summary>
     internal static int GetWindowRect(int hWnd, tagRECT* lpRect)
     {
         Win32Window w = Win32.Get(hWnd);
@@ -453,19 +374,8 @@ internal unsafe partial class Module1
         {
             return 0;
         }
-        tagPOINT origin = Win32.Origin(hWnd);
-        *lpRect = new tagRECT { left = origin.x, top = origin.y, right = origin.x + w.Rect.right - w.Rect.left, bottom = origin.y + w.Rect.bottom - w.Rect.top };
-        return 1;
-    }
-
-    internal static int GetClientRect(int hWnd, tagRECT* lpRect)
-    {
-        Win32Window w = Win32.Get(hWnd);
-        if (w == null)
-        {
-            return 0;
-        }
-        *lpRect = new tagRECT { right = w.Rect.right - w.Rect.left, bottom = w.Rect.bottom - w.Rect.top };
+        tagPOINT o = Win32.Origin(hWnd);
+        *lpRect = new tagRECT { left = o.x, top = o.y, right = o.x + w.Rect.right - w.Rect.left, bottom = o.y + w.Rect.bottom - w.Rect.top };
         return 1;
     }
 
@@ -483,18 +393,13 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static int ClientToScreen(int hWnd, tagPOINT* lpPoint)
-    {
-        Win32.MapWindowPoints(hWnd, 0, lpPoint, 1);
-        return 1;
-    }
-
     internal static int ClientToScreen(int hWnd, ref tagPOINT lpPoint)
     {
         fixed (tagPOINT* p = &lpPoint)
         {
-            return ClientToScreen(hWnd, p);
+            Win32.MapWindowPoints(hWnd, 0, p, 1);
         }
+        return 1;
     }
 
     internal static int MapWindowPoints(int hWndFrom, int hWndTo, tagPOINT[] lpPoints, uint cPoints)
@@ -516,11 +421,6 @@ internal unsafe partial class Module1
         return 1;
     }
 
-    internal static int GetCapture()
-    {
-        return Win32.Capture;
-    }
-
     internal static short GetKeyState(int nVirtKey)
     {
         return Win32.GetKeyState(nVirtKey);
@@ -531,64 +431,12 @@ internal unsafe partial class Module1
         return Win32.MessageBox((int)hWnd, lpText == null ? "" : new string(lpText), lpCaption == null ? "" : new string(lpCaption), uType);
     }
 
-    internal static int GetScrollInfo(int hWnd, int nBar, ref tagSCROLLINFO lpsi)
-    {
-        Win32Window w = Win32.Get(hWnd);
-        if (w == null)
-        {
-            return 0;
-        }
-        if ((lpsi.fMask & SIF_RANGE) != 0)
-        {
-            lpsi.nMin = w.RangeMin;
-            lpsi.nMax = w.RangeMax;
-        }
-        if ((lpsi.fMask & SIF_PAGE) != 0)
-        {
-            lpsi.nPage = (uint)w.Page;
-        }
-        if ((lpsi.fMask & (SIF_POS | SIF_TRACKPOS)) != 0)
-        {
-            lpsi.nPos = w.Pos;
-            lpsi.nTrackPos = w.Pos;
-        }
-        return 1;
-    }
-
-    internal static int SetScrollInfo(int hWnd, int nBar, ref tagSCROLLINFO lpsi, int bRedraw)
-    {
-        Win32Window w = Win32.Get(hWnd);
-        if (w == null)
-        {
-            return 0;
-        }
-        if ((lpsi.fMask & SIF_RANGE) != 0)
-        {
-            w.RangeMin = lpsi.nMin;
-            w.RangeMax = lpsi.nMax;
-        }
-        if ((lpsi.fMask & SIF_PAGE) != 0)
-        {
-            w.Page = (int)lpsi.nPage;
-        }
-        if ((lpsi.fMask & SIF_POS) != 0)
-        {
-            w.Pos = lpsi.nPos;
-        }
-        return w.Pos;
-    }
-
-    /// <summary>The four system modules are loaded; any other module name finds nothing.</summary>
+    /// <summary>The four system modules are loaded; another name finds nothing. No name: the program's module.</summary>
     internal static int GetModuleHandleW(char* lpModuleName)
     {
-        if (lpModuleName == null)
-        {
-            return 0x400000;
-        }
-        string name = new string(lpModuleName).ToLowerInvariant();
-        name = name.EndsWith(".dll") ? name.Substring(0, name.Length - 4) : name;
-        int index = Array.IndexOf(s_modules, name);
-        return index < 0 ? 0 : 0x70000000 + index * 0x100000;
+        string name = lpModuleName == null ? null : new string(lpModuleName).ToLowerInvariant().Replace(".dll", "");
+        int index = name == null ? -1 : Array.IndexOf(s_modules, name);
+        return name == null ? 0x400000 : index < 0 ? 0 : 0x70000000 + index * 0x100000;
     }
 
     internal static int LoadLibraryW(char* lpLibFileName)
@@ -596,22 +444,24 @@ internal unsafe partial class Module1
         return lpLibFileName == null ? 0 : GetModuleHandleW(lpLibFileName);
     }
 
-    internal static int LoadCursorW(HINSTANCE__* hInstance, ushort lpCursorName)
+    // Resources find nothing. The module handle comes from AfxFindResourceHandle, which Module1.5
+    // calls outside an unsafe context: a value (int or nint), not a pointer.
+    internal static int LoadCursorW(nint hInstance, ushort lpCursorName)
     {
         return 0;
     }
 
-    internal static HICON__* LoadIconW(HINSTANCE__* hInstance, ushort lpIconName)
+    internal static HICON__* LoadIconW(nint hInstance, ushort lpIconName)
     {
         return null;
     }
 
-    internal static int LoadBitmapW(HINSTANCE__* hInstance, ushort lpBitmapName)
+    internal static int LoadBitmapW(nint hInstance, ushort lpBitmapName)
     {
         return 0;
     }
 
-    internal static int LoadStringW(HINSTANCE__* hInstance, uint uID, char* lpBuffer, int cchBufferMax)
+    internal static int LoadStringW(nint hInstance, uint uID, char* lpBuffer, int cchBufferMax)
     {
         if (lpBuffer != null && cchBufferMax > 0)
         {

@@ -4,44 +4,32 @@ global using static Win32Constants;
 
 public static class Win32Constants
 {
-    // Window and class styles, show commands, scroll bar kinds, resource types.
+    // Styles, show commands, scroll bars, resource types, message box answers.
     public const int WS_TABSTOP = 0x00010000;
     public const int WS_MAXIMIZE = 0x01000000;
-    public const int WS_MINIMIZE = 0x20000000;
     public const int WS_DISABLED = 0x08000000;
     public const int WS_VISIBLE = 0x10000000;
     public const int WS_EX_CLIENTEDGE = 0x00000200;
     public const int CS_VREDRAW = 0x0001;
     public const int CS_HREDRAW = 0x0002;
     public const int CS_DBLCLKS = 0x0008;
-    public const int LBS_SORT = 0x0002;
-    public const int CBS_SORT = 0x0100;
     public const int SW_HIDE = 0;
     public const int SW_SHOWNORMAL = 1;
-    public const int SW_SHOWMINIMIZED = 2;
     public const int SW_SHOWMAXIMIZED = 3;
-    public const int SW_MINIMIZE = 6;
+    public const int SW_SHOW = 5;
     public const int SW_RESTORE = 9;
     public const int SB_CTL = 2;
     public const int SIF_RANGE = 0x01;
-    public const int SIF_PAGE = 0x02;
     public const int SIF_POS = 0x04;
     public const int SIF_TRACKPOS = 0x10;
-    public const int RT_BITMAP = 2;
     public const int RT_GROUP_CURSOR = 12;
-    public const int RT_GROUP_ICON = 14;
     public const int IDOK = 1;
-    public const int IDCANCEL = 2;
 
     // Messages.
-    public const int WM_SETREDRAW = 0x000B;
-    public const int WM_SETTEXT = 0x000C;
     public const int WM_QUIT = 0x0012;
     public const int WM_SETFONT = 0x0030;
     public const int WM_GETFONT = 0x0031;
-    public const int WM_KEYDOWN = 0x0100;
     public const int WM_MDIACTIVATE = 0x0222;
-    public const int WM_MDIGETACTIVE = 0x0229;
     public const int EM_LIMITTEXT = 0x00C5;
     public const int BM_GETCHECK = 0x00F0;
     public const int BM_SETCHECK = 0x00F1;
@@ -58,43 +46,27 @@ public static class Win32Constants
     public const int LB_SETCURSEL = 0x0186;
     public const int LB_GETCURSEL = 0x0188;
     public const int LB_GETCOUNT = 0x018B;
-    public const int LB_SELECTSTRING = 0x018C;
     public const int LB_GETITEMDATA = 0x0199;
     public const int LB_SETITEMDATA = 0x019A;
     public const int LB_SETITEMHEIGHT = 0x01A0;
     public const int LB_GETITEMHEIGHT = 0x01A1;
     public const int DM_GETDEFID = 0x0400;
-    public const int DM_SETDEFID = 0x0401;
     public const int DC_HASDEFID = 0x534B;
-    public const int TBM_GETPOS = 0x0400;
-    public const int TBM_GETRANGEMIN = 0x0401;
-    public const int TBM_GETRANGEMAX = 0x0402;
     public const int TBM_SETPOS = 0x0405;
-    public const int TBM_SETRANGE = 0x0406;
-    public const int TBM_SETRANGEMIN = 0x0407;
-    public const int TBM_SETRANGEMAX = 0x0408;
-    public const int UDM_SETRANGE = 0x0465;
-    public const int UDM_GETRANGE = 0x0466;
     public const int UDM_SETPOS = 0x0467;
     public const int UDM_GETPOS = 0x0468;
-    public const int UDM_SETRANGE32 = 0x046F;
-    public const int UDM_GETPOS32 = 0x0472;
     public const int BFFM_SETSELECTIONW = 0x0467;
     public const int LVM_SETIMAGELIST = 0x1003;
     public const int LVM_GETITEMCOUNT = 0x1004;
     public const int LVM_DELETEITEM = 0x1008;
-    public const int LVM_DELETEALLITEMS = 0x1009;
     public const int LVM_GETNEXTITEM = 0x100C;
     public const int LVM_GETCOLUMNWIDTH = 0x101D;
     public const int LVM_SETCOLUMNWIDTH = 0x101E;
     public const int LVM_SETITEMSTATE = 0x102B;
-    public const int LVM_GETITEMSTATE = 0x102C;
     public const int LVM_GETSELECTEDCOUNT = 0x1032;
     public const int LVM_GETITEMW = 0x104B;
     public const int LVM_SETITEMW = 0x104C;
     public const int LVM_INSERTITEMW = 0x104D;
-    public const int TCM_GETITEMCOUNT = 0x1304;
-    public const int TCM_DELETEALLITEMS = 0x1309;
     public const int TCM_GETCURSEL = 0x130B;
     public const int TCM_SETCURSEL = 0x130C;
 

@@ -100,7 +100,7 @@ public unsafe struct tagLOGFONTW
     public fixed char lfFaceName[32];
 }
 
-/// <summary>A GDI object of the stand-in: a DC (its selected objects and colours), a bitmap, a font or an image list.</summary>
+/// <summary>A GDI object: a DC (its selected objects and colours), a bitmap, a font or an image list (its images).</summary>
 public sealed class Win32GdiObject
 {
     public int Handle;
@@ -111,145 +111,110 @@ public sealed class Win32GdiObject
     public uint TextColor;
     public uint BkColor = 0xFFFFFF;
     public readonly Dictionary<string, int> Selected = new Dictionary<string, int>();
-
-    /// <summary>An image list's images: the bitmap or icon handle each came from.</summary>
     public readonly List<int> Images = new List<int>();
 }
 
-public static unsafe partial class Win32
+public static partial class Win32
 {
     private static readonly Dictionary<int, Win32GdiObject> s_gdi = new Dictionary<int, Win32GdiObject>();
     private static int s_nextGdiHandle = 0x10000;
 
-    public static Win32GdiObject NewGdi(string kind, int width, int height)
+    public static int NewGdi(string kind, int width, int height)
     {
         int handle = s_nextGdiHandle += 4;
         s_gdi[handle] = new Win32GdiObject { Handle = handle, Kind = kind, Width = width, Height = height };
-        return s_gdi[handle];
+        return handle;
     }
 
-    /// <summary>The GDI object of a handle, or null.</summary>
-    public static Win32GdiObject GetGdi(int handle)
+    /// <summary>The GDI object of a handle if it is of the kind (any kind for null), or null.</summary>
+    public static Win32GdiObject GetGdi(int handle, string kind = null)
     {
-        Win32GdiObject obj;
-        s_gdi.TryGetValue(handle, out obj);
-        return obj;
+        Win32GdiObject obj = s_gdi.GetValueOrDefault(handle);
+        return obj != null && (kind == null || obj.Kind == kind) ? obj : null;
     }
 
-    public static bool DeleteGdi(int handle)
+    public static int DeleteGdi(int handle, string kind)
     {
-        return s_gdi.Remove(handle);
+        return GetGdi(handle, kind) != null && s_gdi.Remove(handle) ? 1 : 0;
     }
 }
 
 internal unsafe partial class Module1
 {
-    private static Win32GdiObject Dc(int hdc)
-    {
-        Win32GdiObject dc = Win32.GetGdi(hdc);
-        return dc != null && dc.Kind == "DC" ? dc : null;
-    }
-
-    /// <summary>A window's DC has the window's client size.</summary>
+    /// <summary>A window's DC has the window's size.</summary>
     internal static int GetDC(int hWnd)
     {
-        Win32Window w = Win32.Get(hWnd);
-        return w == null && hWnd != 0 ? 0 : Win32.NewGdi("DC", w == null ? 0 : w.Rect.right - w.Rect.left, w == null ? 0 : w.Rect.bottom - w.Rect.top).Handle;
+        Win32Window w = Win32.Get(hWnd) ?? new Win32Window();
+        return Win32.NewGdi("DC", w.Rect.right - w.Rect.left, w.Rect.bottom - w.Rect.top);
     }
 
     internal static int ReleaseDC(int hWnd, int hDC)
     {
-        return Dc(hDC) != null && Win32.DeleteGdi(hDC) ? 1 : 0;
+        return Win32.DeleteGdi(hDC, "DC");
     }
 
     internal static int CreateCompatibleDC(HDC__* hdc)
     {
-        return Win32.NewGdi("DC", 0, 0).Handle;
+        return Win32.NewGdi("DC", 0, 0);
     }
 
     internal static int CreateDCW(string pwszDriver, string pwszDevice, string pszPort, nint pdm)
     {
-        return Win32.NewGdi("DC", 0, 0).Handle;
-    }
-
-    internal static int DeleteDC(int hdc)
-    {
-        return Dc(hdc) != null && Win32.DeleteGdi(hdc) ? 1 : 0;
+        return Win32.NewGdi("DC", 0, 0);
     }
 
     internal static int CreateCompatibleBitmap(int hdc, int cx, int cy)
     {
-        return Win32.NewGdi("Bitmap", cx, cy).Handle;
+        return Win32.NewGdi("Bitmap", cx, cy);
     }
 
     internal static int CreateFontIndirectW(tagLOGFONTW* lplf)
     {
-        if (lplf == null)
-        {
-            return 0;
-        }
-        Win32GdiObject font = Win32.NewGdi("Font", 0, 0);
-        font.LogFont = *lplf;
-        return font.Handle;
+        int font = Win32.NewGdi("Font", 0, 0);
+        Win32.GetGdi(font).LogFont = *lplf;
+        return font;
     }
 
-    /// <summary>Selects the object into the DC and returns the object of its kind selected before.</summary>
-    internal static int SelectObject(int hdc, int h)
+    /// <summary>Selects the object into the DC; answers the object of its kind selected before.</summary>
+    internal static int SelectObject(int hdc, void* h)
     {
-        Win32GdiObject dc = Dc(hdc);
-        Win32GdiObject obj = Win32.GetGdi(h);
+        Win32GdiObject dc = Win32.GetGdi(hdc, "DC");
+        Win32GdiObject obj = Win32.GetGdi((int)(nint)h);
         if (dc == null || obj == null || obj.Kind == "DC")
         {
             return 0;
         }
-        int previous;
-        dc.Selected.TryGetValue(obj.Kind, out previous);
-        dc.Selected[obj.Kind] = h;
+        int previous = dc.Selected.GetValueOrDefault(obj.Kind);
+        dc.Selected[obj.Kind] = obj.Handle;
         return previous;
-    }
-
-    internal static int SelectObject(int hdc, void* h)
-    {
-        return SelectObject(hdc, (int)(nint)h);
     }
 
     internal static int DeleteObject(int ho)
     {
         Win32GdiObject obj = Win32.GetGdi(ho);
-        return obj != null && obj.Kind != "DC" && Win32.DeleteGdi(ho) ? 1 : 0;
-    }
-
-    internal static int DeleteObject(void* ho)
-    {
-        return DeleteObject((int)(nint)ho);
+        return obj == null || obj.Kind == "DC" ? 0 : Win32.DeleteGdi(ho, obj.Kind);
     }
 
     /// <summary>Fills a BITMAP for a bitmap, the LOGFONT for a font; answers the bytes written.</summary>
     internal static int GetObjectW(void* h, int c, void* pv)
     {
         Win32GdiObject obj = Win32.GetGdi((int)(nint)h);
-        if (obj == null || obj.Kind != "Bitmap" && obj.Kind != "Font")
+        var bitmap = new tagBITMAP { bmWidth = obj?.Width ?? 0, bmHeight = obj?.Height ?? 0, bmWidthBytes = (obj?.Width ?? 0) * 4, bmPlanes = 1, bmBitsPixel = 32 };
+        tagLOGFONTW font = obj?.LogFont ?? default(tagLOGFONTW);
+        int size = obj?.Kind == "Bitmap" ? sizeof(tagBITMAP) : obj?.Kind == "Font" ? sizeof(tagLOGFONTW) : 0;
+        if (pv != null && size > 0)
         {
-            return 0;
+            size = Math.Min(size, c);
+            Buffer.MemoryCopy(obj.Kind == "Bitmap" ? &bitmap : &font, pv, size, size);
         }
-        var bitmap = new tagBITMAP { bmWidth = obj.Width, bmHeight = obj.Height, bmWidthBytes = obj.Width * 4, bmPlanes = 1, bmBitsPixel = 32 };
-        tagLOGFONTW font = obj.LogFont;
-        void* source = obj.Kind == "Bitmap" ? &bitmap : &font;
-        int size = obj.Kind == "Bitmap" ? sizeof(tagBITMAP) : sizeof(tagLOGFONTW);
-        if (pv == null)
-        {
-            return size;
-        }
-        size = Math.Min(size, c);
-        Buffer.MemoryCopy(source, pv, size, size);
         return size;
     }
 
-    /// <summary>With no bits buffer, fills the header with the bitmap's size (32 bits a pixel, as a compatible bitmap has).</summary>
+    /// <summary>With no bits buffer, fills the header with the bitmap's size, 32 bits a pixel as a compatible bitmap has.</summary>
     internal static int GetDIBits(HDC__* hdc, HBITMAP__* hbm, uint start, uint cLines, int lpvBits, tagBITMAPINFO* lpbmi, uint usage)
     {
-        Win32GdiObject bitmap = Win32.GetGdi((int)hbm);
-        if (bitmap == null || bitmap.Kind != "Bitmap" || lpbmi == null)
+        Win32GdiObject bitmap = Win32.GetGdi((int)hbm, "Bitmap");
+        if (bitmap == null)
         {
             return 0;
         }
@@ -261,18 +226,15 @@ internal unsafe partial class Module1
         return lpvBits == 0 ? 1 : (int)cLines;
     }
 
-    /// <summary>The metrics of the selected font's LOGFONT (height, width, weight, italic, character set).</summary>
+    /// <summary>The metrics that the selected font's LOGFONT gives (height, width, weight, italic, character set).</summary>
     internal static int GetTextMetricsW(HDC__* hdc, tagTEXTMETRICW* lptm)
     {
-        Win32GdiObject dc = Dc((int)hdc);
-        if (dc == null || lptm == null)
+        Win32GdiObject dc = Win32.GetGdi((int)hdc, "DC");
+        if (dc == null)
         {
             return 0;
         }
-        int handle;
-        dc.Selected.TryGetValue("Font", out handle);
-        Win32GdiObject font = Win32.GetGdi(handle);
-        tagLOGFONTW lf = font == null ? default(tagLOGFONTW) : font.LogFont;
+        tagLOGFONTW lf = Win32.GetGdi(dc.Selected.GetValueOrDefault("Font"), "Font")?.LogFont ?? default(tagLOGFONTW);
         *lptm = new tagTEXTMETRICW
         {
             tmHeight = Math.Abs(lf.lfHeight), tmAscent = Math.Abs(lf.lfHeight), tmAveCharWidth = lf.lfWidth,
@@ -283,99 +245,61 @@ internal unsafe partial class Module1
 
     internal static uint GetTextColor(int hdc)
     {
-        Win32GdiObject dc = Dc(hdc);
-        return dc == null ? 0xFFFFFFFF : dc.TextColor;
+        return Win32.GetGdi(hdc, "DC")?.TextColor ?? 0xFFFFFFFF;
     }
 
     internal static uint GetBkColor(int hdc)
     {
-        Win32GdiObject dc = Dc(hdc);
-        return dc == null ? 0xFFFFFFFF : dc.BkColor;
+        return Win32.GetGdi(hdc, "DC")?.BkColor ?? 0xFFFFFFFF;
     }
 
-    internal static uint SetTextColor(int hdc, uint color)
-    {
-        Win32GdiObject dc = Dc(hdc);
-        if (dc == null)
-        {
-            return 0xFFFFFFFF;
-        }
-        uint previous = dc.TextColor;
-        dc.TextColor = color;
-        return previous;
-    }
-
-    internal static uint SetBkColor(int hdc, uint color)
-    {
-        Win32GdiObject dc = Dc(hdc);
-        if (dc == null)
-        {
-            return 0xFFFFFFFF;
-        }
-        uint previous = dc.BkColor;
-        dc.BkColor = color;
-        return previous;
-    }
-
+    // Drawing succeeds on a DC and draws nothing.
     internal static int BitBlt(int hdc, int x, int y, int cx, int cy, HDC__* hdcSrc, int x1, int y1, uint rop)
     {
-        return Dc(hdc) == null ? 0 : 1;
+        return Win32.GetGdi(hdc, "DC") == null ? 0 : 1;
     }
 
     internal static int StretchBlt(int hdcDest, int xDest, int yDest, int wDest, int hDest, HDC__* hdcSrc, int xSrc, int ySrc, int wSrc, int hSrc, uint rop)
     {
-        return Dc(hdcDest) == null ? 0 : 1;
+        return Win32.GetGdi(hdcDest, "DC") == null ? 0 : 1;
     }
 
     internal static int Rectangle(int hdc, int left, int top, int right, int bottom)
     {
-        return Dc(hdc) == null ? 0 : 1;
+        return Win32.GetGdi(hdc, "DC") == null ? 0 : 1;
     }
 
     internal static int Ellipse(int hdc, int left, int top, int right, int bottom)
     {
-        return Dc(hdc) == null ? 0 : 1;
+        return Win32.GetGdi(hdc, "DC") == null ? 0 : 1;
     }
 
     internal static int DrawFocusRect(int hDC, tagRECT* lprc)
     {
-        return Dc(hDC) == null ? 0 : 1;
+        return Win32.GetGdi(hDC, "DC") == null ? 0 : 1;
     }
 
     internal static int DrawEdge(int hdc, ref tagRECT qrc, uint edge, uint grfFlags)
     {
-        return Dc(hdc) == null ? 0 : 1;
+        return Win32.GetGdi(hdc, "DC") == null ? 0 : 1;
     }
 
     internal static int ImageList_Create(int cx, int cy, uint flags, int cInitial, int cGrow)
     {
-        return Win32.NewGdi("ImageList", cx, cy).Handle;
+        return Win32.NewGdi("ImageList", cx, cy);
     }
 
-    internal static int ImageList_Destroy(int himl)
-    {
-        Win32GdiObject list = Win32.GetGdi(himl);
-        return list != null && list.Kind == "ImageList" && Win32.DeleteGdi(himl) ? 1 : 0;
-    }
-
-    internal static int ImageList_GetImageCount(int himl)
-    {
-        Win32GdiObject list = Win32.GetGdi(himl);
-        return list == null || list.Kind != "ImageList" ? 0 : list.Images.Count;
-    }
-
-    /// <summary>Adds the bitmap's images (its width over the list's image width); answers the first new index.</summary>
+    /// <summary>Adds the bitmap's images (its width over the image width); answers the first new index.</summary>
     internal static int AfxImageList_Add(int himl, HBITMAP__* hbmImage, HBITMAP__* hbmMask)
     {
-        Win32GdiObject list = Win32.GetGdi(himl);
-        Win32GdiObject bitmap = Win32.GetGdi((int)hbmImage);
-        if (list == null || list.Kind != "ImageList" || bitmap == null || bitmap.Kind != "Bitmap")
+        Win32GdiObject list = Win32.GetGdi(himl, "ImageList");
+        Win32GdiObject bitmap = Win32.GetGdi((int)hbmImage, "Bitmap");
+        if (list == null || bitmap == null)
         {
             return -1;
         }
         int first = list.Images.Count;
-        int count = list.Width <= 0 ? 1 : Math.Max(1, bitmap.Width / list.Width);
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < Math.Max(1, bitmap.Width / Math.Max(1, list.Width)); i++)
         {
             list.Images.Add(bitmap.Handle);
         }
@@ -385,8 +309,8 @@ internal unsafe partial class Module1
     /// <summary>Replaces image i with the icon, or appends it when i is -1; answers its index.</summary>
     internal static int AfxImageList_ReplaceIcon(int himl, int i, HICON__* hicon)
     {
-        Win32GdiObject list = Win32.GetGdi(himl);
-        if (list == null || list.Kind != "ImageList" || i < -1 || i >= list.Images.Count)
+        Win32GdiObject list = Win32.GetGdi(himl, "ImageList");
+        if (list == null || i < -1 || i >= list.Images.Count)
         {
             return -1;
         }
