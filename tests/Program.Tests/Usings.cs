@@ -1,0 +1,1 @@
+global using static Win32Constants;
