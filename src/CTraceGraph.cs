@@ -286,12 +286,6 @@ public unsafe class CTraceGraph : CTraceGraphBase
         pCmdUI.Enable(m_nCurrentTrace > 0 ? 1 : 0);
     }
 
-    /// <summary>One handler for both directions: enabled when there is another trace to go to.</summary>
-    public void OnUpdateTraceNavigation(CCmdUI pCmdUI)
-    {
-        pCmdUI.Enable(GetTraceCount() > 1 ? 1 : 0);
-    }
-
     /// <summary>The trace (CT6) of the current trace's document, or null without one.</summary>
     private CT6* CurrentTrace
     {

@@ -41,7 +41,12 @@ public partial class CTraceGraphView
         return 0;
     }
 
-    /// <summary>Shows or hides the header and the thumbnail as their flags say; the graph is redrawn.</summary>
+    /// <summary>
+    /// Shows or hides the header and the thumbnail as their flags say and lays out the panes shown
+    /// over the view's client area: the header (40 pixels) on top, the footer (40) at the bottom,
+    /// the thumbnail (80) above the footer and the graph in the rest. The thumbnail stands for the
+    /// graph's full view and frames the visible range.
+    /// </summary>
     public void RecalcLayout()
     {
         if (m_pGraph == null)
@@ -50,7 +55,28 @@ public partial class CTraceGraphView
         }
         m_pHeader.ShowWindow(m_bShowHeader != 0 ? SW_SHOW : SW_HIDE);
         m_pThumb.ShowWindow(m_bShowThumb != 0 ? SW_SHOW : SW_HIDE);
+        tagRECT client = Win32.Get(m_hWnd).Rect;
+        int top = m_bShowHeader != 0 ? 40 : 0, bottom = client.bottom - client.top - 40;
+        int thumbTop = m_bShowThumb != 0 ? bottom - 80 : bottom;
+        Place(m_pHeader, 0, 0, top);
+        Place(m_pGraph, top, thumbTop, 0);
+        Place(m_pThumb, thumbTop, bottom, 0);
+        Place(m_pFooter, bottom, bottom + 40, 0);
+        m_pThumb.m_dBaseExtentX = m_pGraph.m_dFullExtentX;
+        m_pThumb.m_dBaseExtentY = 64d;
+        m_pThumb.SetViewport(m_pGraph.m_dOriginX, m_pGraph.m_dOriginY, m_pGraph.m_dExtentX, m_pGraph.m_dExtentY);
         m_pGraph.Invalidate();
+    }
+
+    private void Place(CWnd pane, int top, int bottom, int height)
+    {
+        tagRECT client = Win32.Get(m_hWnd).Rect;
+        Win32.Get(pane.m_hWnd).Rect = new tagRECT { top = top, right = client.right - client.left, bottom = height != 0 ? height : bottom };
+        if (pane is CTraceGraphBase graphPane)
+        {
+            graphPane.m_nClientWidth = client.right - client.left;
+            graphPane.m_nClientHeight = bottom - top;
+        }
     }
 
     public void ToggleScale()
@@ -67,11 +93,6 @@ public partial class CTraceGraphView
     public void OnUpdateLsaMode(LsaPart part, CCmdUI pCmdUI)
     {
         pCmdUI.SetRadio(m_pGraph.m_nLsaState == (int)part ? 1 : 0);
-    }
-
-    public void OnUpdateTraceNavigation(CCmdUI pCmdUI)
-    {
-        m_pGraph.OnUpdateTraceNavigation(pCmdUI);
     }
 
     public void OnUpdateGrid(CCmdUI pCmdUI)

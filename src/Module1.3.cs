@@ -81,7 +81,7 @@ internal unsafe partial class Module1
 	internal static int hlz(CArchive* self)
 	{
 		int result;
-		if ((self->m_nMode & 1) != 0)
+		if ((*(int*)self & 1) != 0)
 		{
 			result = 1;
 		}
@@ -936,9 +936,9 @@ internal unsafe partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static ij* hwn(ij* self, FileInfo t)
 	{
-		// The first int of the ij holds a GCHandle, and the FileInfo is stored as its Target; iaf
-		// reads it back the same way. The handle must already be allocated.
-		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		// The ij's pointer-wide slot holds a GCHandle, and the FileInfo is stored as its Target;
+		// iaf reads it back the same way. The handle must already be allocated.
+		GCHandle handle = (GCHandle)new IntPtr(*(nint*)self);
 		handle.Target = t;
 		return self;
 	}
@@ -950,9 +950,9 @@ internal unsafe partial class Module1
 		{
 			AfxThrowInvalidArgException();
 		}
-		// The element data sits two pointer-sized slots into the CNode, after pNext and pPrev. A
-		// null position throws.
-		return (void**)node + 2;
+		// The element data sits 8 bytes into the CNode, after the two 4-byte links. A null
+		// position throws.
+		return (void**)((byte*)node + 8);
 	}
 
 	/// <summary>
@@ -966,7 +966,7 @@ internal unsafe partial class Module1
 			AfxThrowInvalidArgException();
 		}
 		*rPosition = (__POSITION*)node->pNext;
-		return (void**)node + 2;
+		return (void**)((byte*)node + 8);
 	}
 
 	internal unsafe static __POSITION* hwq(CPtrList* self)
@@ -1035,6 +1035,6 @@ internal unsafe partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static FileInfo iaf(ij* self)
 	{
-		return (FileInfo)((GCHandle)new IntPtr(*(int*)self)).Target;
+		return (FileInfo)((GCHandle)new IntPtr(*(nint*)self)).Target;
 	}
 }

@@ -103,7 +103,7 @@ internal partial class Module1
         {
             AfxThrowInvalidArgException();
         }
-        *rPosition = *(__POSITION**)((byte*)node + 4);
+        *rPosition = (__POSITION*)*(int*)((byte*)node + 4);
         return (void**)((byte*)node + 8);
     }
 

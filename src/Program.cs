@@ -57,23 +57,51 @@ public static class Program
         return frame;
     }
 
-    /// <summary>Runs one command line: a public handler of the frame or the view and its int arguments.</summary>
-    public static bool Execute(CTraceListFrame frame, string line, TextWriter output)
+    /// <summary>
+    /// Runs one command line: a public handler of the frame, the view or one of its panes (graph,
+    /// header, thumbnail, footer) or the document, a Module1 graph routine (the graph's image goes first) or
+    /// Win32.SetKeyState, with its arguments (numbers, a point as x,y, or a word; optional ones may be left out). A name such as
+    /// Thumb.OnLButtonDown picks the one of Frame, View, Graph, Header, Thumb, Footer, Doc, Module1, Win32.
+    /// </summary>
+    public static unsafe bool Execute(CTraceListFrame frame, string line, TextWriter output)
     {
         string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        var args = new object[parts.Length - 1];
-        foreach (object target in new object[] { frame, frame.m_pView })
+        CTraceGraphView view = frame.m_pView;
+        object graphImage = Pointer.Box((void*)view.m_pGraph.m_pThis, typeof(CTraceGraph*));
+        string[] names = { "Frame", "View", "Graph", "Header", "Thumb", "Footer", "Doc", "Module1", "Win32" };
+        object[] targets = { frame, view, view.m_pGraph, view.m_pHeader, view.m_pThumb, view.m_pFooter, frame.m_pDoc, typeof(Module1), typeof(Win32) };
+        int dot = parts[0].IndexOf('.');
+        for (int t = 0; t < targets.Length; t++)
         {
-            foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+            object target = targets[t];
+            if (dot >= 0 && parts[0].Substring(0, dot) != names[t])
+            {
+                continue;
+            }
+            bool routines = target is Type;
+            Type type = routines ? (Type)target : target.GetType();
+            BindingFlags flags = routines ? BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic : BindingFlags.Public | BindingFlags.Instance;
+            foreach (MethodInfo method in type.GetMethods(flags))
             {
                 ParameterInfo[] parameters = method.GetParameters();
-                if (method.Name != parts[0] || parameters.Length != args.Length || !TryParse(parts, parameters, args))
+                int first = target == typeof(Module1) ? 1 : 0;
+                var args = new object[parameters.Length];
+                if (method.Name != parts[0].Substring(dot + 1) || parameters.Length < parts.Length - 1 + first
+                    || (first == 1 && parameters[0].ParameterType != typeof(CTraceGraph*)) || !TryParse(parts, parameters, args, first))
                 {
                     continue;
                 }
+                if (first == 1)
+                {
+                    args[0] = graphImage;
+                }
                 try
                 {
-                    method.Invoke(target, args);
+                    object result = method.Invoke(routines ? null : target, args);
+                    if (result is int || result is double)
+                    {
+                        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} = {1}", parts[0], result));
+                    }
                     return true;
                 }
                 catch (TargetInvocationException e)
@@ -87,17 +115,51 @@ public static class Program
         return false;
     }
 
-    private static bool TryParse(string[] parts, ParameterInfo[] parameters, object[] args)
+    private static unsafe bool TryParse(string[] parts, ParameterInfo[] parameters, object[] args, int first)
     {
-        for (int i = 0; i < parameters.Length; i++)
+        for (int i = first; i < parameters.Length; i++)
         {
-            int value;
+            if (i + 1 - first >= parts.Length)
+            {
+                args[i] = parameters[i].DefaultValue;
+                if (!parameters[i].IsOptional)
+                {
+                    return false;
+                }
+                continue;
+            }
+            string text = parts[i + 1 - first];
             Type type = parameters[i].ParameterType;
-            if ((type != typeof(int) && !type.IsEnum) || !int.TryParse(parts[i + 1], out value))
+            string[] xy = text.Split(',');
+            int x, y;
+            double d;
+            if (type == typeof(string))
+            {
+                args[i] = text;
+            }
+            else if ((type == typeof(CPoint) || type == typeof(CPoint*)) && xy.Length == 2 && int.TryParse(xy[0], out x) && int.TryParse(xy[1], out y))
+            {
+                var point = new CPoint { x = x, y = y };
+                if (type == typeof(CPoint))
+                {
+                    args[i] = point;
+                }
+                else
+                {
+                    CPoint* pPoint = (CPoint*)Module1.@new((uint)sizeof(CPoint));
+                    *pPoint = point;
+                    args[i] = Pointer.Box(pPoint, type);
+                }
+            }
+            else if ((type == typeof(int) || type == typeof(uint) || type == typeof(double) || type.IsEnum)
+                && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+            {
+                args[i] = type.IsEnum ? Enum.ToObject(type, (int)d) : Convert.ChangeType(d, type, CultureInfo.InvariantCulture);
+            }
+            else
             {
                 return false;
             }
-            args[i] = type.IsEnum ? Enum.ToObject(type, value) : value;
         }
         return true;
     }
@@ -124,5 +186,20 @@ public static class Program
         output.WriteLine(string.Format(CultureInfo.InvariantCulture, "origin={0},{1} extent={2},{3} cursors={4},{5} mode={6} grid={7} trace={8}",
             graph.m_dOriginX, graph.m_dOriginY, graph.m_dExtentX, graph.m_dExtentY, graph.m_dLeftCursor,
             graph.m_dRightCursor, graph.m_eventMode, graph.m_bGrid, graph.m_nCurrentTrace));
+        tagRECT rect = view.m_pThumb.m_rectView;
+        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "event={0} lsa={1} zoomdepth={2} markers={3} overlaybin={4} thumbview={5},{6},{7},{8} capture={9}",
+            graph.m_nCurrentEvent, graph.m_nLsaState, graph.GetZoomDepth(), string.Join(",", graph.m_adMarker), view.m_pHeader.m_nOverlayBin,
+            rect.left, rect.top, rect.right, rect.bottom, view.m_pThumb.m_bFixed != 0 && Win32.Capture == view.m_pThumb.m_hWnd ? 1 : 0));
+        CTraceGraphFooter footer = view.m_pFooter;
+        output.WriteLine("traces={0} footer={1}", string.Join(",", Names(frame.m_pDoc.m_traceList)), string.Join("|", footer.m_strStatus, footer.m_strXStatus,
+            footer.m_strYStatus, footer.m_strXYStatus, footer.m_strMarkerLabel, footer.m_strMarkerXStatus, footer.m_strMarkerYStatus, footer.m_strSpliceLossStatus, footer.m_strDistanceStatus));
+    }
+
+    private static System.Collections.Generic.IEnumerable<string> Names(CTrcElementList list)
+    {
+        for (int i = 0; i < list.Count; i++)
+        {
+            yield return list[i].m_strName;
+        }
     }
 }

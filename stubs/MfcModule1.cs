@@ -116,7 +116,8 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// UpdateData: a window object runs its own; a routine's window image runs the registered
-    /// DoDataExchange. A failed exchange answers 0.
+    /// DoDataExchange. A failed exchange answers 0 (another MFC exception is reported first), as
+    /// CWnd.UpdateData does.
     /// </summary>
     internal static int jzl(CWnd* wnd, int bSaveAndValidate)
     {
@@ -137,6 +138,11 @@ internal unsafe partial class Module1
         }
         catch (CUserException)
         {
+            return 0;
+        }
+        catch (CException e)
+        {
+            AfxMessageBox(e.Message, 0x10);
             return 0;
         }
         return 1;
@@ -690,46 +696,208 @@ internal unsafe partial class Module1
         return (AFX_MSGMAP*)ClassImage("M", name, baseName);
     }
 
-    internal static CRuntimeClass* jzy() { return RuntimeClassOf("CPropertyPage"); }
-    internal static CRuntimeClass* kad() { return RuntimeClassOf("CPropertySheet"); }
-    internal static CRuntimeClass* kdl() { return RuntimeClassOf("CDocument"); }
-    internal static CRuntimeClass* kdp() { return RuntimeClassOf("CMDIChildWnd"); }
-    internal static CRuntimeClass* kir() { return RuntimeClassOf("CFormView"); }
-    internal static CRuntimeClass* ktd() { return RuntimeClassOf("CListView"); }
+    internal static CRuntimeClass* jzy()
+    {
+        return RuntimeClassOf("CPropertyPage");
+    }
 
-    internal static AFX_MSGMAP* fxd() { return MessageMap("CAboutDlg", "CDialog"); }
-    internal static AFX_MSGMAP* fxu() { return MessageMap("CAnalysisPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gbc() { return MessageMap("CAnalysisProgress", "CDialog"); }
-    internal static AFX_MSGMAP* gbo() { return MessageMap("CAuto1BiAdvancedPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gca() { return MessageMap("CAuto1BiDirDialog", "CPropertySheet"); }
-    internal static AFX_MSGMAP* gcl() { return MessageMap("CAuto1BiExceptPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gdf() { return MessageMap("CAuto1BiGeneralPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gds() { return MessageMap("CAuto1BiTemplatePage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gef() { return MessageMap("CBatchPrintPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gff() { return MessageMap("CBiDirPrintPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* gfm() { return MessageMap("CBiDirPrintSpec", "CDialog"); }
-    internal static AFX_MSGMAP* gha() { return MessageMap("CDialogBatchTraceProc", "CDialog"); }
-    internal static AFX_MSGMAP* gic() { return MessageMap("CDlgApplyFASTemplate", "CDialog"); }
-    internal static AFX_MSGMAP* gix() { return MessageMap("CDlgGenProgress", "CDialog"); }
-    internal static AFX_MSGMAP* gjd() { return MessageMap("CDlgUpgrade", "CDialog"); }
-    internal static AFX_MSGMAP* gjt() { return MessageMap("CEditEvent", "CDialog"); }
-    internal static AFX_MSGMAP* gkm() { return MessageMap("CEventWindow", "CDialogBar"); }
-    internal static AFX_MSGMAP* glu() { return MessageMap("CExceptionDlg", "CDialog"); }
-    internal static AFX_MSGMAP* hmj() { return MessageMap("CPowerMeterFrame", "CMDIChildWnd"); }
-    internal static AFX_MSGMAP* hmz() { return MessageMap("CPowerMeterView", "CFormView"); }
-    internal static AFX_MSGMAP* hou() { return MessageMap("CPreferenceDisplay", "CPropertyPage"); }
-    internal static AFX_MSGMAP* hqb() { return MessageMap("CPreferenceLanguage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* hqs() { return MessageMap("CPreferenceP6PMT", "CPropertyPage"); }
-    internal static AFX_MSGMAP* hrc() { return MessageMap("CPreferencesAnalysis", "CPropertyPage"); }
-    internal static AFX_MSGMAP* hst() { return MessageMap("CPreferencesDialog", "CPropertySheet"); }
-    internal static AFX_MSGMAP* hti() { return MessageMap("CPreferencesTimeDate", "CPropertyPage"); }
-    internal static AFX_MSGMAP* htu() { return MessageMap("CPreferencesUnits", "CPropertyPage"); }
-    internal static AFX_MSGMAP* huf() { return MessageMap("CPrintViewPage", "CPropertyPage"); }
-    internal static AFX_MSGMAP* huq() { return MessageMap("CPrintWhatDlg", "CDialog"); }
-    internal static AFX_MSGMAP* huy() { return MessageMap("CPurchaseDlg", "CDialog"); }
-    internal static AFX_MSGMAP* ikf() { return MessageMap("CTraceDoc", "CDocument"); }
-    internal static AFX_MSGMAP* iqn() { return MessageMap("CTraceFrame", "CMDIChildWnd"); }
-    internal static AFX_MSGMAP* iqz() { return MessageMap("CTraceGraph", "CTraceGraphBase"); }
-    internal static AFX_MSGMAP* jrd() { return MessageMap("CTraceListView", "CListView"); }
-    internal static AFX_MSGMAP* jth() { return MessageMap("CTraceView", "CFormView"); }
+    internal static CRuntimeClass* kad()
+    {
+        return RuntimeClassOf("CPropertySheet");
+    }
+
+    internal static CRuntimeClass* kdl()
+    {
+        return RuntimeClassOf("CDocument");
+    }
+
+    internal static CRuntimeClass* kdp()
+    {
+        return RuntimeClassOf("CMDIChildWnd");
+    }
+
+    internal static CRuntimeClass* kir()
+    {
+        return RuntimeClassOf("CFormView");
+    }
+
+    internal static CRuntimeClass* ktd()
+    {
+        return RuntimeClassOf("CListView");
+    }
+
+    internal static AFX_MSGMAP* fxd()
+    {
+        return MessageMap("CAboutDlg", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* fxu()
+    {
+        return MessageMap("CAnalysisPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gbc()
+    {
+        return MessageMap("CAnalysisProgress", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gbo()
+    {
+        return MessageMap("CAuto1BiAdvancedPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gca()
+    {
+        return MessageMap("CAuto1BiDirDialog", "CPropertySheet");
+    }
+
+    internal static AFX_MSGMAP* gcl()
+    {
+        return MessageMap("CAuto1BiExceptPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gdf()
+    {
+        return MessageMap("CAuto1BiGeneralPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gds()
+    {
+        return MessageMap("CAuto1BiTemplatePage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gef()
+    {
+        return MessageMap("CBatchPrintPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gff()
+    {
+        return MessageMap("CBiDirPrintPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* gfm()
+    {
+        return MessageMap("CBiDirPrintSpec", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gha()
+    {
+        return MessageMap("CDialogBatchTraceProc", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gic()
+    {
+        return MessageMap("CDlgApplyFASTemplate", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gix()
+    {
+        return MessageMap("CDlgGenProgress", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gjd()
+    {
+        return MessageMap("CDlgUpgrade", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gjt()
+    {
+        return MessageMap("CEditEvent", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* gkm()
+    {
+        return MessageMap("CEventWindow", "CDialogBar");
+    }
+
+    internal static AFX_MSGMAP* glu()
+    {
+        return MessageMap("CExceptionDlg", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* hmj()
+    {
+        return MessageMap("CPowerMeterFrame", "CMDIChildWnd");
+    }
+
+    internal static AFX_MSGMAP* hmz()
+    {
+        return MessageMap("CPowerMeterView", "CFormView");
+    }
+
+    internal static AFX_MSGMAP* hou()
+    {
+        return MessageMap("CPreferenceDisplay", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* hqb()
+    {
+        return MessageMap("CPreferenceLanguage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* hqs()
+    {
+        return MessageMap("CPreferenceP6PMT", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* hrc()
+    {
+        return MessageMap("CPreferencesAnalysis", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* hst()
+    {
+        return MessageMap("CPreferencesDialog", "CPropertySheet");
+    }
+
+    internal static AFX_MSGMAP* hti()
+    {
+        return MessageMap("CPreferencesTimeDate", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* htu()
+    {
+        return MessageMap("CPreferencesUnits", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* huf()
+    {
+        return MessageMap("CPrintViewPage", "CPropertyPage");
+    }
+
+    internal static AFX_MSGMAP* huq()
+    {
+        return MessageMap("CPrintWhatDlg", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* huy()
+    {
+        return MessageMap("CPurchaseDlg", "CDialog");
+    }
+
+    internal static AFX_MSGMAP* ikf()
+    {
+        return MessageMap("CTraceDoc", "CDocument");
+    }
+
+    internal static AFX_MSGMAP* iqn()
+    {
+        return MessageMap("CTraceFrame", "CMDIChildWnd");
+    }
+
+    internal static AFX_MSGMAP* iqz()
+    {
+        return MessageMap("CTraceGraph", "CTraceGraphBase");
+    }
+
+    internal static AFX_MSGMAP* jrd()
+    {
+        return MessageMap("CTraceListView", "CListView");
+    }
+
+    internal static AFX_MSGMAP* jth()
+    {
+        return MessageMap("CTraceView", "CFormView");
+    }
 }

@@ -1,0 +1,431 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using Xunit;
+
+[Collection("Win32")]
+public unsafe class ModuleTests
+{
+    private static T* New<T>() where T : unmanaged => (T*)Module1.@new((uint)sizeof(T));
+
+    // ---- J20 licence features ----
+
+    [Fact]
+    public void J20_LicenceFeatures_MaskAndRegistrationGateTheFeatures()
+    {
+        CPC4000App* app = New<CPC4000App>();
+        uint code = Module1.gmm(app, 1, 1, 0);
+        Assert.Equal(1, Module1.ValidFeatureCode(code));
+        *(uint*)((byte*)app + 1152) = code;
+        Assert.NotEqual(0, Module1.gmo(app, 512));
+        Assert.Equal(0, Module1.gmo(app, 8192));
+        Assert.Equal(0, Module1.gms(app));
+        *(uint*)((byte*)app + 1156) = 4882784;
+        Assert.Equal(1, Module1.gms(app));
+    }
+
+    [Fact]
+    public void J20_Rules_AllOnesMaskKeyRangeAndCodeBits()
+    {
+        CPC4000App* app = New<CPC4000App>();
+        *(uint*)((byte*)app + 1152) = uint.MaxValue;
+        Assert.Equal(0, Module1.gmo(app, 32));
+        Assert.Equal(0u, Module1.gmm(app, 0, 0, 0));
+        Assert.Equal(8736u, Module1.gmm(app, 0, 1, 1));
+        Assert.Equal(1000u, Module1.FeatureKey1(0));
+        Assert.Equal(9971u, Module1.FeatureKey1(8971));
+        Assert.Equal(1000u, Module1.FeatureKey1(8972));
+        Assert.Equal(123456u, Module1.FeatureKey2(0, 32));
+        Assert.Equal(123456u - 133u, Module1.FeatureKey2(uint.MaxValue, 32));
+        Assert.Equal(new[] { 1, 1, 0, 1, 0, 1, 0, 1 },
+            Array.ConvertAll(new uint[] { 0, 32, 512, 544, 8192, 8224, 1, 8736 }, c => Module1.ValidFeatureCode(c)));
+    }
+
+    // ---- J21 reports ----
+
+    [Fact]
+    public void J21_Reports_PageIndexStoresAndRestoresPageStarts()
+    {
+        CReportBase* rep = (CReportBase*)New<CFBRACPT>();
+        Module1.hvt(rep, 0, 1, 2, 3, 4);
+        Module1.hvt(rep, 5, 6, 7, 8, 9);
+        Assert.Equal(2, Module1.hvr(rep));
+        int t, a, b, c, d;
+        Module1.hvu(rep, 2, &t, &a, &b, &c, &d);
+        Assert.Equal(new[] { 5, 6, 7, 8, 9 }, new[] { t, a, b, c, d });
+        foreach (int page in new[] { 0, 3 })
+        {
+            Module1.hvu(rep, page, &t, &a, &b, &c, &d);
+            Assert.Equal(new[] { -1, 0, 0, 0, 0 }, new[] { t, a, b, c, d });
+        }
+        Assert.Equal((nint)rep, (nint)Module1.hnw(rep, 0));
+        Assert.Equal(0, Module1.hvr(rep));
+    }
+
+    [Fact]
+    public void J21_Rules_PrintingStopsAfterTheLastPageAndTablesKeepWidowsAndOrphans()
+    {
+        CReportBase* rep = New<CReportBase>();
+        CPrintInfo* info = New<CPrintInfo>();
+        bool Continues(int count, uint page)
+        {
+            rep->m_nPageCount = count;
+            info->m_nCurPage = page;
+            Module1.hvf(rep, null, info);
+            return info->m_bContinuePrinting != 0;
+        }
+        Assert.True(Continues(2, 2));
+        Assert.False(Continues(2, 3));
+        Assert.True(Continues(-1, 3));
+        rep->m_nCurrentLeftMarginPct = 50;
+        TABLE_FIELD_DEF* fields = stackalloc TABLE_FIELD_DEF[2];
+        fields[0].nLen = fields[1].nLen = 15;
+        Assert.Equal(14, Module1.hvo(rep, 2, fields));
+        Assert.Equal(12, Module1.hvq(rep, 12, 12, 4, 3));
+        Assert.Equal(9, Module1.hvq(rep, 10, 12, 4, 3));
+        Assert.Equal(0, Module1.hvq(rep, 3, 12, 4, 3));
+    }
+
+    [Fact]
+    public void J21_Rules_ExportFileKeptThroughTheGcRoot()
+    {
+        CReportBase* rep = New<CReportBase>();
+        Module1.jwu((xc*)&rep->m_ExportFile);
+        var file = new FileInfo("export.txt");
+        Module1.hvw(rep, file);
+        GC.Collect();
+        Assert.Same(file, Module1.iaf(&rep->m_ExportFile));
+        Module1.jwv((xc*)&rep->m_ExportFile);
+    }
+
+    [Fact]
+    public void J21_Rules_StatisticsOnlyAfterTheThumbTraceAndTextGroups()
+    {
+        CFBRACPT* rep = New<CFBRACPT>();
+        SCMM_DEF* s = New<SCMM_DEF>();
+        Module1.hze(s, 0, 0, 1e9, -1e9);
+        rep->m_nTraceIndex = 1;
+        Module1.hzd(rep, 3, s);
+        Module1.hzd(rep, 5, s);
+        rep->m_nThumbTraceIndex = 1;
+        Module1.hzd(rep, 100, s);
+        double* v = (double*)s;
+        Assert.Equal(new[] { 8.0, 3, 5 }, new[] { v[0], v[2], v[3] });
+        Assert.Equal(2, *(int*)((byte*)s + 8));
+        var text = new CTextBuffer();
+        Module1.GroupOfLinesCol2(text, 3);
+        Assert.Equal(3, Module1.GetLineCount(text));
+        Assert.Equal(1, text.m_nColumnCount);
+        Assert.Equal(0, text.m_nGroupDepth);
+    }
+
+    [Fact]
+    public void J21_Rules_ExceptionBufferOnlyWithItsFlagAndReleasedOnce()
+    {
+        CExcpt* ex = New<CExcpt>();
+        cr* traces = New<cr>();
+        Module1.fza(traces, (CTrcListElement*)44);
+        *(int*)((byte*)ex + 236) = 7;
+        Module1.jui(ex, traces);
+        Assert.Equal(0, *(int*)((byte*)ex + 232));
+        Assert.Equal(0, *(int*)((byte*)ex + 236));
+        *(int*)((byte*)ex + 228) = 1;
+        Module1.jui(ex, traces);
+        Assert.NotEqual(0, *(int*)((byte*)ex + 232));
+        Module1.juj(ex);
+        Assert.Equal(0, *(int*)((byte*)ex + 232));
+        Module1.juj(ex);
+    }
+
+    // ---- J22 power meter ----
+
+    private static double[] Values(int perItem, int raw, short chars, float v0, float v1)
+    {
+        CPowerMeterDoc* doc = New<CPowerMeterDoc>();
+        doc->m_nValuesPerItem = perItem;
+        doc->m_bRawValues = raw;
+        VALUE_ITEM_IN_FILE* item = &doc->m_VIIF[1];
+        item->sPEValue_Characteristics = chars;
+        item->sPEe = item->sPEe_R = item->sPEe_L = item->sPEe_G = 1;
+        item->fnPEVal = v0;
+        item->fnPEVal_R = v1;
+        double* values = stackalloc double[4];
+        Module1.hlw(doc, 1, values);
+        return new[] { values[0], values[1], values[2], values[3] };
+    }
+
+    [Fact]
+    public void J22_PowerMeter_ItemValuesAndStepping()
+    {
+        Assert.Equal(new[] { 1.5, 2.5, 0, -999.99 }, Values(3, 0, 0, 1.5f, 2.5f));
+        CPowerMeterView* view = New<CPowerMeterView>();
+        Module1.hnk(view);
+        Module1.hnk(view);
+        Module1.hnl(view);
+        Assert.Equal(1, view->m_nCurrentItem);
+        Module1.hnl(view);
+        Module1.hnl(view);
+        Assert.Equal(0, view->m_nCurrentItem);
+        CPrintInfo info;
+        Assert.Equal(1, Module1.hno(view, &info));
+        CPMRPT* rep = New<CPMRPT>();
+        CPowerMeterDoc* doc = New<CPowerMeterDoc>();
+        doc->m_nElapsedTime = 42;
+        Module1.hmn(rep, doc);
+        Assert.Equal(42, Module1.hlr(rep->m_pPMDoc));
+    }
+
+    [Theory]
+    [InlineData(2, 0, unchecked((short)0x800F), 888.88, 888.88)]
+    [InlineData(2, 0, unchecked((short)0x800C), -888.88, -888.88)]
+    [InlineData(2, 0, 0x000F, 0, 0)]
+    [InlineData(2, 1, unchecked((short)0x800F), 0, 0)]
+    [InlineData(1, 0, unchecked((short)0x800F), 888.88, -999.99)]
+    public void J22_Rules_ZeroValuesStandForOverAndUnderRange(int perItem, int raw, short chars, double v0, double v1)
+    {
+        double[] values = Values(perItem, raw, chars, 0, 0);
+        Assert.Equal(new[] { v0, v1 }, new[] { values[0], values[1] });
+    }
+
+    // ---- J23 checksums, buffers, time, statistics ----
+
+    [Fact]
+    public void J23_Checksums_Crc16AndCopyCallbacks()
+    {
+        // The parameter block holds its buffers in int slots: they live in the arena.
+        byte* p = (byte*)Module1.@new(16), dst = p + 11, buf = (byte*)Module1.@new(4);
+        System.Text.Encoding.ASCII.GetBytes("123456789", new Span<byte>(p, 9));
+        // Two zero bytes appended give the XMODEM CRC of the message.
+        Assert.Equal(0x31C3, Module1.crc16((sbyte*)p, 11));
+        Assert.Equal(0, Module1.crc16((sbyte*)p, 0));
+        int* f = (int*)New<CCompParams>();
+        f[0] = (int)(nint)p;
+        f[1] = (int)(nint)dst;
+        f[2] = 5;
+        f[4] = 4;
+        uint n = 4;
+        Assert.Equal(4u, Module1.ggo((sbyte*)buf, &n, f));
+        Module1.ggp((sbyte*)buf, &n, f);
+        Assert.Equal(1u, Module1.ggo((sbyte*)buf, &n, f));
+        Assert.Equal(0u, Module1.ggo((sbyte*)buf, &n, f));
+        Module1.ggp((sbyte*)buf, &n, f);
+        Assert.Equal("1234", System.Text.Encoding.ASCII.GetString(dst, f[1] - (int)(nint)dst));
+        Assert.Equal(8, f[3]);
+    }
+
+    [Fact]
+    public void J23_Rules_TimeShiftStatisticsAndBitLength()
+    {
+        int tz = -(int)TimeZoneInfo.Local.BaseUtcOffset.TotalSeconds;
+        Assert.Equal(1000000 + tz - 28800, Module1.UTCAdjustAdd(1000000));
+        Assert.Equal(1000000, Module1.UTCAdjustSub(Module1.UTCAdjustAdd(1000000)));
+        Assert.Equal(1, Module1.UTCAdjustAdd(-100000));
+        Assert.Equal(1, Module1.UTCAdjustSub(-100000));
+        tm t = new tm { tm_year = 70, tm_mon = 12, tm_mday = 1 };
+        var local = new DateTime(1971, 1, 1);
+        Assert.Equal((long)(local - TimeZoneInfo.Local.GetUtcOffset(local) - DateTime.UnixEpoch).TotalSeconds, Module1.hly(&t));
+        Assert.Equal(71, t.tm_year);
+        double* mma = stackalloc double[] { 1e9, -1e9, 0, 0, 0 };
+        Module1.UpdateMMA(2, mma);
+        Module1.UpdateMMA(4, mma);
+        Assert.Equal(new[] { 2.0, 4, 3, 6, 2 }, new[] { mma[0], mma[1], mma[2], mma[3], mma[4] });
+        Module1.ConsistentInit(3, 5, 10, 50);
+        Assert.Equal((3, 0.05, 0.1, 0.5), (Module1.arn, Module1.aqy, Module1.aqx, Module1.aqw));
+        Module1.dMinEVEnd = 1;
+        Module1.dMaxEVEnd = 2;
+        double lo, hi;
+        Module1.GetMinMaxEVEnd(&lo, &hi);
+        Assert.Equal((1.0, 2.0), (lo, hi));
+        Assert.Equal(new ushort[] { 0, 1, 3, 4, 16 }, Array.ConvertAll(new ushort[] { 0, 1, 5, 8, 65535 }, Module1.log2_ceil));
+    }
+
+    // ---- J24 archives and lists ----
+
+    [Fact]
+    public void J24_ArchivesAndLists_ValuesRoundTripAndListsWalk()
+    {
+        var stream = new MemoryStream();
+        var store = new CArchive(stream, CArchive.store);
+        store.Write((sbyte)-1).Write(-2);
+        stream.Position = 0;
+        var load = new CArchive(stream, CArchive.load);
+        sbyte ch = 0;
+        int i = 0;
+        load.Read(ref ch).Read(ref i);
+        Assert.Equal((-1, -2), (ch, i));
+        Assert.Equal((0, 1), (Module1.hlz((CArchive*)store.m_pThis), Module1.hlz((CArchive*)load.m_pThis)));
+
+        CPtrList* list = New<CPtrList>();
+        Module1.kky(list, (void*)11);
+        Module1.kky(list, (void*)22);
+        __POSITION* pos = Module1.hwq(list);
+        Assert.Equal(11, *(int*)Module1.hwo(list, pos));
+        Assert.Equal(11, *(int*)Module1.hwp(list, &pos));
+        Assert.Equal(22, *(int*)Module1.GetNext(list, &pos));
+        Assert.True(pos == null);
+        Assert.Equal((11, 22), (*(int*)Module1.GetHead(list), *(int*)Module1.GetTail(list)));
+    }
+
+    [Fact]
+    public void J24_Rules_WalksPastTheEndThrowAndReadsPastTheEndFail()
+    {
+        var load = new CArchive(new MemoryStream(new byte[] { 1, 2 }), CArchive.load);
+        int i = 0;
+        Assert.Equal(3, Assert.Throws<CArchiveException>(() => load.Read(ref i)).m_cause);
+        sbyte ch = 0;
+        Assert.Equal(2, Assert.Throws<CArchiveException>(() => load.Write(ch)).m_cause);
+        var strings = new CStringList();
+        strings.AddTail("a");
+        strings.AddTail("b");
+        POSITION? p = strings.GetHeadPosition();
+        Assert.Equal("ab", strings.GetNext(ref p) + strings.GetNext(ref p));
+        Assert.Throws<CInvalidArgException>(() => strings.GetNext(ref p));
+        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.hwp(null, &q); });
+        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.GetNext(null, &q); });
+        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.geq(null, &q); });
+        Assert.Throws<CInvalidArgException>(() => Module1.hwo(null, null));
+    }
+
+    [Fact]
+    public void J24_Rules_ObjectListsAndArrays()
+    {
+        cr* list = New<cr>();
+        Assert.True(Module1.ger((CObList*)list) == null);
+        Module1.fza(list, (CTrcListElement*)33);
+        Module1.fza(list, (CTrcListElement*)44);
+        Assert.Equal(2, Module1.geu((CObList*)list));
+        __POSITION* pos = Module1.ger((CObList*)list);
+        Assert.Equal(33, (int)(nint)(*Module1.gep((ct*)list, &pos)));
+        Assert.Equal(44, (int)*(int*)Module1.geq((CObList*)list, &pos));
+        Assert.True(pos == null);
+
+        var elements = new CTrcElementList();
+        Assert.Equal(1, Module1.IsEmpty(elements));
+        var element = new CTrcListElement();
+        Module1.AddTail(elements, element);
+        Assert.Equal(0, Module1.IsEmpty(elements));
+        var queue = new CTrcElementQueue();
+        queue.AddTail(element);
+        Assert.Same(element, Module1.RemoveHead(queue));
+        Assert.Throws<CInvalidArgException>(() => Module1.RemoveHead(queue));
+
+        var array = new CObArray { m_pData = new CObject[] { element }, m_nSize = 1 };
+        Assert.Same(element, Module1.GetAt(array, 0));
+        Assert.Throws<CInvalidArgException>(() => Module1.ElementAt(array, 1));
+        Assert.Throws<CInvalidArgException>(() => Module1.GetAt(array, -1));
+    }
+
+    // ---- J25 drawing helpers ----
+
+    [Fact]
+    public void J25_DrawingHelpers_BitmapsFontsAndContexts()
+    {
+        CDC* dc = New<CDC>();
+        Assert.Equal(1, Module1.fzj(dc, null));
+        var bitmap = new CBitmap();
+        Assert.Equal(1, bitmap.CreateCompatibleBitmap(*dc, 30, 20));
+        tagBITMAPINFO bmi;
+        Module1.InitBitmapHeader((CBitmap*)bitmap.m_pThis, &bmi, dc);
+        Assert.Equal((40u, 30, 20), (bmi.bmiHeader.biSize, bmi.bmiHeader.biWidth, bmi.bmiHeader.biHeight));
+        Assert.True(Module1.fzh(dc, (CBitmap*)bitmap.m_pThis) == null);
+        Assert.True(Module1.fzh(dc, (CBitmap*)bitmap.m_pThis) != null);
+
+        CFont* font = (CFont*)Module1.@new(8);
+        tagLOGFONTW lf = new tagLOGFONTW { lfHeight = -12, lfWeight = 700 }, back;
+        Assert.Equal(1, Module1.fzn(font, &lf));
+        Assert.Equal(92, Module1.hva(font, &back));
+        Assert.Equal(700, back.lfWeight);
+        Module1.SelectObject(dc->m_hDC, (void*)*(int*)((byte*)font + 4));
+        tagTEXTMETRICW tmw;
+        Assert.Equal(1, Module1.fzt(dc, &tmw));
+        Assert.Equal(12, tmw.tmHeight);
+
+        tagRECT r = new tagRECT { right = 5, bottom = 5 };
+        Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, new[] { Module1.fzf(dc, 0, 0, 5, 5, dc, 0, 0, 0), Module1.glk(dc, &r),
+            Module1.DrawRectangle(dc, &r), Module1.DrawRectangle(dc, 0, 0, 5, 5), Module1.StretchCopy(dc, 0, 0, 5, 5, dc, 0, 0, 9, 9, 0),
+            Module1.DrawEdge(*dc, ref r, 0, 0) });
+        Assert.Equal((0xFFFFFFu, 0u), (Module1.GetDCBackgroundColor(dc), Module1.GetDCTextColor(dc)));
+        CDC printer = default;
+        Assert.Equal(1, Module1.CreateDC(printer, "WINSPOOL", "printer", null, 0));
+        var unknown = new IUnknown();
+        Assert.Same(unknown, IUnknown.GetInterface(unknown));
+    }
+
+    [Fact]
+    public void J25_Rules_NullContextsAndMissingResourcesFail()
+    {
+        CDC* none = New<CDC>();
+        tagRECT r = default;
+        Assert.Equal(0, Module1.glk(none, &r));
+        Assert.Equal(0, Module1.fzf(none, 0, 0, 1, 1, null, 0, 0, 0));
+        Assert.Equal(0, Module1.fzx((CBitmap*)New<CDC>(), 70001));
+        tagBITMAPINFO bmi = default;
+        Module1.InitBitmapHeader(null, &bmi, null);
+        Assert.Equal((40u, 0), (bmi.bmiHeader.biSize, bmi.bmiHeader.biWidth));
+    }
+
+    // ---- J26 module start-up and shut-down ----
+
+    [Fact]
+    public void J26_ModuleLifetime_LoadsAndUnloadsOnce()
+    {
+        e.LanguageSupport* support = New<e.LanguageSupport>();
+        int fwa = Module1.fwa = 0, exits = Module1.s_appExitCallbackCalls;
+        try
+        {
+            Module1.jwr(support);
+            Assert.Null(Module1.jwx((xc*)support));
+            Module1.jwt(support);
+            Assert.Equal((1, true, fwa + 1), (Module1.fvp, Module1.fvx, Module1.fwa));
+            Assert.Contains("unload events", Module1.jwx((xc*)support));
+            Assert.False(Module1.jvv());
+            Module1.jwp(null, EventArgs.Empty);
+            Module1.jwp(null, EventArgs.Empty);
+            Assert.Equal((exits + 1, fwa), (Module1.s_appExitCallbackCalls, Module1.fwa));
+            Assert.True(Module1.jvv());
+        }
+        finally
+        {
+            Module1.jws(support);
+            Module1.jvy();
+            Module1.jvz();
+            Module1.fvx = false;
+            Module1.fwa = fwa;
+        }
+    }
+
+    [Fact]
+    public void J26_Rules_ReasonsRollbackAndNestedFailures()
+    {
+        try
+        {
+            foreach (uint reason in new[] { uint.MaxValue, 0u, 1u, 2u })
+            {
+                Module1.__native_dllmain_reason = reason;
+                Assert.Equal((reason != uint.MaxValue, reason == 1, reason == 0), (Module1.jvh(), Module1.jvi(), Module1.jvj()));
+                Assert.Equal(reason == uint.MaxValue || reason > 1, Module1.jvl());
+            }
+            Module1.__native_vcclrit_reason = 1;
+            Assert.True(Module1.jvk() && Module1.jvl());
+
+            int cexits = Module1.s_cexitCalls;
+            Module1.fwa = 1;
+            Module1.fwi = true;
+            Module1.jwq(null, new Exception("first"));
+            Assert.Equal((0, false, cexits + 1), (Module1.fwa, Module1.fwi, Module1.s_cexitCalls));
+
+            var first = new Exception("first");
+            var nested = new Exception("nested");
+            var ex = Assert.Throws<e.ModuleLoadExceptionHandlerException>(() => Module1.jvm(first, nested));
+            Assert.Same(first, ex.InnerException);
+            Assert.Same(nested, ex.NestedException);
+            Assert.Same(first, Assert.Throws<e.ModuleLoadException>(() => Module1.jvn("load", first)).InnerException);
+        }
+        finally
+        {
+            Module1.__native_dllmain_reason = uint.MaxValue;
+            Module1.__native_vcclrit_reason = uint.MaxValue;
+            Module1.fwa = 0;
+        }
+    }
+}
