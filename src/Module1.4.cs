@@ -111,14 +111,14 @@ internal partial class Module1
     {
         // Reads the head node pointer at offset 4 of the list without checking it, so an empty
         // list must not reach here.
-        return (void**)(*(byte**)((byte*)b + 4) + 8);
+        return (void**)((byte*)*(int*)((byte*)b + 4) + 8);
     }
 
     internal static unsafe void** GetTail(CPtrList* b)
     {
         // Same as GetHead but through the tail node pointer at offset 8; an empty list must not
         // reach here either.
-        return (void**)(*(byte**)((byte*)b + 8) + 8);
+        return (void**)((byte*)*(int*)((byte*)b + 8) + 8);
     }
 
     internal static unsafe int DrawRectangle(CDC* b, tagRECT* lpRect)
