@@ -1,10 +1,9 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The trace's MDI child frame: Module1.4's CloseIfMarked reads its list element slot at +280
-/// (read there as a pointer, so the size covers 8 bytes).
+/// The trace's MDI child frame: Module1.4's CloseIfMarked reads its list element slot at +280.
 /// </summary>
-[StructLayout(LayoutKind.Explicit, Size = 288)]
+[StructLayout(LayoutKind.Explicit, Size = 284)]
 public unsafe struct CTraceFrame
 {
 }

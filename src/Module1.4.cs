@@ -505,7 +505,7 @@ internal partial class Module1
     {
         CTraceView* view = (CTraceView*)kqw((CFrameWnd*)b);
         CDocument* document = gai((CView*)view);
-        CTrcListElement* element = *(CTrcListElement**)((byte*)b + 280);
+        CTrcListElement* element = (CTrcListElement*)*IntAt(b, 280);
         // The frame is closed only when it has a list element and that element is marked for
         // removal; the view is detached from its document before the frame goes.
         if (jhs(element) != 0 && IsMarkedForRemoval(element) != 0)

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 internal unsafe partial class Module1
 {
@@ -55,21 +54,27 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// The list's double-click (fyw) and the view's command. What the action does to the events is
-    /// not in the first commit: it changes no state.
+    /// The analysis page's last action request: 1 edit (fyc), 45 Insert (fye), 46 Delete (fyf).
+    /// What the actions do to the events is not in the first commit: they set and report this.
     /// </summary>
+    internal static int AnalysisPageAction;
+
+    /// <summary>The list's double-click (fyw) and the view's edit command.</summary>
     internal static void fyc(CAnalysisPage* self)
     {
+        AnalysisPageAction = 1;
     }
 
-    /// <summary>The Insert action (key 45, the view's command); changes no state, as fyc.</summary>
+    /// <summary>The Insert action (key 45, the view's command).</summary>
     internal static void fye(CAnalysisPage* self)
     {
+        AnalysisPageAction = 45;
     }
 
-    /// <summary>The Delete action (key 46, the view's command); changes no state, as fyc.</summary>
+    /// <summary>The Delete action (key 46, the view's command).</summary>
     internal static void fyf(CAnalysisPage* self)
     {
+        AnalysisPageAction = 46;
     }
 
     /// <summary>
@@ -206,7 +211,7 @@ internal unsafe partial class Module1
             return;
         }
         CString text;
-        CString.Set(&text, value.ToString("G" + nSizeGcvt, CultureInfo.InvariantCulture));
+        CString.Set(&text, FormatReal(value, nSizeGcvt));
         DDX_Text(pDX, nIDC, &text);
     }
 }

@@ -359,6 +359,9 @@ public unsafe class ModuleTests
         Assert.Equal(0, Module1.glk(none, &r));
         Assert.Equal(0, Module1.fzf(none, 0, 0, 1, 1, null, 0, 0, 0));
         Assert.Equal(0, Module1.fzx((CBitmap*)New<CDC>(), 70001));
+        CWnd* wnd = (CWnd*)Module1.@new(36);
+        CDC* wdc = Module1.fzu(wnd);
+        Assert.Equal((1, 0), (Module1.fzk(wnd, wdc), Module1.fzk(wnd, wdc)));
         tagBITMAPINFO bmi = default;
         Module1.InitBitmapHeader(null, &bmi, null);
         Assert.Equal((40u, 0), (bmi.bmiHeader.biSize, bmi.bmiHeader.biWidth));
@@ -414,6 +417,12 @@ public unsafe class ModuleTests
             Module1.jwq(null, new Exception("first"));
             Assert.Equal((0, false, cexits + 1), (Module1.fwa, Module1.fwi, Module1.s_cexitCalls));
 
+            byte* g = (byte*)Module1.@new(16);
+            for (int i = 0; i < 16; i++)
+            {
+                g[i] = (byte)(i + 1);
+            }
+            Assert.Equal(new Guid(new ReadOnlySpan<byte>(g, 16)), Module1.jvp((_GUID*)g));
             var first = new Exception("first");
             var nested = new Exception("nested");
             var ex = Assert.Throws<e.ModuleLoadExceptionHandlerException>(() => Module1.jvm(first, nested));

@@ -1,0 +1,317 @@
+using System;
+using Xunit;
+
+[Collection("Win32")]
+public unsafe class DialogTests
+{
+    // ggy's controls; a negative id starts a radio group of two buttons.
+    static readonly int[] BatchIds = { 1140, 1186, 1172, 1180, 1181, 1169, 1165, -1190, 1184, 1205, 1177, 1227, 1226, 1229, 1210, 1134, 1222, 1219, 1223, 1220, 1135, 1139, 1425, -1132, 1137, 1518, 1521, 1519, 1161, 1307 };
+    static readonly int[] GeneralIds = { 1134, 1135, 1494, 1137, 1354, 1268, 1374, 1269, 1503, 1504, 1370, 1371, 1372, 1299, 1300, 1280, 1281, 1282, 1283, 1516 };
+
+    /// <summary>A dialog image of T, its window at +32 holding a control for each id, as a template would.</summary>
+    static T* Dlg<T>(out int h, Module1.DataExchangeProc ddx, params int[] ids) where T : unmanaged
+    {
+        T* d = (T*)Module1.@new((uint)sizeof(T));
+        h = Win32.Create("#32770", "", WS_VISIBLE, 0, 0);
+        *(int*)((nint)d + 32) = h;
+        foreach (int id in ids)
+        {
+            Win32.Create("Button", "", WS_VISIBLE | 9u | 0x20000u, h, Math.Abs(id));
+            if (id < 0)
+            {
+                Win32.Create("Button", "", WS_VISIBLE | 9u, h, 0);
+            }
+        }
+        if (ddx != null)
+        {
+            Module1.RegisterDataExchange((CWnd*)d, ddx);
+        }
+        return d;
+    }
+
+    static Win32Window C(int h, int id) => Win32.Get(Win32.FindChild(h, id));
+    static Win32Window Next(int h, int id) => Win32.Children(h)[Win32.Children(h).IndexOf(C(h, id)) + 1];
+    static ref T At<T>(void* d, int offset) where T : unmanaged => ref *(T*)((nint)d + offset);
+    static string Str(void* d, int offset) => ATL.aq.Get((ATL.aq*)((nint)d + offset));
+    static void SetStr(void* d, int offset, string s) => ATL.aq.Set((ATL.aq*)((nint)d + offset), s);
+
+    static CDialogBatchTraceProc* Batch(out int h)
+    {
+        var d = Dlg<CDialogBatchTraceProc>(out h, (w, p) => Module1.ggy((CDialogBatchTraceProc*)w, p), BatchIds);
+        C(h, 1210).Items.Add(new Win32ListItem());
+        C(h, 1210).Items.Add(new Win32ListItem());
+        At<double>(d, 192) = 1.5;
+        At<double>(d, 232) = 1;
+        return d;
+    }
+
+    [Fact]
+    public void J18_DataExchange_BatchDialogMovesEachKindBothWays()
+    {
+        var d = Batch(out int h);
+        At<int>(d, 148) = 1;
+        SetStr(d, 160, "in");
+        At<double>(d, 168) = 2.5;
+        At<int>(d, 184) = 1;
+        At<int>(d, 224) = 1;
+        At<uint>(d, 248) = 7;
+        Assert.Equal(1, Module1.jzl((CWnd*)d, 0));
+        Assert.Equal(new object[] { 1, "in", "2.5", 0, 1, 1, "7" },
+            new object[] { C(h, 1140).Check, C(h, 1180).Text, C(h, 1169).Text, C(h, 1190).Check, Next(h, 1190).Check, C(h, 1210).CurSel, C(h, 1223).Text });
+
+        C(h, 1140).Check = 0;
+        C(h, 1180).Text = "out";
+        C(h, 1169).Text = "3.25";
+        C(h, 1190).Check = 1;
+        Next(h, 1190).Check = 0;
+        C(h, 1210).CurSel = 0;
+        C(h, 1223).Text = "63";
+        Assert.Equal(1, Module1.jzl((CWnd*)d, 1));
+        Assert.Equal(new object[] { 0, "out", 3.25, 0, 0, 63u },
+            new object[] { At<int>(d, 148), Str(d, 160), At<double>(d, 168), At<int>(d, 184), At<int>(d, 224), At<uint>(d, 248) });
+    }
+
+    [Fact]
+    public void J18_DataExchange_ControlsAndDoubleFormat()
+    {
+        // DDX_Control binds the wrapper once; hri then reads the bound spin (J19 preferences).
+        var d = Dlg<CPreferencesAnalysis>(out int h, (w, p) => Module1.hra((CPreferencesAnalysis*)w, p),
+            1144, 1142, 1146, 1148, 1145, 1143, 1147, 1149, -1136, -1241, 1138, 1139, 1140, 1364, 1366, 1529, 1134);
+        d->m_nEELforORL = 5;
+        d->m_dAttProgThr = -20;
+        d->m_nRefMaxCorrectn = 10;
+        Assert.Equal(1, Module1.jzl((CWnd*)d, 0));
+        Assert.Equal(Win32.FindChild(h, 1145), d->m_wndSpinSELECT.m_hWnd);
+        C(h, 1145).Pos = 300;
+        C(h, 1149).Pos = 12;
+        Module1.hri(d);
+        Assert.Equal((300, 12), (d->m_nSelect, d->m_nSmpRing));
+
+        double v = 12345;
+        Module1.DDX_Double((CDataExchange*)new CDataExchange(CWnd.FromHandle(h), 0).m_pThis, 1364, &v, 3);
+        Assert.Equal("1.23e+04", C(h, 1364).Text);
+        C(h, 1364).Text = "2.5";
+        Module1.DDX_Double((CDataExchange*)new CDataExchange(CWnd.FromHandle(h), 1).m_pThis, 1364, &v, 3);
+        Assert.Equal(2.5, v);
+    }
+
+    /// <summary>Each DDV rule of ggy at its boundary: saving fails past it, with focus on its control.</summary>
+    [Theory]
+    [InlineData(1223, "63", 1)]
+    [InlineData(1223, "64", 0)]
+    [InlineData(1521, "10000000", 1)]
+    [InlineData(1521, "-0.5", 0)]
+    [InlineData(1161, "1", 1)]
+    [InlineData(1161, "0.99", 0)]
+    [InlineData(1307, "2", 1)]
+    [InlineData(1307, "2.01", 0)]
+    [InlineData(1307, "0.49", 0)]
+    [InlineData(1169, "x", 0)]
+    public void J18_BatchRanges_FailOnSaveOnly(int id, string text, int ok)
+    {
+        Module1.dMinBSCoef = 0.5;
+        Module1.dMaxBSCoef = 2;
+        try
+        {
+            var d = Batch(out int h);
+            Module1.jzl((CWnd*)d, 0);
+            C(h, id).Text = text;
+            Assert.Equal(ok, Module1.jzl((CWnd*)d, 1));
+            Assert.Equal(ok == 0, Win32.Focus == Win32.FindChild(h, id));
+            Assert.Equal(1, Module1.jzl((CWnd*)d, 0));
+        }
+        finally
+        {
+            Module1.dMinBSCoef = double.MinValue;
+            Module1.dMaxBSCoef = double.MaxValue;
+            Win32.SetFocus(0);
+        }
+    }
+
+    /// <summary>gdd's int, float and double ranges and its file name checks, which its flag at 168 skips.</summary>
+    [Theory]
+    [InlineData(0, 1374, "999", 1)]
+    [InlineData(0, 1374, "0", 0)]
+    [InlineData(0, 1269, "0.001", 1)]
+    [InlineData(0, 1269, "0.0009", 0)]
+    [InlineData(0, 1503, "5", 1)]
+    [InlineData(0, 1503, "5.01", 0)]
+    [InlineData(0, 1354, "trace 1.sor", 1)]
+    [InlineData(0, 1354, "a:b", 0)]
+    [InlineData(0, 1354, "com1.txt", 0)]
+    [InlineData(0, 1354, "name.", 0)]
+    [InlineData(1, 1354, "a:b", 1)]
+    public void J18_GeneralPageRanges_FailOnSaveOnly(int skipNames, int id, string text, int ok)
+    {
+        var d = Dlg<CAuto1BiGeneralPage>(out int h, (w, p) => Module1.gdd((CAuto1BiGeneralPage*)w, p), GeneralIds);
+        At<int>(d, 168) = skipNames;
+        At<int>(d, 196) = 1;
+        At<float>(d, 200) = 1;
+        Module1.jzl((CWnd*)d, 0);
+        C(h, id).Text = text;
+        Assert.Equal(ok, Module1.jzl((CWnd*)d, 1));
+        Assert.Equal(1, Module1.jzl((CWnd*)d, 0));
+        Win32.SetFocus(0);
+    }
+
+    [Fact]
+    public void J18_PrintSpec_CountTakenOnlyWhenGiven()
+    {
+        var d = Dlg<CBiDirPrintSpec>(out int h, (w, p) => Module1.gfk((CBiDirPrintSpec*)w, p),
+            1269, 1354, 1282, 1283, 1280, 1281, 1276, -1389, 1295, 1293);
+        At<float>(d, 152) = 1;
+        At<int>(d, 200) = 5;
+        Module1.jzl((CWnd*)d, 0);
+        Assert.Equal(1, Module1.jzl((CWnd*)d, 1));
+        Assert.Equal(5, At<int>(d, 200));
+        C(h, 1276).Text = "12";
+        Assert.Equal(1, Module1.jzl((CWnd*)d, 1));
+        Assert.Equal((12, "12"), (At<int>(d, 200), Str(d, 176)));
+        C(h, 1276).Text = "10000";
+        Assert.Equal(0, Module1.jzl((CWnd*)d, 1));
+        Win32.SetFocus(0);
+    }
+
+    [Fact]
+    public void J19_BatchTraceProc_ChecksPanelsAndTable()
+    {
+        var d = Batch(out int h);
+        Module1.jzl((CWnd*)d, 0);
+        C(h, 1186).Check = 1;
+        Module1.ghc(d);
+        Assert.Equal(1, At<int>(d, 152));
+        int* ids = stackalloc int[] { 1169, 1165 };
+        Module1.ghp(d, 0, 2, ids);
+        Assert.Equal((false, false, true), (C(h, 1169).Visible, C(h, 1165).Visible, C(h, 1161).Visible));
+        Module1.ghq(d, 3);
+        At<int>(d, 224) = 2;
+        At<int>(d, 312) = 77;
+        Assert.Equal((3, 77), (At<int>(d, 300), Module1.ghr(d)));
+    }
+
+    [Fact]
+    public void J19_ApplyFASTemplate_InitShowsValuesThenChoicesAreTaken()
+    {
+        var d = Dlg<CDlgApplyFASTemplate>(out int h, (w, p) => Module1.gia((CDlgApplyFASTemplate*)w, p), 1205, -1134, 1210, 1214, 1215, -1133);
+        At<int>(d, 152) = 1;
+        At<float>(d, 160) = 150;
+        Assert.Equal(1, Module1.gid(d));
+        Assert.Equal((1, "150"), (Next(h, 1134).Check, C(h, 1214).Text));
+        C(h, 1205).Check = 1;
+        Module1.gih(d);
+        Assert.Equal(1, At<int>(d, 148));
+        int id = 1214;
+        Module1.gif(d, 0, 1, &id);
+        Assert.False(C(h, 1214).Visible);
+    }
+
+    [Fact]
+    public void J19_DirectorySelect_PreselectsPathWhenInitialized()
+    {
+        var d = (CDirectorySelect*)Module1.@new((uint)sizeof(CDirectorySelect));
+        SetStr(d, 552, "C:\\traces");
+        Module1.gio(d);
+        int browse = Win32.Create("#32770", "", 0, 0, 0);
+        Module1.gip((HWND__*)browse, 2, 0, (int)d);
+        Assert.Equal((browse, ""), (At<int>(d, 560), Win32.Get(browse).Text));
+        Module1.gip((HWND__*)browse, 1, 0, (int)d);
+        Assert.Equal("C:\\traces", Win32.Get(browse).Text);
+    }
+
+    [Fact]
+    public void J19_ExceptionSets_ChosenAndLabelled()
+    {
+        var page = (CAuto1BiExceptPage*)Module1.@new((uint)sizeof(CAuto1BiExceptPage));
+        var dlg = (CExceptionDlg*)Module1.@new((uint)sizeof(CExceptionDlg));
+        Module1.gcq(page);
+        Module1.glz(dlg);
+        Assert.Equal((2, 3), (page->m_nExceptionSet, dlg->m_nExceptionSet));
+        var ex = (CExcpt*)Module1.@new((uint)sizeof(CExcpt));
+        ATL.aq label;
+        ATL.aq.Set(&label, "old");
+        Assert.Equal(1, Module1.jun(ex, 3, &label));
+        Assert.Equal(0, Module1.jun(ex, 4, &label));
+        Assert.Equal("", ATL.aq.Get(&label));
+    }
+
+    [Fact]
+    public void J19_PreferenceDisplay_TypesModeSpinAndPanels()
+    {
+        var d = Dlg<CPreferenceDisplay>(out int h, null, 1148, 1170);
+        Module1.hpd(d);
+        Module1.hpj(d);
+        Assert.Equal((3, 4), ((int)d->m_RelReflType, (int)d->m_AbsReflType));
+        Module1.hpl(d);
+        Assert.Equal((ReflMode.RefMode, ReflType.Point, ReflType.Point), (d->m_ReflMode, d->m_RelReflType, d->m_AbsReflType));
+        Module1.hpl(d);
+        Assert.Equal(ReflMode.NewMode, d->m_ReflMode);
+        d->m_ctrlPointSpin.m_hWnd = Win32.FindChild(h, 1148);
+        C(h, 1148).Pos = 70000;
+        Module1.how(d);
+        Assert.Equal(4464, d->m_nGraphPoints);
+        int id = 1170;
+        Module1.hpp(d, 0, 1, &id);
+        Assert.Equal((false, true), (C(h, 1170).Visible, C(h, 1148).Visible));
+    }
+
+    [Fact]
+    public void J19_PreferencePages_PackedFormatsAndPlaces()
+    {
+        var d = Dlg<CPreferencesTimeDate>(out int h, (w, p) => Module1.htg((CPreferencesTimeDate*)w, p), -1132, -1135, 1134);
+        d->m_nDateTimeFormat = 3;
+        d->m_nDateFormat = 1;
+        Module1.htj(d);
+        Assert.Equal((1, 1, 1), (Next(h, 1132).Check, Next(h, 1135).Check, C(h, 1134).Check));
+        C(h, 1134).Check = 0;
+        Module1.jzl((CWnd*)d, 1);
+        Module1.htk(d);
+        Assert.Equal((2, 1), (d->m_nDateTimeFormat, d->m_nDateFormat));
+
+        var p6 = Dlg<CPreferenceP6PMT>(out int h6, (w, p) => Module1.hqq((CPreferenceP6PMT*)w, p), -1132, 1135);
+        Module1.hqm(p6, 2);
+        Module1.jzl((CWnd*)p6, 0);
+        Assert.Equal(1, Next(h6, 1132).Check);
+        C(h6, 1132).Check = 1;
+        Next(h6, 1132).Check = 0;
+        Module1.jzl((CWnd*)p6, 1);
+        Assert.Equal(1, Module1.hqn(p6));
+    }
+
+    [Fact]
+    public void J19_PrintWhat_MarginsPanelsAndOK()
+    {
+        var d = Dlg<CPrintWhatDlg>(out int h, (w, p) => Module1.hul((CPrintWhatDlg*)w, p), -1170, 1299, 1300, 1373, 1370, 1371, 1372, 1134, 1143, 1144);
+        d->SetTopMarginOffset(29);
+        d->SetLeftMarginOffset(7);
+        Assert.Equal((29, 7), (d->GetTopMarginOffset(), d->GetLeftMarginOffset()));
+        Module1.huo(d, 1);
+        Module1.huo(d, 5);
+        Module1.hum(d, 1);
+        Assert.Equal(1, Module1.hus(d));
+        Assert.Equal((false, true, 1), (C(h, 1143).Visible, C(h, 1144).Visible, Next(h, 1170).Check));
+        C(h, 1299).Text = "7";
+        Module1.hur(d);
+        Assert.True(Win32.Get(h).Visible);
+        C(h, 1299).Text = "6";
+        Next(h, 1170).Check = 0;
+        Module1.hur(d);
+        Assert.Equal((false, -1, 6.0), (Win32.Get(h).Visible, Module1.hun(d), d->m_dPlotStart));
+        Win32.SetFocus(0);
+    }
+
+    [Fact]
+    public void J19_Upgrade_EditedTextMarksResult()
+    {
+        var d = Dlg<CDlgUpgrade>(out int h, (w, p) => Module1.gjb((CDlgUpgrade*)w, p), 1251, 1248, 1257);
+        SetStr(d, 148, "A");
+        SetStr(d, 152, "B");
+        SetStr(d, 164, "A");
+        SetStr(d, 160, "B");
+        Module1.jzl((CWnd*)d, 0);
+        Module1.gjk(d);
+        Assert.Equal(0u, Module1.gmh(d));
+        C(h, 1248).Text = "C";
+        Module1.gjk(d);
+        Assert.Equal(uint.MaxValue, Module1.gmh(d));
+    }
+}
