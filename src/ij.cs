@@ -1,8 +1,7 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// A gcroot of FileInfo: the first int holds the GCHandle (hwn, iaf); 8 bytes, so the slot
-/// can be widened to the handle's size.
+/// A gcroot of FileInfo: one pointer-wide slot holding the GCHandle (hwn, iaf), as xc's.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 8)]
 public unsafe struct ij

@@ -275,6 +275,11 @@ public unsafe class DialogTests
         Next(h6, 1132).Check = 0;
         Module1.jzl((CWnd*)p6, 1);
         Assert.Equal(1, Module1.hqn(p6));
+
+        var u = Dlg<CPreferencesUnits>(out int hu, (w, p) => Module1.hts((CPreferencesUnits*)w, p), -1060);
+        u->m_fUnits = 1;
+        Module1.htv(u);
+        Assert.Equal(1, Next(hu, 1060).Check);
     }
 
     [Fact]
@@ -297,6 +302,14 @@ public unsafe class DialogTests
         Module1.hur(d);
         Assert.Equal((false, -1, 6.0), (Win32.Get(h).Visible, Module1.hun(d), d->m_dPlotStart));
         Win32.SetFocus(0);
+
+        // The print view page keeps its controls on the first activation and reloads them later.
+        var v = Dlg<CPrintViewPage>(out int hv, (w, p) => Module1.hud((CPrintViewPage*)w, p), 1149, 1153, 1152, 1150, -1157, 1151, -1155);
+        v->m_nPrintVPlotOptions = 1;
+        Module1.hug(v);
+        Assert.Equal(0, Next(hv, 1155).Check);
+        Module1.hug(v);
+        Assert.Equal(1, Next(hv, 1155).Check);
     }
 
     [Fact]
