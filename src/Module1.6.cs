@@ -778,25 +778,25 @@ internal unsafe partial class Module1
 
     internal static void jtw(CTraceView* view)
     {
-        fxz(*(int*)((nint)view + 196));
+        fxz((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
     internal static void jtx(CTraceView* view)
     {
-        fyc(*(int*)((nint)view + 196));
+        fyc((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
     internal static void jty(CTraceView* view)
     {
-        fyf(*(int*)((nint)view + 196));
+        fyf((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
     internal static void jtz(CTraceView* view)
     {
-        fye(*(int*)((nint)view + 196));
+        fye((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 

@@ -85,27 +85,6 @@ internal unsafe partial class Module1
     {
     }
 
-    // Module1.6's view handlers pass the page as the int slot at view + 196.
-    internal static void fxz(int page)
-    {
-        fxz((CAnalysisPage*)page);
-    }
-
-    internal static void fyc(int page)
-    {
-        fyc((CAnalysisPage*)page);
-    }
-
-    internal static void fye(int page)
-    {
-        fye((CAnalysisPage*)page);
-    }
-
-    internal static void fyf(int page)
-    {
-        fyf((CAnalysisPage*)page);
-    }
-
     /// <summary>Chooses exception set 0…3 on the page (gco…gcr) and keeps the choice.</summary>
     internal static void gcs(CAuto1BiExceptPage* self, int nSet)
     {
