@@ -9,23 +9,4 @@ public class CTraceDisplay : CObject
     {
         get { return 16548; }
     }
-
-    public int m_bOKToAlign
-    {
-        get { return ImageInt(12); }
-        set { SetImageInt(12, value); }
-    }
-
-    public int m_bOKToStack
-    {
-        get { return ImageInt(16); }
-        set { SetImageInt(16, value); }
-    }
-
-    /// <summary>The CTraceDoc image address (a document slot, read through jhr).</summary>
-    public int m_nDocument
-    {
-        get { return ImageInt(16544); }
-        set { SetImageInt(16544, value); }
-    }
 }

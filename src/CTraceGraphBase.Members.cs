@@ -18,13 +18,6 @@ public partial class CTraceGraphBase
         get { return System.Math.Max(base.ImageSize, 200); }
     }
 
-    /// <summary>The state that GetGraphState reads at +184.</summary>
-    public int m_nGraphState
-    {
-        get { return ImageInt(184); }
-        set { SetImageInt(184, value); }
-    }
-
     /// <summary>The client width at +188, read by the pixel-to-km routines of Module1.4.</summary>
     public int m_nClientWidth
     {

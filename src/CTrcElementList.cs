@@ -26,17 +26,4 @@ public unsafe class CTrcElementList : CObList
             return node == 0 ? null : (CTrcListElement)FromImage(*(int*)(node + 8));
         }
     }
-
-    /// <summary>The index of the element in the list, or -1.</summary>
-    public int IndexOf(CTrcListElement pElement)
-    {
-        for (int i = 0; i < Count; i++)
-        {
-            if (this[i] == pElement)
-            {
-                return i;
-            }
-        }
-        return -1;
-    }
 }

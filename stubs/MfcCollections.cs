@@ -48,27 +48,6 @@ public unsafe class CObList : CObject
         return element;
     }
 
-    /// <summary>The position of the first node after startAfter (or from the head) holding the element; null if none.</summary>
-    public POSITION Find(CObject searchValue, POSITION startAfter = null)
-    {
-        int node = startAfter == null ? ImageInt(4) : ((CNode*)startAfter.m_pNode)->pNext;
-        int data = searchValue == null ? 0 : (int)searchValue.m_pThis;
-        while (node != 0 && ((CNode*)node)->data != data)
-        {
-            node = ((CNode*)node)->pNext;
-        }
-        return node == 0 ? null : new POSITION { m_pNode = node };
-    }
-
-    public void RemoveAt(POSITION position)
-    {
-        if (position == null || position.m_pNode == 0)
-        {
-            Module1.AfxThrowInvalidArgException();
-        }
-        Unlink((CNode*)position.m_pNode);
-    }
-
     private void Unlink(CNode* node)
     {
         if (node->pPrev != 0)
@@ -104,24 +83,12 @@ public struct CPtrList
     [StructLayout(LayoutKind.Explicit, Size = 12)]
     public struct CNode
     {
-        [FieldOffset(0)]
-        public int pPrev;
-
         [FieldOffset(4)]
         public int pNext;
-
-        [FieldOffset(8)]
-        public int data;
     }
 
     [FieldOffset(4)]
     public int m_pNodeHead;
-
-    [FieldOffset(8)]
-    public int m_pNodeTail;
-
-    [FieldOffset(12)]
-    public int m_nCount;
 }
 
 public class CObArray : CObject

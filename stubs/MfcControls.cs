@@ -8,11 +8,6 @@ public struct CListBox
 {
     [FieldOffset(32)]
     public int m_hWnd;
-
-    public static explicit operator CListBox(CWnd wnd)
-    {
-        return new CListBox { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
@@ -40,25 +35,11 @@ public struct CComboBox
 [StructLayout(LayoutKind.Explicit, Size = 116)]
 public struct CButton
 {
-    [FieldOffset(32)]
-    public int m_hWnd;
-
-    public static explicit operator CButton(CWnd wnd)
-    {
-        return new CButton { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
 public struct CEdit
 {
-    [FieldOffset(32)]
-    public int m_hWnd;
-
-    public static explicit operator CEdit(CWnd wnd)
-    {
-        return new CEdit { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
@@ -76,13 +57,6 @@ public struct CListCtrl
 [StructLayout(LayoutKind.Explicit, Size = 116)]
 public struct CTabCtrl
 {
-    [FieldOffset(32)]
-    public int m_hWnd;
-
-    public static explicit operator CTabCtrl(CWnd wnd)
-    {
-        return new CTabCtrl { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
@@ -90,11 +64,6 @@ public struct CSpinButtonCtrl
 {
     [FieldOffset(32)]
     public int m_hWnd;
-
-    public static explicit operator CSpinButtonCtrl(CWnd wnd)
-    {
-        return new CSpinButtonCtrl { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
@@ -102,11 +71,6 @@ public struct CSliderCtrl
 {
     [FieldOffset(32)]
     public int m_hWnd;
-
-    public static explicit operator CSliderCtrl(CWnd wnd)
-    {
-        return new CSliderCtrl { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
@@ -114,11 +78,6 @@ public struct CScrollBar
 {
     [FieldOffset(32)]
     public int m_hWnd;
-
-    public static explicit operator CScrollBar(CWnd wnd)
-    {
-        return new CScrollBar { m_hWnd = Module1.GetSafeHwnd(wnd) };
-    }
 
     /// <summary>The control's range and position from the window table, the parts nMask asks for.</summary>
     public int GetScrollInfo(int nBar, ref tagSCROLLINFO lpScrollInfo, uint nMask)
@@ -151,8 +110,6 @@ public struct CScrollBar
 [StructLayout(LayoutKind.Explicit, Size = 8)]
 public struct CImageList
 {
-    [FieldOffset(4)]
-    public int m_hImageList;
 }
 
 public static class CComCtlWrapper
@@ -161,15 +118,11 @@ public static class CComCtlWrapper
     [StructLayout(LayoutKind.Explicit, Size = 4)]
     public struct ImageList_Add_Type
     {
-        [FieldOffset(0)]
-        public int p;
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 4)]
     public struct ImageList_ReplaceIcon_Type
     {
-        [FieldOffset(0)]
-        public int p;
     }
 }
 

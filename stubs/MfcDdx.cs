@@ -25,11 +25,6 @@ public unsafe class CDataExchange : CObject
         set { SetImageInt(0, value); }
     }
 
-    public CWnd m_pDlgWnd
-    {
-        get { return (CWnd)FromImage(ImageInt(4)); }
-    }
-
     public int m_idLastControl
     {
         get { return ImageInt(8); }

@@ -21,11 +21,6 @@ public class CView : CWnd
         set { SetImageInt(116, value == null ? 0 : (int)value.m_pThis); }
     }
 
-    public CDocument GetDocument()
-    {
-        return m_pDocument;
-    }
-
     public virtual void OnInitialUpdate()
     {
         OnUpdate(null, 0, null);
@@ -95,11 +90,6 @@ public unsafe class CDocument : CCmdTarget
     public static CRuntimeClass GetThisClass()
     {
         return CRuntimeClass.Of(typeof(CDocument));
-    }
-
-    public string GetTitle()
-    {
-        return ATL.aq.Get((ATL.aq*)(m_pThis + 32));
     }
 
     public virtual void SetTitle(string lpszTitle)
@@ -346,7 +336,6 @@ public class CFileDialog : CDialog
     public struct OPENFILENAME
     {
         public nint lpstrFile;
-        public uint nMaxFile;
     }
 
     public OPENFILENAME m_ofn;

@@ -114,7 +114,6 @@ public class CCmdTarget : CObject
 /// </summary>
 public class CCmdUI : CObject
 {
-    public uint m_nID;
     public int m_bEnabled = 1;
     public int m_nCheck;
     public int m_bRadio;

@@ -6,8 +6,6 @@ using System.Reflection;
 /// <summary>The creation parameters that PreCreateWindow may change.</summary>
 public class CREATESTRUCT
 {
-    public nint lpCreateParams;
-    public int hInstance;
     public int hMenu;
     public int hwndParent;
     public int cy;
@@ -77,11 +75,6 @@ public unsafe partial class CWnd : CCmdTarget
         }
         m_hWnd = 0;
         return hWnd;
-    }
-
-    public int GetSafeHwnd()
-    {
-        return m_hWnd;
     }
 
     public virtual int PreCreateWindow(CREATESTRUCT cs)
@@ -279,11 +272,6 @@ public class CFrameWnd : CWnd
         {
             pViewNew.OnActivateView(1, pViewNew, pViewOld);
         }
-    }
-
-    /// <summary>The stand-in keeps no geometry: there is nothing to lay out.</summary>
-    public virtual void RecalcLayout(int bNotify = 1)
-    {
     }
 
     /// <summary>

@@ -121,11 +121,6 @@ public static unsafe partial class Win32
     public static readonly Queue<int> MessageBoxAnswers = new Queue<int>();
     public static int MessageBoxAnswer = IDOK;
 
-    public static string LastMessageBoxText
-    {
-        get { return MessageBoxes.Count == 0 ? null : MessageBoxes[MessageBoxes.Count - 1].Text; }
-    }
-
     public static int Focus
     {
         get { return s_focus; }
@@ -458,15 +453,6 @@ internal unsafe partial class Module1
 
     internal static int LoadBitmapW(nint hInstance, ushort lpBitmapName)
     {
-        return 0;
-    }
-
-    internal static int LoadStringW(nint hInstance, uint uID, char* lpBuffer, int cchBufferMax)
-    {
-        if (lpBuffer != null && cchBufferMax > 0)
-        {
-            *lpBuffer = '\0';
-        }
         return 0;
     }
 }

@@ -284,11 +284,6 @@ internal unsafe partial class Module1
         return Win32.GetGdi(hdc, "DC") == null ? 0 : 1;
     }
 
-    internal static int ImageList_Create(int cx, int cy, uint flags, int cInitial, int cGrow)
-    {
-        return Win32.NewGdi("ImageList", cx, cy);
-    }
-
     /// <summary>Adds the bitmap's images (its width over the image width); answers the first new index.</summary>
     internal static int AfxImageList_Add(int himl, HBITMAP__* hbmImage, HBITMAP__* hbmMask)
     {

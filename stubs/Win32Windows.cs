@@ -23,19 +23,13 @@ public sealed class Win32Window
     public int DefaultId;
     public readonly Dictionary<int, int> ItemHeights = new Dictionary<int, int>();
 
-    /// <summary>The list view's image lists by kind (LVSIL_NORMAL, _SMALL, _STATE ...); ImageList is the normal one.</summary>
+    /// <summary>The list view's image lists by kind (LVSIL_NORMAL, _SMALL, _STATE ...).</summary>
     public readonly int[] ImageLists = new int[4];
     public int Font;
     public int TextLimit;
     public int ActiveChild;
     public int InvalidateCount;
     public readonly Dictionary<int, int> ColumnWidths = new Dictionary<int, int>();
-
-    public int ImageList
-    {
-        get { return ImageLists[0]; }
-        set { ImageLists[0] = value; }
-    }
 }
 
 public sealed class Win32ListItem
