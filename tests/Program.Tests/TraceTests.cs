@@ -403,6 +403,12 @@ public unsafe class TraceTests
         Assert.Equal(4, list.CurSel);
         fyy(page, -3);
         Assert.Equal(0, list.CurSel);
+        CEventWindow* w = EventWindow(out _);
+        gkn(w, page);
+        gkq(w, 0, 0);
+        gkq(w, 0, 0);
+        gkq(w, 1, 0);
+        Assert.Equal(1, list.CurSel);
         CAnalysisPage* empty = Page(0);
         fyy(empty, 2);
         Assert.Equal(0, fyq(empty));
