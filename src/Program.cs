@@ -95,6 +95,12 @@ public static class Program
                 {
                     args[0] = graphImage;
                 }
+                if (target == frame && !IsEnabled(frame, method.Name))
+                {
+                    // As MFC's CWnd::OnCommand does, a command that its update handler disables is not routed.
+                    output.WriteLine("ignored: " + parts[0] + " is disabled");
+                    return false;
+                }
                 try
                 {
                     object result = method.Invoke(routines ? null : target, args);
@@ -113,6 +119,14 @@ public static class Program
         }
         output.WriteLine("error: unknown command " + parts[0]);
         return false;
+    }
+
+    private static bool IsEnabled(CTraceListFrame frame, string handler)
+    {
+        MethodInfo update = typeof(CTraceListFrame).GetMethod("OnUpdate" + handler.Substring(2), new[] { typeof(CCmdUI) });
+        var cmdUI = new CCmdUI();
+        update?.Invoke(frame, new object[] { cmdUI });
+        return cmdUI.m_bEnabled != 0;
     }
 
     private static unsafe bool TryParse(string[] parts, ParameterInfo[] parameters, object[] args, int first)

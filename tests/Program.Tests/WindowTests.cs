@@ -61,6 +61,8 @@ public unsafe class WindowTests
         frame.OnZoomReset();
         Assert.Equal((400d, 64d, 0, 1), (graph.m_dExtentX, graph.m_dExtentY, graph.GetZoomDepth(), graph.IsFullView()));
         Assert.Equal(0, Update(frame.OnUpdateZoomReset).m_bEnabled);
+        Assert.False(Program.Execute(frame, "OnZoomOut", TextWriter.Null));
+        Assert.Equal(400d, graph.m_dExtentX);
     }
 
     [Fact]
