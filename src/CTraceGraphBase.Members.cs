@@ -7,7 +7,7 @@ public partial class CTraceGraphBase
     public double m_dBaseExtentX;
     public double m_dBaseExtentY;
 
-    /// <summary>Set while the mouse holds the view frame.</summary>
+    /// <summary>Set from a button-down in the thumbnail until the button is released: a drag.</summary>
     public int m_bFixed;
 
     /// <summary>The trace list whose position the window shows.</summary>

@@ -59,7 +59,7 @@ internal unsafe partial class Module1
         __POSITION* position = hwq((CPtrList*)&self->m_PageIndexList);
         while (position != null)
         {
-            delete((void*)*hwl(&self->m_PageIndexList, &position));
+            delete((void*)*(int*)hwl(&self->m_PageIndexList, &position));
         }
         kif((CPtrList*)&self->m_PageIndexList);
     }

@@ -2,8 +2,6 @@ using System;
 
 internal unsafe partial class Module1
 {
-    private const int ElementDocumentOffset = 12;
-
     /// <summary>Set: the refractive index notice of SetRefractiveIndex is still to be shown.</summary>
     internal static int esf = 1;
 
@@ -21,11 +19,7 @@ internal unsafe partial class Module1
     /// <summary>Whether a list element has a document: its slot at +12 holds one (geh reads it).</summary>
     internal static int jhs(CTrcListElement* element)
     {
-        if (element == null || *(int*)((byte*)element + ElementDocumentOffset) == 0)
-        {
-            return 0;
-        }
-        return 1;
+        return element != null && geh(element) != 0 ? 1 : 0;
     }
 
     /// <summary>The trace numbers the display-from-end mode 3 (see GetDisplayMode).</summary>

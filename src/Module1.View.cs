@@ -40,7 +40,7 @@ internal unsafe partial class Module1
     internal static void jcu(int view, int bPrevious)
     {
         // An event window attached to an analysis page (gkn) steps the page's event list instead.
-        if (View(view) == null)
+        if (view != 0 && View(view) == null)
         {
             fyy((CAnalysisPage*)view, fzy((CListBox*)(view + 768)) + (bPrevious != 0 ? 0 : 2));
             return;
