@@ -31,7 +31,7 @@ internal unsafe partial class Module1
                 s_arenaNext = ArenaBase + 8;
             }
             long block = s_arenaNext;
-            s_arenaNext += (Math.Max(size, 1u) + 7) & ~7L;
+            s_arenaNext += ((long)Math.Max(size, 1u) + 7) & ~7L;
             if (s_arenaNext > ArenaBase + ArenaSize)
             {
                 throw new OutOfMemoryException("the native arena is full");

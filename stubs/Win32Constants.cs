@@ -79,5 +79,4 @@ public static class Win32Constants
 
     // Window classes the stand-in answers by class.
     public const string WC_TRACKBAR = "msctls_trackbar32";
-    public const string WC_UPDOWN = "msctls_updown32";
 }

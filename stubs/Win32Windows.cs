@@ -54,7 +54,7 @@ public static partial class Win32
         s_windows[hWnd] = new Win32Window
         {
             hWnd = hWnd, ClassName = className ?? "", Text = text ?? "", Style = style, Parent = parent, Id = id,
-            Visible = (style & 0x10000000u) != 0,
+            Visible = (style & 0x10000000u) != 0, Enabled = (style & 0x08000000u) == 0,
         };
         return hWnd;
     }
@@ -126,7 +126,8 @@ public static unsafe partial class Win32
         int i = (int)wParam;
         bool inRange = i >= 0 && i < w.Items.Count;
         int previous = w.Pos;
-        if (msg == TBM_SETPOS && w.ClassName == WC_TRACKBAR || msg == UDM_SETPOS && w.ClassName == WC_UPDOWN)
+        // UDM_SETPOS shares its number with BFFM_SETSELECTIONW, whose senders pass a pointer.
+        if (msg == TBM_SETPOS && w.ClassName == WC_TRACKBAR || msg == UDM_SETPOS)
         {
             int low = System.Math.Min(w.RangeMin, w.RangeMax);
             int position = msg == UDM_SETPOS ? (short)lParam : lParam;
@@ -148,7 +149,6 @@ public static unsafe partial class Win32
                     return w.Pos;
                 }
                 return w.DefaultId == 0 ? 0 : (w.DefaultId & 0xFFFF) | (DC_HASDEFID << 16);
-            case BFFM_SETSELECTIONW:
             case CB_ADDSTRING:
             case LB_ADDSTRING:
             case CB_SELECTSTRING:
@@ -265,7 +265,7 @@ public static unsafe partial class Win32
         {
             return 0;
         }
-        if (msg == CB_ADDSTRING || msg == LB_ADDSTRING || msg == CB_SELECTSTRING || msg == BFFM_SETSELECTIONW && w.ClassName != WC_UPDOWN)
+        if (msg == CB_ADDSTRING || msg == LB_ADDSTRING || msg == CB_SELECTSTRING || msg == BFFM_SETSELECTIONW)
         {
             return SendText(hWnd, msg, wParam, lParam == null ? "" : new string((char*)lParam));
         }
