@@ -17,4 +17,23 @@ public unsafe struct CTraceDoc
     {
         return (CTraceDoc*)Module1.@new((uint)sizeof(CTraceDoc));
     }
+
+    /// <summary>
+    /// Opens the trace file as the program opens a document: a new document reads it (the trace
+    /// engine's Serialize) and takes its path; null if the file cannot be read.
+    /// </summary>
+    public static CTraceDoc* Open(string path)
+    {
+        CTraceDoc* doc = Create();
+        if (TraceEngine.Read(path, &doc->m_trace) == 0)
+        {
+            Module1.delete(doc);
+            return null;
+        }
+        fixed (char* p = path)
+        {
+            Module1.SetPathName(doc, p, 0);
+        }
+        return doc;
+    }
 }

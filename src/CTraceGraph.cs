@@ -248,8 +248,8 @@ public unsafe class CTraceGraph : CTraceGraphBase
     }
 
     /// <summary>
-    /// Makes the trace at the index current: its document slot becomes the graph's and event
-    /// navigation starts again. An index outside the list selects nothing.
+    /// Makes the trace at the index current: its document slot and event codes become the graph's
+    /// and event navigation starts again. An index outside the list selects nothing.
     /// </summary>
     public void SelectTrace(int nIndex)
     {
@@ -257,6 +257,11 @@ public unsafe class CTraceGraph : CTraceGraphBase
         m_nCurrentTrace = element == null ? -1 : nIndex;
         m_nDocument = element == null ? 0 : element.m_nDocument;
         m_nCurrentEvent = 0;
+        m_strEventCodes = "";
+        for (int i = 0; i < GetEventCount(); i++)
+        {
+            m_strEventCodes += (char)CT6.Event(CurrentTrace, i)->m_nCode;
+        }
         Redraw();
     }
 

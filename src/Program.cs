@@ -29,7 +29,7 @@ public static class Program
     /// Creates the trace-list window as the application does: the document, the maximized frame,
     /// the graph view with its panes and the trace list view, with the named traces in the document.
     /// </summary>
-    public static CTraceListFrame OpenWindow(string[] traces)
+    public static unsafe CTraceListFrame OpenWindow(string[] traces)
     {
         var doc = new CTraceListDoc();
         doc.OnNewDocument();
@@ -47,7 +47,9 @@ public static class Program
         frame.m_pListView = listView;
         foreach (string name in traces)
         {
-            doc.AddTraceToDoc(doc.CreateEvent(name, 12));
+            CTrcListElement element = doc.CreateEvent(name, 12);
+            element.m_nDocument = (int)CTraceDoc.Open(name);
+            doc.AddTraceToDoc(element);
         }
         view.SetEventList(doc.m_traceList);
         view.m_pGraph.SetTraceList(doc.m_traceList);
@@ -59,7 +61,7 @@ public static class Program
 
     /// <summary>
     /// Runs one command line: a public handler of the frame, the view or one of its panes (graph,
-    /// header, thumbnail, footer) or the document, a Module1 graph routine (the graph's image goes first) or
+    /// header, thumbnail, footer) or the document, a Module1 routine (the graph's image, or the current trace's document or its CT6, goes first) or
     /// Win32.SetKeyState, with its arguments (numbers, a point as x,y, or a word; optional ones may be left out). A name such as
     /// Thumb.OnLButtonDown picks the one of Frame, View, Graph, Header, Thumb, Footer, Doc, Module1, Win32.
     /// </summary>
@@ -67,7 +69,10 @@ public static class Program
     {
         string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         CTraceGraphView view = frame.m_pView;
-        object graphImage = Pointer.Box((void*)view.m_pGraph.m_pThis, typeof(CTraceGraph*));
+        // What a Module1 routine may take first: the graph, the current trace's document or its trace.
+        int doc = view.m_pGraph.m_nDocument;
+        Type[] openTypes = { typeof(CTraceGraph*), typeof(CTraceDoc*), typeof(CT6*) };
+        nint[] openImages = { view.m_pGraph.m_pThis, doc, doc == 0 ? 0 : doc + 216 };
         string[] names = { "Frame", "View", "Graph", "Header", "Thumb", "Footer", "Doc", "Module1", "Win32" };
         object[] targets = { frame, view, view.m_pGraph, view.m_pHeader, view.m_pThumb, view.m_pFooter, frame.m_pDoc, typeof(Module1), typeof(Win32) };
         int dot = parts[0].IndexOf('.');
@@ -86,14 +91,15 @@ public static class Program
                 ParameterInfo[] parameters = method.GetParameters();
                 int first = target == typeof(Module1) ? 1 : 0;
                 var args = new object[parameters.Length];
+                int open = first == 1 && parameters.Length > 0 ? Array.IndexOf(openTypes, parameters[0].ParameterType) : 0;
                 if (method.Name != parts[0].Substring(dot + 1) || parameters.Length < parts.Length - 1 + first
-                    || (first == 1 && parameters[0].ParameterType != typeof(CTraceGraph*)) || !TryParse(parts, parameters, args, first))
+                    || open < 0 || openImages[open] == 0 || !TryParse(parts, parameters, args, first))
                 {
                     continue;
                 }
                 if (first == 1)
                 {
-                    args[0] = graphImage;
+                    args[0] = Pointer.Box((void*)openImages[open], openTypes[open]);
                 }
                 if (target == frame && !IsEnabled(frame, method.Name))
                 {

@@ -593,13 +593,22 @@ internal unsafe partial class Module1
         ATL.aq.Set((ATL.aq*)((nint)doc + 32), new string(lpszTitle));
     }
 
-    /// <summary>An image document has nothing to serialize: saving only clears the modified flag.</summary>
+    /// <summary>
+    /// An image document is a trace document (CTraceDoc): saving writes its trace (+216) to its path
+    /// in the trace engine's form and clears the modified flag; without a path or when the file
+    /// cannot be written the save is cancelled (0), as CDocument.DoFileSave's is.
+    /// </summary>
     internal static int khk(CDocument* doc)
     {
         CDocument obj = DocumentObject(doc);
         if (obj != null)
         {
             return obj.DoFileSave();
+        }
+        string path = ATL.aq.Get((ATL.aq*)((nint)doc + 36));
+        if (path.Length == 0 || TraceEngine.Write(path, &((CTraceDoc*)doc)->m_trace) == 0)
+        {
+            return 0;
         }
         *(int*)((nint)doc + 72) = 0;
         return 1;

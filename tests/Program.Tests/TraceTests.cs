@@ -5,18 +5,15 @@ using static Module1;
 [Collection("Win32")]
 public unsafe class TraceTests
 {
-    /// <summary>A document whose trace holds events starting at the distances, each 5 long.</summary>
-    static CTraceDoc* Doc(params double[] starts)
-    {
-        CTraceDoc* doc = CTraceDoc.Create();
-        doc->m_trace.m_nEvents = starts.Length;
-        for (int i = 0; i < starts.Length; i++)
-        {
-            CT6.Event(&doc->m_trace, i)->m_dStart = starts[i];
-            CT6.Event(&doc->m_trace, i)->m_dEnd = starts[i] + 5;
-        }
-        return doc;
-    }
+    static string TraceFile(params string[] lines) => WindowTests.TraceFile("t.trc", lines);
+
+    /// <summary>Trace file lines of events starting at the distances, each 5 long.</summary>
+    static string[] Events(params double[] starts) => System.Array.ConvertAll(starts, s => System.FormattableString.Invariant($"Event {s} {s + 5} 0 0 N"));
+
+    /// <summary>The document that the program opens for a trace file holding the lines.</summary>
+    static CTraceDoc* OpenDoc(params string[] lines) => (CTraceDoc*)Program.OpenWindow(new[] { TraceFile(lines) }).m_pDoc.Get_pTrace.m_nDocument;
+
+    static CTraceDoc* Doc(params double[] starts) => OpenDoc(Events(starts));
 
     static int Wnd(int parent, int id, uint style = WS_VISIBLE | WS_TABSTOP, string cls = "Button") => Win32.Create(cls, "", style, parent, id);
 
@@ -37,7 +34,7 @@ public unsafe class TraceTests
     [Fact]
     public void J14_TraceDocument_ReadsAndWritesTheTraceItHolds()
     {
-        CTraceDoc* doc = Doc(0, 10, 20);
+        CTraceDoc* doc = OpenDoc("Length 20", "Event 0 5 0 0 N", "Event 10 15 0 0 N", "Event 20 25 0 0 N");
         SetEventCursors(doc, 1, 1, 2, 3, 4, 5, 6);
         var c = new double[6];
         fixed (double* p = c)
@@ -46,7 +43,6 @@ public unsafe class TraceTests
         }
         Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6 }, c);
         Assert.Equal(new[] { 1, 2, -1 }, new[] { FindEventAtDistance(doc, 0), FindEventAtDistance(doc, 12), FindEventAtDistance(doc, 21) });
-        doc->m_trace.m_dLength = 20;
         doc->m_trace.m_dLossAtDistance = 5;
         double loss;
         Assert.Equal(1, GetLossAtDistance(doc, 3, &loss));
@@ -64,7 +60,6 @@ public unsafe class TraceTests
         double loss = 7, a = 2, b = 3;
         Assert.Equal(0, GetLossAtDistance(doc, 3, &loss));
         Assert.Equal(0, loss);
-        CT6.Event(t, 1)->m_dLoss = 0.4;
         CT6.Event(t, 1)->m_nFlags = 0x4000000;
         Assert.Equal(none, GetEventLoss(doc, 1));
         Assert.Equal(32767, GetEventLossOrMaximum(doc, 1));
@@ -116,6 +111,22 @@ public unsafe class TraceTests
         Save(doc);
         Assert.Equal(3, Slot(doc, 2900));
         Assert.Equal(0, IsModified(doc));
+    }
+
+    [Fact]
+    public void J14_Save_WritesAFileThatOpensAgain_AMissingFileOpensNoDocument()
+    {
+        string path = TraceFile("Range 40", "Event 0 0 0 -50 N", "Event 2.5 2.6 0.3 -60 S", "Event 7 7 0 -14 >");
+        CTrcElementList traces = Program.OpenWindow(new[] { path, path + "x" }).m_pDoc.m_traceList;
+        Assert.Equal(0, traces[1].m_nDocument);
+        System.IO.File.Delete(path);
+        Save((CTraceDoc*)traces[0].m_nDocument);
+        CTraceListFrame frame = Program.OpenWindow(new[] { path });
+        var output = new System.IO.StringWriter();
+        Program.Execute(frame, "FindEventAtDistance 6", output);
+        Assert.StartsWith("FindEventAtDistance = 2", output.ToString());
+        CTraceDoc* doc = (CTraceDoc*)frame.m_pView.m_pGraph.m_nDocument;
+        Assert.Equal(("NS>", 40d, 0.3, -60d), (frame.m_pView.m_pGraph.m_strEventCodes, GetRange(doc), GetEventLoss(doc, 1), GetEventReflectance(doc, 1)));
     }
 
     [Fact]
@@ -473,10 +484,8 @@ public unsafe class TraceTests
     [Fact]
     public void J17_EventWindow_StepsThroughTheOwnersEvents()
     {
-        CTraceListFrame frame = Program.OpenWindow(new[] { "a.trc" });
+        CTraceListFrame frame = Program.OpenWindow(new[] { TraceFile(Events(0, 10, 20, 30)) });
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        frame.m_pDoc.m_traceList[0].m_nDocument = (int)Doc(0, 10, 20, 30);
-        graph.SelectTrace(0);
         CEventWindow* w = EventWindow(out int h);
         gkn(w, (CTraceGraphView*)frame.m_pView.m_pThis);
         gld(w);

@@ -19,18 +19,15 @@ public unsafe class WindowTests
         return Program.OpenWindow(traces);
     }
 
-    /// <summary>Gives the current trace a document with events starting at the given km (event 0 first).</summary>
-    private static void GiveEvents(CTraceListFrame frame, params double[] starts)
+    /// <summary>Writes a trace file in the trace engine's form to the temporary folder; its path.</summary>
+    internal static string TraceFile(string name, params string[] lines)
     {
-        CTraceDoc* doc = CTraceDoc.Create();
-        doc->m_trace.m_nEvents = starts.Length;
-        for (int i = 0; i < starts.Length; i++)
-        {
-            CT6.Event(&doc->m_trace, i)->m_dStart = starts[i];
-        }
-        frame.m_pDoc.Get_pTrace.m_nDocument = (int)doc;
-        frame.m_pView.OnEditReconstructtrace();
+        string path = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllLines(path, lines);
+        return path;
     }
+
+    private static readonly string[] Events = { "Event 0 0 0 -50 N", "Event 2.5 2.6 0.3 -60 S", "Event 7 7 0 -14 >" };
 
     [Fact]
     public void J01_OpenWindow_OpensMaximizedWithHeaderAndThumbnailShown()
@@ -150,8 +147,7 @@ public unsafe class WindowTests
     [Fact]
     public void J06_EventNavigation_StepsThroughTheTracesEvents()
     {
-        CTraceListFrame frame = Open("a.trc");
-        GiveEvents(frame, 0d, 2.5, 7d);
+        CTraceListFrame frame = Open(TraceFile("j06.trc", Events));
         frame.OnEventNextActivate();
         CTraceGraph graph = frame.m_pView.m_pGraph;
         Assert.Equal((1, 2.5, graph.m_hWnd), (graph.m_nCurrentEvent, graph.m_dLeftCursor, Win32.Focus));
@@ -193,7 +189,7 @@ public unsafe class WindowTests
     [Fact]
     public void J08_CursorsAndMarkers_MoveByPixelsWithFineStepsUnderCtrl()
     {
-        CTraceListFrame frame = Open("a.trc");
+        CTraceListFrame frame = Open(TraceFile("j08.trc", Events));
         CTraceGraph graph = frame.m_pView.m_pGraph;
         CTraceGraph* g = (CTraceGraph*)graph.m_pThis;
         var point = new CPoint { x = 100, y = 5 };
@@ -204,7 +200,6 @@ public unsafe class WindowTests
         Module1.HandleLeftCursorKeys(g, VK_LEFT, 3, 0);
         Win32.SetKeyState(VK_CONTROL, 0);
         Assert.Equal(53.5, graph.m_dLeftCursor);
-        GiveEvents(frame, 0d, 2.5, 7d);
         frame.m_pView.OnMarkerAutolocate();
         Module1.HandleMarkerKeys2(g, VK_UP, 2, 0);
         frame.m_pView.StoreMarkers();
@@ -336,9 +331,10 @@ public unsafe class WindowTests
     [Fact]
     public void J12_SpliceAndEndEvents_AndReleasingBitmaps()
     {
-        CTraceGraphView view = Open("a.trc").m_pView;
+        CTraceListFrame frame = Open(TraceFile("j12a.trc", Events[0]), TraceFile("j12b.trc", Events));
+        CTraceGraphView view = frame.m_pView;
         Assert.Equal((0, 0), (view.HasSpliceEvents(), view.HasEndEvents()));
-        view.m_pGraph.m_strEventCodes = "NS>";
+        frame.OnNextTrace();
         Assert.Equal((1, 1), (view.HasSpliceEvents(), view.HasEndEvents()));
         view.m_apTraceBitmap[3] = new CBitmap();
         view.m_anBitmapWidth[3] = 9;
