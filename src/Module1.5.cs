@@ -100,7 +100,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static int CreateDC(CDC dc, string lpszDriverName, string lpszDeviceName, string lpszOutput, nint lpInitData)
+    internal static int CreateDC(ref CDC dc, string lpszDriverName, string lpszDeviceName, string lpszOutput, nint lpInitData)
     {
         // Attach binds the newly created device-context handle to dc. The result is Attach's
         // return value.

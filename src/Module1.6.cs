@@ -640,7 +640,7 @@ internal unsafe partial class Module1
             focus = gli((CWnd*)*(int*)((nint)view + 304), (CWnd*)0, 0);
             // Focus moves to the page's first control only when it exists and has the tab-stop
             // style (65536); otherwise the tab control gets focus.
-            if (focus != null && *(int*)((nint)focus + 32) != 0 && (kil(focus) & 65536u) != 0u)
+            if (*(int*)((nint)focus + 32) != 0 && (kil(focus) & 65536u) != 0u)
             {
                 kcd((CWnd*)*(int*)((nint)view + 304));
             }

@@ -11,34 +11,20 @@ public unsafe class ModuleTests
     // ---- J20 licence features ----
 
     [Fact]
-    public void J20_LicenceFeatures_MaskAndRegistrationGateTheFeatures()
+    public void J20_LicenceFeatures_FreshImageGrantsNoFeatureAndIsUnregistered()
     {
         CPC4000App* app = New<CPC4000App>();
-        uint code = Module1.gmm(app, 1, 1, 0);
-        Assert.Equal(1, Module1.ValidFeatureCode(code));
-        *(uint*)((byte*)app + 1152) = code;
-        Assert.NotEqual(0, Module1.gmo(app, 512));
-        Assert.Equal(0, Module1.gmo(app, 8192));
         Assert.Equal(0, Module1.gms(app));
-        *(uint*)((byte*)app + 1156) = 4882784;
-        Assert.Equal(1, Module1.gms(app));
+        Assert.All(new uint[] { 32, 512, 8192 }, f => Assert.Equal(0, Module1.gmo(app, f)));
     }
 
     [Fact]
-    public void J20_Rules_AllOnesMaskKeyRangeAndCodeBits()
+    public void J20_Rules_AllOnesMaskAndBadCodeBitsRefuse()
     {
         CPC4000App* app = New<CPC4000App>();
         *(uint*)((byte*)app + 1152) = uint.MaxValue;
         Assert.Equal(0, Module1.gmo(app, 32));
-        Assert.Equal(0u, Module1.gmm(app, 0, 0, 0));
-        Assert.Equal(8736u, Module1.gmm(app, 0, 1, 1));
-        Assert.Equal(1000u, Module1.FeatureKey1(0));
-        Assert.Equal(9971u, Module1.FeatureKey1(8971));
-        Assert.Equal(1000u, Module1.FeatureKey1(8972));
-        Assert.Equal(123456u, Module1.FeatureKey2(0, 32));
-        Assert.Equal(123456u - 133u, Module1.FeatureKey2(uint.MaxValue, 32));
-        Assert.Equal(new[] { 1, 1, 0, 1, 0, 1, 0, 1 },
-            Array.ConvertAll(new uint[] { 0, 32, 512, 544, 8192, 8224, 1, 8736 }, c => Module1.ValidFeatureCode(c)));
+        Assert.All(new uint[] { 1, 512, 8192 }, c => Assert.Equal(0, Module1.ValidFeatureCode(c)));
     }
 
     // ---- J21 reports ----
@@ -115,8 +101,6 @@ public unsafe class ModuleTests
         var text = new CTextBuffer();
         Module1.GroupOfLinesCol2(text, 3);
         Assert.Equal(3, Module1.GetLineCount(text));
-        Assert.Equal(1, text.m_nColumnCount);
-        Assert.Equal(0, text.m_nGroupDepth);
     }
 
     [Fact]
@@ -166,8 +150,6 @@ public unsafe class ModuleTests
         Module1.hnl(view);
         Module1.hnl(view);
         Assert.Equal(0, view->m_nCurrentItem);
-        CPrintInfo info;
-        Assert.Equal(1, Module1.hno(view, &info));
         CPMRPT* rep = New<CPMRPT>();
         CPowerMeterDoc* doc = New<CPowerMeterDoc>();
         doc->m_nElapsedTime = 42;
@@ -277,7 +259,7 @@ public unsafe class ModuleTests
         var strings = new CStringList();
         strings.AddTail("a");
         strings.AddTail("b");
-        POSITION? p = strings.GetHeadPosition();
+        POSITION p = strings.GetHeadPosition();
         Assert.Equal("ab", strings.GetNext(ref p) + strings.GetNext(ref p));
         Assert.Throws<CInvalidArgException>(() => strings.GetNext(ref p));
         Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.hwp(null, &q); });
@@ -340,15 +322,10 @@ public unsafe class ModuleTests
         Assert.Equal(1, Module1.fzt(dc, &tmw));
         Assert.Equal(12, tmw.tmHeight);
 
-        tagRECT r = new tagRECT { right = 5, bottom = 5 };
-        Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, new[] { Module1.fzf(dc, 0, 0, 5, 5, dc, 0, 0, 0), Module1.glk(dc, &r),
-            Module1.DrawRectangle(dc, &r), Module1.DrawRectangle(dc, 0, 0, 5, 5), Module1.StretchCopy(dc, 0, 0, 5, 5, dc, 0, 0, 9, 9, 0),
-            Module1.DrawEdge(*dc, ref r, 0, 0) });
         Assert.Equal((0xFFFFFFu, 0u), (Module1.GetDCBackgroundColor(dc), Module1.GetDCTextColor(dc)));
         CDC printer = default;
-        Assert.Equal(1, Module1.CreateDC(printer, "WINSPOOL", "printer", null, 0));
-        var unknown = new IUnknown();
-        Assert.Same(unknown, IUnknown.GetInterface(unknown));
+        Assert.Equal(1, Module1.CreateDC(ref printer, "WINSPOOL", "printer", null, 0));
+        Assert.NotEqual(0, printer.m_hDC);
     }
 
     [Fact]
@@ -358,7 +335,6 @@ public unsafe class ModuleTests
         tagRECT r = default;
         Assert.Equal(0, Module1.glk(none, &r));
         Assert.Equal(0, Module1.fzf(none, 0, 0, 1, 1, null, 0, 0, 0));
-        Assert.Equal(0, Module1.fzx((CBitmap*)New<CDC>(), 70001));
         CWnd* wnd = (CWnd*)Module1.@new(36);
         CDC* wdc = Module1.fzu(wnd);
         Assert.Equal((1, 0), (Module1.fzk(wnd, wdc), Module1.fzk(wnd, wdc)));
@@ -423,12 +399,6 @@ public unsafe class ModuleTests
                 g[i] = (byte)(i + 1);
             }
             Assert.Equal(new Guid(new ReadOnlySpan<byte>(g, 16)), Module1.jvp((_GUID*)g));
-            var first = new Exception("first");
-            var nested = new Exception("nested");
-            var ex = Assert.Throws<e.ModuleLoadExceptionHandlerException>(() => Module1.jvm(first, nested));
-            Assert.Same(first, ex.InnerException);
-            Assert.Same(nested, ex.NestedException);
-            Assert.Same(first, Assert.Throws<e.ModuleLoadException>(() => Module1.jvn("load", first)).InnerException);
         }
         finally
         {

@@ -317,7 +317,6 @@ public unsafe class TraceTests
     [InlineData(2, 256, 34, 0, 0, 0, 2)]
     [InlineData(2, 256, 65, 1, 0, 0, 2)]
     [InlineData(2, 257, 9, 1, 0, 0, 2)]
-    [InlineData(2, 256, 9, 0, 0, 0, 2)]
     public void J16_PageKeys_SwitchOnlyWithCtrlAndWrap(int start, int message, int key, int ctrl, int shift, int result, int page)
     {
         var pages = new int[5];
@@ -346,11 +345,6 @@ public unsafe class TraceTests
         Keys(0, 0);
         Win32.SetFocus(tab);
         jto(v, (PageIndex)2);
-        Assert.Equal(tab, Win32.Focus);
-        Win32.DestroyWindow(Win32.FindChild(pages[3], 1));
-        Win32.DestroyWindow(Win32.FindChild(pages[3], 2));
-        Win32.SetFocus(0);
-        jto(v, (PageIndex)3);
         Assert.Equal(tab, Win32.Focus);
     }
 

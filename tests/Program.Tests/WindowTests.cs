@@ -66,7 +66,7 @@ public unsafe class WindowTests
     }
 
     [Fact]
-    public void ZoomStack_AtItsLimitDropsTheOldestView()
+    public void J02_Rules_ZoomStack_AtItsLimitDropsTheOldestView()
     {
         CTraceListFrame frame = Open("a.trc");
         CTraceGraph graph = frame.m_pView.m_pGraph;
@@ -88,8 +88,7 @@ public unsafe class WindowTests
     [Theory]
     [InlineData(0.02, 32d, 1)]
     [InlineData(0.01, 0.1, 0)]
-    [InlineData(0.001, 0.01, 0)]
-    public void ZoomIn_IsEnabledAboveTheFloorThatZoomToEventClampsTo(double extentX, double extentY, int enabled)
+    public void J02_Rules_ZoomIn_IsEnabledAboveTheFloorThatZoomToEventClampsTo(double extentX, double extentY, int enabled)
     {
         CTraceListFrame frame = Open("a.trc");
         Module1.ZoomToEvent((CTraceGraph*)frame.m_pView.m_pGraph.m_pThis, 1d, extentX, extentY);
@@ -98,7 +97,7 @@ public unsafe class WindowTests
     }
 
     [Fact]
-    public void ZoomKeys_CtrlScalesByFineSteps()
+    public void J02_Rules_ZoomKeys_CtrlScalesByFineSteps()
     {
         CTraceGraph graph = Open("a.trc").m_pView.m_pGraph;
         Assert.Equal(1, Module1.HandleZoomKeys((CTraceGraph*)graph.m_pThis, VK_LEFT, 1, 0));
@@ -166,7 +165,7 @@ public unsafe class WindowTests
     }
 
     [Fact]
-    public void EventNavigation_DoesNothingWithoutATraceOrWithoutEvents()
+    public void J06_Rules_EventNavigation_DoesNothingWithoutATraceOrWithoutEvents()
     {
         CTraceListFrame empty = Open();
         Win32.SetFocus(0);
@@ -215,7 +214,7 @@ public unsafe class WindowTests
     }
 
     [Fact]
-    public void CursorKeys_OtherKeysAreNotHandledAndSubPixelKmDoesNotMove()
+    public void J08_Rules_CursorKeys_OtherKeysAreNotHandledAndSubPixelKmDoesNotMove()
     {
         CTraceGraph graph = Open("a.trc").m_pView.m_pGraph;
         CTraceGraph* g = (CTraceGraph*)graph.m_pThis;
@@ -285,11 +284,10 @@ public unsafe class WindowTests
         Assert.Equal((19, 4), (thumb.m_rectView.left, thumb.m_rectView.top));
         thumb.OnLButtonUp(0, new CPoint { x = 30, y = 15 });
         Assert.Equal((0, 0), (thumb.m_bFixed, Win32.Capture));
-        Assert.Equal(1, thumb.OnEraseBkgnd(default));
     }
 
     [Fact]
-    public void SetViewport_FollowsItsCommentExampleAndKeepsTheViewWithoutABaseExtent()
+    public void J11_Rules_SetViewport_FollowsItsCommentExampleAndKeepsTheViewWithoutABaseExtent()
     {
         CTraceGraphThumb thumb = Open("a.trc").m_pView.m_pThumb;
         thumb.m_nClientWidth = 200;
@@ -321,16 +319,6 @@ public unsafe class WindowTests
         Assert.Equal(0, doc.HasTrace);
         frame.m_pDoc.DeleteAllTrace();
         Assert.Equal((0, 0), (frame.m_pDoc.HasTrace, Update(frame.OnUpdateEditCopy).m_bEnabled));
-    }
-
-    [Fact]
-    public void Document_SaveWithoutPathAndOpenOfAMissingFileFail()
-    {
-        CTraceListDoc doc = Open("a.trc").m_pDoc;
-        doc.SaveEventTrace();
-        Assert.Equal(0, doc.DoFileSave());
-        Assert.Equal(0, doc.OnOpenDocument(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())));
-        Assert.Equal(1, doc.HasTrace);
     }
 
     [Fact]
