@@ -31,15 +31,6 @@ public partial class CTraceGraphBase
         set { SetImageInt(192, value); }
     }
 
-    public new int OnCreate(CREATESTRUCT lpCreateStruct)
-    {
-        if (base.OnCreate(lpCreateStruct) == -1)
-        {
-            return -1;
-        }
-        return 0;
-    }
-
     /// <summary>Takes the trace list whose position the window stands for.</summary>
     public void SimulateScrollBarPos(CTrcElementList pList)
     {

@@ -5,10 +5,6 @@
 /// </summary>
 public unsafe class CTrcListElement : CObject
 {
-    public CTrcListElement()
-    {
-    }
-
     public CTrcListElement(string strName, ushort nType)
     {
         m_strName = strName;
@@ -24,12 +20,6 @@ public unsafe class CTrcListElement : CObject
     {
         get { return ATL.aq.Get((ATL.aq*)(m_pThis + 4)); }
         set { ATL.aq.Set((ATL.aq*)(m_pThis + 4), value); }
-    }
-
-    public int m_bMarkedForRemoval
-    {
-        get { return ImageInt(8); }
-        set { SetImageInt(8, value); }
     }
 
     /// <summary>The CTraceDoc image address, 0 when the element has no document.</summary>

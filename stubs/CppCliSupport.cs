@@ -6,10 +6,6 @@ using System.Runtime.InteropServices;
 
 namespace Microsoft.VisualC
 {
-    /// <summary>Only makes the namespace exist for `using Microsoft.VisualC;`.</summary>
-    internal static class NamespaceMarker
-    {
-    }
 }
 
 namespace e

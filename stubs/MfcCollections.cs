@@ -102,27 +102,8 @@ public partial class CStringList : CObject
     public class CNode : POSITION
     {
         public CNode pNext;
-        public CNode pPrev;
         public string data;
     }
 
     public CNode m_pNodeHead;
-    public CNode m_pNodeTail;
-    public int m_nCount;
-
-    public POSITION AddTail(string newElement)
-    {
-        var node = new CNode { pPrev = m_pNodeTail, data = newElement ?? "" };
-        if (m_pNodeTail != null)
-        {
-            m_pNodeTail.pNext = node;
-        }
-        else
-        {
-            m_pNodeHead = node;
-        }
-        m_pNodeTail = node;
-        m_nCount++;
-        return node;
-    }
 }

@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Explicit, Size = 116)]
 public struct CListBox
 {
-    [FieldOffset(32)]
-    public int m_hWnd;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]
@@ -62,8 +60,6 @@ public struct CTabCtrl
 [StructLayout(LayoutKind.Explicit, Size = 116)]
 public struct CSpinButtonCtrl
 {
-    [FieldOffset(32)]
-    public int m_hWnd;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 116)]

@@ -105,7 +105,6 @@ public unsafe partial class CWnd : CCmdTarget
         }
         int hWnd = Win32.Create(cs.lpszClass, cs.lpszName, (uint)cs.style, cs.hwndParent, cs.hMenu);
         Win32Window w = Win32.Get(hWnd);
-        w.ExStyle = cs.dwExStyle;
         w.Rect = new tagRECT { left = cs.x, top = cs.y, right = cs.x + cs.cx, bottom = cs.y + cs.cy };
         Attach(hWnd);
         for (System.Type type = GetType(); type != typeof(CCmdTarget); type = type.BaseType)

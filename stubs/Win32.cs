@@ -314,15 +314,10 @@ internal unsafe partial class Module1
         return Win32.DestroyWindow(hWnd);
     }
 
-    /// <summary>Nothing is painted: the window counts the invalidation.</summary>
+    /// <summary>Nothing is painted.</summary>
     internal static int InvalidateRect(int hWnd, tagRECT* lpRect, int bErase)
     {
-        Win32Window w = Win32.Get(hWnd);
-        if (w != null)
-        {
-            w.InvalidateCount++;
-        }
-        return w == null ? 0 : 1;
+        return Win32.Get(hWnd) == null ? 0 : 1;
     }
 
     internal static int GetDlgItem(int hDlg, int nIDDlgItem)

@@ -30,7 +30,6 @@ public static class Win32Constants
     public const int WM_SETFONT = 0x0030;
     public const int WM_GETFONT = 0x0031;
     public const int WM_MDIACTIVATE = 0x0222;
-    public const int EM_LIMITTEXT = 0x00C5;
     public const int BM_GETCHECK = 0x00F0;
     public const int BM_SETCHECK = 0x00F1;
     public const int CB_ADDSTRING = 0x0143;
@@ -67,7 +66,6 @@ public static class Win32Constants
     public const int LVM_GETITEMW = 0x104B;
     public const int LVM_SETITEMW = 0x104C;
     public const int LVM_INSERTITEMW = 0x104D;
-    public const int TCM_GETCURSEL = 0x130B;
     public const int TCM_SETCURSEL = 0x130C;
 
     // List view item fields and states.

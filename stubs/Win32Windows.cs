@@ -9,7 +9,6 @@ public sealed class Win32Window
     public int Id;
     public int Parent;
     public uint Style;
-    public uint ExStyle;
     public string Text = "";
     public int Check;
     public bool Visible;
@@ -26,9 +25,6 @@ public sealed class Win32Window
     /// <summary>The list view's image lists by kind (LVSIL_NORMAL, _SMALL, _STATE ...).</summary>
     public readonly int[] ImageLists = new int[4];
     public int Font;
-    public int TextLimit;
-    public int ActiveChild;
-    public int InvalidateCount;
     public readonly Dictionary<int, int> ColumnWidths = new Dictionary<int, int>();
 }
 
@@ -138,16 +134,10 @@ public static unsafe partial class Win32
         {
             case WM_SETFONT: w.Font = i; return 0;
             case WM_GETFONT: return w.Font;
-            case WM_MDIACTIVATE: w.ActiveChild = i; return 0;
-            case EM_LIMITTEXT: w.TextLimit = i; return 0;
             case BM_GETCHECK: return w.Check;
             case BM_SETCHECK: w.Check = i; return 0;
             case UDM_GETPOS: return w.Pos & 0xFFFF;
             case DM_GETDEFID:
-                if (w.ClassName == WC_TRACKBAR)
-                {
-                    return w.Pos;
-                }
                 return w.DefaultId == 0 ? 0 : (w.DefaultId & 0xFFFF) | (DC_HASDEFID << 16);
             case CB_ADDSTRING:
             case LB_ADDSTRING:
@@ -164,7 +154,6 @@ public static unsafe partial class Win32
                 return w.Items.Count;
             case CB_GETCURSEL:
             case LB_GETCURSEL:
-            case TCM_GETCURSEL:
                 return w.CurSel;
             case CB_SETCURSEL:
             case LB_SETCURSEL:

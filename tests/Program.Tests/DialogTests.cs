@@ -81,7 +81,7 @@ public unsafe class DialogTests
         d->m_dAttProgThr = -20;
         d->m_nRefMaxCorrectn = 10;
         Assert.Equal(1, Module1.jzl((CWnd*)d, 0));
-        Assert.Equal(Win32.FindChild(h, 1145), d->m_wndSpinSELECT.m_hWnd);
+        Assert.Equal(Win32.FindChild(h, 1145), At<int>(d, 644));
         C(h, 1145).Pos = 300;
         C(h, 1149).Pos = 12;
         Module1.hri(d);
@@ -239,7 +239,7 @@ public unsafe class DialogTests
         Assert.Equal((ReflMode.RefMode, ReflType.Point, ReflType.Point), (d->m_ReflMode, d->m_RelReflType, d->m_AbsReflType));
         Module1.hpl(d);
         Assert.Equal(ReflMode.NewMode, d->m_ReflMode);
-        d->m_ctrlPointSpin.m_hWnd = Win32.FindChild(h, 1148);
+        At<int>(d, 180) = Win32.FindChild(h, 1148);
         C(h, 1148).Pos = 70000;
         Module1.how(d);
         Assert.Equal(4464, d->m_nGraphPoints);

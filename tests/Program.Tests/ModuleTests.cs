@@ -256,9 +256,7 @@ public unsafe class ModuleTests
         Assert.Equal(3, Assert.Throws<CArchiveException>(() => load.Read(ref i)).m_cause);
         sbyte ch = 0;
         Assert.Equal(2, Assert.Throws<CArchiveException>(() => load.Write(ch)).m_cause);
-        var strings = new CStringList();
-        strings.AddTail("a");
-        strings.AddTail("b");
+        var strings = new CStringList { m_pNodeHead = new CStringList.CNode { data = "a", pNext = new CStringList.CNode { data = "b" } } };
         POSITION p = strings.GetHeadPosition();
         Assert.Equal("ab", strings.GetNext(ref p) + strings.GetNext(ref p));
         Assert.Throws<CInvalidArgException>(() => strings.GetNext(ref p));
@@ -283,7 +281,7 @@ public unsafe class ModuleTests
 
         var elements = new CTrcElementList();
         Assert.Equal(1, Module1.IsEmpty(elements));
-        var element = new CTrcListElement();
+        var element = new CTrcListElement("a", 0);
         Module1.AddTail(elements, element);
         Assert.Equal(0, Module1.IsEmpty(elements));
         var queue = new CTrcElementQueue();

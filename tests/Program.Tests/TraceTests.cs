@@ -183,7 +183,7 @@ public unsafe class TraceTests
         var e = new CTrcListElement*[3];
         for (int i = 0; i < 3; i++)
         {
-            e[i] = (CTrcListElement*)new CTrcListElement().m_pThis;
+            e[i] = (CTrcListElement*)new CTrcListElement("a", 0).m_pThis;
             Win32.Get(view.m_hWnd).Items.Add(new Win32ListItem { Data = (int)e[i], Selected = i != 1 });
         }
         var list = new CObList();
@@ -209,15 +209,16 @@ public unsafe class TraceTests
         kky((CPtrList*)((byte*)doc + 44), view);
         Put(view, 116, (int)doc);
         SetActiveView((CFrameWnd*)frame, (CView*)view);
-        var element = new CTrcListElement { m_bMarkedForRemoval = 1 };
+        var element = new CTrcListElement("a", 0);
+        Put((void*)element.m_pThis, 8, 1);
         Put(frame, 280, (int)element.m_pThis);
         Put(frame, 284, 0x1234);
         CloseIfMarked((CTraceFrame*)frame);
         element.m_nDocument = (int)doc;
-        element.m_bMarkedForRemoval = 0;
+        Put((void*)element.m_pThis, 8, 0);
         CloseIfMarked((CTraceFrame*)frame);
         Assert.NotNull(Win32.Get(hFrame));
-        element.m_bMarkedForRemoval = 1;
+        Put((void*)element.m_pThis, 8, 1);
         CloseIfMarked((CTraceFrame*)frame);
         Assert.Null(Win32.Get(hFrame));
         Assert.Equal(new[] { 0, 0 }, new[] { Slot(view, 116), Slot(doc, 56) });
@@ -374,10 +375,10 @@ public unsafe class TraceTests
     static CAnalysisPage* Page(int items)
     {
         CAnalysisPage* page = (CAnalysisPage*)Image(956, Wnd(0, 0, WS_VISIBLE, "page"));
-        page->m_listEvents.m_hWnd = Wnd(0, 1109, WS_VISIBLE, "ListBox");
+        Put(page, 800, Wnd(0, 1109, WS_VISIBLE, "ListBox"));
         for (int i = 0; i < items; i++)
         {
-            Win32.Get(page->m_listEvents.m_hWnd).Items.Add(new Win32ListItem());
+            Win32.Get(Slot(page, 800)).Items.Add(new Win32ListItem());
         }
         byte* view = Image(120, 0);
         Put(view, 116, (int)Doc(0, 10));
@@ -389,7 +390,7 @@ public unsafe class TraceTests
     public void J17_AnalysisPage_SelectsTheEventItIsSetClamped()
     {
         CAnalysisPage* page = Page(5);
-        Win32Window list = Win32.Get(page->m_listEvents.m_hWnd);
+        Win32Window list = Win32.Get(Slot(page, 800));
         Assert.Equal(0, fyq(page));
         fys(page, 3);
         Assert.Equal(new[] { 2, 1, 0 }, new[] { list.CurSel, fyq(page), Slot(page, 156) });
