@@ -4,8 +4,7 @@ using System.Runtime.InteropServices;
 /// The reports' common native image. The pointer slots (selected traces, export file, power
 /// meter document) are declared with the types that Module1.3 assigns, so they take 8 bytes;
 /// m_ExportFile is the gcroot slot (8 bytes, wide enough for a GCHandle); m_PageIndexList is
-/// the CPtrList of SReportPageStart records. m_nPrintedPage is the page the base print step
-/// (hvh) last printed.
+/// the CPtrList of SReportPageStart records.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 80)]
 public unsafe struct CReportBase
@@ -18,9 +17,6 @@ public unsafe struct CReportBase
 
     [FieldOffset(12)]
     public int m_bTestOnly;
-
-    [FieldOffset(16)]
-    public int m_nPrintedPage;
 
     [FieldOffset(24)]
     public cr* m_pSelectedTraces;

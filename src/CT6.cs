@@ -56,17 +56,6 @@ public unsafe struct CT6
     [FieldOffset(88)]
     public double m_dLossAtDistance;
 
-    /// <summary>How often knu asked for a recalculation, and its last force flag.</summary>
-    [FieldOffset(96)]
-    public int m_nRecalculations;
-
-    [FieldOffset(100)]
-    public int m_bForceRecalculation;
-
-    /// <summary>How often kjf applied a changed refractive index.</summary>
-    [FieldOffset(104)]
-    public int m_nIndexUpdates;
-
     /// <summary>Display mode in the trace's numbering (the end mode is 3).</summary>
     [FieldOffset(108)]
     public int m_nDisplayMode;

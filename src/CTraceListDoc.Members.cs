@@ -12,9 +12,6 @@ public partial class CTraceListDoc
     /// <summary>The last store's flag: 1 plain, 0 the code variant.</summary>
     public int m_bPlainStore = 1;
 
-    /// <summary>How often the traces were refreshed.</summary>
-    public int m_nRefreshCount;
-
     public void ClearTraceList()
     {
         m_traceList.RemoveAll();
@@ -46,10 +43,9 @@ public partial class CTraceListDoc
         SaveEventTrace();
     }
 
-    /// <summary>Sets and reports state: counts the refresh and redraws the views.</summary>
+    /// <summary>Redraws the views.</summary>
     public void RefreshTraces()
     {
-        m_nRefreshCount++;
         UpdateAllViews(null);
     }
 

@@ -64,10 +64,9 @@ internal unsafe partial class Module1
         kif((CPtrList*)&self->m_PageIndexList);
     }
 
-    /// <summary>The reports' base print step: records the page being printed.</summary>
+    /// <summary>The reports' base print step: nothing of its own to draw.</summary>
     internal static void hvh(CReportBase* self, CDC* pDC, CPrintInfo* pInfo)
     {
-        self->m_nPrintedPage = (int)pInfo->m_nCurPage;
     }
 
     /// <summary>Marks the event display in use (1) or not (0).</summary>

@@ -247,11 +247,9 @@ internal unsafe partial class Module1
         return trace->m_dMaximumLoss;
     }
 
-    /// <summary>Recalculation: no analysis here; the request and its force flag are recorded.</summary>
+    /// <summary>Recalculation: no analysis here.</summary>
     internal static void knu(CT6* trace, int bForce)
     {
-        trace->m_nRecalculations++;
-        trace->m_bForceRecalculation = bForce;
     }
 
     /// <summary>The trace's loss at a distance, as stored (no samples are held).</summary>
@@ -288,10 +286,9 @@ internal unsafe partial class Module1
         trace->m_dRefractiveIndex = dIndex;
     }
 
-    /// <summary>Applies a changed refractive index: recorded only.</summary>
+    /// <summary>Applies a changed refractive index: no analysis here.</summary>
     internal static void kjf(CT6* trace)
     {
-        trace->m_nIndexUpdates++;
     }
 
     internal static double kbf(CT6* trace)

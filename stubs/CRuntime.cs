@@ -69,9 +69,8 @@ internal unsafe partial class Module1
 {
     private static int* s_timezone;
 
-    /// <summary>How often the shut-down routines called _cexit, _exit_callback, _app_exit_callback.</summary>
+    /// <summary>How often the shut-down routines called _cexit and _app_exit_callback.</summary>
     internal static int s_cexitCalls;
-    internal static int s_exitCallbackCalls;
     internal static int s_appExitCallbackCalls;
 
     /// <summary>malloc over the arena: null when the arena cannot hold the block.</summary>
@@ -159,7 +158,6 @@ internal unsafe partial class Module1
 
     internal static void _exit_callback()
     {
-        s_exitCallbackCalls++;
     }
 
     internal static void _app_exit_callback()

@@ -4,7 +4,7 @@ using System.Globalization;
 
 /// <summary>
 /// One exchange between a dialog and its controls. Image: m_bSaveAndValidate at +0, the dialog's
-/// image at +4, the last control's id at +8 and whether it is an edit control at +12.
+/// image at +4 and the last control's id at +8.
 /// </summary>
 public unsafe class CDataExchange : CObject
 {
@@ -31,12 +31,6 @@ public unsafe class CDataExchange : CObject
         set { SetImageInt(8, value); }
     }
 
-    public int m_bEditLastControl
-    {
-        get { return ImageInt(12); }
-        set { SetImageInt(12, value); }
-    }
-
     /// <summary>The control of the dialog with the id; a missing control stops the exchange.</summary>
     public int PrepareCtrl(int nIDC)
     {
@@ -47,14 +41,6 @@ public unsafe class CDataExchange : CObject
             throw new CNotSupportedException("The dialog has no control " + nIDC + ".");
         }
         m_idLastControl = nIDC;
-        m_bEditLastControl = 0;
-        return hWndCtrl;
-    }
-
-    public int PrepareEditCtrl(int nIDC)
-    {
-        int hWndCtrl = PrepareCtrl(nIDC);
-        m_bEditLastControl = 1;
         return hWndCtrl;
     }
 
@@ -91,7 +77,7 @@ internal unsafe partial class Module1
 
     internal static void DDX_Text(CDataExchange pDX, int nIDC, ref string value)
     {
-        Win32Window control = Win32.Get(pDX.PrepareEditCtrl(nIDC));
+        Win32Window control = Win32.Get(pDX.PrepareCtrl(nIDC));
         if (pDX.m_bSaveAndValidate != 0)
         {
             value = control.Text;
@@ -115,7 +101,7 @@ internal unsafe partial class Module1
     internal static void DDX_Text(CDataExchange* pDX, int nIDC, int* value)
     {
         CDataExchange dx = Exchange(pDX);
-        Win32Window control = Win32.Get(dx.PrepareEditCtrl(nIDC));
+        Win32Window control = Win32.Get(dx.PrepareCtrl(nIDC));
         if (dx.m_bSaveAndValidate == 0)
         {
             control.Text = (*value).ToString(CultureInfo.InvariantCulture);
@@ -134,7 +120,7 @@ internal unsafe partial class Module1
     internal static void DDX_Text(CDataExchange* pDX, int nIDC, uint* value)
     {
         CDataExchange dx = Exchange(pDX);
-        Win32Window control = Win32.Get(dx.PrepareEditCtrl(nIDC));
+        Win32Window control = Win32.Get(dx.PrepareCtrl(nIDC));
         if (dx.m_bSaveAndValidate == 0)
         {
             control.Text = (*value).ToString(CultureInfo.InvariantCulture);
@@ -167,7 +153,7 @@ internal unsafe partial class Module1
     /// <summary>A real number with nDigits significant digits; true when the value was read back.</summary>
     private static bool TextReal(CDataExchange dx, int nIDC, ref double value, int nDigits)
     {
-        Win32Window control = Win32.Get(dx.PrepareEditCtrl(nIDC));
+        Win32Window control = Win32.Get(dx.PrepareCtrl(nIDC));
         if (dx.m_bSaveAndValidate == 0)
         {
             control.Text = FormatReal(value, nDigits);

@@ -6,9 +6,6 @@ using System.Runtime.InteropServices;
 
 public class CView : CWnd
 {
-    /// <summary>Sets and reports state: how often print preview was asked for (no preview window is made).</summary>
-    public int m_nPrintPreviewCount;
-
     protected override int ImageSize
     {
         get { return 120; }
@@ -41,9 +38,9 @@ public class CView : CWnd
         }
     }
 
+    /// <summary>No preview window is made.</summary>
     public void OnFilePrintPreview()
     {
-        m_nPrintPreviewCount++;
     }
 }
 
@@ -177,7 +174,6 @@ public unsafe class CDocument : CCmdTarget
             try
             {
                 var loadArchive = new CArchive(file, CArchive.load);
-                loadArchive.m_pDocument = this;
                 Serialize(loadArchive);
                 loadArchive.Close();
             }
@@ -199,7 +195,6 @@ public unsafe class CDocument : CCmdTarget
             using (var file = new FileStream(lpszPathName, FileMode.Create, FileAccess.Write))
             {
                 var saveArchive = new CArchive(file, CArchive.store);
-                saveArchive.m_pDocument = this;
                 Serialize(saveArchive);
                 saveArchive.Close();
             }
@@ -234,7 +229,6 @@ public partial class CArchive : CObject
     public const uint load = 1;
 
     private readonly Stream m_stream;
-    public CDocument m_pDocument;
 
     public uint m_nMode
     {

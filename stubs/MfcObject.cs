@@ -139,8 +139,6 @@ public class CCmdUI : CObject
 /// <summary>A list position as the managed lists hand it out.</summary>
 public class POSITION
 {
-    /// <summary>The native node of a CObList position; 0 for other lists.</summary>
-    public int m_pNode;
 }
 
 /// <summary>A list position as the pointer routines hold it: the address of a node.</summary>
