@@ -6,8 +6,6 @@
 /// </summary>
 public static class BarTemplates
 {
-    private const uint WS_CHILD = 0x40000000;
-
     public static readonly (int nID, string lpszClass)[] Header =
     {
         (1206, "COMBOBOX"),

@@ -8,8 +8,6 @@ using System.Reflection;
 
 public static class Program
 {
-    private const uint WS_CHILD = 0x40000000;
-
     public static int Main(string[] args)
     {
         CTraceListFrame frame = OpenWindow(args);

@@ -9,6 +9,7 @@ public static class Win32Constants
     public const int WS_MAXIMIZE = 0x01000000;
     public const int WS_DISABLED = 0x08000000;
     public const int WS_VISIBLE = 0x10000000;
+    public const int WS_CHILD = 0x40000000;
     public const int WS_EX_CLIENTEDGE = 0x00000200;
     public const int CS_VREDRAW = 0x0001;
     public const int CS_HREDRAW = 0x0002;
