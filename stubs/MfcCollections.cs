@@ -31,8 +31,8 @@ public unsafe class CObList : CObject
     /// <summary>Adds the element's image at the tail, as Module1's CObList routine does.</summary>
     public POSITION AddTail(CObject newElement)
     {
-        __POSITION* node = Module1.jyk((CObList*)m_pThis, (CObject*)newElement.m_pThis);
-        return new POSITION { m_pNode = (int)(nint)node };
+        Module1.jyk((CObList*)m_pThis, (CObject*)newElement.m_pThis);
+        return new POSITION();
     }
 
     /// <summary>Takes the head element off the list; an empty list throws.</summary>
@@ -102,27 +102,8 @@ public partial class CStringList : CObject
     public class CNode : POSITION
     {
         public CNode pNext;
-        public CNode pPrev;
         public string data;
     }
 
     public CNode m_pNodeHead;
-    public CNode m_pNodeTail;
-    public int m_nCount;
-
-    public POSITION AddTail(string newElement)
-    {
-        var node = new CNode { pPrev = m_pNodeTail, data = newElement ?? "" };
-        if (m_pNodeTail != null)
-        {
-            m_pNodeTail.pNext = node;
-        }
-        else
-        {
-            m_pNodeHead = node;
-        }
-        m_pNodeTail = node;
-        m_nCount++;
-        return node;
-    }
 }
