@@ -143,6 +143,41 @@ public unsafe class CTraceGraph : CTraceGraphBase
         return nState;
     }
 
+    /// <summary>
+    /// Offers the key to the Handle*Keys routine that the graph's state selects: marker mode n (1
+    /// to 6) moves marker n, a left or right LSA part (1, 2 or 3, 4) that cursor; otherwise the
+    /// keys zoom while the zoom stack is empty and scroll a view zoomed from it. A key the routine
+    /// does not take goes to the default handler.
+    /// </summary>
+    public void OnKeyDown(uint nChar, uint nRepCnt, uint nFlags)
+    {
+        delegate*<CTraceGraph*, uint, uint, uint, int> handler = m_nMarkerMode switch
+        {
+            1 => &Module1.HandleMarkerKeys1,
+            2 => &Module1.HandleMarkerKeys2,
+            3 => &Module1.HandleMarkerKeys3,
+            4 => &Module1.HandleMarkerKeys4,
+            5 => &Module1.HandleMarkerKeys5,
+            6 => &Module1.HandleMarkerKeys6,
+            _ => m_nLsaState switch
+            {
+                1 or 2 => &Module1.HandleLeftCursorKeys,
+                3 or 4 => &Module1.HandleRightCursorKeys,
+                _ => GetZoomDepth() == 0 ? &Module1.HandleZoomKeys : &Module1.HandleScrollKeys,
+            },
+        };
+        if (handler(Image, nChar, nRepCnt, nFlags) == 0)
+        {
+            Module1.DefaultOnKeyDown(this, nChar, nRepCnt, nFlags);
+        }
+    }
+
+    /// <summary>Paints the graph (drawing is the renderer's stand-in): the thumbnail frames the range shown.</summary>
+    public void OnPaint()
+    {
+        (GetParent() as CTraceGraphView)?.m_pThumb.SetViewport(m_dOriginX, m_dOriginY, m_dExtentX, m_dExtentY);
+    }
+
     public void OnHScroll(uint nSBCode, uint nPos, CScrollBar pScrollBar)
     {
         Module1.isy(Image, nSBCode, nPos, null);
@@ -156,7 +191,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
     /// <summary>
     /// 1 zooms in: the view is pushed on the zoom stack and both extents are halved (code 2). 0
     /// zooms out: the last pushed view comes back, or with an empty stack both extents double
-    /// (code 3).
+    /// (code 3), up to the full view.
     /// </summary>
     public void Zoom(int bB)
     {
@@ -182,6 +217,18 @@ public unsafe class CTraceGraph : CTraceGraphBase
             {
                 Module1.ZoomHorizontal(Image, 3u, 0u, null);
                 Module1.ZoomVertical(Image, 3u, 0u, null);
+                // Zooming out stops at the full view (the limits that ZoomToEvent clamps to): an
+                // axis that reaches its full extent shows it from 0.
+                if (m_dExtentX >= m_dFullExtentX)
+                {
+                    Module1.ZoomHorizontal(Image, 7u, 0u, null);
+                    m_dOriginX = 0d;
+                }
+                if (m_dExtentY >= 64d)
+                {
+                    Module1.ZoomVertical(Image, 7u, 0u, null);
+                    m_dOriginY = 0d;
+                }
             }
         }
         Redraw();
@@ -274,16 +321,6 @@ public unsafe class CTraceGraph : CTraceGraphBase
         {
             SelectTrace(m_nCurrentTrace - 1);
         }
-    }
-
-    public void OnUpdateNextTrace(CCmdUI pCmdUI)
-    {
-        pCmdUI.Enable(m_nCurrentTrace + 1 < GetTraceCount() ? 1 : 0);
-    }
-
-    public void OnUpdatePreviousTrace(CCmdUI pCmdUI)
-    {
-        pCmdUI.Enable(m_nCurrentTrace > 0 ? 1 : 0);
     }
 
     /// <summary>The trace (CT6) of the current trace's document, or null without one.</summary>

@@ -31,12 +31,12 @@ public partial class CTraceGraphThumb : CTraceGraphBase
     {
         if (m_bFixed != 0)
         {
-            m_rectView.left += point.x - m_ptDrag.x;
-            m_rectView.right += point.x - m_ptDrag.x;
-            m_rectView.top += point.y - m_ptDrag.y;
-            m_rectView.bottom += point.y - m_ptDrag.y;
+            // The graph's view moves by the drag at SetViewport's scale; its paint moves the frame.
+            CTraceGraph graph = ((CTraceGraphView)GetParent()).m_pGraph;
+            graph.m_dOriginX += (point.x - m_ptDrag.x) * m_dBaseExtentX / m_nClientWidth;
+            graph.m_dOriginY += (point.y - m_ptDrag.y) * m_dBaseExtentY / m_nClientHeight;
             m_ptDrag = point;
-            Invalidate();
+            graph.Invalidate();
         }
     }
 

@@ -45,7 +45,7 @@ public partial class CTraceGraphView
     /// Shows or hides the header and the thumbnail as their flags say and lays out the panes shown
     /// over the view's client area: the header (40 pixels) on top, the footer (40) at the bottom,
     /// the thumbnail (80) above the footer and the graph in the rest. The thumbnail stands for the
-    /// graph's full view and frames the visible range.
+    /// graph's full view; the graph's paint frames the visible range in it.
     /// </summary>
     public void RecalcLayout()
     {
@@ -64,14 +64,13 @@ public partial class CTraceGraphView
         Place(m_pFooter, bottom, bottom + 40, 0);
         m_pThumb.m_dBaseExtentX = m_pGraph.m_dFullExtentX;
         m_pThumb.m_dBaseExtentY = 64d;
-        m_pThumb.SetViewport(m_pGraph.m_dOriginX, m_pGraph.m_dOriginY, m_pGraph.m_dExtentX, m_pGraph.m_dExtentY);
         m_pGraph.Invalidate();
     }
 
     private void Place(CWnd pane, int top, int bottom, int height)
     {
         tagRECT client = Win32.Get(m_hWnd).Rect;
-        Win32.Get(pane.m_hWnd).Rect = new tagRECT { top = top, right = client.right - client.left, bottom = height != 0 ? height : bottom };
+        pane.MoveWindow(new tagRECT { top = top, right = client.right - client.left, bottom = height != 0 ? height : bottom });
         if (pane is CTraceGraphBase graphPane)
         {
             graphPane.m_nClientWidth = client.right - client.left;
@@ -103,6 +102,19 @@ public partial class CTraceGraphView
     public void OnUpdateEventMode(EventMode mode, CCmdUI pCmdUI)
     {
         pCmdUI.SetRadio(Module1.GetEventMode(m_pGraph) == mode ? 1 : 0);
+    }
+
+    /// <summary>Next and previous trace share one handler, as next and previous event do: enabled with more than one trace.</summary>
+    public void OnUpdateTraceNavigation(CCmdUI pCmdUI)
+    {
+        pCmdUI.Enable(m_pGraph.GetTraceCount() > 1 ? 1 : 0);
+    }
+
+    /// <summary>The document's trace list changed: the graph's current trace stays in it.</summary>
+    public override void OnUpdate(CView pSender, int lHint, CObject pHint)
+    {
+        m_pGraph.SetTraceList(m_pEventList);
+        base.OnUpdate(pSender, lHint, pHint);
     }
 
     /// <summary>Resetting the zoom has something to do only away from the full view.</summary>

@@ -20,6 +20,7 @@ public partial class CTraceListDoc
         m_traceList.RemoveAll();
         m_trace = null;
         m_bHasTrace = 0;
+        UpdateAllViews(null);
     }
 
     /// <summary>Takes the element out of the trace list; the others keep their order.</summary>

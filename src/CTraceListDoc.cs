@@ -53,6 +53,7 @@ public partial class CTraceListDoc : CDocument
         m_traceList.AddTail(pEvent);
         m_trace = pEvent;
         m_bHasTrace = 1;
+        UpdateAllViews(null);
     }
 
     public void SaveEventTrace()
@@ -74,6 +75,7 @@ public partial class CTraceListDoc : CDocument
         RemoveFromList(m_trace);
         m_trace = m_traceList[m_traceList.Count - 1];
         m_bHasTrace = m_trace != null ? 1 : 0;
+        UpdateAllViews(null);
     }
 
     public CTrcListElement CreateEvent(

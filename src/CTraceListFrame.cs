@@ -113,12 +113,12 @@ public partial class CTraceListFrame : CMDIChildWnd
 
     public void OnUpdateNextTrace(CCmdUI pCmdUI)
     {
-        m_pView.m_pGraph.OnUpdateNextTrace(pCmdUI);
+        m_pView.OnUpdateTraceNavigation(pCmdUI);
     }
 
     public void OnUpdatePrevTrace(CCmdUI pCmdUI)
     {
-        m_pView.m_pGraph.OnUpdatePreviousTrace(pCmdUI);
+        m_pView.OnUpdateTraceNavigation(pCmdUI);
     }
 
     public void OnUpdateViewGrid(CCmdUI pCmdUI)

@@ -10,8 +10,20 @@ public static class Program
 {
     private const uint WS_CHILD = 0x40000000;
 
-    public static int Main(string[] args)
+    public static unsafe int Main(string[] args)
     {
+        // The C++/CLI module's start-up, as the runtime runs it before the program; its unload
+        // handler runs when the process exits.
+        e.LanguageSupport support;
+        Module1.jwr(&support);
+        try
+        {
+            Module1.jwt(&support);
+        }
+        finally
+        {
+            Module1.jws(&support);
+        }
         CTraceListFrame frame = OpenWindow(args);
         PrintState(frame, Console.Out);
         string line;
@@ -53,7 +65,7 @@ public static class Program
         view.m_pGraph.SetTraceList(doc.m_traceList);
         view.m_pThumb.SimulateScrollBarPos(doc.m_traceList);
         frame.InitialUpdateFrame(doc, 1);
-        view.OnSize(0, 800, 600);
+        view.MoveWindow(new tagRECT { right = 800, bottom = 600 });
         return frame;
     }
 
@@ -135,8 +147,10 @@ public static class Program
         {
             if (i + 1 - first >= parts.Length)
             {
-                args[i] = parameters[i].DefaultValue;
-                if (!parameters[i].IsOptional)
+                // A left-out trailing object or pointer argument is passed as null; a number, word or point is needed.
+                Type left = parameters[i].ParameterType;
+                args[i] = parameters[i].IsOptional ? parameters[i].DefaultValue : null;
+                if (!parameters[i].IsOptional && (left.IsPrimitive || left.IsEnum || left == typeof(string) || left == typeof(CPoint)))
                 {
                     return false;
                 }
@@ -179,8 +193,9 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints what the window shows: each frame command's update state, the header's and the
-    /// thumbnail's visibility, and the graph's extents, cursors, event mode, grid and current trace.
+    /// Prints what the window shows: each frame command's and the view's own update states, which
+    /// panes, scale, events and markers show, the active view, the header's date, and the graph's
+    /// extents, cursors, event mode, grid and current trace.
     /// </summary>
     public static void PrintState(CTraceListFrame frame, TextWriter output)
     {
@@ -196,7 +211,15 @@ public static class Program
         }
         CTraceGraphView view = frame.m_pView;
         CTraceGraph graph = view.m_pGraph;
-        output.WriteLine("header={0} thumb={1}", view.m_pHeader.IsWindowVisible(), view.m_pThumb.IsWindowVisible());
+        foreach (string name in new[] { "Labels", "Cursor", "Overlay", "MarkerMode", "MarkerClear", "NextEvent", "PrevEvent" })
+        {
+            var cmdUI = new CCmdUI();
+            typeof(CTraceGraphView).GetMethod("OnUpdate" + name).Invoke(view, new object[] { cmdUI });
+            output.WriteLine("View.{0} enabled={1} checked={2}", name, cmdUI.m_bEnabled, cmdUI.m_nCheck);
+        }
+        output.WriteLine("header={0} thumb={1} scale={2} events={3} showmarkers={4} active={5} date={6}", view.m_pHeader.IsWindowVisible(),
+            view.m_pThumb.IsWindowVisible(), view.m_bShowScale, graph.m_bShowEvents, graph.m_bShowMarkers, frame.GetActiveView()?.GetType().Name,
+            Win32.Get(view.m_pHeader.GetDlgItem(1208).m_hWnd).Text);
         output.WriteLine(string.Format(CultureInfo.InvariantCulture, "origin={0},{1} extent={2},{3} cursors={4},{5} mode={6} grid={7} trace={8}",
             graph.m_dOriginX, graph.m_dOriginY, graph.m_dExtentX, graph.m_dExtentY, graph.m_dLeftCursor,
             graph.m_dRightCursor, graph.m_eventMode, graph.m_bGrid, graph.m_nCurrentTrace));

@@ -139,10 +139,11 @@ internal unsafe partial class Module1
         return jvh();
     }
 
-    /// <summary>Initializes the default domain: marks that start-up path done.</summary>
+    /// <summary>Initializes the default domain: marks that start-up path done and the default domain entered (fvy, jvw).</summary>
     internal static void jvx()
     {
         fvx = true;
+        fvy = true;
     }
 
     /// <summary>The module's initialization: begun, the default domain, then the unload handler.</summary>
@@ -153,10 +154,13 @@ internal unsafe partial class Module1
         jwk(support);
     }
 
-    /// <summary>The last module's teardown: the domain exit callback.</summary>
+    /// <summary>The last module's teardown: the domain exit callback, when the default domain was entered (jvw).</summary>
     internal static void jwo()
     {
-        jwn(null);
+        if (jvw())
+        {
+            jwn(null);
+        }
     }
 
     /// <summary>Frees the gcroot's handle.</summary>

@@ -178,6 +178,24 @@ public unsafe partial class CWnd : CCmdTarget
         Module1.InvalidateRect(m_hWnd, null, bErase);
     }
 
+    /// <summary>Moves and sizes the window (in its parent's client coordinates), then sends WM_SIZE.</summary>
+    public void MoveWindow(tagRECT lpRect, int bRepaint = 1)
+    {
+        Win32.Get(m_hWnd).Rect = lpRect;
+        SendTo(m_hWnd, "OnSize", 0u, lpRect.right - lpRect.left, lpRect.bottom - lpRect.top);
+    }
+
+    /// <summary>
+    /// Delivers a message to the window's object as its message map does: the public handler of
+    /// that name runs (WM_SIZE: OnSize, WM_PAINT: OnPaint); one without parameters gets none.
+    /// </summary>
+    internal static void SendTo(int hWnd, string name, params object[] args)
+    {
+        CWnd wnd;
+        MethodInfo handler = s_windowsByHandle.TryGetValue(hWnd, out wnd) ? wnd.GetType().GetMethod(name) : null;
+        handler?.Invoke(wnd, handler.GetParameters().Length == 0 ? null : args);
+    }
+
     /// <summary>Takes the focus; the window that had it.</summary>
     public CWnd SetFocus()
     {

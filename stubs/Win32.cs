@@ -314,7 +314,7 @@ internal unsafe partial class Module1
         return Win32.DestroyWindow(hWnd);
     }
 
-    /// <summary>Nothing is painted: the window counts the invalidation.</summary>
+    /// <summary>The window counts the invalidation and gets WM_PAINT at once (its OnPaint, if any, runs).</summary>
     internal static int InvalidateRect(int hWnd, tagRECT* lpRect, int bErase)
     {
         Win32Window w = Win32.Get(hWnd);
@@ -322,6 +322,7 @@ internal unsafe partial class Module1
         {
             w.InvalidateCount++;
         }
+        CWnd.SendTo(hWnd, "OnPaint");
         return w == null ? 0 : 1;
     }
 

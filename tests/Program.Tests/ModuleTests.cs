@@ -373,19 +373,23 @@ public unsafe class ModuleTests
     public void J26_ModuleLifetime_LoadsAndUnloadsOnce()
     {
         e.LanguageSupport* support = New<e.LanguageSupport>();
-        int fwa = Module1.fwa = 0, exits = Module1.s_appExitCallbackCalls;
+        int fwa = Module1.fwa = 0, exits = Module1.s_appExitCallbackCalls, teardowns = Module1.s_exitCallbackCalls;
+        Module1.fvy = false;
         try
         {
             Module1.jwr(support);
             Assert.Null(Module1.jwx((xc*)support));
             Module1.jwt(support);
-            Assert.Equal((1, true, fwa + 1), (Module1.fvp, Module1.fvx, Module1.fwa));
+            Assert.Equal((1, true, true, fwa + 1), (Module1.fvp, Module1.fvx, Module1.jvw(), Module1.fwa));
             Assert.Contains("unload events", Module1.jwx((xc*)support));
             Assert.False(Module1.jvv());
             Module1.jwp(null, EventArgs.Empty);
             Module1.jwp(null, EventArgs.Empty);
-            Assert.Equal((exits + 1, fwa), (Module1.s_appExitCallbackCalls, Module1.fwa));
+            Assert.Equal((exits + 1, teardowns + 1, fwa), (Module1.s_appExitCallbackCalls, Module1.s_exitCallbackCalls, Module1.fwa));
             Assert.True(Module1.jvv());
+            Module1.fvy = false;
+            Module1.jwo();
+            Assert.Equal(teardowns + 1, Module1.s_exitCallbackCalls);
         }
         finally
         {
@@ -413,7 +417,7 @@ public unsafe class ModuleTests
 
             int cexits = Module1.s_cexitCalls;
             Module1.fwa = 1;
-            Module1.fwi = true;
+            Module1.fwi = Module1.fvy = true;
             Module1.jwq(null, new Exception("first"));
             Assert.Equal((0, false, cexits + 1), (Module1.fwa, Module1.fwi, Module1.s_cexitCalls));
 

@@ -35,7 +35,9 @@ public unsafe class WindowTests
     [Fact]
     public void J01_OpenWindow_OpensMaximizedWithHeaderAndThumbnailShown()
     {
+        Module1.graphSizeFlag = 0;
         CTraceListFrame frame = Program.OpenWindow(new[] { "a.trc", "b.trc" });
+        Assert.Equal(1, Module1.graphSizeFlag);
 
         Assert.NotEqual(0u, Win32.Get(frame.m_hWnd).Style & WS_MAXIMIZE);
         Assert.Equal(1, frame.m_pView.IsHeaderVisible());
@@ -43,7 +45,8 @@ public unsafe class WindowTests
         Assert.Equal(1, frame.m_pDoc.HasTrace);
         var output = new StringWriter();
         Program.PrintState(frame, output);
-        Assert.Contains("header=1 thumb=1", output.ToString());
+        Assert.Contains("View.NextEvent enabled=0", output.ToString());
+        Assert.Contains("header=1 thumb=1 scale=1 events=0 showmarkers=0 active=CTraceGraphView date=", output.ToString());
     }
 
     [Fact]
@@ -63,6 +66,22 @@ public unsafe class WindowTests
         Assert.Equal(0, Update(frame.OnUpdateZoomReset).m_bEnabled);
         Assert.False(Program.Execute(frame, "OnZoomOut", TextWriter.Null));
         Assert.Equal(400d, graph.m_dExtentX);
+    }
+
+    [Fact]
+    public void J02_Rules_ZoomOutWithAnEmptyStackStopsAtTheFullView()
+    {
+        CTraceListFrame frame = Open("a.trc");
+        CTraceGraph graph = frame.m_pView.m_pGraph;
+        Module1.ZoomToEvent((CTraceGraph*)graph.m_pThis, 50d, 20d, 40d);
+        Assert.True(Program.Execute(frame, "View.OnHScroll 3 0", TextWriter.Null));
+        frame.OnZoomOut();
+        Assert.Equal((80d, 64d, 0d), (graph.m_dExtentX, graph.m_dExtentY, graph.m_dOriginY));
+        for (int i = 0; i < 3; i++)
+        {
+            frame.OnZoomOut();
+        }
+        Assert.Equal((400d, 0d, 1, 0), (graph.m_dExtentX, graph.m_dOriginX, graph.IsFullView(), Update(frame.OnUpdateZoomOut).m_bEnabled));
     }
 
     [Fact]
@@ -133,18 +152,30 @@ public unsafe class WindowTests
     }
 
     [Fact]
-    public void J05_TraceNavigation_StopsAtTheEndsAndDisablesThere()
+    public void J05_TraceNavigation_StopsAtTheEndsAndOneHandlerEnablesWithTwoTraces()
     {
         CTraceListFrame frame = Open("a.trc", "b.trc");
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        Assert.Equal((0, 1), (Update(frame.OnUpdatePrevTrace).m_bEnabled, Update(frame.OnUpdateNextTrace).m_bEnabled));
         frame.OnPrevTrace();
         Assert.Equal(0, Module1.GetCurrentTrace(graph));
         frame.OnNextTrace();
         frame.OnNextTrace();
         Assert.Equal(1, Module1.GetCurrentTrace(graph));
-        Assert.Equal((1, 0), (Update(frame.OnUpdatePrevTrace).m_bEnabled, Update(frame.OnUpdateNextTrace).m_bEnabled));
-        Assert.Equal(0, Update(Open("a.trc").OnUpdateNextTrace).m_bEnabled);
+        Assert.Equal((1, 1), (Update(frame.OnUpdatePrevTrace).m_bEnabled, Update(frame.OnUpdateNextTrace).m_bEnabled));
+        Assert.Equal(0, Update(Open("a.trc").OnUpdatePrevTrace).m_bEnabled);
+    }
+
+    [Fact]
+    public void J05_Rules_TheCurrentTraceStaysInTheDocumentsList()
+    {
+        CTraceListFrame frame = Open("a.trc", "b.trc", "c.trc");
+        CTraceGraph graph = frame.m_pView.m_pGraph;
+        frame.OnNextTrace();
+        frame.OnNextTrace();
+        frame.m_pDoc.DeleteTraceFromDoc();
+        Assert.Equal(1, graph.m_nCurrentTrace);
+        frame.m_pDoc.DeleteAllTrace();
+        Assert.Equal((-1, 0), (graph.m_nCurrentTrace, Update(frame.OnUpdateNextTrace).m_bEnabled));
     }
 
     [Fact]
@@ -215,6 +246,29 @@ public unsafe class WindowTests
     }
 
     [Fact]
+    public void J08_GraphKeys_GoToTheRoutineThatTheStateSelects()
+    {
+        CTraceListFrame frame = Open("a.trc");
+        CTraceGraph graph = frame.m_pView.m_pGraph;
+        graph.OnKeyDown(VK_LEFT, 1, 0);
+        frame.OnLsaRightEnd();
+        graph.OnKeyDown(VK_RIGHT, 1, 0);
+        frame.OnLsaLeftStart();
+        graph.OnKeyDown(VK_RIGHT, 2, 0);
+        Assert.Equal((200d, 5d, 2.5), (graph.m_dExtentX, graph.m_dLeftCursor, graph.m_dRightCursor));
+        GiveEvents(frame, 0d, 2.5, 7d);
+        frame.m_pView.OnMarkerAutolocate();
+        frame.m_pView.SetMarkerMode(2);
+        graph.OnKeyDown(VK_UP, 1, 0);
+        Assert.Equal(9.5, graph.m_adMarker[1]);
+        frame.m_pView.SetMarkerMode(0);
+        frame.m_pView.SetLsaState(0);
+        frame.OnZoomIn();
+        graph.OnKeyDown(VK_RIGHT, 1, 0);
+        Assert.Equal((100d, 1.25), (graph.m_dExtentX, graph.m_dOriginX));
+    }
+
+    [Fact]
     public void CursorKeys_OtherKeysAreNotHandledAndSubPixelKmDoesNotMove()
     {
         CTraceGraph graph = Open("a.trc").m_pView.m_pGraph;
@@ -274,15 +328,18 @@ public unsafe class WindowTests
     }
 
     [Fact]
-    public void J11_Thumbnail_DragMovesTheViewFrameUnderCapture()
+    public void J11_Thumbnail_FollowsTheGraphAndItsDragMovesTheGraphsView()
     {
-        CTraceGraphThumb thumb = Open("a.trc").m_pView.m_pThumb;
+        CTraceListFrame frame = Open("a.trc");
+        CTraceGraphThumb thumb = frame.m_pView.m_pThumb;
         thumb.OnMouseMove(0, new CPoint { x = 50, y = 50 });
-        Assert.Equal(-1, thumb.m_rectView.left);
+        frame.OnZoomIn();
+        Assert.Equal((-1, 402), (thumb.m_rectView.left, thumb.m_rectView.right));
         thumb.OnLButtonDown(0, new CPoint { x = 10, y = 10 });
         Assert.Equal((1, thumb.m_hWnd), (thumb.m_bFixed, Win32.Capture));
         thumb.OnMouseMove(0, new CPoint { x = 30, y = 15 });
-        Assert.Equal((19, 4), (thumb.m_rectView.left, thumb.m_rectView.top));
+        frame.OnViewHeader();
+        Assert.Equal((19, 4, 10d, 4d), (thumb.m_rectView.left, thumb.m_rectView.top, frame.m_pView.m_pGraph.m_dOriginX, frame.m_pView.m_pGraph.m_dOriginY));
         thumb.OnLButtonUp(0, new CPoint { x = 30, y = 15 });
         Assert.Equal((0, 0), (thumb.m_bFixed, Win32.Capture));
         Assert.Equal(1, thumb.OnEraseBkgnd(default));
