@@ -314,9 +314,10 @@ internal unsafe partial class Module1
         return Win32.DestroyWindow(hWnd);
     }
 
-    /// <summary>Nothing is painted.</summary>
+    /// <summary>The window gets WM_PAINT at once (its OnPaint, if any, runs).</summary>
     internal static int InvalidateRect(int hWnd, tagRECT* lpRect, int bErase)
     {
+        CWnd.SendTo(hWnd, "OnPaint");
         return Win32.Get(hWnd) == null ? 0 : 1;
     }
 
