@@ -77,6 +77,75 @@ internal unsafe partial class Module1
         AnalysisPageAction = 46;
     }
 
+    /// <summary>The edit-event dialog's DoDataExchange: its values, the span checked against the trace's other events.</summary>
+    internal static void EditEventDataExchange(CEditEvent* self, CDataExchange* pDX)
+    {
+        DDX_Control(pDX, 1105, (CWnd*)&self->m_comboType);
+        DDX_Text(pDX, 1123, &self->m_dStart);
+        DDX_Text(pDX, 1124, &self->m_dEnd);
+        DDV_EventOverlap(pDX, self->m_dStart, self->m_dEnd, self->m_nEvent, (CTraceDoc*)self->m_pDoc);
+        DDX_Text(pDX, 1112, &self->m_dLoss);
+        DDX_Text(pDX, 1111, &self->m_dReflectance);
+    }
+
+    /// <summary>
+    /// The edit-event dialog's OnInitDialog: the controls get the values, the type combo the two
+    /// types that gjr tells apart (as its items' data), and the slots that gjr shows and hides the
+    /// start, end, loss and reflectance controls.
+    /// </summary>
+    internal static int EditEventInitDialog(CEditEvent* self)
+    {
+        jxy((CDialog*)self);
+        char empty = '\0';
+        for (uint type = 1; type <= 2; type++)
+        {
+            gkd(&self->m_comboType, ghv(&self->m_comboType, &empty), type);
+        }
+        int[] ids = { 1123, 1124, 1112, 1111 };
+        for (int i = 0; i < 4; i++)
+        {
+            *(int*)((nint)self + 400 + 4 * i) = (int)jzb((CWnd*)self, ids[i]);
+        }
+        return 1;
+    }
+
+    /// <summary>
+    /// The edit-event dialog's OK: once its values pass the exchange, the event goes into the trace,
+    /// over the edited one or, new, in its place by start after the trace's first event; the dialog
+    /// ends and the page that opened it shows the trace's events with this one selected.
+    /// </summary>
+    internal static void EditEventOK(CEditEvent* self)
+    {
+        if (jzl((CWnd*)self, 1) == 0)
+        {
+            return;
+        }
+        CT6* trace = &((CTraceDoc*)self->m_pDoc)->m_trace;
+        int nEvent = self->m_nEvent;
+        if (nEvent == 0)
+        {
+            // An empty trace gets its first event (at 0 km) too.
+            trace->m_nEvents = Math.Max(trace->m_nEvents, 1) + 1;
+            for (nEvent = 1; nEvent < trace->m_nEvents - 1 && jzj(trace, nEvent) <= self->m_dStart; nEvent++)
+            {
+            }
+            for (int i = trace->m_nEvents - 1; i >= nEvent; i--)
+            {
+                *CT6.Event(trace, i) = i == nEvent ? default : *CT6.Event(trace, i - 1);
+            }
+        }
+        CT6Event* evt = CT6.Event(trace, nEvent);
+        evt->m_dStart = self->m_dStart;
+        evt->m_dEnd = self->m_dEnd;
+        evt->m_dLoss = self->m_dLoss;
+        evt->m_dReflectance = self->m_dReflectance;
+        jyz((CWnd*)self, 0);
+        if (self->m_pPage != 0)
+        {
+            fys((CAnalysisPage*)self->m_pPage, nEvent);
+        }
+    }
+
     /// <summary>
     /// A new selection in the event list. The selection is the list box's own state (fyq reads it);
     /// nothing more is in the first commit.

@@ -1,10 +1,12 @@
 // The start: opens the trace-list window with the traces named on the command line, then runs the
-// frame's and the view's handlers named on standard input, one per line, printing the window after
-// each.
+// frame's and the view's handlers, Module1 routines and the commands on the program's other windows
+// named on standard input, one per line, printing the windows after each.
 using System;
 using System.Globalization;
 using System.IO;
+using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 public static class Program
 {
@@ -20,6 +22,7 @@ public static class Program
             if (line.Trim().Length != 0 && Execute(frame, line, Console.Out))
             {
                 PrintState(frame, Console.Out);
+                PrintWindows(Console.Out);
             }
         }
         return 0;
@@ -59,15 +62,19 @@ public static class Program
 
     /// <summary>
     /// Runs one command line: a public handler of the frame, the view or one of its panes (graph,
-    /// header, thumbnail, footer) or the document, a Module1 graph routine (the graph's image goes first) or
+    /// header, thumbnail, footer) or the document, a Module1 routine whose first parameter is an open object (Bind) or
     /// Win32.SetKeyState, with its arguments (numbers, a point as x,y, or a word; optional ones may be left out). A name such as
     /// Thumb.OnLButtonDown picks the one of Frame, View, Graph, Header, Thumb, Footer, Doc, Module1, Win32.
     /// </summary>
     public static unsafe bool Execute(CTraceListFrame frame, string line, TextWriter output)
     {
         string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        bool? windowCommand = ExecuteWindowCommand(frame, parts, output);
+        if (windowCommand != null)
+        {
+            return windowCommand.Value;
+        }
         CTraceGraphView view = frame.m_pView;
-        object graphImage = Pointer.Box((void*)view.m_pGraph.m_pThis, typeof(CTraceGraph*));
         string[] names = { "Frame", "View", "Graph", "Header", "Thumb", "Footer", "Doc", "Module1", "Win32" };
         object[] targets = { frame, view, view.m_pGraph, view.m_pHeader, view.m_pThumb, view.m_pFooter, frame.m_pDoc, typeof(Module1), typeof(Win32) };
         int dot = parts[0].IndexOf('.');
@@ -87,13 +94,9 @@ public static class Program
                 int first = target == typeof(Module1) ? 1 : 0;
                 var args = new object[parameters.Length];
                 if (method.Name != parts[0].Substring(dot + 1) || parameters.Length < parts.Length - 1 + first
-                    || (first == 1 && parameters[0].ParameterType != typeof(CTraceGraph*)) || !TryParse(parts, parameters, args, first))
+                    || !(first == 1 ? Bind(frame, parts, parameters, args) : TryParse(parts, parameters, args, first)))
                 {
                     continue;
-                }
-                if (first == 1)
-                {
-                    args[0] = graphImage;
                 }
                 if (target == frame && !IsEnabled(frame, method.Name))
                 {
@@ -176,6 +179,206 @@ public static class Program
             }
         }
         return true;
+    }
+
+    /// <summary>
+    /// The commands on the program's other windows: Open a window type, Close the window opened
+    /// last, Type text into a control, Check a button (0, 1 or 2) and Pick an item (its index) by
+    /// control id (a radio group's unnamed button as the group's id +n, 1190+1), and Key a virtual
+    /// key (with a message, WM_KEYDOWN unless given) through the PreTranslateMessage routines of the
+    /// open windows from the focus up, as the message loop does (from the window opened last when
+    /// the focus is outside it). Null for any other command.
+    /// </summary>
+    private static unsafe bool? ExecuteWindowCommand(CTraceListFrame frame, string[] parts, TextWriter output)
+    {
+        var open = WindowTemplates.Windows;
+        Win32Window control = parts.Length > 1 && parts[0] is "Type" or "Check" or "Pick" ? Control(parts[1]) : null;
+        int n;
+        if (parts[0] == "Open" && parts.Length == 2 && WindowTemplates.IsWindow(parts[1]))
+        {
+            CTraceGraph graph = frame.m_pView.m_pGraph;
+            CTrcListElement element = frame.m_pDoc.m_traceList[graph.m_nCurrentTrace];
+            if (element != null && element.m_nDocument == 0)
+            {
+                // A trace without a document gets an empty one.
+                graph.m_nDocument = element.m_nDocument = (int)CTraceDoc.Create();
+            }
+            WindowTemplates.Open(parts[1], element == null ? (int)CTraceDoc.Create() : element.m_nDocument, element == null ? 0 : (int)element.m_pThis);
+        }
+        else if (parts[0] == "Close" && open.Exists(w => Win32.Get(w.hWnd).Parent == 0))
+        {
+            Win32.DestroyWindow(open.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd);
+        }
+        else if (parts[0] == "Type" && control != null)
+        {
+            control.Text = string.Join(" ", parts, 2, parts.Length - 2);
+        }
+        else if (parts[0] == "Check" && control != null && parts.Length == 3 && int.TryParse(parts[2], out n))
+        {
+            // A radio button checked unchecks the others of its group, as a click does.
+            List<Win32Window> siblings = Win32.Children(control.Parent);
+            int first = siblings.IndexOf(control);
+            while (first > 0 && (siblings[first].Style & 0x20000) == 0)
+            {
+                first--;
+            }
+            for (int k = first; (control.Style & 0xF) == 9 && n != 0 && k < siblings.Count && (k == first || (siblings[k].Style & 0x20000) == 0); k++)
+            {
+                siblings[k].Check = (siblings[k].Style & 0xF) == 9 ? 0 : siblings[k].Check;
+            }
+            control.Check = n;
+        }
+        else if (parts[0] == "Pick" && control != null && parts.Length == 3 && int.TryParse(parts[2], out n))
+        {
+            control.CurSel = n >= 0 && n < control.Items.Count ? n : -1;
+        }
+        else if (parts[0] == "Key" && open.Count > 0 && parts.Length >= 2 && int.TryParse(parts[1], out n))
+        {
+            var msg = new tagMSG { message = parts.Length > 2 ? uint.Parse(parts[2]) : 256u, wParam = (uint)n };
+            int top = open.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd, h = Win32.Focus, answer = 0;
+            while (h != 0 && h != top)
+            {
+                h = Win32.Get(h)?.Parent ?? 0;
+            }
+            for (h = h == top ? Win32.Focus : top; h != 0 && answer == 0; h = Win32.Get(h)?.Parent ?? 0)
+            {
+                int w = open.FindLastIndex(o => o.hWnd == h);
+                MethodInfo routine = w < 0 ? null : Array.Find(typeof(Module1).GetMethods(BindingFlags.Static | BindingFlags.NonPublic), m => m.ReturnType == typeof(int)
+                    && m.GetParameters().Length == 2 && m.GetParameters()[0].ParameterType == open[w].Type.MakePointerType() && m.GetParameters()[1].ParameterType == typeof(tagMSG*));
+                try
+                {
+                    answer = routine == null ? 0 : (int)routine.Invoke(null, new[] { Pointer.Box((void*)open[w].Image, open[w].Type.MakePointerType()), Pointer.Box(&msg, typeof(tagMSG*)) });
+                }
+                catch (TargetInvocationException e)
+                {
+                    output.WriteLine("error: Key {0}: {1}", n, e.InnerException.Message);
+                    return false;
+                }
+            }
+            output.WriteLine("Key {0} = {1}", n, answer);
+        }
+        else
+        {
+            return parts[0] is "Open" or "Close" or "Type" or "Check" or "Pick" or "Key" ? Error(output, parts) : null;
+        }
+        return true;
+    }
+
+    private static bool Error(TextWriter output, string[] parts)
+    {
+        output.WriteLine("error: " + string.Join(" ", parts) + ": no such window or control (windows: " + string.Join(" ", WindowTemplates.Names) + ")");
+        return false;
+    }
+
+    /// <summary>The control of an open window with the id (the latest window first); id+n is the nth window after it.</summary>
+    private static Win32Window Control(string id)
+    {
+        string[] idNext = id.Split('+');
+        int nID, next = idNext.Length > 1 ? int.Parse(idNext[1]) : 0;
+        var open = WindowTemplates.Windows;
+        for (int i = open.Count - 1; i >= 0 && int.TryParse(idNext[0], out nID); i--)
+        {
+            Win32Window control = Win32.Get(Win32.FindChild(open[i].hWnd, nID));
+            List<Win32Window> siblings = Win32.Children(open[i].hWnd);
+            if (control != null && siblings.IndexOf(control) + next < siblings.Count)
+            {
+                return siblings[siblings.IndexOf(control) + next];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Binds a Module1 routine's parameters: each pointer to an open object's type gets that object
+    /// (the graph, the graph view, the trace-list frame and list view, the current trace's document,
+    /// the latest open window of the type, or of any for CWnd and CDialog, an open power meter view's
+    /// document); the others take the typed arguments, and pointers left out at the end are null.
+    /// The first must be an open object.
+    /// </summary>
+    private static unsafe bool Bind(CTraceListFrame frame, string[] parts, ParameterInfo[] parameters, object[] args)
+    {
+        var typed = new List<int>();
+        var open = WindowTemplates.Windows;
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            Type type = parameters[i].ParameterType;
+            Type[] objects = { typeof(CTraceGraph*), typeof(CTraceGraphView*), typeof(CTraceListFrame*), typeof(CTraceListView*), typeof(CTraceDoc*), typeof(CPowerMeterDoc*) };
+            int w = type.IsPointer ? open.FindLastIndex(o => o.Type == type.GetElementType() || type == typeof(CWnd*) || type == typeof(CDialog*) || o.Type == typeof(CPowerMeterView) && type == objects[5]) : -1;
+            nint[] images = { frame.m_pView.m_pGraph.m_pThis, frame.m_pView.m_pThis, frame.m_pThis, frame.m_pListView.m_pThis, frame.m_pView.m_pGraph.m_nDocument, w < 0 ? 0 : *(int*)(open[w].Image + 116) };
+            int k = Array.IndexOf(objects, type);
+            nint image = k >= 0 && k < 5 ? images[k] : w < 0 ? 0 : k == 5 ? images[5] : open[w].Image;
+            if (image != 0)
+            {
+                args[i] = Pointer.Box((void*)image, type);
+            }
+            else if (i == 0 || k >= 0 || type.IsPointer && WindowTemplates.IsWindow(type.GetElementType().Name))
+            {
+                return false;
+            }
+            else
+            {
+                typed.Add(i);
+            }
+        }
+        int count = typed.Count;
+        while (count > parts.Length - 1 && parameters[typed[count - 1]].ParameterType.IsPointer)
+        {
+            args[typed[--count]] = Pointer.Box(null, parameters[typed[count]].ParameterType);
+        }
+        var values = new object[count];
+        if (count < parts.Length - 1 || !TryParse(parts, typed.GetRange(0, count).ConvertAll(i => parameters[i]).ToArray(), values, 0))
+        {
+            return false;
+        }
+        for (int i = 0; i < count; i++)
+        {
+            args[typed[i]] = values[i];
+        }
+        return true;
+    }
+
+    private static int s_messageBoxesShown, s_promptsShown;
+
+    private static string Items(Win32Window list)
+    {
+        string items = string.Join("|", list.Items.ConvertAll(item => item.Text));
+        return items.Trim('|').Length == 0 ? "" : " items=" + items;
+    }
+
+    /// <summary>
+    /// Prints each open window but an ended dialog: its type, its named members, then its controls (id, class, text, a
+    /// button's check, a list's selection and item count, enabled, shown); then any message box
+    /// shown since.
+    /// </summary>
+    public static unsafe void PrintWindows(TextWriter output)
+    {
+        foreach (var (type, image, hWnd) in WindowTemplates.Windows.FindAll(w => Win32.Get(w.hWnd).Visible || Win32.Get(w.hWnd).Parent != 0))
+        {
+            object members = Marshal.PtrToStructure(image, type);
+            output.Write("{0} shown={1}", type.Name, Win32.Get(hWnd).Visible ? 1 : 0);
+            foreach (FieldInfo field in type.GetFields())
+            {
+                if (field.FieldType.IsPrimitive || field.FieldType.IsEnum || field.FieldType == typeof(CString))
+                {
+                    object value = field.FieldType == typeof(CString) ? "\"" + CString.Get((CString*)(image + Marshal.OffsetOf(type, field.Name))) + "\"" : field.GetValue(members);
+                    output.Write(string.Format(CultureInfo.InvariantCulture, " {0}={1}", field.Name, value));
+                }
+            }
+            output.WriteLine();
+            int id = 0, next = 0;
+            foreach (Win32Window c in Win32.Children(hWnd))
+            {
+                next = c.Id != 0 ? 0 : next + 1;
+                id = c.Id != 0 ? c.Id : id;
+                output.WriteLine("  {0}{1} {2} \"{3}\"{4}{5} enabled={6} shown={7}", id, next == 0 ? "" : "+" + next, c.ClassName, c.Text,
+                    c.ClassName == "Button" ? " check=" + c.Check : "", c.Items.Count > 0 ? " sel=" + c.CurSel + "/" + c.Items.Count + Items(c) : "", c.Enabled ? 1 : 0, c.Visible ? 1 : 0);
+            }
+        }
+        for (; s_messageBoxesShown < Win32.MessageBoxes.Count; s_messageBoxesShown++)
+        {
+            string text = Win32.MessageBoxes[s_messageBoxesShown].Text;
+            output.WriteLine("message box: " + (text.Length == 0 && s_promptsShown < Module1.AfxMessageBoxPromptIds.Count ? "string " + Module1.AfxMessageBoxPromptIds[s_promptsShown++] : text));
+        }
     }
 
     /// <summary>

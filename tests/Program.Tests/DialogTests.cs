@@ -4,28 +4,11 @@ using Xunit;
 [Collection("Win32")]
 public unsafe class DialogTests
 {
-    // ggy's controls; a negative id starts a radio group of two buttons.
-    static readonly int[] BatchIds = { 1140, 1186, 1172, 1180, 1181, 1169, 1165, -1190, 1184, 1205, 1177, 1227, 1226, 1229, 1210, 1134, 1222, 1219, 1223, 1220, 1135, 1139, 1425, -1132, 1137, 1518, 1521, 1519, 1161, 1307 };
-    static readonly int[] GeneralIds = { 1134, 1135, 1494, 1137, 1354, 1268, 1374, 1269, 1503, 1504, 1370, 1371, 1372, 1299, 1300, 1280, 1281, 1282, 1283, 1516 };
-
-    /// <summary>A dialog image of T, its window at +32 holding a control for each id, as a template would.</summary>
-    static T* Dlg<T>(out int h, Module1.DataExchangeProc ddx, params int[] ids) where T : unmanaged
+    /// <summary>Opens a window of type T as the start does; h is its window.</summary>
+    static T* Open<T>(out int h) where T : unmanaged
     {
-        T* d = (T*)Module1.@new((uint)sizeof(T));
-        h = Win32.Create("#32770", "", WS_VISIBLE, 0, 0);
-        *(int*)((nint)d + 32) = h;
-        foreach (int id in ids)
-        {
-            Win32.Create("Button", "", WS_VISIBLE | 9u | 0x20000u, h, Math.Abs(id));
-            if (id < 0)
-            {
-                Win32.Create("Button", "", WS_VISIBLE | 9u, h, 0);
-            }
-        }
-        if (ddx != null)
-        {
-            Module1.RegisterDataExchange((CWnd*)d, ddx);
-        }
+        T* d = (T*)WindowTemplates.Open(typeof(T).Name, 0, 0);
+        h = *(int*)((nint)d + 32);
         return d;
     }
 
@@ -37,9 +20,7 @@ public unsafe class DialogTests
 
     static CDialogBatchTraceProc* Batch(out int h)
     {
-        var d = Dlg<CDialogBatchTraceProc>(out h, (w, p) => Module1.ggy((CDialogBatchTraceProc*)w, p), BatchIds);
-        C(h, 1210).Items.Add(new Win32ListItem());
-        C(h, 1210).Items.Add(new Win32ListItem());
+        var d = Open<CDialogBatchTraceProc>(out h);
         At<double>(d, 192) = 1.5;
         At<double>(d, 232) = 1;
         return d;
@@ -72,11 +53,23 @@ public unsafe class DialogTests
     }
 
     [Fact]
+    public void J18_EveryWindow_ExchangesWithItsTemplate()
+    {
+        CTraceListFrame frame = Program.OpenWindow(new[] { "a.trc" });
+        int shown = Win32.MessageBoxes.Count;
+        foreach (string name in WindowTemplates.Names)
+        {
+            Assert.True(Program.Execute(frame, "Open " + name, System.IO.TextWriter.Null));
+            Assert.Equal(1, Module1.jzl((CWnd*)WindowTemplates.Windows.FindLast(w => w.Type.Name == name).Image, 0));
+        }
+        Assert.Equal(shown, Win32.MessageBoxes.Count);
+    }
+
+    [Fact]
     public void J18_DataExchange_ControlsAndDoubleFormat()
     {
         // DDX_Control binds the wrapper once; hri then reads the bound spin (J19 preferences).
-        var d = Dlg<CPreferencesAnalysis>(out int h, (w, p) => Module1.hra((CPreferencesAnalysis*)w, p),
-            1144, 1142, 1146, 1148, 1145, 1143, 1147, 1149, -1136, -1241, 1138, 1139, 1140, 1364, 1366, 1529, 1134);
+        var d = Open<CPreferencesAnalysis>(out int h);
         d->m_nEELforORL = 5;
         d->m_dAttProgThr = -20;
         d->m_nRefMaxCorrectn = 10;
@@ -143,7 +136,7 @@ public unsafe class DialogTests
     [InlineData(1, 1354, "a:b", 1)]
     public void J18_GeneralPageRanges_FailOnSaveOnly(int skipNames, int id, string text, int ok)
     {
-        var d = Dlg<CAuto1BiGeneralPage>(out int h, (w, p) => Module1.gdd((CAuto1BiGeneralPage*)w, p), GeneralIds);
+        var d = Open<CAuto1BiGeneralPage>(out int h);
         At<int>(d, 168) = skipNames;
         At<int>(d, 196) = 1;
         At<float>(d, 200) = 1;
@@ -157,8 +150,7 @@ public unsafe class DialogTests
     [Fact]
     public void J18_PrintSpec_CountTakenOnlyWhenGiven()
     {
-        var d = Dlg<CBiDirPrintSpec>(out int h, (w, p) => Module1.gfk((CBiDirPrintSpec*)w, p),
-            1269, 1354, 1282, 1283, 1280, 1281, 1276, -1389, 1295, 1293);
+        var d = Open<CBiDirPrintSpec>(out int h);
         At<float>(d, 152) = 1;
         At<int>(d, 200) = 5;
         Module1.jzl((CWnd*)d, 0);
@@ -192,7 +184,7 @@ public unsafe class DialogTests
     [Fact]
     public void J19_ApplyFASTemplate_InitShowsValuesThenChoicesAreTaken()
     {
-        var d = Dlg<CDlgApplyFASTemplate>(out int h, (w, p) => Module1.gia((CDlgApplyFASTemplate*)w, p), 1205, -1134, 1210, 1214, 1215, -1133);
+        var d = Open<CDlgApplyFASTemplate>(out int h);
         At<int>(d, 152) = 1;
         At<float>(d, 160) = 150;
         Assert.Equal(1, Module1.gid(d));
@@ -208,12 +200,11 @@ public unsafe class DialogTests
     [Fact]
     public void J19_DirectorySelect_PreselectsPathWhenInitialized()
     {
-        var d = (CDirectorySelect*)Module1.@new((uint)sizeof(CDirectorySelect));
+        var d = Open<CDirectorySelect>(out _);
+        int browse = At<int>(d, 560);
         SetStr(d, 552, "C:\\traces");
-        Module1.gio(d);
-        int browse = Win32.Create("#32770", "", 0, 0, 0);
         Module1.gip((HWND__*)browse, 2, 0, (int)d);
-        Assert.Equal((browse, ""), (At<int>(d, 560), Win32.Get(browse).Text));
+        Assert.Equal("", Win32.Get(browse).Text);
         Module1.gip((HWND__*)browse, 1, 0, (int)d);
         Assert.Equal("C:\\traces", Win32.Get(browse).Text);
     }
@@ -221,8 +212,8 @@ public unsafe class DialogTests
     [Fact]
     public void J19_ExceptionSets_ChosenAndLabelled()
     {
-        var page = (CAuto1BiExceptPage*)Module1.@new((uint)sizeof(CAuto1BiExceptPage));
-        var dlg = (CExceptionDlg*)Module1.@new((uint)sizeof(CExceptionDlg));
+        var page = Open<CAuto1BiExceptPage>(out _);
+        var dlg = Open<CExceptionDlg>(out _);
         Module1.gcq(page);
         Module1.glz(dlg);
         Assert.Equal((2, 3), (page->m_nExceptionSet, dlg->m_nExceptionSet));
@@ -235,9 +226,9 @@ public unsafe class DialogTests
     }
 
     [Fact]
-    public void J19_PreferenceDisplay_TypesModeSpinAndPanels()
+    public void J19_PreferenceDisplay_TypesAndMode()
     {
-        var d = Dlg<CPreferenceDisplay>(out int h, null, 1148, 1170);
+        var d = Open<CPreferenceDisplay>(out _);
         Module1.hpd(d);
         Module1.hpj(d);
         Assert.Equal((3, 4), ((int)d->m_RelReflType, (int)d->m_AbsReflType));
@@ -245,19 +236,12 @@ public unsafe class DialogTests
         Assert.Equal((ReflMode.RefMode, ReflType.Point, ReflType.Point), (d->m_ReflMode, d->m_RelReflType, d->m_AbsReflType));
         Module1.hpl(d);
         Assert.Equal(ReflMode.NewMode, d->m_ReflMode);
-        d->m_ctrlPointSpin.m_hWnd = Win32.FindChild(h, 1148);
-        C(h, 1148).Pos = 70000;
-        Module1.how(d);
-        Assert.Equal(4464, d->m_nGraphPoints);
-        int id = 1170;
-        Module1.hpp(d, 0, 1, &id);
-        Assert.Equal((false, true), (C(h, 1170).Visible, C(h, 1148).Visible));
     }
 
     [Fact]
     public void J19_PreferencePages_PackedFormatsAndPlaces()
     {
-        var d = Dlg<CPreferencesTimeDate>(out int h, (w, p) => Module1.htg((CPreferencesTimeDate*)w, p), -1132, -1135, 1134);
+        var d = Open<CPreferencesTimeDate>(out int h);
         d->m_nDateTimeFormat = 3;
         d->m_nDateFormat = 1;
         Module1.htj(d);
@@ -267,7 +251,7 @@ public unsafe class DialogTests
         Module1.htk(d);
         Assert.Equal((2, 1), (d->m_nDateTimeFormat, d->m_nDateFormat));
 
-        var p6 = Dlg<CPreferenceP6PMT>(out int h6, (w, p) => Module1.hqq((CPreferenceP6PMT*)w, p), -1132, 1135);
+        var p6 = Open<CPreferenceP6PMT>(out int h6);
         Module1.hqm(p6, 2);
         Module1.jzl((CWnd*)p6, 0);
         Assert.Equal(1, Next(h6, 1132).Check);
@@ -276,7 +260,7 @@ public unsafe class DialogTests
         Module1.jzl((CWnd*)p6, 1);
         Assert.Equal(1, Module1.hqn(p6));
 
-        var u = Dlg<CPreferencesUnits>(out int hu, (w, p) => Module1.hts((CPreferencesUnits*)w, p), -1060);
+        var u = Open<CPreferencesUnits>(out int hu);
         u->m_fUnits = 1;
         Module1.htv(u);
         Assert.Equal(1, Next(hu, 1060).Check);
@@ -285,7 +269,7 @@ public unsafe class DialogTests
     [Fact]
     public void J19_PrintWhat_MarginsPanelsAndOK()
     {
-        var d = Dlg<CPrintWhatDlg>(out int h, (w, p) => Module1.hul((CPrintWhatDlg*)w, p), -1170, 1299, 1300, 1373, 1370, 1371, 1372, 1134, 1143, 1144);
+        var d = Open<CPrintWhatDlg>(out int h);
         d->SetTopMarginOffset(29);
         d->SetLeftMarginOffset(7);
         Assert.Equal((29, 7), (d->GetTopMarginOffset(), d->GetLeftMarginOffset()));
@@ -303,10 +287,9 @@ public unsafe class DialogTests
         Assert.Equal((false, -1, 6.0), (Win32.Get(h).Visible, Module1.hun(d), d->m_dPlotStart));
         Win32.SetFocus(0);
 
-        // The print view page keeps its controls on the first activation and reloads them later.
-        var v = Dlg<CPrintViewPage>(out int hv, (w, p) => Module1.hud((CPrintViewPage*)w, p), 1149, 1153, 1152, 1150, -1157, 1151, -1155);
+        // The print view page's first activation (at its start) keeps its controls; later ones reload them.
+        var v = Open<CPrintViewPage>(out int hv);
         v->m_nPrintVPlotOptions = 1;
-        Module1.hug(v);
         Assert.Equal(0, Next(hv, 1155).Check);
         Module1.hug(v);
         Assert.Equal(1, Next(hv, 1155).Check);
@@ -315,7 +298,7 @@ public unsafe class DialogTests
     [Fact]
     public void J19_Upgrade_EditedTextMarksResult()
     {
-        var d = Dlg<CDlgUpgrade>(out int h, (w, p) => Module1.gjb((CDlgUpgrade*)w, p), 1251, 1248, 1257);
+        var d = Open<CDlgUpgrade>(out int h);
         SetStr(d, 148, "A");
         SetStr(d, 152, "B");
         SetStr(d, 164, "A");

@@ -158,7 +158,7 @@ public unsafe class ModuleTests
     public void J22_PowerMeter_ItemValuesAndStepping()
     {
         Assert.Equal(new[] { 1.5, 2.5, 0, -999.99 }, Values(3, 0, 0, 1.5f, 2.5f));
-        CPowerMeterView* view = New<CPowerMeterView>();
+        CPowerMeterView* view = (CPowerMeterView*)WindowTemplates.Open("CPowerMeterView", 0, 0);
         Module1.hnk(view);
         Module1.hnk(view);
         Module1.hnl(view);
@@ -169,7 +169,7 @@ public unsafe class ModuleTests
         CPrintInfo info;
         Assert.Equal(1, Module1.hno(view, &info));
         CPMRPT* rep = New<CPMRPT>();
-        CPowerMeterDoc* doc = New<CPowerMeterDoc>();
+        CPowerMeterDoc* doc = (CPowerMeterDoc*)*(int*)((byte*)view + 116);
         doc->m_nElapsedTime = 42;
         Module1.hmn(rep, doc);
         Assert.Equal(42, Module1.hlr(rep->m_pPMDoc));

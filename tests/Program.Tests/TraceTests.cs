@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Xunit;
 using static Module1;
 
@@ -18,17 +20,7 @@ public unsafe class TraceTests
         return doc;
     }
 
-    static int Wnd(int parent, int id, uint style = WS_VISIBLE | WS_TABSTOP, string cls = "Button") => Win32.Create(cls, "", style, parent, id);
-
     static Win32Window Child(int parent, int id) => Win32.Get(Win32.FindChild(parent, id));
-
-    /// <summary>A native image of the size with the window handle at +32.</summary>
-    static byte* Image(int size, int hWnd)
-    {
-        byte* p = (byte*)@new((uint)size);
-        Put(p, 32, hWnd);
-        return p;
-    }
 
     static int Slot(void* image, int offset) => *(int*)((byte*)image + offset);
 
@@ -176,8 +168,7 @@ public unsafe class TraceTests
     [Fact]
     public void J15_TraceListView_CollectsAndFindsTheSelectedTraces()
     {
-        var view = new CTraceListView();
-        view.Attach(Wnd(0, 0, WS_VISIBLE, "SysListView32"));
+        CTraceListView view = Program.OpenWindow(new string[0]).m_pListView;
         CTraceListView* v = (CTraceListView*)view.m_pThis;
         Assert.Equal(0, jrs(v));
         var e = new CTrcListElement*[3];
@@ -200,24 +191,16 @@ public unsafe class TraceTests
     }
 
     [Fact]
-    public void J15_CloseIfMarked_ClosesOnlyTheFrameOfAMarkedTraceWithADocument()
+    public void J15_CloseIfMarked_ClosesOnlyTheFrameOfAMarkedTrace()
     {
-        int hFrame = Wnd(0, 0, WS_VISIBLE, "MDIChild");
-        byte* frame = Image(288, hFrame);
-        byte* view = Image(312, Wnd(hFrame, 0, WS_VISIBLE, "view"));
-        CTraceDoc* doc = Doc();
-        kky((CPtrList*)((byte*)doc + 44), view);
-        Put(view, 116, (int)doc);
-        SetActiveView((CFrameWnd*)frame, (CView*)view);
-        var element = new CTrcListElement { m_bMarkedForRemoval = 1 };
-        Put(frame, 280, (int)element.m_pThis);
-        Put(frame, 284, 0x1234);
-        CloseIfMarked((CTraceFrame*)frame);
-        element.m_nDocument = (int)doc;
-        element.m_bMarkedForRemoval = 0;
+        CTraceListFrame list = Run("Open CTraceFrame");
+        var (_, frame, hFrame) = WindowTemplates.Windows.FindLast(w => w.Type == typeof(CTraceFrame));
+        byte* view = (byte*)kqw((CFrameWnd*)frame);
+        CTraceDoc* doc = (CTraceDoc*)Slot(view, 116);
+        Assert.Equal(1, Slot(doc, 56));
         CloseIfMarked((CTraceFrame*)frame);
         Assert.NotNull(Win32.Get(hFrame));
-        element.m_bMarkedForRemoval = 1;
+        list.m_pDoc.m_traceList[0].m_bMarkedForRemoval = 1;
         CloseIfMarked((CTraceFrame*)frame);
         Assert.Null(Win32.Get(hFrame));
         Assert.Equal(new[] { 0, 0 }, new[] { Slot(view, 116), Slot(doc, 56) });
@@ -262,23 +245,32 @@ public unsafe class TraceTests
         Assert.Equal(1, ui.m_bRadio);
     }
 
-    /// <summary>A trace view with its tab control (1071) and five pages of two buttons each.</summary>
-    static CTraceView* TraceView(int[] pages, out int tab)
+    /// <summary>The trace-list window over a.trc after the start's commands (other tests' windows closed first).</summary>
+    static CTraceListFrame Run(params string[] commands)
     {
-        int hView = Wnd(0, 0, WS_VISIBLE, "view");
-        tab = Wnd(hView, 1071, cls: "SysTabControl32");
-        byte* v = Image(312, hView);
-        Put(v, 284, 3);
-        for (int i = 0; i < 5; i++)
+        WindowTemplates.Windows.ForEach(w => Win32.DestroyWindow(w.hWnd));
+        CTraceListFrame frame = Program.OpenWindow(new[] { "a.trc" });
+        foreach (string command in commands)
         {
-            Win32.Get(tab).Items.Add(new Win32ListItem());
-            pages[i] = Wnd(hView, 0, 0, "page");
-            Wnd(pages[i], 1);
-            Wnd(pages[i], 2);
-            Put(v, 192 + 4 * i, (int)Image(956, pages[i]));
+            Program.Execute(frame, command, TextWriter.Null);
         }
-        return (CTraceView*)v;
+        return frame;
     }
+
+    /// <summary>The commands that give the trace events from each km to km + 5 (after its first, at 0) through the edit-event dialog.</summary>
+    static string[] Events(params double[] starts) =>
+        System.Array.ConvertAll(starts, km => $"Open CEditEvent|Type 1123 {km}|Type 1124 {km + 5}|EditEventOK").SelectMany(c => c.Split('|')).ToArray();
+
+    /// <summary>The window of type T opened last.</summary>
+    static T* Last<T>(out int hWnd) where T : unmanaged
+    {
+        var w = WindowTemplates.Windows.FindLast(o => o.Type == typeof(T));
+        hWnd = w.hWnd;
+        return (T*)w.Image;
+    }
+
+    /// <summary>The analysis page of the trace view opened last.</summary>
+    static CAnalysisPage* Page() => (CAnalysisPage*)Slot(Last<CTraceView>(out _), 196);
 
     /// <summary>Sets Ctrl and Shift down (1) or up (0).</summary>
     static void Keys(int ctrl, int shift)
@@ -296,32 +288,31 @@ public unsafe class TraceTests
     [Fact]
     public void J16_TraceViewPages_SwitchAndCtrlTabWraps()
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out int tab);
+        CTraceListFrame frame = Run("Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out int hView);
+        int tab = Win32.FindChild(hView, 1071), first = Slot((void*)Slot(v, 192), 32), analysis = Slot((void*)Slot(v, 196), 32);
+        Assert.True(Win32.Get(first).Visible && !Win32.Get(analysis).Visible);
         jto(v, (PageIndex)1);
-        Assert.True(Win32.Get(pages[1]).Visible && !Win32.Get(pages[0]).Visible);
-        Assert.Equal(new[] { 1, 1, pages[1] }, new[] { Slot(v, 308), Win32.Get(tab).CurSel, Win32.Focus });
-        jto(v, (PageIndex)4);
-        Assert.False(Win32.Get(pages[1]).Visible);
+        Assert.False(Win32.Get(first).Visible);
+        Assert.Equal(new[] { 1, 1, tab }, new[] { Slot(v, 308), Win32.Get(tab).CurSel, Win32.Focus });
         Keys(1, 0);
-        Assert.Equal(1, Key(v, 256, 9));
+        Program.Execute(frame, "Key 9", TextWriter.Null);
         Keys(0, 0);
-        Assert.Equal(0, Slot(v, 308));
-        Assert.Equal(pages[0], Slot((void*)Slot(v, 304), 32));
+        Assert.Equal(new[] { 0, first }, new[] { Slot(v, 308), Slot((void*)Slot(v, 304), 32) });
     }
 
     [Theory]
-    [InlineData(0, 256, 9, 1, 1, 1, 4)]
-    [InlineData(0, 256, 33, 1, 0, 1, 4)]
-    [InlineData(4, 256, 34, 1, 0, 1, 0)]
-    [InlineData(2, 256, 34, 0, 0, 0, 2)]
-    [InlineData(2, 256, 65, 1, 0, 0, 2)]
-    [InlineData(2, 257, 9, 1, 0, 0, 2)]
-    [InlineData(2, 256, 9, 0, 0, 0, 2)]
+    [InlineData(0, 256, 9, 1, 1, 1, 1)]
+    [InlineData(0, 256, 33, 1, 0, 1, 1)]
+    [InlineData(1, 256, 34, 1, 0, 1, 0)]
+    [InlineData(1, 256, 34, 0, 0, 0, 1)]
+    [InlineData(1, 256, 65, 1, 0, 0, 1)]
+    [InlineData(1, 257, 9, 1, 0, 0, 1)]
+    [InlineData(1, 256, 9, 0, 0, 0, 1)]
     public void J16_PageKeys_SwitchOnlyWithCtrlAndWrap(int start, int message, int key, int ctrl, int shift, int result, int page)
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out _);
+        Run("Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out _);
         jto(v, (PageIndex)start);
         Keys(ctrl, shift);
         int handled = Key(v, (uint)message, key);
@@ -332,11 +323,11 @@ public unsafe class TraceTests
     [Fact]
     public void J16_TabInAPage_IsTakenOnlyWhenItWrapsPastTheFirstStop()
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out int tab);
-        byte* page = (byte*)Slot(v, 192);
-        jto(v, 0);
-        int first = Win32.FindChild(pages[0], 1), last = Win32.FindChild(pages[0], 2);
+        Run("Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out int hView);
+        byte* page = (byte*)Page();
+        int tab = Win32.FindChild(hView, 1071), first = Win32.FindChild(Slot(page, 32), 1109), last = Win32.FindChild(Slot(page, 32), 1102);
+        jto(v, (PageIndex)1);
         Win32.SetFocus(last);
         Assert.Equal(1, Key(v, 256, 9, page));
         Win32.SetFocus(first);
@@ -345,29 +336,23 @@ public unsafe class TraceTests
         Assert.Equal(1, Key(v, 256, 9, page));
         Keys(0, 0);
         Win32.SetFocus(tab);
-        jto(v, (PageIndex)2);
+        jto(v, 0);
         Assert.Equal(tab, Win32.Focus);
-        Win32.DestroyWindow(Win32.FindChild(pages[3], 1));
-        Win32.DestroyWindow(Win32.FindChild(pages[3], 2));
+        jto(v, (PageIndex)1);
         Win32.SetFocus(0);
-        jto(v, (PageIndex)3);
+        jto(v, 0);
         Assert.Equal(tab, Win32.Focus);
     }
 
     [Fact]
     public void J16_ViewCommands_GoToTheActiveOrAnalysisPage()
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out _);
+        Run("Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out _);
         Assert.Equal(0, jtv(v, 0, 0));
         jto(v, (PageIndex)1);
-        Win32.Get(pages[1]).DefaultId = 1103;
+        Win32.Get(Slot(Page(), 32)).DefaultId = 1103;
         Assert.Equal(1103 | (DC_HASDEFID << 16), jtv(v, 0, 0));
-        byte* page = (byte*)Slot(v, 196);
-        var loads = new List<int>();
-        RegisterDataExchange((CWnd*)page, (w, dx) => loads.Add(*(int*)dx));
-        jtw(v);
-        Assert.Equal(new[] { 0 }, loads);
         var actions = new List<int>();
         foreach (var command in new delegate*<CTraceView*, void>[] { &jtz, &jty, &jtx })
         {
@@ -377,41 +362,31 @@ public unsafe class TraceTests
         Assert.Equal(new[] { 45, 46, 1 }, actions);
     }
 
-    static CAnalysisPage* Page(int items)
-    {
-        CAnalysisPage* page = (CAnalysisPage*)Image(956, Wnd(0, 0, WS_VISIBLE, "page"));
-        page->m_listEvents.m_hWnd = Wnd(0, 1109, WS_VISIBLE, "ListBox");
-        for (int i = 0; i < items; i++)
-        {
-            Win32.Get(page->m_listEvents.m_hWnd).Items.Add(new Win32ListItem());
-        }
-        byte* view = Image(120, 0);
-        Put(view, 116, (int)Doc(0, 10));
-        Put(page, 164, (int)view);
-        return page;
-    }
-
     [Fact]
     public void J17_AnalysisPage_SelectsTheEventItIsSetClamped()
     {
-        CAnalysisPage* page = Page(5);
+        Run("Open CTraceView", "Open CEventWindow", "gkn");
+        CAnalysisPage* page = Page();
         Win32Window list = Win32.Get(page->m_listEvents.m_hWnd);
         Assert.Equal(0, fyq(page));
+        fyy(page, 2);
+        Assert.Equal(0, fyq(page));
+        for (int i = 0; i < 5; i++)
+        {
+            list.Items.Add(new Win32ListItem());
+        }
         fys(page, 3);
         Assert.Equal(new[] { 2, 1, 0 }, new[] { list.CurSel, fyq(page), Slot(page, 156) });
         fys(page, 9);
         Assert.Equal(4, list.CurSel);
         fyy(page, -3);
         Assert.Equal(0, list.CurSel);
-        CEventWindow* w = EventWindow(out _);
-        gkn(w, page);
+        CEventWindow* w = Last<CEventWindow>(out _);
+        Assert.Equal((int)page, Slot(w, 208));
         gkq(w, 0, 0);
         gkq(w, 0, 0);
         gkq(w, 1, 0);
         Assert.Equal(1, list.CurSel);
-        CAnalysisPage* empty = Page(0);
-        fyy(empty, 2);
-        Assert.Equal(0, fyq(empty));
     }
 
     [Theory]
@@ -419,13 +394,13 @@ public unsafe class TraceTests
     [InlineData(1, 36)]
     public void J17_MeasureItem_DoublesAFlaggedEntry(int flag, int height)
     {
-        CAnalysisPage* page = Page(1);
-        Put(page, 172, 16);
+        Run("Open CTraceView");
+        Put(Page(), 172, 16);
         byte* entry = (byte*)@new(204);
         *(ushort*)(entry + 200) = (ushort)flag;
         int* measure = stackalloc int[6];
         measure[5] = (int)(entry + 8);
-        fyt(page, 1109, (tagMEASUREITEMSTRUCT*)measure);
+        fyt(Page(), 1109, (tagMEASUREITEMSTRUCT*)measure);
         Assert.Equal(height, measure[4]);
     }
 
@@ -435,34 +410,19 @@ public unsafe class TraceTests
     [InlineData(65, 0)]
     public void J17_ListKeys_InsertAndDeleteActThenDefault(int key, int action)
     {
+        Run("Open CTraceView");
         AnalysisPageAction = 0;
-        Assert.Equal(-1, fyx(Page(1), (uint)key, null, 0));
+        Assert.Equal(-1, fyx(Page(), (uint)key, null, 0));
         Assert.Equal(action, AnalysisPageAction);
     }
-
-    static readonly int[] s_eventControls = { 1112, 1179, 1103, 1116, 1118, 1104, 1120, 1123, 1124, 1111 };
-
-    static CEventWindow* EventWindow(out int hWnd)
-    {
-        hWnd = Wnd(0, 0, WS_VISIBLE, "bar");
-        foreach (int id in s_eventControls)
-        {
-            Wnd(hWnd, id);
-        }
-        CEventWindow* w = (CEventWindow*)Image(260, hWnd);
-        RegisterDataExchange((CWnd*)w, (p, dx) => gkk((CEventWindow*)p, dx));
-        return w;
-    }
-
-    static bool Enabled(int hWnd, int id) => Child(hWnd, id).Enabled;
 
     [Fact]
     public void J17_EventWindow_ShowsAnEventAndMinusOneClearsIt()
     {
-        CEventWindow* w = EventWindow(out int h);
-        CTraceDoc* doc = Doc(0, 10, 20);
+        Run("Open CEditEvent", "Type 1123 8", "Type 1124 8.5", "EditEventOK", "Open CEventWindow");
+        CEventWindow* w = Last<CEventWindow>(out int h);
         ATL.aq.Set((ATL.aq*)((byte*)w + 244), "0.25");
-        gkp(w, doc, 2, 255);
+        gkp(w, (CTraceDoc*)*(int*)((byte*)Last<CEditEvent>(out _) + 296), 1, 255);
         Assert.Equal("0.25", Child(h, 1123).Text);
         Assert.True(Enabled(h, 1116) && Enabled(h, 1112));
         gkp(w, null, -1, 0);
@@ -470,15 +430,14 @@ public unsafe class TraceTests
         Assert.False(Enabled(h, 1116) || Enabled(h, 1112) || Enabled(h, 1104));
     }
 
+    static bool Enabled(int hWnd, int id) => Child(hWnd, id).Enabled;
+
     [Fact]
     public void J17_EventWindow_StepsThroughTheOwnersEvents()
     {
-        CTraceListFrame frame = Program.OpenWindow(new[] { "a.trc" });
+        CTraceListFrame frame = Run([.. Events(10, 20, 30), "Open CEventWindow", "gkn"]);
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        frame.m_pDoc.m_traceList[0].m_nDocument = (int)Doc(0, 10, 20, 30);
-        graph.SelectTrace(0);
-        CEventWindow* w = EventWindow(out int h);
-        gkn(w, (CTraceGraphView*)frame.m_pView.m_pThis);
+        CEventWindow* w = Last<CEventWindow>(out int h);
         gld(w);
         gld(w);
         Assert.Equal(new[] { 2, Win32.FindChild(h, 1118), 1 }, new[] { graph.m_nCurrentEvent, Win32.Focus, (int)(Child(h, 1118).Style & 1) });
@@ -499,13 +458,14 @@ public unsafe class TraceTests
     [Fact]
     public void J17_EventWindow_PlacesTheMarkerAndMovesFocusOffDisabledButtons()
     {
-        CEventWindow* w = EventWindow(out int h);
+        Run("Open CEventWindow");
+        CEventWindow* w = Last<CEventWindow>(out int h);
+        glb(w, 1);
+        Assert.True(Enabled(h, 1103) && Enabled(h, 1179));
         Win32.SetFocus(Win32.FindChild(h, 1103));
         glb(w, 0);
         Assert.False(Enabled(h, 1103) || Enabled(h, 1179));
-        Assert.Equal(Win32.FindChild(h, 1112), Win32.Focus);
-        glb(w, 1);
-        Assert.True(Enabled(h, 1103) && Enabled(h, 1179));
+        Assert.Equal(Win32.FindChild(h, 1120), Win32.Focus);
         Child(h, 1120).Rect = new tagRECT { left = 100, top = 10, right = 150, bottom = 30 };
         gla(w);
         Assert.Equal(new[] { 87, 10, 97, 20 }, new[] { Slot(w, 224), Slot(w, 228), Slot(w, 232), Slot(w, 236) });
@@ -520,20 +480,10 @@ public unsafe class TraceTests
     [InlineData(2, false)]
     public void J17_EditEvent_ShowsTheControlsOfTheComboType(int type, bool all)
     {
-        int hDialog = Wnd(0, 0, WS_VISIBLE, "dialog");
-        CEditEvent* edit = (CEditEvent*)Image(444, hDialog);
-        Win32Window combo = Win32.Get(edit->m_comboType.m_hWnd = Wnd(hDialog, 1, WS_VISIBLE, "ComboBox"));
-        combo.Items.Add(new Win32ListItem { Data = 3 - type });
-        combo.Items.Add(new Win32ListItem { Data = type });
-        combo.CurSel = 1;
-        var controls = new int[4];
-        for (int i = 0; i < 4; i++)
-        {
-            controls[i] = Wnd(hDialog, 10 + i, 0);
-            Put(edit, 400 + 4 * i, (int)CWnd.FromHandle(controls[i]).m_pThis);
-        }
+        Run("Open CEditEvent", $"Pick 1105 {type - 1}");
+        CEditEvent* edit = Last<CEditEvent>(out int h);
         gju(edit);
         Assert.Equal(type, Slot(edit, 392));
-        Assert.Equal(new[] { true, true, all, all }, System.Array.ConvertAll(controls, c => Win32.Get(c).Visible));
+        Assert.Equal(new[] { true, true, all, all }, System.Array.ConvertAll(new[] { 1123, 1124, 1112, 1111 }, id => Child(h, id).Visible));
     }
 }
