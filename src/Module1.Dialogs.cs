@@ -34,13 +34,33 @@ internal unsafe partial class Module1
 
     internal static double dMaxBSCoef = double.MaxValue;
 
+    /// <summary>The analysis page's trace document, through its view as fys reads it; none without a view.</summary>
+    private static CTraceDoc* PageDocument(CAnalysisPage* self)
+    {
+        int view = *(int*)((nint)self + 164);
+        return view == 0 ? null : (CTraceDoc*)gai((CView*)view);
+    }
+
     /// <summary>
-    /// Refreshes the page: the members go to the controls, and in mode 3 the event that fys holds
-    /// at offset 156 (0 for none) is selected in the list.
+    /// Refreshes the page: the members go to the controls and the event list shows the trace's
+    /// events after its first (list item i is event i + 1, as fyy counts them), each as its start,
+    /// end, loss and reflectance; in mode 3 the event that fys holds at offset 156 (0 for none) is
+    /// selected.
     /// </summary>
     internal static void fxv(CAnalysisPage* self, int nMode)
     {
         jzl((CWnd*)self, 0);
+        CTraceDoc* doc = PageDocument(self);
+        gac(&self->m_listEvents);
+        for (int i = 1; doc != null && i < jzm(&doc->m_trace); i++)
+        {
+            string text = string.Join(" ", FormatReal(jzj(&doc->m_trace, i), 6), FormatReal(jzh(&doc->m_trace, i), 6),
+                FormatReal(jyp(&doc->m_trace, i), 6), FormatReal(koy(&doc->m_trace, i), 6));
+            fixed (char* p = text)
+            {
+                gab(&self->m_listEvents, p);
+            }
+        }
         if (nMode == 3 && *(int*)((nint)self + 156) != 0)
         {
             fyy(self, *(int*)((nint)self + 156));
@@ -53,28 +73,36 @@ internal unsafe partial class Module1
         fxv(self, 3);
     }
 
-    /// <summary>
-    /// The analysis page's last action request: 1 edit (fyc), 45 Insert (fye), 46 Delete (fyf).
-    /// What the actions do to the events is not in the first commit: they set and report this.
-    /// </summary>
-    internal static int AnalysisPageAction;
-
-    /// <summary>The list's double-click (fyw) and the view's edit command.</summary>
+    /// <summary>The list's double-click (fyw) and the view's edit command: the selected event in the edit-event dialog.</summary>
     internal static void fyc(CAnalysisPage* self)
     {
-        AnalysisPageAction = 1;
+        if (fyq(self) != 0)
+        {
+            WindowTemplates.EditEvent(PageDocument(self), self, fzy(&self->m_listEvents) + 1);
+        }
     }
 
-    /// <summary>The Insert action (key 45, the view's command).</summary>
+    /// <summary>The Insert action (key 45, the view's command): a new event in the edit-event dialog.</summary>
     internal static void fye(CAnalysisPage* self)
     {
-        AnalysisPageAction = 45;
+        WindowTemplates.EditEvent(PageDocument(self), self, 0);
     }
 
-    /// <summary>The Delete action (key 46, the view's command).</summary>
+    /// <summary>The Delete action (key 46, the view's command): the selected event leaves the trace.</summary>
     internal static void fyf(CAnalysisPage* self)
     {
-        AnalysisPageAction = 46;
+        int nEvent = fzy(&self->m_listEvents) + 1;
+        if (nEvent == 0)
+        {
+            return;
+        }
+        CT6* trace = &PageDocument(self)->m_trace;
+        for (int i = nEvent; i + 1 < trace->m_nEvents; i++)
+        {
+            *CT6.Event(trace, i) = *CT6.Event(trace, i + 1);
+        }
+        trace->m_nEvents--;
+        fys(self, nEvent);
     }
 
     /// <summary>The edit-event dialog's DoDataExchange: its values, the span checked against the trace's other events.</summary>
@@ -181,9 +209,22 @@ internal unsafe partial class Module1
         jzl((CWnd*)self, 1);
     }
 
-    /// <summary>After the event changes (gkp, gkr…gkt): the texts go to the controls.</summary>
+    /// <summary>
+    /// After the event changes (gkp, gkr…gkt): the texts at 244…256 take the event's start, end,
+    /// loss and reflectance, in the order of the event's own values, and go to the controls.
+    /// </summary>
     internal static void gku(CEventWindow* self)
     {
+        CTraceDoc* doc = (CTraceDoc*)*(int*)((nint)self + 212);
+        int nEvent = *(int*)((nint)self + 216);
+        if (doc != null)
+        {
+            double[] values = { jzj(&doc->m_trace, nEvent), jzh(&doc->m_trace, nEvent), GetEventLoss(doc, nEvent), GetEventReflectance(doc, nEvent) };
+            for (int i = 0; i < 4; i++)
+            {
+                ATL.aq.Set((ATL.aq*)((nint)self + 244 + 4 * i), FormatReal(values[i], 6));
+            }
+        }
         jzl((CWnd*)self, 0);
     }
 

@@ -1,5 +1,6 @@
 // The graph view's members as Module1.6's older frame routines (jnn…jqp) and the event window
-// (gkq…gkt) call them: the view arrives as the int slot of its image.
+// (gkq…gkt) call them: the view arrives as the int slot of its image. An event window's owner may
+// be an analysis page instead (gkn), which reconstruct, recalculate and show events leave alone.
 internal unsafe partial class Module1
 {
     private static CTraceGraphView View(int view)
@@ -24,17 +25,17 @@ internal unsafe partial class Module1
 
     internal static void jcq(int view)
     {
-        View(view).OnEditReconstructtrace();
+        View(view)?.OnEditReconstructtrace();
     }
 
     internal static void jcr(int view)
     {
-        View(view).OnEventsRecalc();
+        View(view)?.OnEventsRecalc();
     }
 
     internal static void jcs(int view)
     {
-        View(view).OnViewEvents();
+        View(view)?.OnViewEvents();
     }
 
     internal static void jcu(int view, int bPrevious)
@@ -45,7 +46,7 @@ internal unsafe partial class Module1
             fyy((CAnalysisPage*)view, fzy((CListBox*)(view + 768)) + (bPrevious != 0 ? 0 : 2));
             return;
         }
-        View(view).GotoEvent(bPrevious);
+        View(view)?.GotoEvent(bPrevious);
     }
 
     internal static void jcw(int view, LsaPart part)

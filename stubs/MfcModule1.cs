@@ -202,9 +202,19 @@ internal unsafe partial class Module1
         return 1;
     }
 
+    /// <summary>
+    /// PreTranslateMessage of CDialog (and of CFormView and CControlBar below) as IsDialogMessage
+    /// answers the keys their callers see: Tab moves the focus to the window's next tab stop
+    /// (Shift+Tab the previous) and is taken; other keys, Ctrl+Tab among them, are not.
+    /// </summary>
     internal static int jyy(CDialog* dlg, tagMSG* pMsg)
     {
-        return 0;
+        if (pMsg->message != 256 || pMsg->wParam != 9 || GetKeyState(17) < 0)
+        {
+            return 0;
+        }
+        SetFocus(Win32.GetNextDlgTabItem(Hwnd(dlg), GetFocus(), GetKeyState(16) < 0 ? 1 : 0));
+        return 1;
     }
 
     internal static int kre(CWnd* wnd, tagMSG* pMsg)
@@ -214,12 +224,12 @@ internal unsafe partial class Module1
 
     internal static int kik(CFormView* view, tagMSG* pMsg)
     {
-        return 0;
+        return jyy((CDialog*)view, pMsg);
     }
 
     internal static int kco(CControlBar* bar, tagMSG* pMsg)
     {
-        return 0;
+        return jyy((CDialog*)bar, pMsg);
     }
 
     /// <summary>The bar's show step: the window is shown (without activation) or hidden.</summary>

@@ -308,7 +308,7 @@ public unsafe class TraceTests
     [InlineData(1, 256, 34, 0, 0, 0, 1)]
     [InlineData(1, 256, 65, 1, 0, 0, 1)]
     [InlineData(1, 257, 9, 1, 0, 0, 1)]
-    [InlineData(1, 256, 9, 0, 0, 0, 1)]
+    [InlineData(1, 256, 9, 0, 0, 1, 1)]
     public void J16_PageKeys_SwitchOnlyWithCtrlAndWrap(int start, int message, int key, int ctrl, int shift, int result, int page)
     {
         Run("Open CTraceView");
@@ -330,6 +330,7 @@ public unsafe class TraceTests
         jto(v, (PageIndex)1);
         Win32.SetFocus(last);
         Assert.Equal(1, Key(v, 256, 9, page));
+        Assert.Equal(tab, Win32.Focus);
         Win32.SetFocus(first);
         Assert.Equal(0, Key(v, 256, 9, page));
         Keys(0, 1);
@@ -347,34 +348,31 @@ public unsafe class TraceTests
     [Fact]
     public void J16_ViewCommands_GoToTheActiveOrAnalysisPage()
     {
-        Run("Open CTraceView");
+        Run([.. Events(10), "Open CTraceView"]);
         CTraceView* v = Last<CTraceView>(out _);
+        Win32Window list = Win32.Get(Page()->m_listEvents.m_hWnd);
         Assert.Equal(0, jtv(v, 0, 0));
         jto(v, (PageIndex)1);
         Win32.Get(Slot(Page(), 32)).DefaultId = 1103;
         Assert.Equal(1103 | (DC_HASDEFID << 16), jtv(v, 0, 0));
-        var actions = new List<int>();
-        foreach (var command in new delegate*<CTraceView*, void>[] { &jtz, &jty, &jtx })
-        {
-            command(v);
-            actions.Add(AnalysisPageAction);
-        }
-        Assert.Equal(new[] { 45, 46, 1 }, actions);
+        list.Items.Clear();
+        jtw(v);
+        list.CurSel = 0;
+        jtx(v);
+        Assert.Equal((1, 10d), (Last<CEditEvent>(out _)->m_nEvent, Last<CEditEvent>(out _)->m_dStart));
+        jtz(v);
+        Assert.Equal(0, Last<CEditEvent>(out _)->m_nEvent);
+        jty(v);
+        Assert.Empty(list.Items);
     }
 
     [Fact]
     public void J17_AnalysisPage_SelectsTheEventItIsSetClamped()
     {
-        Run("Open CTraceView", "Open CEventWindow", "gkn");
+        Run([.. Events(10, 20, 30, 40, 50), "Open CTraceView", "Open CEventWindow", "gkn"]);
         CAnalysisPage* page = Page();
         Win32Window list = Win32.Get(page->m_listEvents.m_hWnd);
         Assert.Equal(0, fyq(page));
-        fyy(page, 2);
-        Assert.Equal(0, fyq(page));
-        for (int i = 0; i < 5; i++)
-        {
-            list.Items.Add(new Win32ListItem());
-        }
         fys(page, 3);
         Assert.Equal(new[] { 2, 1, 0 }, new[] { list.CurSel, fyq(page), Slot(page, 156) });
         fys(page, 9);
@@ -386,7 +384,13 @@ public unsafe class TraceTests
         gkq(w, 0, 0);
         gkq(w, 0, 0);
         gkq(w, 1, 0);
+        gkr(w);
+        gks(w);
+        gkt(w);
         Assert.Equal(1, list.CurSel);
+        Run("Open CTraceView");
+        fyy(Page(), 2);
+        Assert.Equal(0, fyq(Page()));
     }
 
     [Theory]
@@ -404,26 +408,43 @@ public unsafe class TraceTests
         Assert.Equal(height, measure[4]);
     }
 
-    [Theory]
-    [InlineData(45, 45)]
-    [InlineData(46, 46)]
-    [InlineData(65, 0)]
-    public void J17_ListKeys_InsertAndDeleteActThenDefault(int key, int action)
+    [Fact]
+    public void J17_ListKeys_InsertOpensTheEditorDeleteTakesTheEventOut()
     {
-        Run("Open CTraceView");
-        AnalysisPageAction = 0;
-        Assert.Equal(-1, fyx(Page(), (uint)key, null, 0));
-        Assert.Equal(action, AnalysisPageAction);
+        Run([.. Events(10, 20), "Open CTraceView"]);
+        CAnalysisPage* page = Page();
+        Win32Window list = Win32.Get(page->m_listEvents.m_hWnd);
+        int open = WindowTemplates.Windows.Count;
+        Assert.Equal(-1, fyx(page, 65, null, 0));
+        Assert.Equal(open, WindowTemplates.Windows.Count);
+        Assert.Equal(-1, fyx(page, 45, null, 0));
+        Assert.Equal((open + 1, 0), (WindowTemplates.Windows.Count, Last<CEditEvent>(out _)->m_nEvent));
+        fys(page, 1);
+        Assert.Equal(-1, fyx(page, 46, null, 0));
+        Assert.Equal(new[] { "20 25 0 0" }, list.Items.ConvertAll(i => i.Text));
+    }
+
+    [Fact]
+    public void J17_EditEvent_StoresTheEventInItsPlaceUnlessItOverlapsAnother()
+    {
+        CTraceListFrame frame = Run([.. Events(10, 30), "Open CTraceView", "jtz", "Type 1123 12", "Type 1124 16", "EditEventOK"]);
+        Win32Window list = Win32.Get(Page()->m_listEvents.m_hWnd);
+        Assert.Equal(1072u, AfxMessageBoxPromptIds[^1]);
+        Assert.Equal(2, list.Items.Count);
+        foreach (string command in new[] { "Type 1123 20", "Type 1124 25", "EditEventOK", "jtx", "Type 1124 31", "EditEventOK", "Type 1124 30", "EditEventOK" })
+        {
+            Program.Execute(frame, command, TextWriter.Null);
+        }
+        Assert.Equal(new[] { "10 15 0 0", "20 30 0 0", "30 35 0 0" }, list.Items.ConvertAll(i => i.Text));
+        Assert.Equal(1, list.CurSel);
     }
 
     [Fact]
     public void J17_EventWindow_ShowsAnEventAndMinusOneClearsIt()
     {
-        Run("Open CEditEvent", "Type 1123 8", "Type 1124 8.5", "EditEventOK", "Open CEventWindow");
+        Run("Open CEditEvent", "Type 1123 8", "Type 1124 8.5", "Type 1112 0.35", "Type 1111 -40", "EditEventOK", "Open CEventWindow", "gkp 1 255");
         CEventWindow* w = Last<CEventWindow>(out int h);
-        ATL.aq.Set((ATL.aq*)((byte*)w + 244), "0.25");
-        gkp(w, (CTraceDoc*)*(int*)((byte*)Last<CEditEvent>(out _) + 296), 1, 255);
-        Assert.Equal("0.25", Child(h, 1123).Text);
+        Assert.Equal(new[] { "8", "8.5", "0.35", "-40" }, System.Array.ConvertAll(new[] { 1123, 1124, 1112, 1111 }, id => Child(h, id).Text));
         Assert.True(Enabled(h, 1116) && Enabled(h, 1112));
         gkp(w, null, -1, 0);
         Assert.Equal("", Child(h, 1123).Text);
@@ -444,13 +465,14 @@ public unsafe class TraceTests
         gle(w);
         Assert.Equal(1, graph.m_nCurrentEvent);
         var keys = new List<int>();
-        foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37) })
+        foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37), (256, 9) })
         {
             var msg = new tagMSG { message = (uint)message, wParam = (uint)key };
             keys.Add(gkv(w, &msg));
             keys.Add(graph.m_nCurrentEvent);
         }
-        Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1 }, keys);
+        Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1, 1, 1 }, keys);
+        Assert.Equal(Win32.FindChild(h, 1118), Win32.Focus);
         gko(w);
         Assert.Equal(new[] { 0, 0, -1 }, new[] { Slot(w, 200), Slot(w, 208), Slot(w, 216) });
     }
