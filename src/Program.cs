@@ -107,7 +107,7 @@ public static class Program
                 try
                 {
                     object result = method.Invoke(routines ? null : target, args);
-                    if (result is int || result is double)
+                    if (result is int || result is uint || result is double)
                     {
                         output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} = {1}", parts[0], result));
                     }
@@ -266,7 +266,7 @@ public static class Program
 
     private static bool Error(TextWriter output, string[] parts)
     {
-        output.WriteLine("error: " + string.Join(" ", parts) + ": no such window or control (windows: " + string.Join(" ", WindowTemplates.Names) + ")");
+        output.WriteLine("error: " + string.Join(" ", parts) + (parts[0] == "Open" ? ": windows are " + string.Join(" ", WindowTemplates.Names) : ": no such window or control"));
         return false;
     }
 
