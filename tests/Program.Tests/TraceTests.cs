@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Xunit;
 using static Module1;
 
@@ -15,17 +17,7 @@ public unsafe class TraceTests
 
     static CTraceDoc* Doc(params double[] starts) => OpenDoc(Events(starts));
 
-    static int Wnd(int parent, int id, uint style = WS_VISIBLE | WS_TABSTOP, string cls = "Button") => Win32.Create(cls, "", style, parent, id);
-
     static Win32Window Child(int parent, int id) => Win32.Get(Win32.FindChild(parent, id));
-
-    /// <summary>A native image of the size with the window handle at +32.</summary>
-    static byte* Image(int size, int hWnd)
-    {
-        byte* p = (byte*)@new((uint)size);
-        Put(p, 32, hWnd);
-        return p;
-    }
 
     static int Slot(void* image, int offset) => *(int*)((byte*)image + offset);
 
@@ -187,8 +179,7 @@ public unsafe class TraceTests
     [Fact]
     public void J15_TraceListView_CollectsAndFindsTheSelectedTraces()
     {
-        var view = new CTraceListView();
-        view.Attach(Wnd(0, 0, WS_VISIBLE, "SysListView32"));
+        CTraceListView view = Program.OpenWindow(new string[0]).m_pListView;
         CTraceListView* v = (CTraceListView*)view.m_pThis;
         Assert.Equal(0, jrs(v));
         var e = new CTrcListElement*[3];
@@ -211,25 +202,16 @@ public unsafe class TraceTests
     }
 
     [Fact]
-    public void J15_CloseIfMarked_ClosesOnlyTheFrameOfAMarkedTraceWithADocument()
+    public void J15_CloseIfMarked_ClosesOnlyTheFrameOfAMarkedTrace()
     {
-        int hFrame = Wnd(0, 0, WS_VISIBLE, "MDIChild");
-        byte* frame = Image(288, hFrame);
-        byte* view = Image(312, Wnd(hFrame, 0, WS_VISIBLE, "view"));
-        CTraceDoc* doc = Doc();
-        kky((CPtrList*)((byte*)doc + 44), view);
-        Put(view, 116, (int)doc);
-        SetActiveView((CFrameWnd*)frame, (CView*)view);
-        var element = new CTrcListElement("a", 0);
-        Put((void*)element.m_pThis, 8, 1);
-        Put(frame, 280, (int)element.m_pThis);
-        Put(frame, 284, 0x1234);
-        CloseIfMarked((CTraceFrame*)frame);
-        element.m_nDocument = (int)doc;
-        Put((void*)element.m_pThis, 8, 0);
+        CTraceListFrame list = Run([0], "Open CTraceFrame");
+        var (_, frame, hFrame) = WindowTemplates.Windows.FindLast(w => w.Type == typeof(CTraceFrame));
+        byte* view = (byte*)kqw((CFrameWnd*)frame);
+        CTraceDoc* doc = (CTraceDoc*)Slot(view, 116);
+        Assert.Equal(1, Slot(doc, 56));
         CloseIfMarked((CTraceFrame*)frame);
         Assert.NotNull(Win32.Get(hFrame));
-        Put((void*)element.m_pThis, 8, 1);
+        Put((void*)list.m_pDoc.m_traceList[0].m_pThis, 8, 1);
         CloseIfMarked((CTraceFrame*)frame);
         Assert.Null(Win32.Get(hFrame));
         Assert.Equal(new[] { 0, 0 }, new[] { Slot(view, 116), Slot(doc, 56) });
@@ -274,23 +256,28 @@ public unsafe class TraceTests
         Assert.Equal(1, ui.m_bRadio);
     }
 
-    /// <summary>A trace view with its tab control (1071) and five pages of two buttons each.</summary>
-    static CTraceView* TraceView(int[] pages, out int tab)
+    /// <summary>The trace-list window over a trace file with events from each km to km + 5, after the start's commands (other tests' windows closed first).</summary>
+    static CTraceListFrame Run(double[] starts, params string[] commands)
     {
-        int hView = Wnd(0, 0, WS_VISIBLE, "view");
-        tab = Wnd(hView, 1071, cls: "SysTabControl32");
-        byte* v = Image(312, hView);
-        Put(v, 284, 3);
-        for (int i = 0; i < 5; i++)
+        WindowTemplates.Windows.ForEach(w => Win32.DestroyWindow(w.hWnd));
+        CTraceListFrame frame = Program.OpenWindow(new[] { TraceFile(Events(starts)) });
+        foreach (string command in commands)
         {
-            Win32.Get(tab).Items.Add(new Win32ListItem());
-            pages[i] = Wnd(hView, 0, 0, "page");
-            Wnd(pages[i], 1);
-            Wnd(pages[i], 2);
-            Put(v, 192 + 4 * i, (int)Image(956, pages[i]));
+            Program.Execute(frame, command, TextWriter.Null);
         }
-        return (CTraceView*)v;
+        return frame;
     }
+
+    /// <summary>The window of type T opened last.</summary>
+    static T* Last<T>(out int hWnd) where T : unmanaged
+    {
+        var w = WindowTemplates.Windows.FindLast(o => o.Type == typeof(T));
+        hWnd = w.hWnd;
+        return (T*)w.Image;
+    }
+
+    /// <summary>The analysis page of the trace view opened last.</summary>
+    static CAnalysisPage* Page() => (CAnalysisPage*)Slot(Last<CTraceView>(out _), 196);
 
     /// <summary>Sets Ctrl and Shift down (1) or up (0).</summary>
     static void Keys(int ctrl, int shift)
@@ -308,31 +295,31 @@ public unsafe class TraceTests
     [Fact]
     public void J16_TraceViewPages_SwitchAndCtrlTabWraps()
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out int tab);
+        CTraceListFrame frame = Run([0], "Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out int hView);
+        int tab = Win32.FindChild(hView, 1071), first = Slot((void*)Slot(v, 192), 32), analysis = Slot((void*)Slot(v, 196), 32);
+        Assert.True(Win32.Get(first).Visible && !Win32.Get(analysis).Visible);
         jto(v, (PageIndex)1);
-        Assert.True(Win32.Get(pages[1]).Visible && !Win32.Get(pages[0]).Visible);
-        Assert.Equal(new[] { 1, 1, pages[1] }, new[] { Slot(v, 308), Win32.Get(tab).CurSel, Win32.Focus });
-        jto(v, (PageIndex)4);
-        Assert.False(Win32.Get(pages[1]).Visible);
+        Assert.False(Win32.Get(first).Visible);
+        Assert.Equal(new[] { 1, 1, analysis }, new[] { Slot(v, 308), Win32.Get(tab).CurSel, Win32.Focus });
         Keys(1, 0);
-        Assert.Equal(1, Key(v, 256, 9));
+        Program.Execute(frame, "Key 9", TextWriter.Null);
         Keys(0, 0);
-        Assert.Equal(0, Slot(v, 308));
-        Assert.Equal(pages[0], Slot((void*)Slot(v, 304), 32));
+        Assert.Equal(new[] { 0, first }, new[] { Slot(v, 308), Slot((void*)Slot(v, 304), 32) });
     }
 
     [Theory]
-    [InlineData(0, 256, 9, 1, 1, 1, 4)]
-    [InlineData(0, 256, 33, 1, 0, 1, 4)]
-    [InlineData(4, 256, 34, 1, 0, 1, 0)]
-    [InlineData(2, 256, 34, 0, 0, 0, 2)]
-    [InlineData(2, 256, 65, 1, 0, 0, 2)]
-    [InlineData(2, 257, 9, 1, 0, 0, 2)]
+    [InlineData(0, 256, 9, 1, 1, 1, 1)]
+    [InlineData(0, 256, 33, 1, 0, 1, 1)]
+    [InlineData(1, 256, 34, 1, 0, 1, 0)]
+    [InlineData(1, 256, 34, 0, 0, 0, 1)]
+    [InlineData(1, 256, 65, 1, 0, 0, 1)]
+    [InlineData(1, 257, 9, 1, 0, 0, 1)]
+    [InlineData(1, 256, 9, 0, 0, 1, 1)]
     public void J16_PageKeys_SwitchOnlyWithCtrlAndWrap(int start, int message, int key, int ctrl, int shift, int result, int page)
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out _);
+        Run([0], "Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out _);
         jto(v, (PageIndex)start);
         Keys(ctrl, shift);
         int handled = Key(v, (uint)message, key);
@@ -343,64 +330,50 @@ public unsafe class TraceTests
     [Fact]
     public void J16_TabInAPage_IsTakenOnlyWhenItWrapsPastTheFirstStop()
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out int tab);
-        byte* page = (byte*)Slot(v, 192);
-        jto(v, 0);
-        int first = Win32.FindChild(pages[0], 1), last = Win32.FindChild(pages[0], 2);
+        Run([0], "Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out int hView);
+        byte* page = (byte*)Page();
+        int tab = Win32.FindChild(hView, 1071), first = Win32.FindChild(Slot(page, 32), 1109), last = Win32.FindChild(Slot(page, 32), 1102);
+        jto(v, (PageIndex)1);
         Win32.SetFocus(last);
         Assert.Equal(1, Key(v, 256, 9, page));
+        Assert.Equal(tab, Win32.Focus);
         Win32.SetFocus(first);
         Assert.Equal(0, Key(v, 256, 9, page));
         Keys(0, 1);
         Assert.Equal(1, Key(v, 256, 9, page));
         Keys(0, 0);
         Win32.SetFocus(tab);
-        jto(v, (PageIndex)2);
+        jto(v, 0);
         Assert.Equal(tab, Win32.Focus);
     }
 
     [Fact]
     public void J16_ViewCommands_GoToTheActiveOrAnalysisPage()
     {
-        var pages = new int[5];
-        CTraceView* v = TraceView(pages, out _);
+        Run([0, 10], "Open CTraceView");
+        CTraceView* v = Last<CTraceView>(out _);
+        Win32Window list = Win32.Get(Slot(Page(), 800));
         Assert.Equal(0, jtv(v, 0, 0));
         jto(v, (PageIndex)1);
-        Win32.Get(pages[1]).DefaultId = 1103;
+        Win32.Get(Slot(Page(), 32)).DefaultId = 1103;
         Assert.Equal(1103 | (DC_HASDEFID << 16), jtv(v, 0, 0));
-        byte* page = (byte*)Slot(v, 196);
-        var loads = new List<int>();
-        RegisterDataExchange((CWnd*)page, (w, dx) => loads.Add(*(int*)dx));
+        list.Items.Clear();
         jtw(v);
-        Assert.Equal(new[] { 0 }, loads);
-        var actions = new List<int>();
-        foreach (var command in new delegate*<CTraceView*, void>[] { &jtz, &jty, &jtx })
-        {
-            command(v);
-            actions.Add(AnalysisPageAction);
-        }
-        Assert.Equal(new[] { 45, 46, 1 }, actions);
-    }
-
-    static CAnalysisPage* Page(int items)
-    {
-        CAnalysisPage* page = (CAnalysisPage*)Image(956, Wnd(0, 0, WS_VISIBLE, "page"));
-        Put(page, 800, Wnd(0, 1109, WS_VISIBLE, "ListBox"));
-        for (int i = 0; i < items; i++)
-        {
-            Win32.Get(Slot(page, 800)).Items.Add(new Win32ListItem());
-        }
-        byte* view = Image(120, 0);
-        Put(view, 116, (int)Doc(0, 10));
-        Put(page, 164, (int)view);
-        return page;
+        list.CurSel = 0;
+        jtx(v);
+        Assert.Equal((1, 10d), (Last<CEditEvent>(out _)->m_nEvent, Last<CEditEvent>(out _)->m_dStart));
+        jtz(v);
+        Assert.Equal(0, Last<CEditEvent>(out _)->m_nEvent);
+        jty(v);
+        Assert.Empty(list.Items);
     }
 
     [Fact]
     public void J17_AnalysisPage_SelectsTheEventItIsSetClamped()
     {
-        CAnalysisPage* page = Page(5);
+        Run([0, 10, 20, 30, 40, 50], "Open CTraceView", "Open CEventWindow", "gkn");
+        CAnalysisPage* page = Page();
         Win32Window list = Win32.Get(Slot(page, 800));
         Assert.Equal(0, fyq(page));
         fys(page, 3);
@@ -409,15 +382,18 @@ public unsafe class TraceTests
         Assert.Equal(4, list.CurSel);
         fyy(page, -3);
         Assert.Equal(0, list.CurSel);
-        CEventWindow* w = EventWindow(out _);
-        gkn(w, page);
+        CEventWindow* w = Last<CEventWindow>(out _);
+        Assert.Equal((int)page, Slot(w, 208));
         gkq(w, 0, 0);
         gkq(w, 0, 0);
         gkq(w, 1, 0);
+        gkr(w);
+        gks(w);
+        gkt(w);
         Assert.Equal(1, list.CurSel);
-        CAnalysisPage* empty = Page(0);
-        fyy(empty, 2);
-        Assert.Equal(0, fyq(empty));
+        Run([0], "Open CTraceView");
+        fyy(Page(), 2);
+        Assert.Equal(0, fyq(Page()));
     }
 
     [Theory]
@@ -425,77 +401,81 @@ public unsafe class TraceTests
     [InlineData(1, 36)]
     public void J17_MeasureItem_DoublesAFlaggedEntry(int flag, int height)
     {
-        CAnalysisPage* page = Page(1);
-        Put(page, 172, 16);
+        Run([0], "Open CTraceView");
+        Put(Page(), 172, 16);
         byte* entry = (byte*)@new(204);
         *(ushort*)(entry + 200) = (ushort)flag;
         int* measure = stackalloc int[6];
         measure[5] = (int)(entry + 8);
-        fyt(page, 1109, (tagMEASUREITEMSTRUCT*)measure);
+        fyt(Page(), 1109, (tagMEASUREITEMSTRUCT*)measure);
         Assert.Equal(height, measure[4]);
     }
 
-    [Theory]
-    [InlineData(45, 45)]
-    [InlineData(46, 46)]
-    [InlineData(65, 0)]
-    public void J17_ListKeys_InsertAndDeleteActThenDefault(int key, int action)
+    [Fact]
+    public void J17_ListKeys_InsertOpensTheEditorDeleteTakesTheEventOut()
     {
-        AnalysisPageAction = 0;
-        Assert.Equal(-1, fyx(Page(1), (uint)key, null, 0));
-        Assert.Equal(action, AnalysisPageAction);
+        Run([0, 10, 20], "Open CTraceView");
+        CAnalysisPage* page = Page();
+        Win32Window list = Win32.Get(Slot(page, 800));
+        int open = WindowTemplates.Windows.Count;
+        Assert.Equal(-1, fyx(page, 65, null, 0));
+        Assert.Equal(open, WindowTemplates.Windows.Count);
+        Assert.Equal(-1, fyx(page, 45, null, 0));
+        Assert.Equal((open + 1, 0), (WindowTemplates.Windows.Count, Last<CEditEvent>(out _)->m_nEvent));
+        fys(page, 1);
+        Assert.Equal(-1, fyx(page, 46, null, 0));
+        Assert.Equal(new[] { "20 25 0 0" }, list.Items.ConvertAll(i => i.Text));
     }
 
-    static readonly int[] s_eventControls = { 1112, 1179, 1103, 1116, 1118, 1104, 1120, 1123, 1124, 1111 };
-
-    static CEventWindow* EventWindow(out int hWnd)
+    [Fact]
+    public void J17_EditEvent_StoresTheEventInItsPlaceUnlessItOverlapsAnother()
     {
-        hWnd = Wnd(0, 0, WS_VISIBLE, "bar");
-        foreach (int id in s_eventControls)
+        CTraceListFrame frame = Run([0, 10, 30], "Open CTraceView", "jtz", "Type 1123 12", "Type 1124 16", "EditEventOK");
+        Win32Window list = Win32.Get(Slot(Page(), 800));
+        Assert.Equal(1072u, AfxMessageBoxPromptIds[^1]);
+        Assert.Equal(2, list.Items.Count);
+        foreach (string command in new[] { "Type 1123 20", "Type 1124 25", "EditEventOK", "jtx", "Type 1124 31", "EditEventOK", "Type 1124 30", "EditEventOK" })
         {
-            Wnd(hWnd, id);
+            Program.Execute(frame, command, TextWriter.Null);
         }
-        CEventWindow* w = (CEventWindow*)Image(260, hWnd);
-        RegisterDataExchange((CWnd*)w, (p, dx) => gkk((CEventWindow*)p, dx));
-        return w;
+        Assert.Equal(new[] { "10 15 0 0", "20 30 0 0", "30 35 0 0" }, list.Items.ConvertAll(i => i.Text));
+        Assert.Equal(1, list.CurSel);
     }
-
-    static bool Enabled(int hWnd, int id) => Child(hWnd, id).Enabled;
 
     [Fact]
     public void J17_EventWindow_ShowsAnEventAndMinusOneClearsIt()
     {
-        CEventWindow* w = EventWindow(out int h);
-        CTraceDoc* doc = Doc(0, 10, 20);
-        ATL.aq.Set((ATL.aq*)((byte*)w + 244), "0.25");
-        gkp(w, doc, 2, 255);
-        Assert.Equal("0.25", Child(h, 1123).Text);
+        Run([0], "Open CEditEvent", "Type 1123 8", "Type 1124 8.5", "Type 1112 0.35", "Type 1111 -40", "EditEventOK", "Open CEventWindow", "gkp 1 255");
+        CEventWindow* w = Last<CEventWindow>(out int h);
+        Assert.Equal(new[] { "8", "8.5", "0.35", "-40" }, System.Array.ConvertAll(new[] { 1123, 1124, 1112, 1111 }, id => Child(h, id).Text));
         Assert.True(Enabled(h, 1116) && Enabled(h, 1112));
         gkp(w, null, -1, 0);
         Assert.Equal("", Child(h, 1123).Text);
         Assert.False(Enabled(h, 1116) || Enabled(h, 1112) || Enabled(h, 1104));
     }
 
+    static bool Enabled(int hWnd, int id) => Child(hWnd, id).Enabled;
+
     [Fact]
     public void J17_EventWindow_StepsThroughTheOwnersEvents()
     {
-        CTraceListFrame frame = Program.OpenWindow(new[] { TraceFile(Events(0, 10, 20, 30)) });
+        CTraceListFrame frame = Run([0, 10, 20, 30], "Open CEventWindow", "gkn");
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        CEventWindow* w = EventWindow(out int h);
-        gkn(w, (CTraceGraphView*)frame.m_pView.m_pThis);
+        CEventWindow* w = Last<CEventWindow>(out int h);
         gld(w);
         gld(w);
         Assert.Equal(new[] { 2, Win32.FindChild(h, 1118), 1 }, new[] { graph.m_nCurrentEvent, Win32.Focus, (int)(Child(h, 1118).Style & 1) });
         gle(w);
         Assert.Equal(1, graph.m_nCurrentEvent);
         var keys = new List<int>();
-        foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37) })
+        foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37), (256, 9) })
         {
             var msg = new tagMSG { message = (uint)message, wParam = (uint)key };
             keys.Add(gkv(w, &msg));
             keys.Add(graph.m_nCurrentEvent);
         }
-        Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1 }, keys);
+        Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1, 1, 1 }, keys);
+        Assert.Equal(Win32.FindChild(h, 1118), Win32.Focus);
         gko(w);
         Assert.Equal(new[] { 0, 0, -1 }, new[] { Slot(w, 200), Slot(w, 208), Slot(w, 216) });
     }
@@ -503,13 +483,14 @@ public unsafe class TraceTests
     [Fact]
     public void J17_EventWindow_PlacesTheMarkerAndMovesFocusOffDisabledButtons()
     {
-        CEventWindow* w = EventWindow(out int h);
+        Run([0], "Open CEventWindow");
+        CEventWindow* w = Last<CEventWindow>(out int h);
+        glb(w, 1);
+        Assert.True(Enabled(h, 1103) && Enabled(h, 1179));
         Win32.SetFocus(Win32.FindChild(h, 1103));
         glb(w, 0);
         Assert.False(Enabled(h, 1103) || Enabled(h, 1179));
-        Assert.Equal(Win32.FindChild(h, 1112), Win32.Focus);
-        glb(w, 1);
-        Assert.True(Enabled(h, 1103) && Enabled(h, 1179));
+        Assert.Equal(Win32.FindChild(h, 1120), Win32.Focus);
         Child(h, 1120).Rect = new tagRECT { left = 100, top = 10, right = 150, bottom = 30 };
         gla(w);
         Assert.Equal(new[] { 87, 10, 97, 20 }, new[] { Slot(w, 224), Slot(w, 228), Slot(w, 232), Slot(w, 236) });
@@ -524,20 +505,10 @@ public unsafe class TraceTests
     [InlineData(2, false)]
     public void J17_EditEvent_ShowsTheControlsOfTheComboType(int type, bool all)
     {
-        int hDialog = Wnd(0, 0, WS_VISIBLE, "dialog");
-        CEditEvent* edit = (CEditEvent*)Image(444, hDialog);
-        Win32Window combo = Win32.Get(edit->m_comboType.m_hWnd = Wnd(hDialog, 1, WS_VISIBLE, "ComboBox"));
-        combo.Items.Add(new Win32ListItem { Data = 3 - type });
-        combo.Items.Add(new Win32ListItem { Data = type });
-        combo.CurSel = 1;
-        var controls = new int[4];
-        for (int i = 0; i < 4; i++)
-        {
-            controls[i] = Wnd(hDialog, 10 + i, 0);
-            Put(edit, 400 + 4 * i, (int)CWnd.FromHandle(controls[i]).m_pThis);
-        }
+        Run([0], "Open CEditEvent", $"Pick 1105 {type - 1}");
+        CEditEvent* edit = Last<CEditEvent>(out int h);
         gju(edit);
         Assert.Equal(type, Slot(edit, 392));
-        Assert.Equal(new[] { true, true, all, all }, System.Array.ConvertAll(controls, c => Win32.Get(c).Visible));
+        Assert.Equal(new[] { true, true, all, all }, System.Array.ConvertAll(new[] { 1123, 1124, 1112, 1111 }, id => Child(h, id).Visible));
     }
 }
