@@ -10,6 +10,24 @@ public unsafe class CTraceListView : CListView
         return Module1.jrx((CTraceListView*)m_pThis, null);
     }
 
+    /// <summary>The document's trace list changed: the list shows one item a trace, in its order, the element as the item's data (kta).</summary>
+    public override void OnUpdate(CView pSender, int lHint, CObject pHint)
+    {
+        CListCtrl* listCtrl = Module1.jje((CListView*)m_pThis);
+        while (Module1.jjd(listCtrl) != 0)
+        {
+            Module1.SendMessage(m_hWnd, LVM_DELETEITEM, 0u, 0);
+        }
+        CTrcElementList traces = ((CTraceListDoc)m_pDocument).m_traceList;
+        for (int i = 0; i < traces.Count; i++)
+        {
+            CString name;
+            CString.Set(&name, traces[i].m_strName);
+            var item = new tagLVITEMW { mask = LVIF_TEXT | LVIF_PARAM, iItem = i, pszText = name.m_pszData, lParam = (int)traces[i].m_pThis };
+            Module1.hdu(listCtrl, &item);
+        }
+    }
+
     /// <summary>Brings the list forward: the list control gets the focus.</summary>
     public void ActivateList()
     {

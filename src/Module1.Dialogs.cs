@@ -138,8 +138,8 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// The edit-event dialog's OK: once its values pass the exchange, the event goes into the trace,
-    /// over the edited one or, new, in its place by start after the trace's first event; the dialog
+    /// The edit-event dialog's OK: once its values pass the exchange, the event, edited or new, goes
+    /// into the trace in its place by start after the trace's first event; the dialog
     /// ends and the page that opened it shows the trace's events with this one selected.
     /// </summary>
     internal static void EditEventOK(CEditEvent* self)
@@ -149,24 +149,28 @@ internal unsafe partial class Module1
             return;
         }
         CT6* trace = &((CTraceDoc*)self->m_pDoc)->m_trace;
-        int nEvent = self->m_nEvent;
-        if (nEvent == 0)
+        // The edited event leaves its place, keeping what the dialog does not edit; a new one starts empty.
+        CT6Event evt = self->m_nEvent == 0 ? default : *CT6.Event(trace, self->m_nEvent);
+        for (int i = self->m_nEvent; i != 0 && i + 1 < trace->m_nEvents; i++)
         {
-            // An empty trace gets its first event (at 0 km) too.
-            trace->m_nEvents = Math.Max(trace->m_nEvents, 1) + 1;
-            for (nEvent = 1; nEvent < trace->m_nEvents - 1 && jzj(trace, nEvent) <= self->m_dStart; nEvent++)
-            {
-            }
-            for (int i = trace->m_nEvents - 1; i >= nEvent; i--)
-            {
-                *CT6.Event(trace, i) = i == nEvent ? default : *CT6.Event(trace, i - 1);
-            }
+            *CT6.Event(trace, i) = *CT6.Event(trace, i + 1);
         }
-        CT6Event* evt = CT6.Event(trace, nEvent);
-        evt->m_dStart = self->m_dStart;
-        evt->m_dEnd = self->m_dEnd;
-        evt->m_dLoss = self->m_dLoss;
-        evt->m_dReflectance = self->m_dReflectance;
+        // It goes in its place by start after the first event; an empty trace gets its first event (at 0 km) too.
+        trace->m_nEvents = Math.Max(trace->m_nEvents - (self->m_nEvent == 0 ? 0 : 1), 1) + 1;
+        int nEvent = 1;
+        while (nEvent < trace->m_nEvents - 1 && jzj(trace, nEvent) <= self->m_dStart)
+        {
+            nEvent++;
+        }
+        for (int i = trace->m_nEvents - 1; i > nEvent; i--)
+        {
+            *CT6.Event(trace, i) = *CT6.Event(trace, i - 1);
+        }
+        evt.m_dStart = self->m_dStart;
+        evt.m_dEnd = self->m_dEnd;
+        evt.m_dLoss = self->m_dLoss;
+        evt.m_dReflectance = self->m_dReflectance;
+        *CT6.Event(trace, nEvent) = evt;
         jyz((CWnd*)self, 0);
         if (self->m_pPage != 0)
         {

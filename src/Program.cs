@@ -208,15 +208,16 @@ public static class Program
         var open = WindowTemplates.Windows;
         Win32Window control = parts.Length > 1 && parts[0] is "Type" or "Check" or "Pick" ? Control(parts[1]) : null;
         int n;
+        uint message = 256;
         int doc = frame.m_pView.m_pGraph.m_nDocument;
         if (parts[0] == "Open" && parts.Length == 2 && WindowTemplates.IsWindow(parts[1]) && (doc != 0 || !(parts[1] is "CTraceView" or "CTraceFrame" or "CEditEvent")))
         {
             CTrcListElement element = frame.m_pDoc.m_traceList[frame.m_pView.m_pGraph.m_nCurrentTrace];
             WindowTemplates.Open(parts[1], doc, element == null ? 0 : (int)element.m_pThis);
         }
-        else if (parts[0] == "Close" && open.Exists(w => Win32.Get(w.hWnd).Parent == 0))
+        else if (parts[0] == "Close" && open.Exists(w => Win32.Get(w.hWnd).Parent == 0 && Win32.Get(w.hWnd).Visible))
         {
-            Win32.DestroyWindow(open.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd);
+            Win32.DestroyWindow(open.FindLast(w => Win32.Get(w.hWnd).Parent == 0 && Win32.Get(w.hWnd).Visible).hWnd);
         }
         else if (parts[0] == "Type" && control != null)
         {
@@ -227,11 +228,11 @@ public static class Program
             // A radio button checked unchecks the others of its group, as a click does.
             List<Win32Window> siblings = Win32.Children(control.Parent);
             int first = siblings.IndexOf(control);
-            while (first > 0 && (siblings[first].Style & 0x20000) == 0)
+            while (first > 0 && (siblings[first].Style & WS_GROUP) == 0)
             {
                 first--;
             }
-            for (int k = first; (control.Style & 0xF) == 9 && n != 0 && k < siblings.Count && (k == first || (siblings[k].Style & 0x20000) == 0); k++)
+            for (int k = first; (control.Style & 0xF) == 9 && n != 0 && k < siblings.Count && (k == first || (siblings[k].Style & WS_GROUP) == 0); k++)
             {
                 siblings[k].Check = (siblings[k].Style & 0xF) == 9 ? 0 : siblings[k].Check;
             }
@@ -241,9 +242,9 @@ public static class Program
         {
             control.CurSel = n >= 0 && n < control.Items.Count ? n : -1;
         }
-        else if (parts[0] == "Key" && open.Count > 0 && parts.Length >= 2 && int.TryParse(parts[1], out n))
+        else if (parts[0] == "Key" && open.Count > 0 && parts.Length >= 2 && int.TryParse(parts[1], out n) && (parts.Length == 2 || uint.TryParse(parts[2], out message)))
         {
-            var msg = new tagMSG { message = parts.Length > 2 ? uint.Parse(parts[2]) : 256u, wParam = (uint)n };
+            var msg = new tagMSG { message = message, wParam = (uint)n };
             int top = open.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd, h = Win32.Focus, answer = 0;
             while (h != 0 && h != top)
             {
@@ -283,9 +284,9 @@ public static class Program
     private static Win32Window Control(string id)
     {
         string[] idNext = id.Split('+');
-        int nID, next = idNext.Length > 1 ? int.Parse(idNext[1]) : 0;
+        int nID, next = 0;
         var open = WindowTemplates.Windows;
-        for (int i = open.Count - 1; i >= 0 && int.TryParse(idNext[0], out nID); i--)
+        for (int i = open.Count - 1; i >= 0 && int.TryParse(idNext[0], out nID) && (idNext.Length == 1 || int.TryParse(idNext[1], out next) && next >= 0); i--)
         {
             Win32Window control = Win32.Get(Win32.FindChild(open[i].hWnd, nID));
             List<Win32Window> siblings = Win32.Children(open[i].hWnd);

@@ -15,7 +15,6 @@ using System.Runtime.InteropServices;
 /// </summary>
 public static unsafe class WindowTemplates
 {
-    private const uint WS_GROUP = 0x20000;
     private const string Kinds = "CRrBEKLUTPS";
     private static readonly string[] s_classes = { "Button", "Button", "Button", "Button", "Edit", "ComboBox", "ListBox", "msctls_updown32", "SysTabControl32", "msctls_progress32", "Static" };
 
@@ -99,7 +98,7 @@ public static unsafe class WindowTemplates
         {
             int kind = Kinds.IndexOf(control[0]);
             string[] idItems = control.Substring(1).Split('*');
-            uint style = WS_CHILD | WS_VISIBLE | (kind == 2 ? 0 : WS_GROUP) | (kind < 9 ? WS_TABSTOP : 0u) | (kind == 0 ? 3u : kind < 3 ? 9u : 0);
+            uint style = WS_CHILD | WS_VISIBLE | (kind == 2 ? 0u : WS_GROUP) | (kind < 9 ? WS_TABSTOP : 0u) | (kind == 0 ? 3u : kind < 3 ? 9u : 0);
             int h = Win32.Create(s_classes[kind], "", style, hWnd, idItems[0].Length == 0 ? 0 : int.Parse(idItems[0]));
             for (int i = idItems.Length > 1 ? int.Parse(idItems[1]) : 0; i > 0; i--)
             {

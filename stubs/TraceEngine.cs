@@ -1,7 +1,8 @@
 // Stand-in for the trace engine (CT6's source: the trace file format and event analysis). A trace
 // file here is plain text that a person can write: `<name> <value>` lines for the settings that the
 // routines read, and one line per event, `Event <start km> <end km> <loss dB> <reflectance dB> <code>`
-// (the code is one character: S a splice, > an end ...). No analysis is done.
+// (the code is one character: S a splice, > an end ...; an event entered in the edit-event dialog
+// has none and leaves it out). No analysis is done.
 using System;
 using System.Globalization;
 using System.IO;
@@ -24,14 +25,14 @@ internal static unsafe class TraceEngine
             foreach (string line in File.ReadAllLines(path))
             {
                 string[] f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                if (f.Length == 6 && f[0] == "Event" && trace->m_nEvents < CT6.MaxEvents)
+                if ((f.Length == 5 || f.Length == 6) && f[0] == "Event" && trace->m_nEvents < CT6.MaxEvents)
                 {
                     CT6Event* evt = CT6.Event(trace, trace->m_nEvents++);
                     evt->m_dStart = Number(f[1]);
                     evt->m_dEnd = Number(f[2]);
                     evt->m_dLoss = Number(f[3]);
                     evt->m_dReflectance = Number(f[4]);
-                    evt->m_nCode = f[5][0];
+                    evt->m_nCode = f.Length == 6 ? f[5][0] : 0;
                 }
                 foreach (var (name, offset, isInt) in Settings)
                 {
@@ -64,7 +65,7 @@ internal static unsafe class TraceEngine
         for (int i = 0; i < Module1.jzm(trace); i++)
         {
             CT6Event* evt = CT6.Event(trace, i);
-            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "Event {0} {1} {2} {3} {4}", evt->m_dStart, evt->m_dEnd, evt->m_dLoss, evt->m_dReflectance, (char)evt->m_nCode));
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "Event {0} {1} {2} {3}{4}", evt->m_dStart, evt->m_dEnd, evt->m_dLoss, evt->m_dReflectance, evt->m_nCode == 0 ? "" : " " + (char)evt->m_nCode));
         }
         try
         {

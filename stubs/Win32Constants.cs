@@ -6,6 +6,7 @@ public static class Win32Constants
 {
     // Styles, show commands, scroll bars, resource types, message box answers.
     public const int WS_TABSTOP = 0x00010000;
+    public const int WS_GROUP = 0x00020000;
     public const int WS_MAXIMIZE = 0x01000000;
     public const int WS_DISABLED = 0x08000000;
     public const int WS_VISIBLE = 0x10000000;

@@ -179,14 +179,14 @@ public unsafe class TraceTests
     [Fact]
     public void J15_TraceListView_CollectsAndFindsTheSelectedTraces()
     {
-        CTraceListView view = Program.OpenWindow(new string[0]).m_pListView;
-        CTraceListView* v = (CTraceListView*)view.m_pThis;
-        Assert.Equal(0, jrs(v));
+        Assert.Equal(0, jrs((CTraceListView*)Program.OpenWindow(new string[0]).m_pListView.m_pThis));
+        CTraceListFrame frame = Program.OpenWindow(new[] { "a", "b", "c" });
+        CTraceListView* v = (CTraceListView*)frame.m_pListView.m_pThis;
         var e = new CTrcListElement*[3];
         for (int i = 0; i < 3; i++)
         {
-            e[i] = (CTrcListElement*)new CTrcListElement("a", 0).m_pThis;
-            Win32.Get(view.m_hWnd).Items.Add(new Win32ListItem { Data = (int)e[i], Selected = i != 1 });
+            e[i] = (CTrcListElement*)frame.m_pDoc.m_traceList[i].m_pThis;
+            ksl((CListCtrl*)v, i, i != 1 ? 2u : 0u, 2u);
         }
         var list = new CObList();
         jrj(v, (CObList*)list.m_pThis);
@@ -440,6 +440,11 @@ public unsafe class TraceTests
         }
         Assert.Equal(new[] { "10 15 0 0", "20 30 0 0", "30 35 0 0" }, list.Items.ConvertAll(i => i.Text));
         Assert.Equal(1, list.CurSel);
+        foreach (string command in new[] { "jtx", "Type 1123 40", "Type 1124 41", "EditEventOK" })
+        {
+            Program.Execute(frame, command, TextWriter.Null);
+        }
+        Assert.Equal(new[] { "10 15 0 0", "30 35 0 0", "40 41 0 0" }, list.Items.ConvertAll(i => i.Text));
     }
 
     [Fact]
