@@ -45,9 +45,8 @@ public unsafe class TraceTests
     public void J14_UndefinedResults_BecomeTheCallersValues()
     {
         const double none = -1.23456e+31;
-        CTraceDoc* doc = Doc(0, 10);
+        CTraceDoc* doc = OpenDoc(["Length 20", "EndDistance 9", .. Events(0, 10)]);
         CT6* t = &doc->m_trace;
-        t->m_dLength = 20;
         t->m_dLossAtDistance = none;
         double loss = 7, a = 2, b = 3;
         Assert.Equal(0, GetLossAtDistance(doc, 3, &loss));
@@ -56,7 +55,6 @@ public unsafe class TraceTests
         Assert.Equal(none, GetEventLoss(doc, 1));
         Assert.Equal(32767, GetEventLossOrMaximum(doc, 1));
         Assert.Equal(32, GetEventReflectance(doc, 5));
-        t->m_dEndDistance = 9;
         Assert.Equal(0, GetEndDistance(doc));
         t->m_dResultKbi = none;
         Assert.Equal(0, gfp(doc, &loss));
