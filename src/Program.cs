@@ -215,9 +215,9 @@ public static class Program
             CTrcListElement element = frame.m_pDoc.m_traceList[frame.m_pView.m_pGraph.m_nCurrentTrace];
             WindowTemplates.Open(parts[1], doc, element == null ? 0 : (int)element.m_pThis);
         }
-        else if (parts[0] == "Close" && open.Exists(w => Win32.Get(w.hWnd).Parent == 0 && Win32.Get(w.hWnd).Visible))
+        else if (parts[0] == "Close" && open.FindLast(w => Win32.Get(w.hWnd).Parent == 0 && Win32.Get(w.hWnd).Visible).hWnd is int last && last != 0)
         {
-            Win32.DestroyWindow(open.FindLast(w => Win32.Get(w.hWnd).Parent == 0 && Win32.Get(w.hWnd).Visible).hWnd);
+            Win32.DestroyWindow(last);
         }
         else if (parts[0] == "Type" && control != null)
         {

@@ -178,7 +178,7 @@ public unsafe partial class CWnd : CCmdTarget
     }
 
     /// <summary>Moves and sizes the window (in its parent's client coordinates), then sends WM_SIZE.</summary>
-    public void MoveWindow(tagRECT lpRect, int bRepaint = 1)
+    public void MoveWindow(tagRECT lpRect)
     {
         Win32.Get(m_hWnd).Rect = lpRect;
         SendTo(m_hWnd, "OnSize", 0u, lpRect.right - lpRect.left, lpRect.bottom - lpRect.top);
