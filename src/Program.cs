@@ -7,6 +7,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text;
 
 public static class Program
 {
@@ -40,7 +41,8 @@ public static class Program
 
     /// <summary>
     /// Creates the trace-list window as the application does: the document, the maximized frame,
-    /// the graph view with its panes and the trace list view, with the named traces in the document.
+    /// the graph view with its panes and the trace list view, with the named traces in the
+    /// document.
     /// </summary>
     public static unsafe CTraceListFrame OpenWindow(string[] traces)
     {
@@ -48,9 +50,10 @@ public static class Program
         doc.OnNewDocument();
         doc.InitializeDocu();
         var frame = new CTraceListFrame();
-        frame.Create(null, "", 0, new tagRECT { right = 800, bottom = 600 }, null, 0);
+        var rect = new tagRECT { right = 800, bottom = 600 };
+        frame.Create(null, "", 0, rect, null, 0);
         var view = new CTraceGraphView();
-        view.Create(null, "", WS_CHILD | WS_VISIBLE, new tagRECT { right = 800, bottom = 600 }, frame, 0xE900);
+        view.Create(null, "", WS_CHILD | WS_VISIBLE, rect, frame, 0xE900);
         doc.AddView(view);
         var listView = new CTraceListView();
         listView.Create("SysListView32", "", WS_CHILD, new tagRECT(), frame, 0xE901);
@@ -68,15 +71,16 @@ public static class Program
         view.m_pGraph.SetTraceList(doc.m_traceList);
         view.m_pThumb.SimulateScrollBarPos(doc.m_traceList);
         frame.InitialUpdateFrame(doc, 1);
-        view.MoveWindow(new tagRECT { right = 800, bottom = 600 });
+        view.MoveWindow(rect);
         return frame;
     }
 
     /// <summary>
     /// Runs one command line: a public handler of the frame, the view or one of its panes (graph,
-    /// header, thumbnail, footer) or the document, a Module1 routine whose first parameter is an open object (Bind) or
-    /// Win32.SetKeyState, with its arguments (numbers, a point as x,y, or a word; optional ones may be left out). A name such as
-    /// Thumb.OnLButtonDown picks the one of Frame, View, Graph, Header, Thumb, Footer, Doc, Module1, Win32.
+    /// header, thumbnail, footer), the document or an open window, a Module1 routine (Bind) or
+    /// Win32.SetKeyState, with its arguments (numbers, a point as x,y, or a word; optional ones may
+    /// be left out). A name such as Thumb.OnLButtonDown picks the one of Frame, View, Graph,
+    /// Header, Thumb, Footer, Doc, Module1, Win32 or an open window's type.
     /// </summary>
     public static unsafe bool Execute(CTraceListFrame frame, string line, TextWriter output)
     {
@@ -87,42 +91,73 @@ public static class Program
             return windowCommand.Value;
         }
         CTraceGraphView view = frame.m_pView;
-        string[] names = { "Frame", "View", "Graph", "Header", "Thumb", "Footer", "Doc", "Module1", "Win32" };
-        object[] targets = { frame, view, view.m_pGraph, view.m_pHeader, view.m_pThumb, view.m_pFooter, frame.m_pDoc, typeof(Module1), typeof(Win32) };
+        var names = new List<string>
+        {
+            "Frame", "View", "Graph", "Header", "Thumb", "Footer", "Doc", "Module1", "Win32",
+        };
+        var targets = new List<object>
+        {
+            frame, view, view.m_pGraph, view.m_pHeader, view.m_pThumb, view.m_pFooter, frame.m_pDoc,
+            typeof(Module1), typeof(Win32),
+        };
+        // Then the open windows, the latest first, whose own methods act on their images.
+        List<(Type Type, nint Image, int hWnd)> open = Reached();
+        for (int w = open.Count - 1; w >= 0; w--)
+        {
+            names.Add(open[w].Type.Name);
+            targets.Add(open[w]);
+        }
         int dot = parts[0].IndexOf('.');
-        for (int t = 0; t < targets.Length; t++)
+        string name = parts[0].Substring(dot + 1);
+        string found = null;
+        for (int t = 0; t < targets.Count; t++)
         {
             object target = targets[t];
             if (dot >= 0 && parts[0].Substring(0, dot) != names[t])
             {
                 continue;
             }
-            bool routines = target is Type;
-            Type type = routines ? (Type)target : target.GetType();
-            BindingFlags flags = routines ? BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic : BindingFlags.Public | BindingFlags.Instance;
-            foreach (MethodInfo method in type.GetMethods(flags))
+            foreach (MethodInfo method in Methods(target))
             {
+                if (method.Name != name || target == typeof(Win32) && name != "SetKeyState")
+                {
+                    continue;
+                }
                 ParameterInfo[] parameters = method.GetParameters();
-                int first = target == typeof(Module1) ? 1 : 0;
                 var args = new object[parameters.Length];
-                if (method.Name != parts[0].Substring(dot + 1) || parameters.Length < parts.Length - 1 + first
-                    || !(first == 1 ? Bind(frame, parts, parameters, args) : TryParse(parts, parameters, args, first)))
+                var after = new List<Action<TextWriter>>();
+                string[] types = Array.ConvertAll(parameters, p => p.ParameterType.Name);
+                found = name + "(" + string.Join(", ", types) + ")";
+                bool bound;
+                if (target == typeof(Module1))
+                {
+                    bound = Bind(frame, parts, parameters, args, after);
+                }
+                else
+                {
+                    bound = parameters.Length >= parts.Length - 1
+                        && TryParse(parts, parameters, args);
+                }
+                if (!bound)
                 {
                     continue;
                 }
                 if (target == frame && !IsEnabled(frame, method.Name))
                 {
-                    // As MFC's CWnd::OnCommand does, a command that its update handler disables is not routed.
+                    // As MFC's CWnd::OnCommand does, a command that its update handler disables
+                    // is not routed.
                     output.WriteLine("ignored: " + parts[0] + " is disabled");
                     return false;
                 }
                 try
                 {
-                    object result = method.Invoke(routines ? null : target, args);
-                    if (result is int || result is uint || result is double)
+                    object result = Invoke(method, target, args);
+                    if (method.ReturnType.IsPrimitive || method.ReturnType.IsEnum)
                     {
-                        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} = {1}", parts[0], result));
+                        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} = {1}",
+                            parts[0], result));
                     }
+                    after.ForEach(print => print(output));
                     return true;
                 }
                 catch (TargetInvocationException e)
@@ -132,35 +167,78 @@ public static class Program
                 }
             }
         }
-        output.WriteLine("error: unknown command " + parts[0]);
+        if (found == null)
+        {
+            output.WriteLine("error: unknown command " + parts[0]);
+        }
+        else
+        {
+            output.WriteLine("error: " + parts[0] + ": the arguments or open objects do not fit "
+                + found);
+        }
         return false;
+    }
+
+    private static MethodInfo[] Methods(object target)
+    {
+        if (target is Type routines)
+        {
+            return routines.GetMethods(BindingFlags.Static | BindingFlags.Public
+                | BindingFlags.NonPublic);
+        }
+        if (target is ValueTuple<Type, nint, int> window)
+        {
+            return window.Item1.GetMethods(BindingFlags.Public | BindingFlags.Instance
+                | BindingFlags.DeclaredOnly);
+        }
+        return target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance);
+    }
+
+    /// <summary>Calls the method; an open window's own runs on its image.</summary>
+    private static object Invoke(MethodInfo method, object target, object[] args)
+    {
+        if (target is ValueTuple<Type, nint, int> window)
+        {
+            object members = Marshal.PtrToStructure(window.Item2, window.Item1);
+            object result = method.Invoke(members, args);
+            Marshal.StructureToPtr(members, window.Item2, false);
+            return result;
+        }
+        if (target is Type)
+        {
+            return method.Invoke(null, args);
+        }
+        return method.Invoke(target, args);
     }
 
     private static bool IsEnabled(CTraceListFrame frame, string handler)
     {
-        MethodInfo update = typeof(CTraceListFrame).GetMethod("OnUpdate" + handler.Substring(2), new[] { typeof(CCmdUI) });
+        MethodInfo update = typeof(CTraceListFrame).GetMethod("OnUpdate" + handler.Substring(2),
+            new[] { typeof(CCmdUI) });
         var cmdUI = new CCmdUI();
         update?.Invoke(frame, new object[] { cmdUI });
         return cmdUI.m_bEnabled != 0;
     }
 
-    private static unsafe bool TryParse(string[] parts, ParameterInfo[] parameters, object[] args, int first)
+    private static unsafe bool TryParse(string[] parts, ParameterInfo[] parameters, object[] args)
     {
-        for (int i = first; i < parameters.Length; i++)
+        for (int i = 0; i < parameters.Length; i++)
         {
-            if (i + 1 - first >= parts.Length)
+            Type type = parameters[i].ParameterType;
+            if (i + 1 >= parts.Length)
             {
-                // A left-out trailing object or pointer argument is passed as null; a number, word or point is needed.
-                Type left = parameters[i].ParameterType;
+                // A left-out trailing object or pointer argument is passed as null; a number, word
+                // or point is needed.
                 args[i] = parameters[i].IsOptional ? parameters[i].DefaultValue : null;
-                if (!parameters[i].IsOptional && (left.IsPrimitive || left.IsEnum || left == typeof(string) || left == typeof(CPoint)))
+                bool value = type.IsPrimitive || type.IsEnum || type == typeof(string)
+                    || type == typeof(CPoint);
+                if (!parameters[i].IsOptional && value)
                 {
                     return false;
                 }
                 continue;
             }
-            string text = parts[i + 1 - first];
-            Type type = parameters[i].ParameterType;
+            string text = parts[i + 1];
             string[] xy = text.Split(',');
             int x, y;
             double d;
@@ -168,7 +246,20 @@ public static class Program
             {
                 args[i] = text;
             }
-            else if ((type == typeof(CPoint) || type == typeof(CPoint*)) && xy.Length == 2 && int.TryParse(xy[0], out x) && int.TryParse(xy[1], out y))
+            else if (type == typeof(sbyte*) || type == typeof(char*))
+            {
+                // A word for a text pointer goes into the arena, ended by a 0.
+                byte[] bytes = Encoding.Latin1.GetBytes(text + "\0");
+                if (type == typeof(char*))
+                {
+                    bytes = Encoding.Unicode.GetBytes(text + "\0");
+                }
+                byte* buffer = (byte*)Module1.@new((uint)bytes.Length);
+                Marshal.Copy(bytes, 0, (nint)buffer, bytes.Length);
+                args[i] = Pointer.Box(buffer, type);
+            }
+            else if ((type == typeof(CPoint) || type == typeof(CPoint*)) && xy.Length == 2
+                && int.TryParse(xy[0], out x) && int.TryParse(xy[1], out y))
             {
                 var point = new CPoint { x = x, y = y };
                 if (type == typeof(CPoint))
@@ -182,10 +273,24 @@ public static class Program
                     args[i] = Pointer.Box(pPoint, type);
                 }
             }
-            else if ((type == typeof(int) || type == typeof(uint) || type == typeof(double) || type.IsEnum)
+            else if ((type.IsPrimitive || type.IsEnum)
                 && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
             {
-                args[i] = type.IsEnum ? Enum.ToObject(type, (int)d) : Convert.ChangeType(d, type, CultureInfo.InvariantCulture);
+                try
+                {
+                    if (type.IsEnum)
+                    {
+                        args[i] = Enum.ToObject(type, (int)d);
+                    }
+                    else
+                    {
+                        args[i] = Convert.ChangeType(d, type, CultureInfo.InvariantCulture);
+                    }
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
             }
             else
             {
@@ -197,33 +302,55 @@ public static class Program
 
     /// <summary>
     /// The commands on the program's other windows: Open a window type, Close the window opened
-    /// last, Type text into a control, Check a button (0, 1 or 2) and Pick an item (its index) by
-    /// control id (a radio group's unnamed button as the group's id +n, 1190+1), and Key a virtual
-    /// key (with a message, WM_KEYDOWN unless given) through the PreTranslateMessage routines of the
-    /// open windows from the focus up, as the message loop does (from the window opened last when
-    /// the focus is outside it). Null for any other command.
+    /// last, Type text into a control (a spin control's position), Check a button (0, 1 or 2) and
+    /// Pick an item (its index) by control id (a radio group's unnamed button as the group's id
+    /// +n, 1190+1), and Key a virtual key (with a message, WM_KEYDOWN unless given) through the
+    /// PreTranslateMessage routines of the open windows from the focus up, as the message loop
+    /// does (from the window opened last when the focus is outside it). An ended dialog takes no
+    /// input. Null for any other command.
     /// </summary>
-    private static unsafe bool? ExecuteWindowCommand(CTraceListFrame frame, string[] parts, TextWriter output)
+    private static unsafe bool? ExecuteWindowCommand(CTraceListFrame frame, string[] parts,
+        TextWriter output)
     {
-        var open = WindowTemplates.Windows;
-        Win32Window control = parts.Length > 1 && parts[0] is "Type" or "Check" or "Pick" ? Control(parts[1]) : null;
+        List<(Type Type, nint Image, int hWnd)> open = Reached();
+        Win32Window control = null;
+        if (parts.Length > 1 && (parts[0] == "Type" || parts[0] == "Check" || parts[0] == "Pick"))
+        {
+            control = Control(parts[1]);
+        }
         int n;
         uint message = 256;
         int doc = frame.m_pView.m_pGraph.m_nDocument;
-        if (parts[0] == "Open" && parts.Length == 2 && WindowTemplates.IsWindow(parts[1]) && (doc != 0 || !(parts[1] is "CTraceView" or "CTraceFrame" or "CEditEvent")))
+        bool overTrace = parts.Length == 2
+            && (parts[1] == "CTraceView" || parts[1] == "CTraceFrame" || parts[1] == "CEditEvent");
+        int last = WindowTemplates.Windows.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd;
+        if (parts[0] == "Open" && parts.Length == 2 && WindowTemplates.IsWindow(parts[1])
+            && (doc != 0 || !overTrace))
         {
-            CTrcListElement element = frame.m_pDoc.m_traceList[frame.m_pView.m_pGraph.m_nCurrentTrace];
-            WindowTemplates.Open(parts[1], doc, element == null ? 0 : (int)element.m_pThis);
+            CTrcListElement element =
+                frame.m_pDoc.m_traceList[frame.m_pView.m_pGraph.m_nCurrentTrace];
+            int image = 0;
+            if (element != null)
+            {
+                image = (int)element.m_pThis;
+            }
+            WindowTemplates.Open(parts[1], doc, image);
         }
-        else if (parts[0] == "Close" && open.FindLast(w => Win32.Get(w.hWnd).Parent == 0 && Win32.Get(w.hWnd).Visible).hWnd is int last && last != 0)
+        else if (parts[0] == "Close" && last != 0)
         {
             Win32.DestroyWindow(last);
         }
-        else if (parts[0] == "Type" && control != null)
+        else if (parts[0] == "Type" && control != null && control.ClassName == "msctls_updown32"
+            && parts.Length == 3 && int.TryParse(parts[2], out n))
+        {
+            Win32.Send(control.hWnd, UDM_SETPOS, 0, n);
+        }
+        else if (parts[0] == "Type" && control != null && control.ClassName != "msctls_updown32")
         {
             control.Text = string.Join(" ", parts, 2, parts.Length - 2);
         }
-        else if (parts[0] == "Check" && control != null && parts.Length == 3 && int.TryParse(parts[2], out n))
+        else if (parts[0] == "Check" && control != null && parts.Length == 3
+            && int.TryParse(parts[2], out n))
         {
             // A radio button checked unchecks the others of its group, as a click does.
             List<Win32Window> siblings = Win32.Children(control.Parent);
@@ -232,61 +359,138 @@ public static class Program
             {
                 first--;
             }
-            for (int k = first; (control.Style & 0xF) == 9 && n != 0 && k < siblings.Count && (k == first || (siblings[k].Style & WS_GROUP) == 0); k++)
+            bool radio = (control.Style & 0xF) == 9;
+            for (int k = first; radio && n != 0 && k < siblings.Count; k++)
             {
-                siblings[k].Check = (siblings[k].Style & 0xF) == 9 ? 0 : siblings[k].Check;
+                if (k != first && (siblings[k].Style & WS_GROUP) != 0)
+                {
+                    break;
+                }
+                if ((siblings[k].Style & 0xF) == 9)
+                {
+                    siblings[k].Check = 0;
+                }
             }
             control.Check = n;
         }
-        else if (parts[0] == "Pick" && control != null && parts.Length == 3 && int.TryParse(parts[2], out n))
+        else if (parts[0] == "Pick" && control != null && parts.Length == 3
+            && int.TryParse(parts[2], out n))
         {
             control.CurSel = n >= 0 && n < control.Items.Count ? n : -1;
         }
-        else if (parts[0] == "Key" && open.Count > 0 && parts.Length >= 2 && int.TryParse(parts[1], out n) && (parts.Length == 2 || uint.TryParse(parts[2], out message)))
+        else if (parts[0] == "Key" && open.Count > 0 && parts.Length >= 2
+            && int.TryParse(parts[1], out n)
+            && (parts.Length == 2 || uint.TryParse(parts[2], out message)))
         {
-            var msg = new tagMSG { message = message, wParam = (uint)n };
-            int top = open.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd, h = Win32.Focus, answer = 0;
-            while (h != 0 && h != top)
-            {
-                h = Win32.Get(h)?.Parent ?? 0;
-            }
-            for (h = h == top ? Win32.Focus : top; h != 0 && answer == 0; h = Win32.Get(h)?.Parent ?? 0)
-            {
-                int w = open.FindLastIndex(o => o.hWnd == h);
-                MethodInfo routine = w < 0 ? null : Array.Find(typeof(Module1).GetMethods(BindingFlags.Static | BindingFlags.NonPublic), m => m.ReturnType == typeof(int)
-                    && m.GetParameters().Length == 2 && m.GetParameters()[0].ParameterType == open[w].Type.MakePointerType() && m.GetParameters()[1].ParameterType == typeof(tagMSG*));
-                try
-                {
-                    answer = routine == null ? 0 : (int)routine.Invoke(null, new[] { Pointer.Box((void*)open[w].Image, open[w].Type.MakePointerType()), Pointer.Box(&msg, typeof(tagMSG*)) });
-                }
-                catch (TargetInvocationException e)
-                {
-                    output.WriteLine("error: Key {0}: {1}", n, e.InnerException.Message);
-                    return false;
-                }
-            }
-            output.WriteLine("Key {0} = {1}", n, answer);
+            return Key(open, n, message, output);
+        }
+        else if (Array.IndexOf(new[] { "Open", "Close", "Type", "Check", "Pick", "Key" }, parts[0]) >= 0)
+        {
+            return Error(output, parts);
         }
         else
         {
-            return parts[0] is "Open" or "Close" or "Type" or "Check" or "Pick" or "Key" ? Error(output, parts) : null;
+            return null;
         }
+        return true;
+    }
+
+    private static unsafe bool Key(List<(Type Type, nint Image, int hWnd)> open, int n,
+        uint message, TextWriter output)
+    {
+        var msg = new tagMSG { message = message, wParam = (uint)n };
+        int top = open.FindLast(w => Win32.Get(w.hWnd).Parent == 0).hWnd;
+        int h = Win32.Focus, answer = 0;
+        while (h != 0 && h != top)
+        {
+            h = Win32.Get(h)?.Parent ?? 0;
+        }
+        if (h != top)
+        {
+            h = top;
+        }
+        else
+        {
+            h = Win32.Focus;
+        }
+        for (; h != 0 && answer == 0; h = Win32.Get(h)?.Parent ?? 0)
+        {
+            int w = open.FindLastIndex(o => o.hWnd == h);
+            if (w < 0)
+            {
+                continue;
+            }
+            Type type = open[w].Type.MakePointerType();
+            MethodInfo[] routines =
+                typeof(Module1).GetMethods(BindingFlags.Static | BindingFlags.NonPublic);
+            MethodInfo routine = Array.Find(routines, m => m.ReturnType == typeof(int)
+                && m.GetParameters().Length == 2 && m.GetParameters()[0].ParameterType == type
+                && m.GetParameters()[1].ParameterType == typeof(tagMSG*));
+            try
+            {
+                if (routine != null)
+                {
+                    object[] args =
+                    {
+                        Pointer.Box((void*)open[w].Image, type), Pointer.Box(&msg, typeof(tagMSG*)),
+                    };
+                    answer = (int)routine.Invoke(null, args);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                output.WriteLine("error: Key {0}: {1}", n, e.InnerException.Message);
+                return false;
+            }
+        }
+        output.WriteLine("Key {0} = {1}", n, answer);
         return true;
     }
 
     private static bool Error(TextWriter output, string[] parts)
     {
-        output.WriteLine("error: " + string.Join(" ", parts) + (parts[0] == "Open" ? ": windows are " + string.Join(" ", WindowTemplates.Names) + " (a trace view, trace frame or edit-event dialog over a trace with a document)" : ": no such window or control"));
+        string why = ": no such window or control";
+        if (parts[0] == "Open")
+        {
+            why = ": windows are " + string.Join(" ", WindowTemplates.Names)
+                + " (a trace view, trace frame or edit-event dialog over a trace with a document)";
+        }
+        output.WriteLine("error: " + string.Join(" ", parts) + why);
         return false;
     }
 
-    /// <summary>The control of an open window with the id (the latest window first); id+n is the nth window after it.</summary>
+    /// <summary>
+    /// The open windows that take input: not those of a dialog that has ended (is hidden, as when
+    /// its DoModal returns).
+    /// </summary>
+    private static List<(Type Type, nint Image, int hWnd)> Reached()
+    {
+        return WindowTemplates.Windows.FindAll(o =>
+        {
+            Win32Window w = Win32.Get(o.hWnd);
+            while (w.Parent != 0 && Win32.Get(w.Parent) != null)
+            {
+                w = Win32.Get(w.Parent);
+            }
+            return w.Visible;
+        });
+    }
+
+    /// <summary>
+    /// The control of an open window with the id (the latest window first); id+n is the nth window
+    /// after it.
+    /// </summary>
     private static Win32Window Control(string id)
     {
         string[] idNext = id.Split('+');
         int nID, next = 0;
-        var open = WindowTemplates.Windows;
-        for (int i = open.Count - 1; i >= 0 && int.TryParse(idNext[0], out nID) && (idNext.Length == 1 || int.TryParse(idNext[1], out next) && next >= 0); i--)
+        if (!int.TryParse(idNext[0], out nID)
+            || idNext.Length > 1 && (!int.TryParse(idNext[1], out next) || next < 0))
+        {
+            return null;
+        }
+        List<(Type Type, nint Image, int hWnd)> open = Reached();
+        for (int i = open.Count - 1; i >= 0; i--)
         {
             Win32Window control = Win32.Get(Win32.FindChild(open[i].hWnd, nID));
             List<Win32Window> siblings = Win32.Children(open[i].hWnd);
@@ -298,33 +502,100 @@ public static class Program
         return null;
     }
 
+    private static readonly Dictionary<Type, nint> s_made = new Dictionary<Type, nint>();
+
     /// <summary>
-    /// Binds a Module1 routine's parameters: each pointer to an open object's type gets that object
-    /// (the graph, the graph view, the trace-list frame and list view, the current trace's document and its trace,
-    /// the latest open window of the type, or of any for CWnd and CDialog, an open power meter view's
-    /// document); the others take the typed arguments, and pointers left out at the end are null.
-    /// The first must be an open object.
+    /// Binds a Module1 routine's parameters. The type of an open object gets that object: the
+    /// graph, the graph view, the trace-list frame, list view and document, the current trace's
+    /// element, document and trace, the latest open window of the type (any for CWnd* and
+    /// CDialog*), the power meter view's document; a routine needing one that is not open does not
+    /// bind. A CCmdUI* gets a new command UI and a pointer to numbers a zeroed buffer, both printed
+    /// after the call; a pointer to another of the program's types the image of it that the start
+    /// makes once and keeps. The others take the typed arguments (a word for a text pointer), and
+    /// pointers left out at the end are null.
     /// </summary>
-    private static unsafe bool Bind(CTraceListFrame frame, string[] parts, ParameterInfo[] parameters, object[] args)
+    private static unsafe bool Bind(CTraceListFrame frame, string[] parts,
+        ParameterInfo[] parameters, object[] args, List<Action<TextWriter>> after)
     {
+        List<(Type Type, nint Image, int hWnd)> open = Reached();
+        CTraceGraph graph = frame.m_pView.m_pGraph;
+        int doc = graph.m_nDocument;
+        CObject[] objects =
+        {
+            graph, frame.m_pView, frame, frame.m_pListView, frame.m_pDoc,
+            frame.m_pDoc.m_traceList[graph.m_nCurrentTrace],
+        };
+        var images = new Dictionary<Type, nint>
+        {
+            [typeof(CTrcListElement*)] = 0, [typeof(CTraceDoc*)] = doc, [typeof(CT6*)] = 0,
+            [typeof(CPowerMeterDoc*)] = 0, [typeof(CWnd*)] = 0, [typeof(CDialog*)] = 0,
+        };
+        foreach (CObject known in objects)
+        {
+            if (known != null)
+            {
+                images[known.GetType().MakePointerType()] = known.m_pThis;
+            }
+        }
+        if (doc != 0)
+        {
+            images[typeof(CT6*)] = doc + 216;
+        }
+        foreach (string name in WindowTemplates.Names)
+        {
+            images[typeof(WindowTemplates).Assembly.GetType(name).MakePointerType()] = 0;
+        }
+        foreach (var (type, image, _) in open)
+        {
+            images[type.MakePointerType()] = image;
+            images[typeof(CWnd*)] = image;
+            images[typeof(CDialog*)] = image;
+            if (type == typeof(CPowerMeterView))
+            {
+                images[typeof(CPowerMeterDoc*)] = *(int*)(image + 116);
+            }
+        }
         var typed = new List<int>();
-        var open = WindowTemplates.Windows;
-        int doc = frame.m_pView.m_pGraph.m_nDocument;
         for (int i = 0; i < parameters.Length; i++)
         {
             Type type = parameters[i].ParameterType;
-            Type[] objects = { typeof(CTraceGraph*), typeof(CTraceGraphView*), typeof(CTraceListFrame*), typeof(CTraceListView*), typeof(CTraceDoc*), typeof(CT6*), typeof(CPowerMeterDoc*) };
-            int w = type.IsPointer ? open.FindLastIndex(o => o.Type == type.GetElementType() || type == typeof(CWnd*) || type == typeof(CDialog*) || o.Type == typeof(CPowerMeterView) && type == objects[6]) : -1;
-            nint[] images = { frame.m_pView.m_pGraph.m_pThis, frame.m_pView.m_pThis, frame.m_pThis, frame.m_pListView.m_pThis, doc, doc == 0 ? 0 : doc + 216, w < 0 ? 0 : *(int*)(open[w].Image + 116) };
-            int k = Array.IndexOf(objects, type);
-            nint image = k >= 0 && k < 6 ? images[k] : w < 0 ? 0 : k == 6 ? images[6] : open[w].Image;
-            if (image != 0)
+            Type element = type.IsPointer ? type.GetElementType() : type;
+            string name = parameters[i].Name;
+            nint image;
+            if (images.TryGetValue(type, out image))
             {
+                if (image == 0)
+                {
+                    return false;
+                }
                 args[i] = Pointer.Box((void*)image, type);
             }
-            else if (i == 0 || k >= 0 || type.IsPointer && WindowTemplates.IsWindow(type.GetElementType().Name))
+            else if (Array.Exists(objects, o => o != null && o.GetType() == type))
             {
-                return false;
+                args[i] = Array.Find(objects, o => o != null && o.GetType() == type);
+            }
+            else if (type == typeof(CCmdUI*))
+            {
+                var cmdUI = new CCmdUI();
+                args[i] = Pointer.Box((void*)cmdUI.m_pThis, type);
+                after.Add(o => o.WriteLine("{0} enabled={1} checked={2}", name, cmdUI.m_bEnabled,
+                    cmdUI.m_nCheck));
+            }
+            else if (type.IsPointer && element.IsPrimitive && element != typeof(sbyte)
+                && element != typeof(char))
+            {
+                byte* buffer = (byte*)Module1.@new(64);
+                args[i] = Pointer.Box(buffer, type);
+                after.Add(o => o.WriteLine("{0} = {1}", name, Values(buffer, element)));
+            }
+            else if (type.IsPointer && element.IsValueType && !element.IsPrimitive
+                && element != typeof(void) && element != typeof(CPoint))
+            {
+                if (!s_made.ContainsKey(element))
+                {
+                    s_made[element] = (nint)Module1.@new((uint)Marshal.SizeOf(element));
+                }
+                args[i] = Pointer.Box((void*)s_made[element], type);
             }
             else
             {
@@ -337,7 +608,8 @@ public static class Program
             args[typed[--count]] = Pointer.Box(null, parameters[typed[count]].ParameterType);
         }
         var values = new object[count];
-        if (count < parts.Length - 1 || !TryParse(parts, typed.GetRange(0, count).ConvertAll(i => parameters[i]).ToArray(), values, 0))
+        ParameterInfo[] fill = typed.GetRange(0, count).ConvertAll(i => parameters[i]).ToArray();
+        if (count < parts.Length - 1 || !TryParse(parts, fill, values))
         {
             return false;
         }
@@ -346,6 +618,24 @@ public static class Program
             args[typed[i]] = values[i];
         }
         return true;
+    }
+
+    /// <summary>The values a buffer holds, up to the last not 0 of the first eight.</summary>
+    private static unsafe string Values(byte* buffer, Type type)
+    {
+        int size = Marshal.SizeOf(type), count = 8;
+        while (count > 1 && new ReadOnlySpan<byte>(buffer + (count - 1) * size, size)
+            .IndexOfAnyExcept((byte)0) < 0)
+        {
+            count--;
+        }
+        var values = new string[count];
+        for (int k = 0; k < count; k++)
+        {
+            object value = Marshal.PtrToStructure((nint)(buffer + k * size), type);
+            values[k] = Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+        return string.Join(",", values);
     }
 
     private static int s_messageBoxesShown, s_promptsShown;
@@ -357,22 +647,29 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints each open window but an ended dialog: its type, its named members, then its controls (id, class, text, a
-    /// button's check, a list's selection and item count, enabled, shown); then any message box
-    /// shown since.
+    /// Prints each open window but those of an ended dialog: its type, its named members, then its
+    /// controls (id, class, text, a button's check, a spin control's position, a list's selection
+    /// and item count, enabled, shown); then any message box shown since.
     /// </summary>
     public static unsafe void PrintWindows(TextWriter output)
     {
-        foreach (var (type, image, hWnd) in WindowTemplates.Windows.FindAll(w => Win32.Get(w.hWnd).Visible || Win32.Get(w.hWnd).Parent != 0))
+        foreach (var (type, image, hWnd) in Reached())
         {
             object members = Marshal.PtrToStructure(image, type);
             output.Write("{0} shown={1}", type.Name, Win32.Get(hWnd).Visible ? 1 : 0);
             foreach (FieldInfo field in type.GetFields())
             {
-                if (field.FieldType.IsPrimitive || field.FieldType.IsEnum || field.FieldType == typeof(CString))
+                object value = field.GetValue(members);
+                if (field.FieldType == typeof(CString))
                 {
-                    object value = field.FieldType == typeof(CString) ? "\"" + CString.Get((CString*)(image + Marshal.OffsetOf(type, field.Name))) + "\"" : field.GetValue(members);
-                    output.Write(string.Format(CultureInfo.InvariantCulture, " {0}={1}", field.Name, value));
+                    CString* text = (CString*)(image + Marshal.OffsetOf(type, field.Name));
+                    value = "\"" + CString.Get(text) + "\"";
+                }
+                if (field.FieldType.IsPrimitive || field.FieldType.IsEnum
+                    || field.FieldType == typeof(CString))
+                {
+                    output.Write(string.Format(CultureInfo.InvariantCulture, " {0}={1}", field.Name,
+                        value));
                 }
             }
             output.WriteLine();
@@ -381,14 +678,31 @@ public static class Program
             {
                 next = c.Id != 0 ? 0 : next + 1;
                 id = c.Id != 0 ? c.Id : id;
-                output.WriteLine("  {0}{1} {2} \"{3}\"{4}{5} enabled={6} shown={7}", id, next == 0 ? "" : "+" + next, c.ClassName, c.Text,
-                    c.ClassName == "Button" ? " check=" + c.Check : "", c.Items.Count > 0 ? " sel=" + c.CurSel + "/" + c.Items.Count + Items(c) : "", c.Enabled ? 1 : 0, c.Visible ? 1 : 0);
+                output.Write("  {0}{1} {2} \"{3}\"", id, next == 0 ? "" : "+" + next, c.ClassName,
+                    c.Text);
+                if (c.ClassName == "Button")
+                {
+                    output.Write(" check=" + c.Check);
+                }
+                if (c.ClassName == "msctls_updown32")
+                {
+                    output.Write(" pos=" + c.Pos);
+                }
+                if (c.Items.Count > 0)
+                {
+                    output.Write(" sel=" + c.CurSel + "/" + c.Items.Count + Items(c));
+                }
+                output.WriteLine(" enabled={0} shown={1}", c.Enabled ? 1 : 0, c.Visible ? 1 : 0);
             }
         }
         for (; s_messageBoxesShown < Win32.MessageBoxes.Count; s_messageBoxesShown++)
         {
             string text = Win32.MessageBoxes[s_messageBoxesShown].Text;
-            output.WriteLine("message box: " + (text.Length == 0 && s_promptsShown < Module1.AfxMessageBoxPromptIds.Count ? "string " + Module1.AfxMessageBoxPromptIds[s_promptsShown++] : text));
+            if (text.Length == 0 && s_promptsShown < Module1.AfxMessageBoxPromptIds.Count)
+            {
+                text = "string " + Module1.AfxMessageBoxPromptIds[s_promptsShown++];
+            }
+            output.WriteLine("message box: " + text);
         }
     }
 
@@ -399,37 +713,57 @@ public static class Program
     /// </summary>
     public static void PrintState(CTraceListFrame frame, TextWriter output)
     {
-        foreach (MethodInfo method in typeof(CTraceListFrame).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        BindingFlags declared = BindingFlags.Public | BindingFlags.Instance
+            | BindingFlags.DeclaredOnly;
+        foreach (MethodInfo method in typeof(CTraceListFrame).GetMethods(declared))
         {
             ParameterInfo[] parameters = method.GetParameters();
-            if (method.Name.StartsWith("OnUpdate") && parameters.Length == 1 && parameters[0].ParameterType == typeof(CCmdUI))
+            if (method.Name.StartsWith("OnUpdate") && parameters.Length == 1
+                && parameters[0].ParameterType == typeof(CCmdUI))
             {
                 var cmdUI = new CCmdUI();
                 method.Invoke(frame, new object[] { cmdUI });
-                output.WriteLine("{0} enabled={1} checked={2}", method.Name.Substring(8), cmdUI.m_bEnabled, cmdUI.m_nCheck);
+                output.WriteLine("{0} enabled={1} checked={2}", method.Name.Substring(8),
+                    cmdUI.m_bEnabled, cmdUI.m_nCheck);
             }
         }
         CTraceGraphView view = frame.m_pView;
         CTraceGraph graph = view.m_pGraph;
-        foreach (string name in new[] { "Labels", "Cursor", "Overlay", "MarkerMode", "MarkerClear", "NextEvent", "PrevEvent" })
+        string[] own =
+        {
+            "Labels", "Cursor", "Overlay", "MarkerMode", "MarkerClear", "NextEvent", "PrevEvent",
+        };
+        foreach (string name in own)
         {
             var cmdUI = new CCmdUI();
-            typeof(CTraceGraphView).GetMethod("OnUpdate" + name).Invoke(view, new object[] { cmdUI });
-            output.WriteLine("View.{0} enabled={1} checked={2}", name, cmdUI.m_bEnabled, cmdUI.m_nCheck);
+            typeof(CTraceGraphView).GetMethod("OnUpdate" + name)
+                .Invoke(view, new object[] { cmdUI });
+            output.WriteLine("View.{0} enabled={1} checked={2}", name, cmdUI.m_bEnabled,
+                cmdUI.m_nCheck);
         }
-        output.WriteLine("header={0} thumb={1} scale={2} events={3} showmarkers={4} active={5} date={6}", view.m_pHeader.IsWindowVisible(),
-            view.m_pThumb.IsWindowVisible(), view.m_bShowScale, graph.m_bShowEvents, graph.m_bShowMarkers, frame.GetActiveView()?.GetType().Name,
+        output.WriteLine(
+            "header={0} thumb={1} scale={2} events={3} showmarkers={4} active={5} date={6}",
+            view.m_pHeader.IsWindowVisible(), view.m_pThumb.IsWindowVisible(), view.m_bShowScale,
+            graph.m_bShowEvents, graph.m_bShowMarkers, frame.GetActiveView()?.GetType().Name,
             Win32.Get(view.m_pHeader.GetDlgItem(1208).m_hWnd).Text);
-        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "origin={0},{1} extent={2},{3} cursors={4},{5} mode={6} grid={7} trace={8}",
-            graph.m_dOriginX, graph.m_dOriginY, graph.m_dExtentX, graph.m_dExtentY, graph.m_dLeftCursor,
-            graph.m_dRightCursor, graph.m_eventMode, graph.m_bGrid, graph.m_nCurrentTrace));
+        output.WriteLine(string.Format(CultureInfo.InvariantCulture,
+            "origin={0},{1} extent={2},{3} cursors={4},{5} mode={6} grid={7} trace={8}",
+            graph.m_dOriginX, graph.m_dOriginY, graph.m_dExtentX, graph.m_dExtentY,
+            graph.m_dLeftCursor, graph.m_dRightCursor, graph.m_eventMode, graph.m_bGrid,
+            graph.m_nCurrentTrace));
         tagRECT rect = view.m_pThumb.m_rectView;
-        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "event={0} lsa={1} zoomdepth={2} markers={3} overlaybin={4} thumbview={5},{6},{7},{8} capture={9}",
-            graph.m_nCurrentEvent, graph.m_nLsaState, graph.GetZoomDepth(), string.Join(",", graph.m_adMarker), view.m_pHeader.m_nOverlayBin,
-            rect.left, rect.top, rect.right, rect.bottom, view.m_pThumb.m_bFixed != 0 && Win32.Capture == view.m_pThumb.m_hWnd ? 1 : 0));
+        output.WriteLine(string.Format(CultureInfo.InvariantCulture,
+            "event={0} lsa={1} zoomdepth={2} markers={3} overlaybin={4} thumbview={5},{6},{7},{8}"
+            + " capture={9}", graph.m_nCurrentEvent, graph.m_nLsaState, graph.GetZoomDepth(),
+            string.Join(",", graph.m_adMarker), view.m_pHeader.m_nOverlayBin, rect.left, rect.top,
+            rect.right, rect.bottom,
+            view.m_pThumb.m_bFixed != 0 && Win32.Capture == view.m_pThumb.m_hWnd ? 1 : 0));
         CTraceGraphFooter footer = view.m_pFooter;
-        output.WriteLine("traces={0} footer={1}", string.Join(",", Names(frame.m_pDoc.m_traceList)), string.Join("|", footer.m_strStatus, footer.m_strXStatus,
-            footer.m_strYStatus, footer.m_strXYStatus, footer.m_strMarkerLabel, footer.m_strMarkerXStatus, footer.m_strMarkerYStatus, footer.m_strSpliceLossStatus, footer.m_strDistanceStatus));
+        output.WriteLine("traces={0} footer={1}", string.Join(",", Names(frame.m_pDoc.m_traceList)),
+            string.Join("|", footer.m_strStatus, footer.m_strXStatus, footer.m_strYStatus,
+                footer.m_strXYStatus, footer.m_strMarkerLabel, footer.m_strMarkerXStatus,
+                footer.m_strMarkerYStatus, footer.m_strSpliceLossStatus,
+                footer.m_strDistanceStatus));
     }
 
     private static System.Collections.Generic.IEnumerable<string> Names(CTrcElementList list)
