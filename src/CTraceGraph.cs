@@ -151,22 +151,48 @@ public unsafe class CTraceGraph : CTraceGraphBase
     /// </summary>
     public void OnKeyDown(uint nChar, uint nRepCnt, uint nFlags)
     {
-        delegate*<CTraceGraph*, uint, uint, uint, int> handler = m_nMarkerMode switch
+        int handled;
+        if (m_nMarkerMode == 1)
         {
-            1 => &Module1.HandleMarkerKeys1,
-            2 => &Module1.HandleMarkerKeys2,
-            3 => &Module1.HandleMarkerKeys3,
-            4 => &Module1.HandleMarkerKeys4,
-            5 => &Module1.HandleMarkerKeys5,
-            6 => &Module1.HandleMarkerKeys6,
-            _ => m_nLsaState switch
-            {
-                1 or 2 => &Module1.HandleLeftCursorKeys,
-                3 or 4 => &Module1.HandleRightCursorKeys,
-                _ => GetZoomDepth() == 0 ? &Module1.HandleZoomKeys : &Module1.HandleScrollKeys,
-            },
-        };
-        if (handler(Image, nChar, nRepCnt, nFlags) == 0)
+            handled = Module1.HandleMarkerKeys1(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nMarkerMode == 2)
+        {
+            handled = Module1.HandleMarkerKeys2(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nMarkerMode == 3)
+        {
+            handled = Module1.HandleMarkerKeys3(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nMarkerMode == 4)
+        {
+            handled = Module1.HandleMarkerKeys4(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nMarkerMode == 5)
+        {
+            handled = Module1.HandleMarkerKeys5(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nMarkerMode == 6)
+        {
+            handled = Module1.HandleMarkerKeys6(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nLsaState == 1 || m_nLsaState == 2)
+        {
+            handled = Module1.HandleLeftCursorKeys(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (m_nLsaState == 3 || m_nLsaState == 4)
+        {
+            handled = Module1.HandleRightCursorKeys(Image, nChar, nRepCnt, nFlags);
+        }
+        else if (GetZoomDepth() == 0)
+        {
+            handled = Module1.HandleZoomKeys(Image, nChar, nRepCnt, nFlags);
+        }
+        else
+        {
+            handled = Module1.HandleScrollKeys(Image, nChar, nRepCnt, nFlags);
+        }
+        if (handled == 0)
         {
             Module1.DefaultOnKeyDown(this, nChar, nRepCnt, nFlags);
         }
@@ -175,7 +201,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
     /// <summary>Paints the graph (drawing is the renderer's stand-in): the thumbnail frames the range shown.</summary>
     public void OnPaint()
     {
-        (GetParent() as CTraceGraphView)?.m_pThumb.SetViewport(m_dOriginX, m_dOriginY, m_dExtentX, m_dExtentY);
+        ((CTraceGraphView)GetParent()).m_pThumb.SetViewport(m_dOriginX, m_dOriginY, m_dExtentX, m_dExtentY);
     }
 
     public void OnHScroll(uint nSBCode, uint nPos, CScrollBar pScrollBar)

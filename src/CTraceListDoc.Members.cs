@@ -51,7 +51,7 @@ public partial class CTraceListDoc
     }
 
     /// <summary>The trace list in the file: count, then each trace's type and name.</summary>
-    public override void Serialize(CArchive ar)
+    public override unsafe void Serialize(CArchive ar)
     {
         if (ar.IsStoring() != 0)
         {
@@ -83,7 +83,9 @@ public partial class CTraceListDoc
                 ar.Read(ref ch);
                 name.Append((char)ch);
             }
-            AddTraceToDoc(CreateEvent(name.ToString(), (ushort)type));
+            CTrcListElement element = CreateEvent(name.ToString(), (ushort)type);
+            element.m_nDocument = (int)CTraceDoc.Open(name.ToString());
+            AddTraceToDoc(element);
         }
     }
 }

@@ -46,7 +46,7 @@ internal unsafe partial class Module1
             fyy((CAnalysisPage*)view, fzy((CListBox*)(view + 768)) + (bPrevious != 0 ? 0 : 2));
             return;
         }
-        View(view)?.GotoEvent(bPrevious);
+        View(view).GotoEvent(bPrevious);
     }
 
     internal static void jcw(int view, LsaPart part)

@@ -57,7 +57,7 @@ public static unsafe class WindowTemplates
         ("CPrintWhatDlg", "hul", "hus", "R1170 r E1299 E1300 E1373 E1370 E1371 E1372 C1134 S1143 S1144 S1133 S1132"),
         ("CPurchaseDlg", "huw", null, ""),
         ("CTraceFrame", null, null, ""),
-        ("CTraceView", "jtf", null, "T1071"),
+        ("CTraceView", "jtf", null, "T1071*2"),
     };
 
     private static readonly List<(Type Type, nint Image, int hWnd)> s_open = new List<(Type, nint, int)>();
@@ -167,7 +167,6 @@ public static unsafe class WindowTemplates
             *(int*)(page + 164) = (int)image;
             *(int*)(image + 192) = (int)first;
             *(int*)(image + 196) = (int)page;
-            Win32.Get(Win32.FindChild(hWnd, 1071)).Items.AddRange(new[] { new Win32ListItem(), new Win32ListItem() });
             Init("CAnalysisPage", page);
             Module1.jto((CTraceView*)image, 0);
         }

@@ -69,10 +69,6 @@ internal unsafe partial class Module1
 {
     private static int* s_timezone;
 
-    /// <summary>How often the shut-down routines called _cexit and _app_exit_callback.</summary>
-    internal static int s_cexitCalls;
-    internal static int s_appExitCallbackCalls;
-
     /// <summary>malloc over the arena: null when the arena cannot hold the block.</summary>
     internal static void* kbs(uint size)
     {
@@ -150,10 +146,9 @@ internal unsafe partial class Module1
         return seconds;
     }
 
-    /// <summary>The C runtime's clean-up without exit: nothing native to clean up; recorded.</summary>
+    /// <summary>The C runtime's clean-up without exit: nothing native to clean up.</summary>
     internal static void _cexit()
     {
-        s_cexitCalls++;
     }
 
     internal static void _exit_callback()
@@ -162,6 +157,5 @@ internal unsafe partial class Module1
 
     internal static void _app_exit_callback()
     {
-        s_appExitCallbackCalls++;
     }
 }

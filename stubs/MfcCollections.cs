@@ -31,8 +31,7 @@ public unsafe class CObList : CObject
     /// <summary>Adds the element's image at the tail, as Module1's CObList routine does.</summary>
     public POSITION AddTail(CObject newElement)
     {
-        Module1.jyk((CObList*)m_pThis, (CObject*)newElement.m_pThis);
-        return new POSITION();
+        return new POSITION { m_pNode = (int)Module1.jyk((CObList*)m_pThis, (CObject*)newElement.m_pThis) };
     }
 
     /// <summary>Takes the head element off the list; an empty list throws.</summary>

@@ -136,9 +136,10 @@ public class CCmdUI : CObject
     }
 }
 
-/// <summary>A list position as the managed lists hand it out.</summary>
+/// <summary>A list position as the managed lists hand it out; a CObList's holds its node's address.</summary>
 public class POSITION
 {
+    public int m_pNode;
 }
 
 /// <summary>A list position as the pointer routines hold it: the address of a node.</summary>

@@ -15,11 +15,19 @@ internal static unsafe class TraceEngine
         ("Range", 8, false), ("PulseWidth", 16, true), ("Wavelength", 20, true), ("AveragingTime", 24, false),
         ("HasEndDistance", 32, true), ("LaserCode", 36, true), ("EndDistance", 40, false), ("Backscatter", 48, false),
         ("RefractiveIndex", 56, false), ("MaximumDistance", 64, false), ("MaximumLoss", 72, false), ("Length", 80, false),
+        ("LossAtDistance", 88, false), ("ResultKbi", 424, false), ("ResultKbh", 432, false), ("ResultKbg", 440, false),
+        ("ResultKbe", 456, false), ("ResultKbeFirst", 464, false), ("ResultKbeSecond", 472, false),
     };
 
-    /// <summary>Reads the file into the trace: 1, or 0 if it cannot be read.</summary>
+    /// <summary>
+    /// Reads the file into the trace: 1, or 0 if it cannot be read. The results that no line gives
+    /// keep the engine's no-result values (kbc's: none found).
+    /// </summary>
     public static int Read(string path, CT6* trace)
     {
+        trace->m_dLossAtDistance = trace->m_dResultKbi = trace->m_dResultKbh = trace->m_dResultKbg = -1.23456e+31;
+        trace->m_dResultKbe = trace->m_dResultKbeFirst = trace->m_dResultKbeSecond = -1.23456e+31;
+        trace->m_nResultKbc = 65535;
         try
         {
             foreach (string line in File.ReadAllLines(path))

@@ -282,7 +282,8 @@ public unsafe class ModuleTests
         var elements = new CTrcElementList();
         Assert.Equal(1, Module1.IsEmpty(elements));
         var element = new CTrcListElement("a", 0);
-        Module1.AddTail(elements, element);
+        POSITION position = Module1.AddTail(elements, element);
+        Assert.Equal(*(int*)(elements.m_pThis + 8), position.m_pNode);
         Assert.Equal(0, Module1.IsEmpty(elements));
         var queue = new CTrcElementQueue();
         queue.AddTail(element);
@@ -333,7 +334,7 @@ public unsafe class ModuleTests
         tagRECT r = default;
         Assert.Equal(0, Module1.glk(none, &r));
         Assert.Equal(0, Module1.fzf(none, 0, 0, 1, 1, null, 0, 0, 0));
-        CWnd* wnd = (CWnd*)Module1.@new(36);
+        CWnd* wnd = (CWnd*)Program.OpenWindow([]).m_pThis;
         CDC* wdc = Module1.fzu(wnd);
         Assert.Equal((1, 0), (Module1.fzk(wnd, wdc), Module1.fzk(wnd, wdc)));
         tagBITMAPINFO bmi = default;
@@ -347,7 +348,7 @@ public unsafe class ModuleTests
     public void J26_ModuleLifetime_LoadsAndUnloadsOnce()
     {
         e.LanguageSupport* support = New<e.LanguageSupport>();
-        int fwa = Module1.fwa = 0, exits = Module1.s_appExitCallbackCalls;
+        int fwa = Module1.fwa = 0;
         Module1.fvy = false;
         try
         {
@@ -359,7 +360,7 @@ public unsafe class ModuleTests
             Assert.False(Module1.jvv());
             Module1.jwp(null, EventArgs.Empty);
             Module1.jwp(null, EventArgs.Empty);
-            Assert.Equal((exits + 1, fwa), (Module1.s_appExitCallbackCalls, Module1.fwa));
+            Assert.Equal((1, fwa), (Module1.fvf, Module1.fwa));
             Assert.True(Module1.jvv());
         }
         finally
@@ -386,11 +387,10 @@ public unsafe class ModuleTests
             Module1.__native_vcclrit_reason = 1;
             Assert.True(Module1.jvk() && Module1.jvl());
 
-            int cexits = Module1.s_cexitCalls;
             Module1.fwa = 1;
             Module1.fwi = Module1.fvy = true;
             Module1.jwq(null, new Exception("first"));
-            Assert.Equal((0, false, cexits + 1), (Module1.fwa, Module1.fwi, Module1.s_cexitCalls));
+            Assert.Equal((0, false), (Module1.fwa, Module1.fwi));
 
             byte* g = (byte*)Module1.@new(16);
             for (int i = 0; i < 16; i++)

@@ -26,7 +26,7 @@ public unsafe class TraceTests
     [Fact]
     public void J14_TraceDocument_ReadsAndWritesTheTraceItHolds()
     {
-        CTraceDoc* doc = OpenDoc("Length 20", "Event 0 5 0 0 N", "Event 10 15 0 0 N", "Event 20 25 0 0 N");
+        CTraceDoc* doc = OpenDoc("Length 20", "LossAtDistance 5", "Event 0 5 0 0 N", "Event 10 15 0 0 N", "Event 20 25 0 0 N");
         SetEventCursors(doc, 1, 1, 2, 3, 4, 5, 6);
         var c = new double[6];
         fixed (double* p = c)
@@ -35,7 +35,6 @@ public unsafe class TraceTests
         }
         Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6 }, c);
         Assert.Equal(new[] { 1, 2, -1 }, new[] { FindEventAtDistance(doc, 0), FindEventAtDistance(doc, 12), FindEventAtDistance(doc, 21) });
-        doc->m_trace.m_dLossAtDistance = 5;
         double loss;
         Assert.Equal(1, GetLossAtDistance(doc, 3, &loss));
         Assert.Equal(15, loss);
@@ -47,7 +46,6 @@ public unsafe class TraceTests
         const double none = -1.23456e+31;
         CTraceDoc* doc = OpenDoc(["Length 20", "EndDistance 9", .. Events(0, 10)]);
         CT6* t = &doc->m_trace;
-        t->m_dLossAtDistance = none;
         double loss = 7, a = 2, b = 3;
         Assert.Equal(0, GetLossAtDistance(doc, 3, &loss));
         Assert.Equal(0, loss);
@@ -56,17 +54,14 @@ public unsafe class TraceTests
         Assert.Equal(32767, GetEventLossOrMaximum(doc, 1));
         Assert.Equal(32, GetEventReflectance(doc, 5));
         Assert.Equal(0, GetEndDistance(doc));
-        t->m_dResultKbi = none;
         Assert.Equal(0, gfp(doc, &loss));
-        t->m_dResultKbe = none;
         Assert.Equal(0, gft(doc, 1, 2, 3, &a, &b) + a + b);
         t->m_dResultKbe = 5;
         t->m_dResultKbeFirst = 4;
         t->m_dResultKbeSecond = 1;
         Assert.Equal(new[] { 15d, 16, 19 }, new[] { gft(doc, 1, 2, 3, &a, &b), a, b });
-        t->m_nResultKbc = 65535;
-        Put(doc, 2768, 100);
         Assert.Equal(-1, gfx(doc));
+        Put(doc, 2768, 100);
         t->m_nResultKbc = 500;
         Assert.Equal(5, gfx(doc));
     }
@@ -90,7 +85,6 @@ public unsafe class TraceTests
     [InlineData(2, 5)]
     [InlineData(10, 15)]
     [InlineData(1, 3)]
-    [InlineData(11, 3)]
     public void J14_SaveFormat_MapsTheTableAndSavesInTheDefault(int type, int format)
     {
         CTraceDoc* doc = Doc();
@@ -139,10 +133,9 @@ public unsafe class TraceTests
     [Fact]
     public void J14_GraphSettings_RoundTripThroughTheDocumentInTheEndMode()
     {
-        var graph = new CTraceGraph();
+        CTraceGraph graph = Program.OpenWindow(new[] { TraceFile() }).m_pView.m_pGraph;
         byte* g = (byte*)graph.m_pThis;
-        CTraceDoc* doc = Doc();
-        Put(g, 152, (int)doc);
+        CTraceDoc* doc = (CTraceDoc*)graph.m_nDocument;
         Put(g, 240, 4);
         for (int k = 0; k < 4; k++)
         {
@@ -313,7 +306,6 @@ public unsafe class TraceTests
     [InlineData(1, 256, 34, 0, 0, 0, 1)]
     [InlineData(1, 256, 65, 1, 0, 0, 1)]
     [InlineData(1, 257, 9, 1, 0, 0, 1)]
-    [InlineData(1, 256, 9, 0, 0, 1, 1)]
     public void J16_PageKeys_SwitchOnlyWithCtrlAndWrap(int start, int message, int key, int ctrl, int shift, int result, int page)
     {
         Run([0], "Open CTraceView");

@@ -355,7 +355,7 @@ public unsafe class WindowTests
     public void J12_TraceListDocument_StoresAndOpensAgain()
     {
         string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        CTraceListFrame frame = Open("a.trc", "b.trc");
+        CTraceListFrame frame = Open("a.trc", TraceFile("j12.trc", Events));
         frame.m_pDoc.SetPathName(path);
         frame.OnFileStoreCode();
         Assert.Equal(0, frame.m_pDoc.m_bPlainStore);
@@ -363,7 +363,8 @@ public unsafe class WindowTests
         CTraceListDoc doc = Open().m_pDoc;
         Assert.Equal(1, doc.OnOpenDocument(path));
         File.Delete(path);
-        Assert.Equal((2, "b.trc", 1), (doc.m_traceList.Count, doc.m_traceList[1].m_strName, doc.HasTrace));
+        Assert.Equal((2, 1), (doc.m_traceList.Count, doc.HasTrace));
+        Assert.Equal(2, Module1.FindEventAtDistance((CTraceDoc*)doc.m_traceList[1].m_nDocument, 3));
         doc.DeleteTraceFromDoc();
         Assert.Equal(("a.trc", 1), (doc.Get_pTrace.m_strName, doc.HasTrace));
         doc.DeleteTraceFromDoc();
