@@ -384,7 +384,7 @@ public static class Program
         {
             return Key(open, n, message, output);
         }
-        else if (Array.IndexOf(new[] { "Open", "Close", "Type", "Check", "Pick", "Key" }, parts[0]) >= 0)
+        else if (Array.IndexOf(s_windowCommands, parts[0]) >= 0)
         {
             return Error(output, parts);
         }
@@ -446,6 +446,11 @@ public static class Program
         output.WriteLine("Key {0} = {1}", n, answer);
         return true;
     }
+
+    private static readonly string[] s_windowCommands =
+    {
+        "Open", "Close", "Type", "Check", "Pick", "Key",
+    };
 
     private static bool Error(TextWriter output, string[] parts)
     {
