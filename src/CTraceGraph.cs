@@ -9,7 +9,7 @@ using System;
 /// </summary>
 public unsafe class CTraceGraph : CTraceGraphBase
 {
-    private const int ZoomStackOffset = 588;
+    internal const int ZoomStackOffset = 588;
     private const int ZoomStackDepth = 16;
     private const int DocTraceOffset = 216;
 

@@ -119,7 +119,10 @@ public static class Program
             }
             foreach (MethodInfo method in Methods(target))
             {
-                if (method.Name != name || target == typeof(Win32) && name != "SetKeyState")
+                // Of Win32's members, under Module1's names too, only SetKeyState is typed.
+                bool win32 = typeof(Win32).GetMember(name, BindingFlags.Static | BindingFlags.Public
+                    | BindingFlags.NonPublic).Length > 0;
+                if (method.Name != name || win32 && name != "SetKeyState")
                 {
                     continue;
                 }
@@ -246,17 +249,9 @@ public static class Program
             {
                 args[i] = text;
             }
-            else if (type == typeof(sbyte*) || type == typeof(char*))
+            else if (type == typeof(sbyte*) || type == typeof(char*) || type == typeof(ATL.aq*))
             {
-                // A word for a text pointer goes into the arena, ended by a 0.
-                byte[] bytes = Encoding.Latin1.GetBytes(text + "\0");
-                if (type == typeof(char*))
-                {
-                    bytes = Encoding.Unicode.GetBytes(text + "\0");
-                }
-                byte* buffer = (byte*)Module1.@new((uint)bytes.Length);
-                Marshal.Copy(bytes, 0, (nint)buffer, bytes.Length);
-                args[i] = Pointer.Box(buffer, type);
+                args[i] = Pointer.Box(Text(type, text), type);
             }
             else if ((type == typeof(CPoint) || type == typeof(CPoint*)) && xy.Length == 2
                 && int.TryParse(xy[0], out x) && int.TryParse(xy[1], out y))
@@ -300,14 +295,33 @@ public static class Program
         return true;
     }
 
+    /// <summary>A word in the arena as a text pointer holds it: 0-ended, or in a CString.</summary>
+    private static unsafe void* Text(Type type, string text)
+    {
+        if (type == typeof(ATL.aq*))
+        {
+            ATL.aq* str = (ATL.aq*)Module1.@new((uint)sizeof(ATL.aq));
+            ATL.aq.Set(str, text);
+            return str;
+        }
+        byte[] bytes = Encoding.Latin1.GetBytes(text + "\0");
+        if (type == typeof(char*))
+        {
+            bytes = Encoding.Unicode.GetBytes(text + "\0");
+        }
+        byte* buffer = (byte*)Module1.@new((uint)bytes.Length);
+        Marshal.Copy(bytes, 0, (nint)buffer, bytes.Length);
+        return buffer;
+    }
+
     /// <summary>
-    /// The commands on the program's other windows: Open a window type, Close the window opened
-    /// last, Type text into a control (a spin control's position), Check a button (0, 1 or 2) and
-    /// Pick an item (its index) by control id (a radio group's unnamed button as the group's id
-    /// +n, 1190+1), and Key a virtual key (with a message, WM_KEYDOWN unless given) through the
-    /// PreTranslateMessage routines of the open windows from the focus up, as the message loop
-    /// does (from the window opened last when the focus is outside it). An ended dialog takes no
-    /// input. Null for any other command.
+    /// The commands on the program's other windows: Open a window type, Close the top-level window
+    /// opened last (with its windows), Type text into a control (a spin control's position), Check
+    /// a button (0, 1 or 2) and Pick an item (its index) by control id (a radio group's unnamed
+    /// button as the group's id +n, 1190+1), and Key a virtual key (with a message, WM_KEYDOWN
+    /// unless given) through the PreTranslateMessage routines of the open windows from the focus
+    /// up, as the message loop does (from the window opened last when the focus is outside it). An
+    /// ended dialog takes no input. Null for any other command.
     /// </summary>
     private static unsafe bool? ExecuteWindowCommand(CTraceListFrame frame, string[] parts,
         TextWriter output)
@@ -454,7 +468,7 @@ public static class Program
 
     private static bool Error(TextWriter output, string[] parts)
     {
-        string why = ": no such window or control";
+        string why = ": no such window or control, or a value it does not take";
         if (parts[0] == "Open")
         {
             why = ": windows are " + string.Join(" ", WindowTemplates.Names)
@@ -510,14 +524,15 @@ public static class Program
     private static readonly Dictionary<Type, nint> s_made = new Dictionary<Type, nint>();
 
     /// <summary>
-    /// Binds a Module1 routine's parameters. The type of an open object gets that object: the
-    /// graph, the graph view, the trace-list frame, list view and document, the current trace's
-    /// element, document and trace, the latest open window of the type (any for CWnd* and
-    /// CDialog*), the power meter view's document; a routine needing one that is not open does not
-    /// bind. A CCmdUI* gets a new command UI and a pointer to numbers a zeroed buffer, both printed
-    /// after the call; a pointer to another of the program's types the image of it that the start
-    /// makes once and keeps. The others take the typed arguments (a word for a text pointer), and
-    /// pointers left out at the end are null.
+    /// Binds a Module1 routine's parameters. The type of an open object, or a base of it, gets that
+    /// object: the graph and its zoom stack, the graph view, the trace-list frame, list view and
+    /// document, the current trace's element, document and trace, the latest open window of the
+    /// type (any for CWnd* and CDialog*), the power meter view's document; a routine needing one
+    /// that is not open does not bind. A CCmdUI* gets a new command UI and a pointer to numbers a
+    /// zeroed buffer, both printed after the call; a pointer to another of the program's types the
+    /// image of it that the start makes once and keeps. The others take the typed arguments (a
+    /// word for a text pointer or CString), and pointers left out at the end are null (a CString
+    /// empty).
     /// </summary>
     private static unsafe bool Bind(CTraceListFrame frame, string[] parts,
         ParameterInfo[] parameters, object[] args, List<Action<TextWriter>> after)
@@ -534,6 +549,7 @@ public static class Program
         {
             [typeof(CTrcListElement*)] = 0, [typeof(CTraceDoc*)] = doc, [typeof(CT6*)] = 0,
             [typeof(CPowerMeterDoc*)] = 0, [typeof(CWnd*)] = 0, [typeof(CDialog*)] = 0,
+            [typeof(CZoomStack*)] = graph.m_pThis + CTraceGraph.ZoomStackOffset,
         };
         foreach (CObject known in objects)
         {
@@ -575,9 +591,17 @@ public static class Program
                 }
                 args[i] = Pointer.Box((void*)image, type);
             }
-            else if (Array.Exists(objects, o => o != null && o.GetType() == type))
+            else if (element != typeof(CObject) && Array.Exists(objects, element.IsInstanceOfType))
             {
-                args[i] = Array.Find(objects, o => o != null && o.GetType() == type);
+                CObject known = Array.Find(objects, element.IsInstanceOfType);
+                if (type.IsPointer)
+                {
+                    args[i] = Pointer.Box((void*)known.m_pThis, type);
+                }
+                else
+                {
+                    args[i] = known;
+                }
             }
             else if (type == typeof(CCmdUI*))
             {
@@ -594,7 +618,8 @@ public static class Program
                 after.Add(o => o.WriteLine("{0} = {1}", name, Values(buffer, element)));
             }
             else if (type.IsPointer && element.IsValueType && !element.IsPrimitive
-                && element != typeof(void) && element != typeof(CPoint))
+                && element != typeof(void) && element != typeof(CPoint)
+                && element != typeof(ATL.aq))
             {
                 if (!s_made.ContainsKey(element))
                 {
@@ -610,7 +635,9 @@ public static class Program
         int count = typed.Count;
         while (count > parts.Length - 1 && parameters[typed[count - 1]].ParameterType.IsPointer)
         {
-            args[typed[--count]] = Pointer.Box(null, parameters[typed[count]].ParameterType);
+            // A CString left out is an empty one.
+            Type left = parameters[typed[--count]].ParameterType;
+            args[typed[count]] = Pointer.Box(left == typeof(ATL.aq*) ? Text(left, "") : null, left);
         }
         var values = new object[count];
         ParameterInfo[] fill = typed.GetRange(0, count).ConvertAll(i => parameters[i]).ToArray();

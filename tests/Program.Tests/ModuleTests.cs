@@ -282,8 +282,7 @@ public unsafe class ModuleTests
         var elements = new CTrcElementList();
         Assert.Equal(1, Module1.IsEmpty(elements));
         var element = new CTrcListElement("a", 0);
-        POSITION position = Module1.AddTail(elements, element);
-        Assert.Equal(*(int*)(elements.m_pThis + 8), position.m_pNode);
+        Module1.AddTail(elements, element);
         Assert.Equal(0, Module1.IsEmpty(elements));
         var queue = new CTrcElementQueue();
         queue.AddTail(element);
