@@ -9,7 +9,7 @@ using System;
 /// </summary>
 public unsafe class CTraceGraph : CTraceGraphBase
 {
-    internal const int ZoomStackOffset = 588;
+    private const int ZoomStackOffset = 588;
     private const int ZoomStackDepth = 16;
     private const int DocTraceOffset = 216;
 
@@ -56,7 +56,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
         get { return (CTraceGraph*)m_pThis; }
     }
 
-    private CZoomStack* ZoomStack
+    internal CZoomStack* ZoomStack
     {
         get { return (CZoomStack*)(m_pThis + ZoomStackOffset); }
     }
@@ -355,7 +355,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
     }
 
     /// <summary>The trace (CT6) of the current trace's document, or null without one.</summary>
-    private CT6* CurrentTrace
+    internal CT6* CurrentTrace
     {
         get
         {

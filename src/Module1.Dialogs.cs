@@ -139,7 +139,8 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The edit-event dialog's OK: once its values pass the exchange, the event, edited or new, goes
-    /// into the trace in its place by start after the trace's first event; the dialog
+    /// into the trace in its place by start after the trace's first event (a full trace takes no
+    /// new one, and the dialog stays); the dialog
     /// ends and the page that opened it shows the trace's events with this one selected.
     /// </summary>
     internal static void EditEventOK(CEditEvent* self)
@@ -149,6 +150,11 @@ internal unsafe partial class Module1
             return;
         }
         CT6* trace = &((CTraceDoc*)self->m_pDoc)->m_trace;
+        // A trace that holds CT6.MaxEvents events takes no new one.
+        if (self->m_nEvent == 0 && trace->m_nEvents >= CT6.MaxEvents)
+        {
+            return;
+        }
         // The edited event leaves its place, keeping what the dialog does not edit; a new one starts empty.
         CT6Event evt = self->m_nEvent == 0 ? default : *CT6.Event(trace, self->m_nEvent);
         for (int i = self->m_nEvent; i != 0 && i + 1 < trace->m_nEvents; i++)
@@ -171,7 +177,7 @@ internal unsafe partial class Module1
         evt.m_dLoss = self->m_dLoss;
         evt.m_dReflectance = self->m_dReflectance;
         *CT6.Event(trace, nEvent) = evt;
-        jyz((CWnd*)self, 0);
+        Win32.EndDialog(*(int*)((nint)self + 32), IDOK);
         if (self->m_pPage != 0)
         {
             fys((CAnalysisPage*)self->m_pPage, nEvent);

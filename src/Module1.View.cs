@@ -25,28 +25,40 @@ internal unsafe partial class Module1
 
     internal static void jcq(int view)
     {
-        View(view)?.OnEditReconstructtrace();
+        if (View(view) != null)
+        {
+            View(view).OnEditReconstructtrace();
+        }
     }
 
     internal static void jcr(int view)
     {
-        View(view)?.OnEventsRecalc();
+        if (View(view) != null)
+        {
+            View(view).OnEventsRecalc();
+        }
     }
 
     internal static void jcs(int view)
     {
-        View(view)?.OnViewEvents();
+        if (View(view) != null)
+        {
+            View(view).OnViewEvents();
+        }
     }
 
     internal static void jcu(int view, int bPrevious)
     {
-        // An event window attached to an analysis page (gkn) steps the page's event list instead.
-        if (view != 0 && View(view) == null)
+        // An event window attached to an analysis page (gkn) steps the page's event list instead;
+        // one without an owner steps nothing.
+        if (View(view) != null)
+        {
+            View(view).GotoEvent(bPrevious);
+        }
+        else if (view != 0)
         {
             fyy((CAnalysisPage*)view, fzy((CListBox*)(view + 768)) + (bPrevious != 0 ? 0 : 2));
-            return;
         }
-        View(view).GotoEvent(bPrevious);
     }
 
     internal static void jcw(int view, LsaPart part)

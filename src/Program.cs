@@ -85,7 +85,8 @@ public static class Program
     public static unsafe bool Execute(CTraceListFrame frame, string line, TextWriter output)
     {
         string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        bool? windowCommand = ExecuteWindowCommand(frame, parts, output);
+        List<(Type Type, nint Image, int hWnd)> open = Reached();
+        bool? windowCommand = ExecuteWindowCommand(frame, parts, open, output);
         if (windowCommand != null)
         {
             return windowCommand.Value;
@@ -101,7 +102,6 @@ public static class Program
             typeof(Module1), typeof(Win32),
         };
         // Then the open windows, the latest first, whose own methods act on their images.
-        List<(Type Type, nint Image, int hWnd)> open = Reached();
         for (int w = open.Count - 1; w >= 0; w--)
         {
             names.Add(open[w].Type.Name);
@@ -132,9 +132,9 @@ public static class Program
                 string[] types = Array.ConvertAll(parameters, p => p.ParameterType.Name);
                 found = name + "(" + string.Join(", ", types) + ")";
                 bool bound;
-                if (target == typeof(Module1))
+                if (names[t] == "Module1")
                 {
-                    bound = Bind(frame, parts, parameters, args, after);
+                    bound = Bind(frame, parts, open, parameters, args, after);
                 }
                 else
                 {
@@ -184,15 +184,15 @@ public static class Program
 
     private static MethodInfo[] Methods(object target)
     {
-        if (target is Type routines)
+        if (target is Type)
         {
-            return routines.GetMethods(BindingFlags.Static | BindingFlags.Public
+            return ((Type)target).GetMethods(BindingFlags.Static | BindingFlags.Public
                 | BindingFlags.NonPublic);
         }
-        if (target is ValueTuple<Type, nint, int> window)
+        if (target is ValueTuple<Type, nint, int>)
         {
-            return window.Item1.GetMethods(BindingFlags.Public | BindingFlags.Instance
-                | BindingFlags.DeclaredOnly);
+            return ((ValueTuple<Type, nint, int>)target).Item1.GetMethods(BindingFlags.Public
+                | BindingFlags.Instance | BindingFlags.DeclaredOnly);
         }
         return target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance);
     }
@@ -200,16 +200,13 @@ public static class Program
     /// <summary>Calls the method; an open window's own runs on its image.</summary>
     private static object Invoke(MethodInfo method, object target, object[] args)
     {
-        if (target is ValueTuple<Type, nint, int> window)
+        if (target is ValueTuple<Type, nint, int>)
         {
+            var window = (ValueTuple<Type, nint, int>)target;
             object members = Marshal.PtrToStructure(window.Item2, window.Item1);
             object result = method.Invoke(members, args);
             Marshal.StructureToPtr(members, window.Item2, false);
             return result;
-        }
-        if (target is Type)
-        {
-            return method.Invoke(null, args);
         }
         return method.Invoke(target, args);
     }
@@ -219,7 +216,10 @@ public static class Program
         MethodInfo update = typeof(CTraceListFrame).GetMethod("OnUpdate" + handler.Substring(2),
             new[] { typeof(CCmdUI) });
         var cmdUI = new CCmdUI();
-        update?.Invoke(frame, new object[] { cmdUI });
+        if (update != null)
+        {
+            update.Invoke(frame, new object[] { cmdUI });
+        }
         return cmdUI.m_bEnabled != 0;
     }
 
@@ -286,6 +286,10 @@ public static class Program
                 {
                     return false;
                 }
+                catch (InvalidCastException)
+                {
+                    return false;
+                }
             }
             else
             {
@@ -324,13 +328,12 @@ public static class Program
     /// ended dialog takes no input. Null for any other command.
     /// </summary>
     private static unsafe bool? ExecuteWindowCommand(CTraceListFrame frame, string[] parts,
-        TextWriter output)
+        List<(Type Type, nint Image, int hWnd)> open, TextWriter output)
     {
-        List<(Type Type, nint Image, int hWnd)> open = Reached();
         Win32Window control = null;
         if (parts.Length > 1 && (parts[0] == "Type" || parts[0] == "Check" || parts[0] == "Pick"))
         {
-            control = Control(parts[1]);
+            control = Control(parts[1], open);
         }
         int n;
         uint message = 256;
@@ -417,17 +420,10 @@ public static class Program
         int h = Win32.Focus, answer = 0;
         while (h != 0 && h != top)
         {
-            h = Win32.Get(h)?.Parent ?? 0;
+            h = Module1.GetParent(h);
         }
-        if (h != top)
-        {
-            h = top;
-        }
-        else
-        {
-            h = Win32.Focus;
-        }
-        for (; h != 0 && answer == 0; h = Win32.Get(h)?.Parent ?? 0)
+        h = h == top ? Win32.Focus : top;
+        for (; h != 0 && answer == 0; h = Module1.GetParent(h))
         {
             int w = open.FindLastIndex(o => o.hWnd == h);
             if (w < 0)
@@ -479,8 +475,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The open windows that take input: not those of a dialog that has ended (is hidden, as when
-    /// its DoModal returns).
+    /// The open windows that take input: not those of a dialog that has ended (its OK or Cancel,
+    /// as when its DoModal returns).
     /// </summary>
     private static List<(Type Type, nint Image, int hWnd)> Reached()
     {
@@ -491,7 +487,7 @@ public static class Program
             {
                 w = Win32.Get(w.Parent);
             }
-            return w.Visible;
+            return !w.Ended;
         });
     }
 
@@ -499,7 +495,7 @@ public static class Program
     /// The control of an open window with the id (the latest window first); id+n is the nth window
     /// after it.
     /// </summary>
-    private static Win32Window Control(string id)
+    private static Win32Window Control(string id, List<(Type Type, nint Image, int hWnd)> open)
     {
         string[] idNext = id.Split('+');
         int nID, next = 0;
@@ -508,7 +504,6 @@ public static class Program
         {
             return null;
         }
-        List<(Type Type, nint Image, int hWnd)> open = Reached();
         for (int i = open.Count - 1; i >= 0; i--)
         {
             Win32Window control = Win32.Get(Win32.FindChild(open[i].hWnd, nID));
@@ -525,82 +520,61 @@ public static class Program
 
     /// <summary>
     /// Binds a Module1 routine's parameters. The type of an open object, or a base of it, gets that
-    /// object: the graph and its zoom stack, the graph view, the trace-list frame, list view and
-    /// document, the current trace's element, document and trace, the latest open window of the
-    /// type (any for CWnd* and CDialog*), the power meter view's document; a routine needing one
-    /// that is not open does not bind. A CCmdUI* gets a new command UI and a pointer to numbers a
-    /// zeroed buffer, both printed after the call; a pointer to another of the program's types the
-    /// image of it that the start makes once and keeps. The others take the typed arguments (a
-    /// word for a text pointer or CString), and pointers left out at the end are null (a CString
-    /// empty).
+    /// object: the latest open window of the type (any for CWnd* and CDialog*), the power meter
+    /// view's document, the current trace's document and trace, the graph's zoom stack, the graph,
+    /// the graph view, the trace-list frame, list view and document, the current trace's element;
+    /// a routine needing one that is not open does not bind. A CCmdUI* gets a new command UI and a
+    /// pointer to numbers a zeroed buffer, both printed after the call; a pointer to another of the
+    /// program's types, or to a class with an image, the image of one that the start makes once
+    /// and keeps. The others take the typed arguments (a word for a text pointer or CString), and
+    /// pointers left out at the end are null (a CString empty).
     /// </summary>
     private static unsafe bool Bind(CTraceListFrame frame, string[] parts,
-        ParameterInfo[] parameters, object[] args, List<Action<TextWriter>> after)
+        List<(Type Type, nint Image, int hWnd)> open, ParameterInfo[] parameters, object[] args,
+        List<Action<TextWriter>> after)
     {
-        List<(Type Type, nint Image, int hWnd)> open = Reached();
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        int doc = graph.m_nDocument;
-        CObject[] objects =
-        {
-            graph, frame.m_pView, frame, frame.m_pListView, frame.m_pDoc,
-            frame.m_pDoc.m_traceList[graph.m_nCurrentTrace],
-        };
-        var images = new Dictionary<Type, nint>
-        {
-            [typeof(CTrcListElement*)] = 0, [typeof(CTraceDoc*)] = doc, [typeof(CT6*)] = 0,
-            [typeof(CPowerMeterDoc*)] = 0, [typeof(CWnd*)] = 0, [typeof(CDialog*)] = 0,
-            [typeof(CZoomStack*)] = graph.m_pThis + CTraceGraph.ZoomStackOffset,
-        };
-        foreach (CObject known in objects)
-        {
-            if (known != null)
-            {
-                images[known.GetType().MakePointerType()] = known.m_pThis;
-            }
-        }
-        if (doc != 0)
-        {
-            images[typeof(CT6*)] = doc + 216;
-        }
+        // The open objects in the order they are found; an image 0 is one that is not open.
+        var known = new List<(Type Type, nint Image)>();
         foreach (string name in WindowTemplates.Names)
         {
-            images[typeof(WindowTemplates).Assembly.GetType(name).MakePointerType()] = 0;
+            Type window = typeof(WindowTemplates).Assembly.GetType(name);
+            known.Add((window, open.FindLast(o => o.Type == window).Image));
         }
-        foreach (var (type, image, _) in open)
+        nint latest = open.FindLast(o => true).Image;
+        nint meter = known.Find(o => o.Type == typeof(CPowerMeterView)).Image;
+        known.Add((typeof(CWnd), latest));
+        known.Add((typeof(CDialog), latest));
+        known.Add((typeof(CPowerMeterDoc), meter == 0 ? 0 : *(int*)(meter + 116)));
+        known.Add((typeof(CTraceDoc), graph.m_nDocument));
+        known.Add((typeof(CT6), (nint)graph.CurrentTrace));
+        known.Add((typeof(CZoomStack), (nint)graph.ZoomStack));
+        CObject[] objects = { graph, frame.m_pView, frame, frame.m_pListView, frame.m_pDoc };
+        foreach (CObject o in objects)
         {
-            images[type.MakePointerType()] = image;
-            images[typeof(CWnd*)] = image;
-            images[typeof(CDialog*)] = image;
-            if (type == typeof(CPowerMeterView))
-            {
-                images[typeof(CPowerMeterDoc*)] = *(int*)(image + 116);
-            }
+            known.Add((o.GetType(), o.m_pThis));
         }
+        CTrcListElement current = frame.m_pDoc.m_traceList[graph.m_nCurrentTrace];
+        known.Add((typeof(CTrcListElement), current == null ? 0 : current.m_pThis));
         var typed = new List<int>();
         for (int i = 0; i < parameters.Length; i++)
         {
             Type type = parameters[i].ParameterType;
             Type element = type.IsPointer ? type.GetElementType() : type;
             string name = parameters[i].Name;
-            nint image;
-            if (images.TryGetValue(type, out image))
+            int k = known.FindIndex(o => element != typeof(CObject)
+                && element.IsAssignableFrom(o.Type)
+                && (type.IsPointer || CObject.FromImage(o.Image) != null));
+            if (k >= 0)
             {
-                if (image == 0)
+                if (known[k].Image == 0)
                 {
                     return false;
                 }
-                args[i] = Pointer.Box((void*)image, type);
-            }
-            else if (element != typeof(CObject) && Array.Exists(objects, element.IsInstanceOfType))
-            {
-                CObject known = Array.Find(objects, element.IsInstanceOfType);
+                args[i] = CObject.FromImage(known[k].Image);
                 if (type.IsPointer)
                 {
-                    args[i] = Pointer.Box((void*)known.m_pThis, type);
-                }
-                else
-                {
-                    args[i] = known;
+                    args[i] = Pointer.Box((void*)known[k].Image, type);
                 }
             }
             else if (type == typeof(CCmdUI*))
@@ -617,13 +591,16 @@ public static class Program
                 args[i] = Pointer.Box(buffer, type);
                 after.Add(o => o.WriteLine("{0} = {1}", name, Values(buffer, element)));
             }
-            else if (type.IsPointer && element.IsValueType && !element.IsPrimitive
+            else if (type.IsPointer && (element.IsValueType && !element.IsPrimitive
                 && element != typeof(void) && element != typeof(CPoint)
-                && element != typeof(ATL.aq))
+                && element != typeof(ATL.aq) || typeof(CObject).IsAssignableFrom(element)
+                && element.GetConstructor(Type.EmptyTypes) != null))
             {
                 if (!s_made.ContainsKey(element))
                 {
-                    s_made[element] = (nint)Module1.@new((uint)Marshal.SizeOf(element));
+                    s_made[element] = element.IsValueType
+                        ? (nint)Module1.@new((uint)Marshal.SizeOf(element))
+                        : ((CObject)Activator.CreateInstance(element)).m_pThis;
                 }
                 args[i] = Pointer.Box((void*)s_made[element], type);
             }
@@ -655,11 +632,13 @@ public static class Program
     /// <summary>The values a buffer holds, up to the last not 0 of the first eight.</summary>
     private static unsafe string Values(byte* buffer, Type type)
     {
-        int size = Marshal.SizeOf(type), count = 8;
-        while (count > 1 && new ReadOnlySpan<byte>(buffer + (count - 1) * size, size)
-            .IndexOfAnyExcept((byte)0) < 0)
+        int size = Marshal.SizeOf(type), count = 1;
+        for (int b = 0; b < 8 * size; b++)
         {
-            count--;
+            if (buffer[b] != 0)
+            {
+                count = b / size + 1;
+            }
         }
         var values = new string[count];
         for (int k = 0; k < count; k++)
@@ -679,23 +658,27 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints each open window but those of an ended dialog: its type, its named members, then its
+    /// Prints each open window, an ended dialog too: its type, its named members, then its
     /// controls (id, class, text, a button's check, a spin control's position, a list's selection
     /// and item count, enabled, shown); then any message box shown since.
     /// </summary>
     public static unsafe void PrintWindows(TextWriter output)
     {
-        foreach (var (type, image, hWnd) in Reached())
+        foreach (var (type, image, hWnd) in WindowTemplates.Windows)
         {
             object members = Marshal.PtrToStructure(image, type);
             output.Write("{0} shown={1}", type.Name, Win32.Get(hWnd).Visible ? 1 : 0);
             foreach (FieldInfo field in type.GetFields())
             {
-                object value = field.GetValue(members);
+                object value;
                 if (field.FieldType == typeof(CString))
                 {
                     CString* text = (CString*)(image + Marshal.OffsetOf(type, field.Name));
                     value = "\"" + CString.Get(text) + "\"";
+                }
+                else
+                {
+                    value = field.GetValue(members);
                 }
                 if (field.FieldType.IsPrimitive || field.FieldType.IsEnum
                     || field.FieldType == typeof(CString))
@@ -776,7 +759,7 @@ public static class Program
         output.WriteLine(
             "header={0} thumb={1} scale={2} events={3} showmarkers={4} active={5} date={6}",
             view.m_pHeader.IsWindowVisible(), view.m_pThumb.IsWindowVisible(), view.m_bShowScale,
-            graph.m_bShowEvents, graph.m_bShowMarkers, frame.GetActiveView()?.GetType().Name,
+            graph.m_bShowEvents, graph.m_bShowMarkers, frame.GetActiveView(),
             Win32.Get(view.m_pHeader.GetDlgItem(1208).m_hWnd).Text);
         output.WriteLine(string.Format(CultureInfo.InvariantCulture,
             "origin={0},{1} extent={2},{3} cursors={4},{5} mode={6} grid={7} trace={8}",

@@ -167,7 +167,11 @@ public static unsafe class WindowTemplates
     /// </summary>
     public static void Init(string name, byte* image)
     {
-        string init = Array.Find(s_templates, t => t.Type == name).Init ?? "jxy";
+        string init = Array.Find(s_templates, t => t.Type == name).Init;
+        if (init == null)
+        {
+            init = "jxy";
+        }
         foreach (string routine in init.Split(' '))
         {
             Call(Routine(routine), image, null);

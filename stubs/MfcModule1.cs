@@ -167,12 +167,12 @@ internal unsafe partial class Module1
         return 1;
     }
 
-    /// <summary>CDialog::OnOK: the members get the controls' values; the dialog ends (is hidden) only if that succeeds.</summary>
+    /// <summary>CDialog::OnOK: the members get the controls' values; the dialog ends only if that succeeds.</summary>
     internal static void jxv(CDialog* dlg)
     {
         if (jzl((CWnd*)dlg, 1) != 0)
         {
-            ShowWindow(Hwnd(dlg), 0);
+            Win32.EndDialog(Hwnd(dlg), IDOK);
         }
     }
 

@@ -177,6 +177,14 @@ public static unsafe partial class Win32
         return wasVisible;
     }
 
+    /// <summary>Ends a dialog: it is hidden and takes no more input.</summary>
+    public static int EndDialog(int hWnd, int nResult)
+    {
+        ShowWindow(hWnd, SW_HIDE);
+        Get(hWnd).Ended = true;
+        return 1;
+    }
+
     public static int EnableWindow(int hWnd, int bEnable)
     {
         Win32Window w = Get(hWnd);

@@ -13,6 +13,7 @@ public sealed class Win32Window
     public int Check;
     public bool Visible;
     public bool Enabled = true;
+    public bool Ended;
     public tagRECT Rect;
     public readonly List<Win32ListItem> Items = new List<Win32ListItem>();
     public int CurSel = -1;

@@ -435,6 +435,8 @@ public unsafe class TraceTests
             Program.Execute(frame, command, TextWriter.Null);
         }
         Assert.Equal(new[] { "10 15 0 0", "30 35 0 0", "40 41 0 0" }, list.Items.ConvertAll(i => i.Text));
+        frame = Run(Enumerable.Range(0, CT6.MaxEvents).Select(i => i * 10d).ToArray(), "Open CTraceView", "jtz", "Type 1123 636", "Type 1124 637", "EditEventOK");
+        Assert.Equal(CT6.MaxEvents, frame.m_pView.m_pGraph.CurrentTrace->m_nEvents);
     }
 
     [Fact]
@@ -473,6 +475,8 @@ public unsafe class TraceTests
         Assert.Equal(Win32.FindChild(h, 1118), Win32.Focus);
         gko(w);
         Assert.Equal(new[] { 0, 0, -1 }, new[] { Slot(w, 200), Slot(w, 208), Slot(w, 216) });
+        var right = new tagMSG { message = 260, wParam = 39 };
+        Assert.Equal(1, gkv(w, &right));
     }
 
     [Fact]
