@@ -475,8 +475,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The open windows that take input: not those of a dialog that has ended (its OK or Cancel,
-    /// as when its DoModal returns).
+    /// The open windows that take input: not those of a dialog that has ended (EndDialog, as its
+    /// OK calls it for its DoModal to return).
     /// </summary>
     private static List<(Type Type, nint Image, int hWnd)> Reached()
     {
