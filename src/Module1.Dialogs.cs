@@ -139,9 +139,9 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The edit-event dialog's OK: once its values pass the exchange, the event, edited or new, goes
-    /// into the trace in its place by start after the trace's first event (a full trace takes no
-    /// new one, and the dialog stays); the dialog
-    /// ends and the page that opened it shows the trace's events with this one selected.
+    /// into the trace in its place by start after the trace's first event; the dialog ends and the
+    /// page that opened it shows the trace's events with this one selected. A full trace takes no
+    /// new event, and the dialog stays.
     /// </summary>
     internal static void EditEventOK(CEditEvent* self)
     {
@@ -177,7 +177,7 @@ internal unsafe partial class Module1
         evt.m_dLoss = self->m_dLoss;
         evt.m_dReflectance = self->m_dReflectance;
         *CT6.Event(trace, nEvent) = evt;
-        Win32.EndDialog(*(int*)((nint)self + 32), IDOK);
+        Win32.EndDialog(Hwnd(self), IDOK);
         if (self->m_pPage != 0)
         {
             fys((CAnalysisPage*)self->m_pPage, nEvent);
