@@ -401,15 +401,19 @@ public unsafe class CTraceGraph : CTraceGraphBase
         }
     }
 
-    public void GotoEvent(int bPrevious)
+    /// <summary>
+    /// Steps one event back or forward; with bLimit it jumps to the first or last event, one step
+    /// back from the second or on from the one before the last.
+    /// </summary>
+    public void GotoEvent(int bPrevious, int bLimit = 0)
     {
         if (bPrevious != 0)
         {
-            PreviousEvent(-1);
+            PreviousEvent(bLimit != 0 ? 2 : -1);
         }
         else
         {
-            NextEvent(-1);
+            NextEvent(bLimit != 0 ? GetEventCount() - 2 : -1);
         }
     }
 

@@ -82,9 +82,9 @@ public partial class CTraceGraphView : CScrollView
         m_pGraph.SelectPreviousTrace();
     }
 
-    public void GotoEvent(int bPrevious)
+    public void GotoEvent(int bPrevious, int bLimit = 0)
     {
-        m_pGraph.GotoEvent(bPrevious);
+        m_pGraph.GotoEvent(bPrevious, bLimit);
     }
 
     public void UpdateZoom(int bB, CCmdUI pCmdUI)

@@ -666,7 +666,7 @@ partial class Module1
 
     internal unsafe static void gkq(CEventWindow* pThis, int bPrevious, int bLimit)
     {
-        jcu(*(int*) ((byte*)pThis + (ulong) 208*4/4), bPrevious);
+        jcu(*(int*) ((byte*)pThis + (ulong) 208*4/4), bPrevious, bLimit);
     }
 
     internal unsafe static void gkr(CEventWindow* pThis)

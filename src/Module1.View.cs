@@ -47,13 +47,17 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void jcu(int view, int bPrevious)
+    internal static void jcu(int view, int bPrevious, int bLimit = 0)
     {
         // An event window attached to an analysis page (gkn) steps the page's event list instead;
-        // one without an owner steps nothing.
+        // one without an owner steps nothing. With bLimit the list goes to its first or last item.
         if (View(view) != null)
         {
-            View(view).GotoEvent(bPrevious);
+            View(view).GotoEvent(bPrevious, bLimit);
+        }
+        else if (view != 0 && bLimit != 0)
+        {
+            fyy((CAnalysisPage*)view, bPrevious != 0 ? 1 : gae((CListBox*)(view + 768)));
         }
         else if (view != 0)
         {

@@ -833,7 +833,8 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Returns 0 only when kbi gives the no-result value -1.23456e+31, otherwise 1.
+    /// Returns 0 only when kbi gives the no-result value -1.23456e+31; otherwise writes kbi's value
+    /// to value and returns 1.
     /// </summary>
     internal static unsafe int gfp(CTraceDoc* self, double* value) {
         int isValid;
@@ -842,6 +843,7 @@ internal partial class Module1 {
             isValid = 0;
         }
         else {
+            *(double*)(value) = measured;
             isValid = 1;
         }
 

@@ -55,6 +55,8 @@ public unsafe class TraceTests
         Assert.Equal(32, GetEventReflectance(doc, 5));
         Assert.Equal(0, GetEndDistance(doc));
         Assert.Equal(0, gfp(doc, &loss));
+        t->m_dResultKbi = 4.5;
+        Assert.Equal((1, 4.5), (gfp(doc, &loss), loss));
         Assert.Equal(0, gft(doc, 1, 2, 3, &a, &b) + a + b);
         t->m_dResultKbe = 5;
         t->m_dResultKbeFirst = 4;
@@ -381,6 +383,10 @@ public unsafe class TraceTests
         gks(w);
         gkt(w);
         Assert.Equal(1, list.CurSel);
+        gkq(w, 0, 1);
+        int last = list.CurSel;
+        gkq(w, 1, 1);
+        Assert.Equal((4, 0), (last, list.CurSel));
         Run([0], "Open CTraceView");
         fyy(Page(), 2);
         Assert.Equal(0, fyq(Page()));
@@ -465,13 +471,13 @@ public unsafe class TraceTests
         gle(w);
         Assert.Equal(1, graph.m_nCurrentEvent);
         var keys = new List<int>();
-        foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37), (256, 9) })
+        foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37), (260, 35), (260, 36), (256, 9) })
         {
             var msg = new tagMSG { message = (uint)message, wParam = (uint)key };
             keys.Add(gkv(w, &msg));
             keys.Add(graph.m_nCurrentEvent);
         }
-        Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1, 1, 1 }, keys);
+        Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1, 1, 3, 1, 1, 1, 1 }, keys);
         Assert.Equal(Win32.FindChild(h, 1118), Win32.Focus);
         gko(w);
         Assert.Equal(new[] { 0, 0, -1 }, new[] { Slot(w, 200), Slot(w, 208), Slot(w, 216) });
