@@ -405,7 +405,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
     /// Steps one event back or forward; with bLimit it jumps to the first or last event, one step
     /// back from the second or on from the one before the last.
     /// </summary>
-    public void GotoEvent(int bPrevious, int bLimit = 0)
+    public void GotoEvent(int bPrevious, int bLimit)
     {
         if (bPrevious != 0)
         {

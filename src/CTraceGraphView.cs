@@ -82,7 +82,7 @@ public partial class CTraceGraphView : CScrollView
         m_pGraph.SelectPreviousTrace();
     }
 
-    public void GotoEvent(int bPrevious, int bLimit = 0)
+    public void GotoEvent(int bPrevious, int bLimit)
     {
         m_pGraph.GotoEvent(bPrevious, bLimit);
     }
