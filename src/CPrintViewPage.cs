@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The property page's native image as Module1.3 reads it: the MFC page, then its own members from +148.
+/// The property page's native image as Module1 reads it: the MFC page, then its own members from +148.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 176)]
 public unsafe struct CPrintViewPage

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The print dialog's native image: the MFC dialog, then its own members from +148. Module1.3
+/// The print dialog's native image: the MFC dialog, then its own members from +148. Module1
 /// takes the addresses of these fields, so the type is a struct (its methods are in
 /// CPrintWhatDlg.FileOperationsMessageMap.cs).
 /// </summary>

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// The reports' common native image. The pointer slots (selected traces, export file, power
-/// meter document) are declared with the types that Module1.3 assigns, so they take 8 bytes;
+/// meter document) are declared with the types that Module1 assigns, so they take 8 bytes;
 /// m_ExportFile is the gcroot slot (8 bytes, wide enough for a GCHandle); m_PageIndexList is
 /// the CPtrList of SReportPageStart records.
 /// </summary>
@@ -19,14 +19,14 @@ public unsafe struct CReportBase
     public int m_bTestOnly;
 
     [FieldOffset(24)]
-    public cr* m_pSelectedTraces;
+    public CTrcElementPtrList* m_pSelectedTraces;
 
     [FieldOffset(32)]
     public _iobuf* m_pExportFile;
 
     [FieldOffset(40)]
-    public ij m_ExportFile;
+    public FileInfoRoot m_ExportFile;
 
     [FieldOffset(48)]
-    public ii m_PageIndexList;
+    public CPageStartPtrList m_PageIndexList;
 }

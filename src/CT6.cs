@@ -163,7 +163,7 @@ public struct CT6Event
 
     /// <summary>The comment's CString slot.</summary>
     [FieldOffset(88)]
-    public ATL.aq m_comment;
+    public CString m_comment;
 
     /// <summary>The event's code, one character as the graph's event codes hold it ('S' a splice, '>' an end).</summary>
     [FieldOffset(92)]

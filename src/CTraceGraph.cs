@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The trace graph. Its image is what Module1.4's CTraceGraph routines read: origins and extents
+/// The trace graph. Its image is what Module1's CTraceGraph routines read: origins and extents
 /// at 120/128/136/144 (km, dB), the document slot at 152, the width at 188, the grid at 228, the
 /// display mode at 240, the zoom stack at 588, the event mode at 620, the option read by kqx at
 /// 628, the cursors at 648/656, the cursor mode at 664, the full X extent at 1312 and the zoom

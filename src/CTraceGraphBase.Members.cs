@@ -18,7 +18,7 @@ public partial class CTraceGraphBase
         get { return System.Math.Max(base.ImageSize, 200); }
     }
 
-    /// <summary>The client width at +188, read by the pixel-to-km routines of Module1.4.</summary>
+    /// <summary>The client width at +188, read by the pixel-to-km routines of Module1.</summary>
     public int m_nClientWidth
     {
         get { return ImageInt(188); }

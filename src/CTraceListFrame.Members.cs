@@ -3,7 +3,7 @@ public partial class CTraceListFrame
     /// <summary>The list view beside the graph view (OnViewList activates it).</summary>
     public CTraceListView m_pListView;
 
-    /// <summary>Module1.6's frame routines read the view at +536 and the document at +540.</summary>
+    /// <summary>Module1's frame routines read the view at +536 and the document at +540.</summary>
     protected override int ImageSize
     {
         get { return 544; }

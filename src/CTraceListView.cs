@@ -1,6 +1,6 @@
 /// <summary>
 /// The list of the trace-list window's traces: a list view whose control is the view's own window
-/// (HWND at image +32), read by Module1.6's CTraceListView routines (jrj … jrz).
+/// (HWND at image +32), read by Module1's CTraceListView routines (jrj … jrz).
 /// </summary>
 public unsafe class CTraceListView : CListView
 {

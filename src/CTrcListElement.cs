@@ -18,8 +18,8 @@ public unsafe class CTrcListElement : CObject
 
     public string m_strName
     {
-        get { return ATL.aq.Get((ATL.aq*)(m_pThis + 4)); }
-        set { ATL.aq.Set((ATL.aq*)(m_pThis + 4), value); }
+        get { return CString.Get((CString*)(m_pThis + 4)); }
+        set { CString.Set((CString*)(m_pThis + 4), value); }
     }
 
     /// <summary>The CTraceDoc image address, 0 when the element has no document.</summary>

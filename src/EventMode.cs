@@ -1,5 +1,5 @@
 /// <summary>
-/// The graph's event mode, in the order of the frame's mode handlers. Module1.4 stores it as an
+/// The graph's event mode, in the order of the frame's mode handlers. Module1 stores it as an
 /// int at graph +620.
 /// </summary>
 public enum EventMode

@@ -1,5 +1,5 @@
 /// <summary>
-/// The LSA cursor part, in the order of the frame's LSA handlers; Module1.6's older frame routines
+/// The LSA cursor part, in the order of the frame's LSA handlers; Module1's older frame routines
 /// pass 1 for the left start and 4 for the right end.
 /// </summary>
 public enum LsaPart

@@ -232,7 +232,7 @@ internal unsafe partial class Module1
             double[] values = { jzj(&doc->m_trace, nEvent), jzh(&doc->m_trace, nEvent), GetEventLoss(doc, nEvent), GetEventReflectance(doc, nEvent) };
             for (int i = 0; i < 4; i++)
             {
-                ATL.aq.Set((ATL.aq*)((nint)self + 244 + 4 * i), FormatReal(values[i], 6));
+                CString.Set((CString*)((nint)self + 244 + 4 * i), FormatReal(values[i], 6));
             }
         }
         jzl((CWnd*)self, 0);

@@ -1,6 +1,6 @@
 /// <summary>
-/// The program's members that Module1.3's preference, power meter and report routines and
-/// Module1.6's view routines call.
+/// The program's members that Module1's preference, power meter and report routines and
+/// Module1's view routines call.
 /// </summary>
 internal unsafe partial class Module1
 {

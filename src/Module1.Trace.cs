@@ -171,7 +171,7 @@ internal unsafe partial class Module1
         CT6Event* evt = CT6.Event(trace, nEvent);
         if (evt != null)
         {
-            ATL.aq.Set(&evt->m_comment, pszComment == null ? "" : new string(pszComment));
+            CString.Set(&evt->m_comment, pszComment == null ? "" : new string(pszComment));
         }
     }
 

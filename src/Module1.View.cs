@@ -1,4 +1,4 @@
-// The graph view's members as Module1.6's older frame routines (jnn…jqp) and the event window
+// The graph view's members as Module1's older frame routines (jnn…jqp) and the event window
 // (gkq…gkt) call them: the view arrives as the int slot of its image. An event window's owner may
 // be an analysis page instead (gkn), which reconstruct, recalculate and show events leave alone.
 internal unsafe partial class Module1

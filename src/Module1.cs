@@ -80,11 +80,11 @@ internal partial class Module1 {
     internal static unsafe void fxy(CAnalysisPage* self) {
     }
 
-    internal static unsafe void fya(cr* self) {
-        fyb((ct*)(self));
+    internal static unsafe void fya(CTrcElementPtrList* self) {
+        fyb((CTrcElementPtrListBase*)(self));
     }
 
-    internal static unsafe void fyb(ct* self) {
+    internal static unsafe void fyb(CTrcElementPtrListBase* self) {
         jzf((CObList*)(self));
     }
 
@@ -224,7 +224,7 @@ internal partial class Module1 {
 
     }
 
-    internal static unsafe __POSITION* fza(cr* self, CTrcListElement* newElement) {
+    internal static unsafe __POSITION* fza(CTrcElementPtrList* self, CTrcListElement* newElement) {
         __POSITION* position = jyk((CObList*)(self), (CObject*)(newElement));
         return position;
     }
@@ -702,7 +702,7 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe CTrcListElement** gep(ct* self, __POSITION** rPosition) {
+    internal static unsafe CTrcListElement** gep(CTrcElementPtrListBase* self, __POSITION** rPosition) {
         CTrcListElement** element = (CTrcListElement**)(geq((CObList*)(self), rPosition));
         return element;
     }

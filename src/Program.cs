@@ -15,7 +15,7 @@ public static class Program
     {
         // The C++/CLI module's start-up, as the runtime runs it before the program; its unload
         // handler runs when the process exits.
-        e.LanguageSupport support;
+        CrtImplementationDetails.LanguageSupport support;
         Module1.jwr(&support);
         try
         {
@@ -249,7 +249,7 @@ public static class Program
             {
                 args[i] = text;
             }
-            else if (type == typeof(sbyte*) || type == typeof(char*) || type == typeof(ATL.aq*))
+            else if (type == typeof(sbyte*) || type == typeof(char*) || type == typeof(CString*))
             {
                 args[i] = Pointer.Box(Text(type, text), type);
             }
@@ -302,10 +302,10 @@ public static class Program
     /// <summary>A word in the arena as a text pointer holds it: 0-ended, or in a CString.</summary>
     private static unsafe void* Text(Type type, string text)
     {
-        if (type == typeof(ATL.aq*))
+        if (type == typeof(CString*))
         {
-            ATL.aq* str = (ATL.aq*)Module1.@new((uint)sizeof(ATL.aq));
-            ATL.aq.Set(str, text);
+            CString* str = (CString*)Module1.@new((uint)sizeof(CString));
+            CString.Set(str, text);
             return str;
         }
         byte[] bytes = Encoding.Latin1.GetBytes(text + "\0");
@@ -593,7 +593,7 @@ public static class Program
             }
             else if (type.IsPointer && (element.IsValueType && !element.IsPrimitive
                 && element != typeof(void) && element != typeof(CPoint)
-                && element != typeof(ATL.aq) || typeof(CObject).IsAssignableFrom(element)
+                && element != typeof(CString) || typeof(CObject).IsAssignableFrom(element)
                 && element.GetConstructor(Type.EmptyTypes) != null))
             {
                 if (!s_made.ContainsKey(element))
@@ -614,7 +614,7 @@ public static class Program
         {
             // A CString left out is an empty one.
             Type left = parameters[typed[--count]].ParameterType;
-            args[typed[count]] = Pointer.Box(left == typeof(ATL.aq*) ? Text(left, "") : null, left);
+            args[typed[count]] = Pointer.Box(left == typeof(CString*) ? Text(left, "") : null, left);
         }
         var values = new object[count];
         ParameterInfo[] fill = typed.GetRange(0, count).ConvertAll(i => parameters[i]).ToArray();

@@ -1,5 +1,5 @@
-// Stand-in for the C++/CLI module support (vcclr, msclr): the e.* types of the module's start-up
-// and shut-down, the gcroot xc, the __native_* states and Module1's helpers jvt ... jwx.
+// Stand-in for the C++/CLI module support (vcclr, msclr): the CrtImplementationDetails types of the module's start-up
+// and shut-down, the gcroot StringRoot, the __native_* states and Module1's helpers jvt ... jwx.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -8,13 +8,13 @@ namespace Microsoft.VisualC
 {
 }
 
-namespace e
+namespace CrtImplementationDetails
 {
     /// <summary>The module's load support object: its first member is the message gcroot.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct LanguageSupport
     {
-        public xc m_message;
+        public StringRoot m_message;
     }
 
     /// <summary>Runs the registered unload handlers, newest first, when the process exits.</summary>
@@ -87,7 +87,7 @@ namespace e
 
 /// <summary>A gcroot: a slot holding a GCHandle (pointer-wide).</summary>
 [StructLayout(LayoutKind.Sequential)]
-public struct xc
+public struct StringRoot
 {
     public nint m_handle;
 }
@@ -118,10 +118,10 @@ internal unsafe partial class Module1
     internal static int fvf;
     internal static int fwa;
 
-    internal static e.Progress.State fvi;
-    internal static e.Progress.State fvn;
-    internal static e.Progress.State fvs;
-    internal static e.Progress.State fvv;
+    internal static CrtImplementationDetails.Progress.State fvi;
+    internal static CrtImplementationDetails.Progress.State fvn;
+    internal static CrtImplementationDetails.Progress.State fvs;
+    internal static CrtImplementationDetails.Progress.State fvv;
 
     /// <summary>The default-domain start-up path applies: the current domain is the default one.</summary>
     internal static bool jvt()
@@ -143,7 +143,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The module's initialization: begun, the default domain, then the unload handler.</summary>
-    internal static void jwl(e.LanguageSupport* support)
+    internal static void jwl(CrtImplementationDetails.LanguageSupport* support)
     {
         fvp = 1;
         jwg(support);
@@ -160,7 +160,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Frees the gcroot's handle.</summary>
-    internal static void jwv(xc* root)
+    internal static void jwv(StringRoot* root)
     {
         if (root->m_handle != 0)
         {
@@ -170,7 +170,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Puts the message in the gcroot (allocating its handle when jwu has not).</summary>
-    internal static void jww(xc* root, string message)
+    internal static void jww(StringRoot* root, string message)
     {
         if (root->m_handle == 0)
         {
@@ -182,7 +182,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The gcroot's message, or null.</summary>
-    internal static string jwx(xc* root)
+    internal static string jwx(StringRoot* root)
     {
         return root->m_handle == 0 ? null : (string)GCHandle.FromIntPtr(root->m_handle).Target;
     }

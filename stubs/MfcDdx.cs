@@ -88,13 +88,13 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void DDX_Text(CDataExchange* pDX, int nIDC, ATL.aq* value)
+    internal static void DDX_Text(CDataExchange* pDX, int nIDC, CString* value)
     {
-        string text = ATL.aq.Get(value);
+        string text = CString.Get(value);
         DDX_Text(Exchange(pDX), nIDC, ref text);
         if (Exchange(pDX).m_bSaveAndValidate != 0)
         {
-            ATL.aq.Set(value, text);
+            CString.Set(value, text);
         }
     }
 

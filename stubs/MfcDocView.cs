@@ -91,19 +91,19 @@ public unsafe class CDocument : CCmdTarget
 
     public virtual void SetTitle(string lpszTitle)
     {
-        ATL.aq.Set((ATL.aq*)(m_pThis + 32), lpszTitle);
+        CString.Set((CString*)(m_pThis + 32), lpszTitle);
     }
 
     public string GetPathName()
     {
-        return ATL.aq.Get((ATL.aq*)(m_pThis + 36));
+        return CString.Get((CString*)(m_pThis + 36));
     }
 
     /// <summary>Keeps the full path; the title becomes the file's name.</summary>
     public virtual void SetPathName(string lpszPathName, int bAddToMRU = 1)
     {
         string fullPath = Path.GetFullPath(lpszPathName);
-        ATL.aq.Set((ATL.aq*)(m_pThis + 36), fullPath);
+        CString.Set((CString*)(m_pThis + 36), fullPath);
         SetTitle(Path.GetFileName(fullPath));
     }
 
@@ -150,7 +150,7 @@ public unsafe class CDocument : CCmdTarget
     public virtual int OnNewDocument()
     {
         DeleteContents();
-        ATL.aq.Set((ATL.aq*)(m_pThis + 36), "");
+        CString.Set((CString*)(m_pThis + 36), "");
         SetModifiedFlag(0);
         return 1;
     }

@@ -264,17 +264,17 @@ internal unsafe partial class Module1
 
     // ---- CString ----
 
-    internal static bool jxp(ATL.aq* str)
+    internal static bool jxp(CString* str)
     {
-        return ATL.aq.Get(str).Length == 0;
+        return CString.Get(str).Length == 0;
     }
 
-    internal static void kby(ATL.ap* str)
+    internal static void kby(ATL.CSimpleStringT* str)
     {
-        ATL.aq.Set((ATL.aq*)str, "");
+        CString.Set((CString*)str, "");
     }
 
-    internal static char* jya(ATL.ap* str)
+    internal static char* jya(ATL.CSimpleStringT* str)
     {
         if (str->m_pszData == 0)
         {
@@ -283,31 +283,31 @@ internal unsafe partial class Module1
         return (char*)str->m_pszData;
     }
 
-    internal static char* jya(ATL.aq* str)
+    internal static char* jya(CString* str)
     {
-        return jya((ATL.ap*)str);
+        return jya((ATL.CSimpleStringT*)str);
     }
 
-    internal static char* ktg(ATL.ap* str)
+    internal static char* ktg(ATL.CSimpleStringT* str)
     {
         return jya(str);
     }
 
-    internal static ATL.aq* jyc(ATL.aq* str, ATL.aq* source)
+    internal static CString* jyc(CString* str, CString* source)
     {
-        ATL.aq.Set(str, ATL.aq.Get(source));
+        CString.Set(str, CString.Get(source));
         return str;
     }
 
     /// <summary>LoadString: the program's string table is not present, so no string is found and the text stays.</summary>
-    internal static int jyd(ATL.aq* str, uint nID)
+    internal static int jyd(CString* str, uint nID)
     {
         return 0;
     }
 
-    internal static int kae(ATL.aq* str, char* psz)
+    internal static int kae(CString* str, char* psz)
     {
-        return Math.Sign(string.CompareOrdinal(ATL.aq.Get(str), psz == null ? "" : new string(psz)));
+        return Math.Sign(string.CompareOrdinal(CString.Get(str), psz == null ? "" : new string(psz)));
     }
 
     // ---- CObList (node: next +0, previous +4, data +8) and CPtrList (node: previous +0, next +4, data +8);
@@ -600,7 +600,7 @@ internal unsafe partial class Module1
             obj.SetTitle(new string(lpszTitle));
             return;
         }
-        ATL.aq.Set((ATL.aq*)((nint)doc + 32), new string(lpszTitle));
+        CString.Set((CString*)((nint)doc + 32), new string(lpszTitle));
     }
 
     /// <summary>
@@ -615,7 +615,7 @@ internal unsafe partial class Module1
         {
             return obj.DoFileSave();
         }
-        string path = ATL.aq.Get((ATL.aq*)((nint)doc + 36));
+        string path = CString.Get((CString*)((nint)doc + 36));
         if (path.Length == 0 || TraceEngine.Write(path, &((CTraceDoc*)doc)->m_trace) == 0)
         {
             return 0;
@@ -632,7 +632,7 @@ internal unsafe partial class Module1
             obj.SetPathName(new string(lpszPathName), bAddToMRU);
             return;
         }
-        ATL.aq.Set((ATL.aq*)((nint)doc + 36), new string(lpszPathName));
+        CString.Set((CString*)((nint)doc + 36), new string(lpszPathName));
     }
 
     internal static void kqv(CDocument* doc, CView* view)
@@ -692,7 +692,7 @@ internal unsafe partial class Module1
         }
         image = (nint)@new(24u);
         s_classImages[kind + name] = image;
-        ATL.aq.Set((ATL.aq*)(image + (kind == "R" ? 0 : 8)), name);
+        CString.Set((CString*)(image + (kind == "R" ? 0 : 8)), name);
         string baseOfBase;
         if (baseName == null && s_mfcBases.TryGetValue(name, out baseOfBase))
         {

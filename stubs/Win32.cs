@@ -443,7 +443,7 @@ internal unsafe partial class Module1
         return lpLibFileName == null ? 0 : GetModuleHandleW(lpLibFileName);
     }
 
-    // Resources find nothing. The module handle comes from AfxFindResourceHandle, which Module1.5
+    // Resources find nothing. The module handle comes from AfxFindResourceHandle, which Module1
     // calls outside an unsafe context: a value (int or nint), not a pointer.
     internal static int LoadCursorW(nint hInstance, ushort lpCursorName)
     {

@@ -15,8 +15,8 @@ public unsafe class DialogTests
     static Win32Window C(int h, int id) => Win32.Get(Win32.FindChild(h, id));
     static Win32Window Next(int h, int id) => Win32.Children(h)[Win32.Children(h).IndexOf(C(h, id)) + 1];
     static ref T At<T>(void* d, int offset) where T : unmanaged => ref *(T*)((nint)d + offset);
-    static string Str(void* d, int offset) => ATL.aq.Get((ATL.aq*)((nint)d + offset));
-    static void SetStr(void* d, int offset, string s) => ATL.aq.Set((ATL.aq*)((nint)d + offset), s);
+    static string Str(void* d, int offset) => CString.Get((CString*)((nint)d + offset));
+    static void SetStr(void* d, int offset, string s) => CString.Set((CString*)((nint)d + offset), s);
 
     static CDialogBatchTraceProc* Batch(out int h)
     {
@@ -212,11 +212,11 @@ public unsafe class DialogTests
         Module1.glz(dlg);
         Assert.Equal((2, 3), (page->m_nExceptionSet, dlg->m_nExceptionSet));
         var ex = (CExcpt*)Module1.@new((uint)sizeof(CExcpt));
-        ATL.aq label;
-        ATL.aq.Set(&label, "old");
+        CString label;
+        CString.Set(&label, "old");
         Assert.Equal(1, Module1.jun(ex, 3, &label));
         Assert.Equal(0, Module1.jun(ex, 4, &label));
-        Assert.Equal("", ATL.aq.Get(&label));
+        Assert.Equal("", CString.Get(&label));
     }
 
     [Fact]

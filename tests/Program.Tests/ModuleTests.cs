@@ -76,12 +76,12 @@ public unsafe class ModuleTests
     public void J21_Rules_ExportFileKeptThroughTheGcRoot()
     {
         CReportBase* rep = New<CReportBase>();
-        Module1.jwu((xc*)&rep->m_ExportFile);
+        Module1.jwu((StringRoot*)&rep->m_ExportFile);
         var file = new FileInfo("export.txt");
         Module1.hvw(rep, file);
         GC.Collect();
         Assert.Same(file, Module1.iaf(&rep->m_ExportFile));
-        Module1.jwv((xc*)&rep->m_ExportFile);
+        Module1.jwv((StringRoot*)&rep->m_ExportFile);
     }
 
     [Fact]
@@ -107,7 +107,7 @@ public unsafe class ModuleTests
     public void J21_Rules_ExceptionBufferOnlyWithItsFlagAndReleasedOnce()
     {
         CExcpt* ex = New<CExcpt>();
-        cr* traces = New<cr>();
+        CTrcElementPtrList* traces = New<CTrcElementPtrList>();
         Module1.fza(traces, (CTrcListElement*)44);
         *(int*)((byte*)ex + 236) = 7;
         Module1.jui(ex, traces);
@@ -269,13 +269,13 @@ public unsafe class ModuleTests
     [Fact]
     public void J24_Rules_ObjectListsAndArrays()
     {
-        cr* list = New<cr>();
+        CTrcElementPtrList* list = New<CTrcElementPtrList>();
         Assert.True(Module1.ger((CObList*)list) == null);
         Module1.fza(list, (CTrcListElement*)33);
         Module1.fza(list, (CTrcListElement*)44);
         Assert.Equal(2, Module1.geu((CObList*)list));
         __POSITION* pos = Module1.ger((CObList*)list);
-        Assert.Equal(33, (int)(nint)(*Module1.gep((ct*)list, &pos)));
+        Assert.Equal(33, (int)(nint)(*Module1.gep((CTrcElementPtrListBase*)list, &pos)));
         Assert.Equal(44, (int)*(int*)Module1.geq((CObList*)list, &pos));
         Assert.True(pos == null);
 
@@ -346,16 +346,16 @@ public unsafe class ModuleTests
     [Fact]
     public void J26_ModuleLifetime_LoadsAndUnloadsOnce()
     {
-        e.LanguageSupport* support = New<e.LanguageSupport>();
+        CrtImplementationDetails.LanguageSupport* support = New<CrtImplementationDetails.LanguageSupport>();
         int fwa = Module1.fwa = 0;
         Module1.fvy = false;
         try
         {
             Module1.jwr(support);
-            Assert.Null(Module1.jwx((xc*)support));
+            Assert.Null(Module1.jwx((StringRoot*)support));
             Module1.jwt(support);
             Assert.Equal((1, true, true, fwa + 1), (Module1.fvp, Module1.fvx, Module1.jvw(), Module1.fwa));
-            Assert.Contains("unload events", Module1.jwx((xc*)support));
+            Assert.Contains("unload events", Module1.jwx((StringRoot*)support));
             Assert.False(Module1.jvv());
             Module1.jwp(null, EventArgs.Empty);
             Module1.jwp(null, EventArgs.Empty);

@@ -1,1 +1,2 @@
 global using static Win32Constants;
+global using CString = ATL.CStringT;

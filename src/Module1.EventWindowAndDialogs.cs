@@ -35,10 +35,10 @@ partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool geo(ATL.aq* str1, ATL.aq* str2)
+    internal unsafe static bool geo(CString* str1, CString* str2)
     {
         uint num;
-        if (Module1.kae(str1, Module1.jya((ATL.ap*)str2)) != 0)
+        if (Module1.kae(str1, Module1.jya((ATL.CSimpleStringT*)str2)) != 0)
         {
             num = 1;
         }
@@ -185,8 +185,8 @@ partial class Module1
         DDX_Check(pDX, 1140, (int*) ((byte*)pThis + 148));
         DDX_Check(pDX, 1186, (int*) ((byte*)pThis + 152));
         DDX_Check(pDX, 1172, (int*) ((byte*)pThis + 156));
-        DDX_Text(pDX, 1180, (ATL.aq*) ((byte*)pThis + 160));
-        DDX_Text(pDX, 1181, (ATL.aq*) ((byte*)pThis + 164));
+        DDX_Text(pDX, 1180, (CString*) ((byte*)pThis + 160));
+        DDX_Text(pDX, 1181, (CString*) ((byte*)pThis + 164));
         DDX_Text(pDX, 1169, (double*) ((byte*)pThis + 168));
         DDX_Text(pDX, 1165, (double*) ((byte*)pThis + 176));
         DDX_Radio(pDX, 1190, (int*) ((byte*)pThis + 184));
@@ -411,7 +411,7 @@ partial class Module1
         {
             return;
         }
-        SendMessage(*(int*) ((byte*)pThis + (ulong) 560*4/4), 1127U, 1U, Module1.jya((ATL.ap*)((byte*)pThis + (ulong) 552*4/4)));
+        SendMessage(*(int*) ((byte*)pThis + (ulong) 560*4/4), 1127U, 1U, Module1.jya((ATL.CSimpleStringT*)((byte*)pThis + (ulong) 552*4/4)));
     }
 
     /// <summary>
@@ -433,8 +433,8 @@ partial class Module1
     {
         fxn((CWnd*)pThis, pDX);
         DDX_Control(pDX, 1201, (CWnd*) ((byte*)pThis + 148));
-        DDX_Text(pDX, 1202, (ATL.aq*) ((byte*)pThis + 264));
-        DDX_Text(pDX, 1203, (ATL.aq*) ((byte*)pThis + 268));
+        DDX_Text(pDX, 1202, (CString*) ((byte*)pThis + 264));
+        DDX_Text(pDX, 1203, (CString*) ((byte*)pThis + 268));
     }
 
     internal unsafe static AFX_MSGMAP* giw(CDlgGenProgress* pThis)
@@ -458,9 +458,9 @@ partial class Module1
     internal unsafe static void gjb(CDlgUpgrade* pThis, CDataExchange* pDX)
     {
         fxn((CWnd*)pThis, pDX);
-        DDX_Text(pDX, 1251, (ATL.aq*) ((byte*)pThis + 148));
-        DDX_Text(pDX, 1248, (ATL.aq*) ((byte*)pThis + 152));
-        DDX_Text(pDX, 1257, (ATL.aq*) ((byte*)pThis + 156));
+        DDX_Text(pDX, 1251, (CString*) ((byte*)pThis + 148));
+        DDX_Text(pDX, 1248, (CString*) ((byte*)pThis + 152));
+        DDX_Text(pDX, 1257, (CString*) ((byte*)pThis + 156));
     }
 
     internal unsafe static AFX_MSGMAP* gjc(CDlgUpgrade* pThis)
@@ -475,7 +475,7 @@ partial class Module1
     internal unsafe static void gjk(CDlgUpgrade* pThis)
     {
         jxv((CDialog*)pThis);
-        if (Module1.geo((ATL.aq*) ((byte*)pThis + 152), (ATL.aq*) ((byte*)pThis + 160)) || Module1.geo((ATL.aq*) ((byte*)pThis + 148), (ATL.aq*) ((byte*)pThis + 164)))
+        if (Module1.geo((CString*) ((byte*)pThis + 152), (CString*) ((byte*)pThis + 160)) || Module1.geo((CString*) ((byte*)pThis + 148), (CString*) ((byte*)pThis + 164)))
         {
             *(int*) ((byte*)pThis + (ulong) 168*4/4) = -1;
         }
@@ -583,11 +583,11 @@ partial class Module1
     internal unsafe static void gkk(CEventWindow* pThis, CDataExchange* pDX)
     {
         fxn((CWnd*)pThis, pDX);
-        DDX_Text(pDX, 1120, (ATL.aq*) ((byte*)pThis + 240));
-        DDX_Text(pDX, 1123, (ATL.aq*) ((byte*)pThis + 244));
-        DDX_Text(pDX, 1124, (ATL.aq*) ((byte*)pThis + 248));
-        DDX_Text(pDX, 1111, (ATL.aq*) ((byte*)pThis + 256));
-        DDX_Text(pDX, 1112, (ATL.aq*) ((byte*)pThis + 252));
+        DDX_Text(pDX, 1120, (CString*) ((byte*)pThis + 240));
+        DDX_Text(pDX, 1123, (CString*) ((byte*)pThis + 244));
+        DDX_Text(pDX, 1124, (CString*) ((byte*)pThis + 248));
+        DDX_Text(pDX, 1111, (CString*) ((byte*)pThis + 256));
+        DDX_Text(pDX, 1112, (CString*) ((byte*)pThis + 252));
     }
 
     internal unsafe static AFX_MSGMAP* gkl(CEventWindow* pThis)
@@ -638,11 +638,11 @@ partial class Module1
         *(int*) ((byte*)pThis + (ulong) 220*4/4) = (int)color;
         if (*(int*) ((byte*)pThis + (ulong) 216*4/4) == -1)
         {
-            jyd((ATL.aq*) ((byte*)pThis + (ulong) 240*4/4), 346U);
-            kby((ATL.ap*) ((byte*)pThis + (ulong) 256*4/4));
-            kby((ATL.ap*) ((byte*)pThis + (ulong) 244*4/4));
-            kby((ATL.ap*) ((byte*)pThis + (ulong) 248*4/4));
-            kby((ATL.ap*) ((byte*)pThis + (ulong) 252*4/4));
+            jyd((CString*) ((byte*)pThis + (ulong) 240*4/4), 346U);
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 256*4/4));
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 244*4/4));
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 248*4/4));
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 252*4/4));
             jzl((CWnd*)pThis, 0);
             Module1.gky((CEventWindow*)pThis, 1112, 0U, 134217728U);
             Module1.gky((CEventWindow*)pThis, 1179, 1U, 134217728U);

@@ -5,6 +5,6 @@ using System.Runtime.InteropServices;
 /// 12); fyb empties it.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 28)]
-public unsafe struct ct
+public unsafe struct CTrcElementPtrListBase
 {
 }

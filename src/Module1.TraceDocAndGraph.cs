@@ -255,9 +255,9 @@ internal partial class Module1
         return distance;
     }
 
-    internal static unsafe void SetEventComment(CTraceDoc* b, int nEvent, ATL.aq* comment)
+    internal static unsafe void SetEventComment(CTraceDoc* b, int nEvent, CString* comment)
     {
-        kol(TraceOf(b), nEvent, jya((ATL.ap*)comment));
+        kol(TraceOf(b), nEvent, jya((ATL.CSimpleStringT*)comment));
     }
 
     internal static unsafe short GetLaserCode(CTraceDoc* b)
@@ -428,7 +428,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Rename(CTraceDoc* b, ATL.aq* csNewName, ushort nType)
+    internal static unsafe void Rename(CTraceDoc* b, CString* csNewName, ushort nType)
     {
     }
 

@@ -4,6 +4,6 @@ using System.Runtime.InteropServices;
 /// The typed pointer list's base (_CTypedPtrList of SReportPageStart*) over the 32-bit CPtrList image (28 bytes): vtable, head, tail, count, free list, blocks, block size.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 28)]
-public unsafe struct ih
+public unsafe struct CPageStartPtrListBase
 {
 }

@@ -797,7 +797,7 @@ internal unsafe partial class Module1
 	{
 	}
 
-	internal static void hvm(CReportBase* self, cr* pSelectedTraces)
+	internal static void hvm(CReportBase* self, CTrcElementPtrList* pSelectedTraces)
 	{
 		self->m_pSelectedTraces = pSelectedTraces;
 	}
@@ -860,7 +860,7 @@ internal unsafe partial class Module1
 		values[2] = nVar2;
 		values[3] = nVar3;
 		values[4] = nVar4;
-		hwk((ih*)&self->m_PageIndexList, pageStart);
+		hwk((CPageStartPtrListBase*)&self->m_PageIndexList, pageStart);
 	}
 
 	/// <summary>
@@ -884,7 +884,7 @@ internal unsafe partial class Module1
 		}
 		else
 		{
-			SReportPageStart* pageStart = *hwm((ii*)&self->m_PageIndexList, position);
+			SReportPageStart* pageStart = *hwm((CPageStartPtrList*)&self->m_PageIndexList, position);
 			int* values = (int*)pageStart;
 			*nTraceIndex = values[0];
 			*nVar1 = values[1];
@@ -901,7 +901,7 @@ internal unsafe partial class Module1
 
 	internal static void hvw(CReportBase* self, FileInfo pExportFile)
 	{
-		hwn((ij*)&self->m_ExportFile, pExportFile);
+		hwn((FileInfoRoot*)&self->m_ExportFile, pExportFile);
 	}
 
 	internal static void hvx(CReportBase* self, int bVal)
@@ -917,26 +917,26 @@ internal unsafe partial class Module1
 	{
 	}
 
-	internal static __POSITION* hwk(ih* self, SReportPageStart* newElement)
+	internal static __POSITION* hwk(CPageStartPtrListBase* self, SReportPageStart* newElement)
 	{
 		return kky((CPtrList*)self, (void*)newElement);
 	}
 
-	internal static SReportPageStart** hwl(ii* self, __POSITION** rPosition)
+	internal static SReportPageStart** hwl(CPageStartPtrList* self, __POSITION** rPosition)
 	{
 		return (SReportPageStart**)hwp((CPtrList*)self, rPosition);
 	}
 
-	internal static SReportPageStart** hwm(ii* self, __POSITION* position)
+	internal static SReportPageStart** hwm(CPageStartPtrList* self, __POSITION* position)
 	{
 		return (SReportPageStart**)hwo((CPtrList*)self, position);
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ij* hwn(ij* self, FileInfo t)
+	internal unsafe static FileInfoRoot* hwn(FileInfoRoot* self, FileInfo t)
 	{
-		// The ij's pointer-wide slot holds a GCHandle, and the FileInfo is stored as its Target;
+		// The FileInfoRoot's pointer-wide slot holds a GCHandle, and the FileInfo is stored as its Target;
 		// iaf reads it back the same way. The handle must already be allocated.
 		GCHandle handle = (GCHandle)new IntPtr(*(nint*)self);
 		handle.Target = t;
@@ -1033,7 +1033,7 @@ internal unsafe partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static FileInfo iaf(ij* self)
+	internal unsafe static FileInfo iaf(FileInfoRoot* self)
 	{
 		return (FileInfo)((GCHandle)new IntPtr(*(nint*)self)).Target;
 	}

@@ -294,9 +294,9 @@ internal unsafe partial class Module1
     }
 
 
-    internal static void jqr(CTrcListElement* element, ATL.aq* csName)
+    internal static void jqr(CTrcListElement* element, CString* csName)
     {
-        jyc((ATL.aq*)((nint)element + 4), csName);
+        jyc((CString*)((nint)element + 4), csName);
     }
 
 
@@ -493,10 +493,10 @@ internal unsafe partial class Module1
         // module this code loads itself is flagged at offset 8.
         if (*(int*)((nint)wrapper + 4) == 0)
         {
-            *(int*)((nint)wrapper + 4) = GetModuleHandleW(ktg((ATL.ap*)((nint)wrapper + 12)));
+            *(int*)((nint)wrapper + 4) = GetModuleHandleW(ktg((ATL.CSimpleStringT*)((nint)wrapper + 12)));
             if (*(int*)((nint)wrapper + 4) == 0)
             {
-                *(int*)((nint)wrapper + 4) = LoadLibraryW(ktg((ATL.ap*)((nint)wrapper + 12)));
+                *(int*)((nint)wrapper + 4) = LoadLibraryW(ktg((ATL.CSimpleStringT*)((nint)wrapper + 12)));
                 // The flag records whether the module was loaded here.
                 int loaded = *(int*)((nint)wrapper + 4) != 0 ? 1 : 0;
                 *(sbyte*)((nint)wrapper + 8) = (sbyte)loaded;
@@ -813,7 +813,7 @@ internal unsafe partial class Module1
     }
 
 
-    internal static void jui(CExcpt* excpt, cr* pSelectedTraces)
+    internal static void jui(CExcpt* excpt, CTrcElementPtrList* pSelectedTraces)
     {
         *(int*)((nint)excpt + 232) = 0;
         // The buffer is only allocated when the flag at offset 228 is set; otherwise the pointer
@@ -851,14 +851,14 @@ internal unsafe partial class Module1
     }
 
 
-    internal static int jun(CExcpt* excpt, int nSet, ATL.aq* csSetLabel)
+    internal static int jun(CExcpt* excpt, int nSet, CString* csSetLabel)
     {
         int result;
         // Only sets 0 to 3 have labels, read from resource strings 1210 to 1213; other values
         // empty the label and return 0.
         if (nSet < 0 || nSet > 3)
         {
-            kby((ATL.ap*)csSetLabel);
+            kby((ATL.CSimpleStringT*)csSetLabel);
             result = 0;
         }
         else
@@ -870,13 +870,13 @@ internal unsafe partial class Module1
     }
 
 
-    internal static void jur(wy* list)
+    internal static void jur(CZoomStatePtrList* list)
     {
-        jus((wz*)list);
+        jus((CZoomStatePtrListBase*)list);
     }
 
 
-    internal static void jus(wz* list)
+    internal static void jus(CZoomStatePtrListBase* list)
     {
         kif((CPtrList*)list);
     }
@@ -896,11 +896,11 @@ internal unsafe partial class Module1
         if (hkd((CPtrList*)stack) == *(int*)((nint)stack + 28))
         {
             __POSITION* oldestPosition = jvg((CPtrList*)stack);
-            zoomstate* oldest = *jvc((wz*)stack, oldestPosition);
+            zoomstate* oldest = *jvc((CZoomStatePtrListBase*)stack, oldestPosition);
             ktt((CPtrList*)stack, oldestPosition);
             delete((void*)oldest);
         }
-        juz((wy*)stack, state);
+        juz((CZoomStatePtrList*)stack, state);
     }
 
 
@@ -914,7 +914,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            result = jva((wz*)stack);
+            result = jva((CZoomStatePtrListBase*)stack);
         }
         return result;
     }
@@ -925,34 +925,34 @@ internal unsafe partial class Module1
         // Entries are owned by the stack, so clearing must free each one as it is removed.
         while (iib((CPtrList*)stack) == 0)
         {
-            zoomstate* state = jva((wz*)stack);
+            zoomstate* state = jva((CZoomStatePtrListBase*)stack);
             delete((void*)state);
         }
     }
 
 
-    internal static __POSITION* juz(wy* list, zoomstate* newElement)
+    internal static __POSITION* juz(CZoomStatePtrList* list, zoomstate* newElement)
     {
         __POSITION* result = kts((CPtrList*)list, (void*)newElement);
         return result;
     }
 
 
-    internal static zoomstate* jva(wz* list)
+    internal static zoomstate* jva(CZoomStatePtrListBase* list)
     {
         zoomstate* result = (zoomstate*)kmr((CPtrList*)list);
         return result;
     }
 
 
-    internal static zoomstate** jvb(wz* list, __POSITION** rPosition)
+    internal static zoomstate** jvb(CZoomStatePtrListBase* list, __POSITION** rPosition)
     {
         zoomstate** result = (zoomstate**)hwp((CPtrList*)list, rPosition);
         return result;
     }
 
 
-    internal static zoomstate** jvc(wz* list, __POSITION* position)
+    internal static zoomstate** jvc(CZoomStatePtrListBase* list, __POSITION* position)
     {
         zoomstate** result = (zoomstate**)hwo((CPtrList*)list, position);
         return result;
@@ -1013,25 +1013,25 @@ internal unsafe partial class Module1
 
     internal static void jvm(Exception innerException, Exception nestedException)
     {
-        throw new e.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
 
     internal static void jvn(string errorMessage)
     {
-        throw new e.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
 
     internal static void jvn(string errorMessage, Exception innerException)
     {
-        throw new e.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
 
     internal static void jvo(EventHandler handler)
     {
-        e.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
 
@@ -1091,43 +1091,43 @@ internal unsafe partial class Module1
 
     internal static void jwb()
     {
-        fvs = (e.Progress.State)0;
+        fvs = (CrtImplementationDetails.Progress.State)0;
     }
 
 
     internal static void jwc()
     {
-        fvn = (e.Progress.State)0;
+        fvn = (CrtImplementationDetails.Progress.State)0;
     }
 
 
     internal static void jwd()
     {
-        fvv = (e.Progress.State)0;
+        fvv = (CrtImplementationDetails.Progress.State)0;
     }
 
 
     internal static void jwe()
     {
-        fvi = (e.Progress.State)0;
+        fvi = (CrtImplementationDetails.Progress.State)0;
     }
 
 
     [SecurityCritical]
-    internal static void jwg(e.LanguageSupport* support)
+    internal static void jwg(CrtImplementationDetails.LanguageSupport* support)
     {
-        jww((xc*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        jww((StringRoot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         jvx();
     }
 
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void jwk(e.LanguageSupport* support)
+    internal static void jwk(CrtImplementationDetails.LanguageSupport* support)
     {
-        jww((xc*)support, "The C++ module failed to load during registration for the unload events.\n");
+        jww((StringRoot*)support, "The C++ module failed to load during registration for the unload events.\n");
         EventHandler handler = new EventHandler(jwp);
-        e.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
 
@@ -1181,7 +1181,7 @@ internal unsafe partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void jwq(e.LanguageSupport* support, Exception innerException)
+    internal static void jwq(CrtImplementationDetails.LanguageSupport* support, Exception innerException)
     {
         // Any exception raised during rollback is wrapped together with the original failure so
         // the first cause is not lost.
@@ -1206,30 +1206,30 @@ internal unsafe partial class Module1
 
 
     [SecurityCritical]
-    internal static e.LanguageSupport* jwr(e.LanguageSupport* support)
+    internal static CrtImplementationDetails.LanguageSupport* jwr(CrtImplementationDetails.LanguageSupport* support)
     {
-        jwu((xc*)support);
+        jwu((StringRoot*)support);
         return support;
     }
 
 
     [SecurityCritical]
-    internal static void jws(e.LanguageSupport* support)
+    internal static void jws(CrtImplementationDetails.LanguageSupport* support)
     {
-        jwv((xc*)support);
+        jwv((StringRoot*)support);
     }
 
 
     [SecurityCritical]
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static void jwt(e.LanguageSupport* support)
+    internal static void jwt(CrtImplementationDetails.LanguageSupport* support)
     {
         bool counted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            jww((xc*)support, "The C++ module failed to load.\n");
+            jww((StringRoot*)support, "The C++ module failed to load.\n");
             // The increment sits in an empty try's finally so a thread abort cannot land between
             // the increment and setting the flag, which keeps the count and the flag in step.
             RuntimeHelpers.PrepareConstrainedRegions();
@@ -1253,7 +1253,7 @@ internal unsafe partial class Module1
             }
             // Every failure during load, managed or not, is rethrown as a module-load exception
             // carrying the message set on the support object.
-            throw new e.ModuleLoadException(jwx((xc*)support), exception);
+            throw new CrtImplementationDetails.ModuleLoadException(jwx((StringRoot*)support), exception);
         }
         catch
         {
@@ -1261,14 +1261,14 @@ internal unsafe partial class Module1
             {
                 jwq(support, null);
             }
-            throw new e.ModuleLoadException(jwx((xc*)support), (Exception)null);
+            throw new CrtImplementationDetails.ModuleLoadException(jwx((StringRoot*)support), (Exception)null);
         }
     }
 
 
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static xc* jwu(xc* handle)
+    internal static StringRoot* jwu(StringRoot* handle)
     {
         // The handle wraps null; it reserves a slot that is filled in later.
         IntPtr gcHandle = (IntPtr)GCHandle.Alloc((object)null);

@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// A gcroot of FileInfo: one pointer-wide slot holding the GCHandle (hwn, iaf), as StringRoot's.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 8)]
+public unsafe struct FileInfoRoot
+{
+}

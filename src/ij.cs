@@ -1,9 +1,0 @@
-using System.Runtime.InteropServices;
-
-/// <summary>
-/// A gcroot of FileInfo: one pointer-wide slot holding the GCHandle (hwn, iaf), as xc's.
-/// </summary>
-[StructLayout(LayoutKind.Explicit, Size = 8)]
-public unsafe struct ij
-{
-}
