@@ -14,19 +14,16 @@ public partial class CArchive
     public CArchive Read(ref int i)
     {
         // An int is archived as a 32-bit long, so Read(ref int) pairs with Write(int).
-        CArchive result = ReadLong(ref i);
-        return result;
+        return ReadLong(ref i);
     }
 
     public CArchive Write(sbyte ch)
     {
-        CArchive result = Write(unchecked((byte)ch));
-        return result;
+        return Write(unchecked((byte)ch));
     }
 
     public CArchive Write(int i)
     {
-        CArchive result = WriteLong(i);
-        return result;
+        return WriteLong(i);
     }
 }

@@ -100,15 +100,13 @@ public partial class CTraceGraphView : CScrollView
     public int HasSpliceEvents()
     {
         // The graph's event-code string marks a splice event with 'S'.
-        int bFound = m_pGraph.m_strEventCodes.IndexOf('S', 0) >= 0 ? 1 : 0;
-        return bFound;
+        return m_pGraph.m_strEventCodes.IndexOf('S', 0) >= 0 ? 1 : 0;
     }
 
     public int HasEndEvents()
     {
         // An end event is coded '>' in the same string.
-        int bFound = m_pGraph.m_strEventCodes.IndexOf('>', 0) >= 0 ? 1 : 0;
-        return bFound;
+        return m_pGraph.m_strEventCodes.IndexOf('>', 0) >= 0 ? 1 : 0;
     }
 
     public void SetMarkerMode(int nState)

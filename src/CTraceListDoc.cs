@@ -39,8 +39,7 @@ public partial class CTraceListDoc : CDocument
 
     public override int OnOpenDocument(string lpszPathName)
     {
-        int bSuccess = base.OnOpenDocument(lpszPathName);
-        return bSuccess;
+        return base.OnOpenDocument(lpszPathName);
     }
 
     public void InitializeDocu()

@@ -222,8 +222,7 @@ partial class Module1
 
     internal unsafe static AFX_MSGMAP* ggz(CDialogBatchTraceProc* pThis)
     {
-        AFX_MSGMAP* result = Module1.gha();
-        return result;
+        return Module1.gha();
     }
 
     internal unsafe static void ghb(CDialogBatchTraceProc* pThis)
@@ -299,7 +298,7 @@ partial class Module1
 
     internal unsafe static void ghq(CDialogBatchTraceProc* pThis, int nType)
     {
-        *(int*) ((byte*)pThis + (ulong)300*4/4) = nType;
+        *(int*) ((byte*)pThis + 300) = nType;
     }
 
     /// <summary>
@@ -367,8 +366,7 @@ partial class Module1
 
     internal unsafe static AFX_MSGMAP* gib(CDlgApplyFASTemplate* pThis)
     {
-        AFX_MSGMAP* result = Module1.gic();
-        return result;
+        return Module1.gic();
     }
 
     internal unsafe static int gid(CDlgApplyFASTemplate* pThis)
@@ -407,11 +405,11 @@ partial class Module1
     /// </summary>
     internal unsafe static void gio(CDirectorySelect* pThis)
     {
-        if (*(int*) ((byte*)pThis + (ulong) 560*4/4) == 0)
+        if (*(int*) ((byte*)pThis + 560) == 0)
         {
             return;
         }
-        SendMessage(*(int*) ((byte*)pThis + (ulong) 560*4/4), 1127U, 1U, Module1.jya((ATL.CSimpleStringT*)((byte*)pThis + (ulong) 552*4/4)));
+        SendMessage(*(int*) ((byte*)pThis + 560), 1127U, 1U, Module1.jya((ATL.CSimpleStringT*)((byte*)pThis + 552)));
     }
 
     /// <summary>
@@ -421,7 +419,7 @@ partial class Module1
     internal unsafe static int gip(HWND__* hwnd, uint uMsg, int lParam, int lpData)
     {
         CDirectorySelect* ptr = (CDirectorySelect*)lpData;
-        *(int*) ((byte*)ptr + (ulong) 560*4/4) = (int)hwnd;
+        *(int*) ((byte*)ptr + 560) = (int)hwnd;
         if (uMsg == 1U)
         {
             Module1.gio(ptr);
@@ -439,20 +437,17 @@ partial class Module1
 
     internal unsafe static AFX_MSGMAP* giw(CDlgGenProgress* pThis)
     {
-        AFX_MSGMAP* result = Module1.gix();
-        return result;
+        return Module1.gix();
     }
 
     internal unsafe static int DispatchMessage(tagMSG* lpMsg)
     {
-        int result = DispatchMessageW(lpMsg);
-        return result;
+        return DispatchMessageW(lpMsg);
     }
 
     internal unsafe static int GetMessage(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax)
     {
-        int result = GetMessageW(lpMsg, hWnd, wMsgFilterMin, wMsgFilterMax);
-        return result;
+        return GetMessageW(lpMsg, hWnd, wMsgFilterMin, wMsgFilterMax);
     }
 
     internal unsafe static void gjb(CDlgUpgrade* pThis, CDataExchange* pDX)
@@ -465,8 +460,7 @@ partial class Module1
 
     internal unsafe static AFX_MSGMAP* gjc(CDlgUpgrade* pThis)
     {
-        AFX_MSGMAP* result = Module1.gjd();
-        return result;
+        return Module1.gjd();
     }
 
     /// <summary>
@@ -477,7 +471,7 @@ partial class Module1
         jxv((CDialog*)pThis);
         if (Module1.geo((CString*) ((byte*)pThis + 152), (CString*) ((byte*)pThis + 160)) || Module1.geo((CString*) ((byte*)pThis + 148), (CString*) ((byte*)pThis + 164)))
         {
-            *(int*) ((byte*)pThis + (ulong) 168*4/4) = -1;
+            *(int*) ((byte*)pThis + 168) = -1;
         }
     }
 
@@ -486,25 +480,24 @@ partial class Module1
     /// </summary>
     internal unsafe static void gjr(CEditEvent* pThis)
     {
-        int num = *(int*) ((byte*)pThis + (ulong) 400*4/4);
+        int num = *(int*) ((byte*)pThis + 400);
         jyz((CWnd*)num, 1);
-        int num2 = *(int*) ((byte*)pThis + (ulong) 408*4/4);
+        int num2 = *(int*) ((byte*)pThis + 408);
         jyz((CWnd*)num2, 1);
-        int num3 = *(int*) ((byte*)pThis + (ulong) 412*4/4);
+        int num3 = *(int*) ((byte*)pThis + 412);
         jyz((CWnd*)num3, 1);
-        int num4 = *(int*) ((byte*)pThis + (ulong) 404*4/4);
+        int num4 = *(int*) ((byte*)pThis + 404);
         jyz((CWnd*)num4, 1);
-        if (*(int*) ((byte*)pThis + (ulong) 392*4/4) == 2)
+        if (*(int*) ((byte*)pThis + 392) == 2)
         {
-            jyz((CWnd*)*(int*) ((byte*)pThis + (ulong) 408*4/4), 0);
-            jyz((CWnd*)*(int*) ((byte*)pThis + (ulong) 412*4/4), 0);
+            jyz((CWnd*)*(int*) ((byte*)pThis + 408), 0);
+            jyz((CWnd*)*(int*) ((byte*)pThis + 412), 0);
         }
     }
 
     internal unsafe static AFX_MSGMAP* gjs(CEditEvent* pThis)
     {
-        AFX_MSGMAP* result = Module1.gjt();
-        return result;
+        return Module1.gjt();
     }
 
     /// <summary>
@@ -512,18 +505,18 @@ partial class Module1
     /// </summary>
     internal unsafe static void gju(CEditEvent* pThis)
     {
-        *(int*) ((byte*)pThis + (ulong) 392*4/4) = (int)Module1.gkb((CComboBox*)((byte*)pThis + 148), Module1.ghw((CComboBox*)((byte*)pThis + 148)));
+        *(int*) ((byte*)pThis + 392) = (int)Module1.gkb((CComboBox*)((byte*)pThis + 148), Module1.ghw((CComboBox*)((byte*)pThis + 148)));
         Module1.gjr((CEditEvent*)pThis);
     }
 
     internal unsafe static int gjz(CEditEvent* pThis)
     {
-        return *(int*) ((byte*)pThis + (ulong) 420*4/4);
+        return *(int*) ((byte*)pThis + 420);
     }
 
     internal unsafe static int gka(CEditEvent* pThis)
     {
-        return *(int*) ((byte*)pThis + (ulong) 440*4/4);
+        return *(int*) ((byte*)pThis + 440);
     }
 
     /// <summary>
@@ -562,22 +555,22 @@ partial class Module1
     /// </summary>
     internal unsafe static uint gkb(CComboBox* pThis, int nIndex)
     {
-        return (uint)SendMessage(*(int*) ((byte*)pThis + (ulong) 32*4/4), 336U, (uint)nIndex, 0);
+        return (uint)SendMessage(*(int*) ((byte*)pThis + 32), 336U, (uint)nIndex, 0);
     }
 
     internal unsafe static int gkc(CComboBox* pThis)
     {
-        return SendMessage(*(int*) ((byte*)pThis + (ulong) 32*4/4), 326U, 0U, 0);
+        return SendMessage(*(int*) ((byte*)pThis + 32), 326U, 0U, 0);
     }
 
     internal unsafe static int gkd(CComboBox* pThis, int nIndex, uint dwItemData)
     {
-        return SendMessage(*(int*) ((byte*)pThis + (ulong) 32*4/4), 337U, (uint)nIndex, (int)dwItemData);
+        return SendMessage(*(int*) ((byte*)pThis + 32), 337U, (uint)nIndex, (int)dwItemData);
     }
 
     internal unsafe static void gke(CComboBox* pThis)
     {
-        SendMessage(*(int*) ((byte*)pThis + (ulong) 32*4/4), 331U, 0U, 0);
+        SendMessage(*(int*) ((byte*)pThis + 32), 331U, 0U, 0);
     }
 
     internal unsafe static void gkk(CEventWindow* pThis, CDataExchange* pDX)
@@ -592,8 +585,7 @@ partial class Module1
 
     internal unsafe static AFX_MSGMAP* gkl(CEventWindow* pThis)
     {
-        AFX_MSGMAP* result = Module1.gkm();
-        return result;
+        return Module1.gkm();
     }
 
     /// <summary>
@@ -602,16 +594,16 @@ partial class Module1
     /// </summary>
     internal unsafe static void gkn(CEventWindow* pThis, CAnalysisPage* pPage)
     {
-        *(int*) ((byte*)pThis + (ulong) 200*4/4) = 1;
-        *(int*) ((byte*)pThis + (ulong) 204*4/4) = 0;
-        *(int*) ((byte*)pThis + (ulong) 208*4/4) = (int)pPage;
+        *(int*) ((byte*)pThis + 200) = 1;
+        *(int*) ((byte*)pThis + 204) = 0;
+        *(int*) ((byte*)pThis + 208) = (int)pPage;
     }
 
     internal unsafe static void gkn(CEventWindow* pThis, CTraceGraphView* pView)
     {
-        *(int*) ((byte*)pThis + (ulong) 200*4/4) = 1;
-        *(int*) ((byte*)pThis + (ulong) 204*4/4) = 1;
-        *(int*) ((byte*)pThis + (ulong) 208*4/4) = (int)pView;
+        *(int*) ((byte*)pThis + 200) = 1;
+        *(int*) ((byte*)pThis + 204) = 1;
+        *(int*) ((byte*)pThis + 208) = (int)pView;
     }
 
     /// <summary>
@@ -621,8 +613,8 @@ partial class Module1
     internal unsafe static void gko(CEventWindow* pThis)
     {
         Module1.gkp((CEventWindow*)pThis, null, -1, 0U);
-        *(int*) ((byte*)pThis + (ulong) 208*4/4) = 0;
-        *(int*) ((byte*)pThis + (ulong) 200*4/4) = 0;
+        *(int*) ((byte*)pThis + 208) = 0;
+        *(int*) ((byte*)pThis + 200) = 0;
     }
 
     /// <summary>
@@ -633,16 +625,16 @@ partial class Module1
     /// </summary>
     internal unsafe static void gkp(CEventWindow* pThis, CTraceDoc* pTrace, int nEvent, uint color)
     {
-        *(int*) ((byte*)pThis + (ulong) 212*4/4) = (int)pTrace;
-        *(int*) ((byte*)pThis + (ulong) 216*4/4) = nEvent;
-        *(int*) ((byte*)pThis + (ulong) 220*4/4) = (int)color;
-        if (*(int*) ((byte*)pThis + (ulong) 216*4/4) == -1)
+        *(int*) ((byte*)pThis + 212) = (int)pTrace;
+        *(int*) ((byte*)pThis + 216) = nEvent;
+        *(int*) ((byte*)pThis + 220) = (int)color;
+        if (*(int*) ((byte*)pThis + 216) == -1)
         {
-            jyd((CString*) ((byte*)pThis + (ulong) 240*4/4), 346U);
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 256*4/4));
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 244*4/4));
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 248*4/4));
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + (ulong) 252*4/4));
+            jyd((CString*) ((byte*)pThis + 240), 346U);
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + 256));
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + 244));
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + 248));
+            kby((ATL.CSimpleStringT*) ((byte*)pThis + 252));
             jzl((CWnd*)pThis, 0);
             Module1.gky((CEventWindow*)pThis, 1112, 0U, 134217728U);
             Module1.gky((CEventWindow*)pThis, 1179, 1U, 134217728U);
@@ -661,29 +653,29 @@ partial class Module1
             Module1.gku((CEventWindow*)pThis);
         }
         // Only the marker rectangle computed in gla is invalidated, not the whole window.
-        Module1.glo((CWnd*)pThis, gaf((CRect*) ((byte*)pThis + (ulong) 224*4/4)), 1);
+        Module1.glo((CWnd*)pThis, gaf((CRect*) ((byte*)pThis + 224)), 1);
     }
 
     internal unsafe static void gkq(CEventWindow* pThis, int bPrevious, int bLimit)
     {
-        jcu(*(int*) ((byte*)pThis + (ulong) 208*4/4), bPrevious, bLimit);
+        jcu(*(int*) ((byte*)pThis + 208), bPrevious, bLimit);
     }
 
     internal unsafe static void gkr(CEventWindow* pThis)
     {
-        jcq(*(int*) ((byte*)pThis + (ulong) 208*4/4));
+        jcq(*(int*) ((byte*)pThis + 208));
         Module1.gku((CEventWindow*)pThis);
     }
 
     internal unsafe static void gks(CEventWindow* pThis)
     {
-        jcr(*(int*) ((byte*)pThis + (ulong) 208*4/4));
+        jcr(*(int*) ((byte*)pThis + 208));
         Module1.gku((CEventWindow*)pThis);
     }
 
     internal unsafe static void gkt(CEventWindow* pThis)
     {
-        jcs(*(int*) ((byte*)pThis + (ulong) 208*4/4));
+        jcs(*(int*) ((byte*)pThis + 208));
         Module1.gku((CEventWindow*)pThis);
     }
 
@@ -772,12 +764,12 @@ partial class Module1
     internal unsafe static void gla(CEventWindow* pThis)
     {
         CWnd* w = jzb((CWnd*)pThis, 1120);
-        Module1.gag((CWnd*)w, (tagRECT*) ((byte*)pThis + (ulong) 224*4/4));
-        Module1.ivt((CWnd*)pThis, (tagRECT*) ((byte*)pThis + (ulong) 224*4/4));
-        int num = Module1.glj((CRect*) ((byte*)pThis + (ulong) 224*4/4)) / 2;
-        *(int*) ((byte*)pThis + (ulong) 224*4/4 + 8) = *(int*) ((byte*)pThis + (ulong) 224*4/4) - 3;
-        *(int*) ((byte*)pThis + (ulong) 224*4/4) = *(int*) ((byte*)pThis + (ulong) 224*4/4 + 8) - num;
-        *(int*) ((byte*)pThis + (ulong) 224*4/4 + 12) = *(int*) ((byte*)pThis + (ulong) 224*4/4 + 4) + num;
+        Module1.gag((CWnd*)w, (tagRECT*) ((byte*)pThis + 224));
+        Module1.ivt((CWnd*)pThis, (tagRECT*) ((byte*)pThis + 224));
+        int num = Module1.glj((CRect*) ((byte*)pThis + 224)) / 2;
+        *(int*) ((byte*)pThis + 224 + 8) = *(int*) ((byte*)pThis + 224) - 3;
+        *(int*) ((byte*)pThis + 224) = *(int*) ((byte*)pThis + 224 + 8) - num;
+        *(int*) ((byte*)pThis + 224 + 12) = *(int*) ((byte*)pThis + 224 + 4) + num;
         // Starting with no event selected leaves the buttons disabled until a trace is attached.
         Module1.gkp((CEventWindow*)pThis, null, -1, 0U);
     }
@@ -848,12 +840,12 @@ partial class Module1
     /// </summary>
     internal unsafe static int glj(CRect* pThis)
     {
-        return *(int*) ((byte*)pThis + (ulong) 12*4/4) - *(int*) ((byte*)pThis + (ulong) 4*4/4);
+        return *(int*) ((byte*)pThis + 12) - *(int*) ((byte*)pThis + 4);
     }
 
     internal unsafe static int glk(CDC* pThis, tagRECT* lpRect)
     {
-        return Ellipse(*(int*) ((byte*)pThis + 4), *(int*)lpRect, *(int*) ((byte*)lpRect + (ulong) 4*4/4), *(int*) ((byte*)lpRect + (ulong) 8*4/4), *(int*) ((byte*)lpRect + (ulong) 12*4/4));
+        return Ellipse(*(int*) ((byte*)pThis + 4), *(int*)lpRect, *(int*) ((byte*)lpRect + 4), *(int*) ((byte*)lpRect + 8), *(int*) ((byte*)lpRect + 12));
     }
 
     internal unsafe static void gln(CWnd* pThis, int bErase)
@@ -936,8 +928,7 @@ partial class Module1
 
     internal unsafe static AFX_MSGMAP* glt(CExceptionDlg* pThis)
     {
-        AFX_MSGMAP* result = Module1.glu();
-        return result;
+        return Module1.glu();
     }
 
     internal unsafe static void glw(CExceptionDlg* pThis)
@@ -962,7 +953,7 @@ partial class Module1
 
     internal unsafe static uint gmh(CDlgUpgrade* pThis)
     {
-        return (uint)(*(int*) ((byte*)pThis + (ulong) 168*4/4));
+        return (uint)(*(int*) ((byte*)pThis + 168));
     }
 
     /// <summary>
@@ -991,11 +982,11 @@ partial class Module1
     {
         // An all-ones mask is treated as "no features", not "all features". Without this check,
         // every mask test would succeed.
-        if (*(uint*) ((byte*)pThis + (ulong) 1152*4/4) == uint.MaxValue)
+        if (*(uint*) ((byte*)pThis + 1152) == uint.MaxValue)
         {
             return 0;
         }
-        return (int)(*(uint*) ((byte*)pThis + (ulong) 1152*4/4) & dwFeatureMask);
+        return (int)(*(uint*) ((byte*)pThis + 1152) & dwFeatureMask);
     }
 
     internal unsafe static int gmp(CPC4000App* pThis)
@@ -1053,7 +1044,7 @@ partial class Module1
     internal unsafe static int gms(CPC4000App* pThis)
     {
         int result;
-        if (*(uint*) ((byte*)pThis + (ulong) 1156*4/4) == 4882784U)
+        if (*(uint*) ((byte*)pThis + 1156) == 4882784U)
         {
             result = 1;
         }

@@ -354,16 +354,14 @@ internal unsafe partial class Module1
     internal static int jrs(CTraceListView* view)
     {
         CListCtrl* listCtrl = jje((CListView*)view);
-        int result = jjd(listCtrl) != 0 ? 1 : 0;
-        return result;
+        return jjd(listCtrl) != 0 ? 1 : 0;
     }
 
 
     internal static int jru(CTraceListView* view)
     {
         CListCtrl* listCtrl = jje((CListView*)view);
-        int result = (int)jst(listCtrl);
-        return result;
+        return (int)jst(listCtrl);
     }
 
 
@@ -428,30 +426,26 @@ internal unsafe partial class Module1
 
     internal static int hdu(CListCtrl* listCtrl, tagLVITEMW* pItem)
     {
-        int result = SendMessage(*(int*)((nint)listCtrl + 32), 4173u, 0u, pItem);
-        return result;
+        return SendMessage(*(int*)((nint)listCtrl + 32), 4173u, 0u, pItem);
     }
 
 
     internal static int jsa(CListCtrl* listCtrl, int nCol, int cx)
     {
         // The width is masked to 16 bits because the message takes it in the low word.
-        int result = SendMessage(*(int*)((nint)listCtrl + 32), 4126u, (uint)nCol, (ushort)(cx & 65535));
-        return result;
+        return SendMessage(*(int*)((nint)listCtrl + 32), 4126u, (uint)nCol, (ushort)(cx & 65535));
     }
 
 
     internal static int jsb(CListCtrl* listCtrl, int nCol)
     {
-        int result = SendMessage(*(int*)((nint)listCtrl + 32), 4125u, (uint)nCol, 0);
-        return result;
+        return SendMessage(*(int*)((nint)listCtrl + 32), 4125u, (uint)nCol, 0);
     }
 
 
     internal static int jsc(CListCtrl* listCtrl, tagLVITEMW* pItem)
     {
-        int result = SendMessage(*(int*)((nint)listCtrl + 32), 4172u, 0u, pItem);
-        return result;
+        return SendMessage(*(int*)((nint)listCtrl + 32), 4172u, 0u, pItem);
     }
 
 
@@ -459,15 +453,13 @@ internal unsafe partial class Module1
     internal static bool jsd(CComCtlWrapper.ImageList_Add_Type* function)
     {
         // A zero function pointer means the entry point was not resolved.
-        bool result = *(int*)function == 0;
-        return result;
+        return *(int*)function == 0;
     }
 
 
     internal static int jsi(CImageList* imageList, CBitmap* pbmImage, CBitmap* pbmMask)
     {
-        int result = AfxImageList_Add(*(int*)((nint)imageList + 4), (HBITMAP__*)fzg((CGdiObject*)pbmImage), (HBITMAP__*)fzg((CGdiObject*)pbmMask));
-        return result;
+        return AfxImageList_Add(*(int*)((nint)imageList + 4), (HBITMAP__*)fzg((CGdiObject*)pbmImage), (HBITMAP__*)fzg((CGdiObject*)pbmMask));
     }
 
 
@@ -482,8 +474,7 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool jsj(CComCtlWrapper.ImageList_ReplaceIcon_Type* function)
     {
-        bool result = *(int*)function == 0;
-        return result;
+        return *(int*)function == 0;
     }
 
 
@@ -502,23 +493,20 @@ internal unsafe partial class Module1
                 *(sbyte*)((nint)wrapper + 8) = (sbyte)loaded;
             }
         }
-        HINSTANCE__* result = (HINSTANCE__*)*(int*)((nint)wrapper + 4);
-        return result;
+        return (HINSTANCE__*)*(int*)((nint)wrapper + 4);
     }
 
 
     internal static int jsi(CImageList* imageList, HICON__* hIcon)
     {
         // -1 as the index appends the icon instead of replacing one.
-        int result = AfxImageList_ReplaceIcon(*(int*)((nint)imageList + 4), -1, hIcon);
-        return result;
+        return AfxImageList_ReplaceIcon(*(int*)((nint)imageList + 4), -1, hIcon);
     }
 
 
     internal static HICON__* jsp(CWinApp* app, uint nIDResource)
     {
-        HICON__* result = LoadIconW(AfxFindResourceHandle((ushort)nIDResource, 14), (ushort)nIDResource);
-        return result;
+        return LoadIconW(AfxFindResourceHandle((ushort)nIDResource, 14), (ushort)nIDResource);
     }
 
 
@@ -540,29 +528,25 @@ internal unsafe partial class Module1
 
     internal static CImageList* jsr(CListCtrl* listCtrl, CImageList* pImageList, int nImageList)
     {
-        CImageList* result = ksz(SendMessage(*(int*)((nint)listCtrl + 32), 4099u, (uint)nImageList, jsq(pImageList)));
-        return result;
+        return ksz(SendMessage(*(int*)((nint)listCtrl + 32), 4099u, (uint)nImageList, jsq(pImageList)));
     }
 
 
     internal static int jss(CListCtrl* listCtrl, int nItem, int nFlags)
     {
-        int result = SendMessage(*(int*)((nint)listCtrl + 32), 4108u, (uint)nItem, (ushort)(nFlags & 65535));
-        return result;
+        return SendMessage(*(int*)((nint)listCtrl + 32), 4108u, (uint)nItem, (ushort)(nFlags & 65535));
     }
 
 
     internal static uint jst(CListCtrl* listCtrl)
     {
-        uint result = (uint)SendMessage(*(int*)((nint)listCtrl + 32), 4146u, 0u, 0);
-        return result;
+        return (uint)SendMessage(*(int*)((nint)listCtrl + 32), 4146u, 0u, 0);
     }
 
 
     internal static int jsu(CListCtrl* listCtrl, int nItem)
     {
-        int result = SendMessage(*(int*)((nint)listCtrl + 32), 4104u, (uint)nItem, 0);
-        return result;
+        return SendMessage(*(int*)((nint)listCtrl + 32), 4104u, (uint)nItem, 0);
     }
 
 
@@ -808,8 +792,7 @@ internal unsafe partial class Module1
 
     internal static uint juh(CDialog* dialog)
     {
-        uint result = (uint)SendMessage(*(int*)((nint)dialog + 32), 1024u, 0u, 0);
-        return result;
+        return (uint)SendMessage(*(int*)((nint)dialog + 32), 1024u, 0u, 0);
     }
 
 
@@ -933,36 +916,31 @@ internal unsafe partial class Module1
 
     internal static __POSITION* juz(CZoomStatePtrList* list, zoomstate* newElement)
     {
-        __POSITION* result = kts((CPtrList*)list, (void*)newElement);
-        return result;
+        return kts((CPtrList*)list, (void*)newElement);
     }
 
 
     internal static zoomstate* jva(CZoomStatePtrListBase* list)
     {
-        zoomstate* result = (zoomstate*)kmr((CPtrList*)list);
-        return result;
+        return (zoomstate*)kmr((CPtrList*)list);
     }
 
 
     internal static zoomstate** jvb(CZoomStatePtrListBase* list, __POSITION** rPosition)
     {
-        zoomstate** result = (zoomstate**)hwp((CPtrList*)list, rPosition);
-        return result;
+        return (zoomstate**)hwp((CPtrList*)list, rPosition);
     }
 
 
     internal static zoomstate** jvc(CZoomStatePtrListBase* list, __POSITION* position)
     {
-        zoomstate** result = (zoomstate**)hwo((CPtrList*)list, position);
-        return result;
+        return (zoomstate**)hwo((CPtrList*)list, position);
     }
 
 
     internal static __POSITION* jvg(CPtrList* list)
     {
-        __POSITION* result = (__POSITION*)*(int*)((nint)list + 8);
-        return result;
+        return (__POSITION*)*(int*)((nint)list + 8);
     }
 
 
@@ -1040,8 +1018,7 @@ internal unsafe partial class Module1
     {
         // The native GUID is read field by field: a 32-bit value, two 16-bit values, then eight
         // bytes in order.
-        Guid result = new Guid((uint)(*(int*)guid), *(ushort*)((nint)guid + 4), *(ushort*)((nint)guid + 6), *(byte*)((nint)guid + 8), *(byte*)((nint)guid + 9), *(byte*)((nint)guid + 10), *(byte*)((nint)guid + 11), *(byte*)((nint)guid + 12), *(byte*)((nint)guid + 13), *(byte*)((nint)guid + 14), *(byte*)((nint)guid + 15));
-        return result;
+        return new Guid((uint)(*(int*)guid), *(ushort*)((nint)guid + 4), *(ushort*)((nint)guid + 6), *(byte*)((nint)guid + 8), *(byte*)((nint)guid + 9), *(byte*)((nint)guid + 10), *(byte*)((nint)guid + 11), *(byte*)((nint)guid + 12), *(byte*)((nint)guid + 13), *(byte*)((nint)guid + 14), *(byte*)((nint)guid + 15));
     }
 
 

@@ -6,8 +6,7 @@ internal partial class Module1
     /// </summary>
     internal static CTraceDisplay GetTraceDisplay(CTraceDisplayArray array, int nIndex)
     {
-        CTraceDisplay display = (CTraceDisplay)GetAt(array, nIndex);
-        return display;
+        return (CTraceDisplay)GetAt(array, nIndex);
     }
 
     internal static CObject ElementAt(CObArray array, int nIndex)
@@ -18,14 +17,12 @@ internal partial class Module1
         {
             AfxThrowInvalidArgException();
         }
-        CObject element = array.m_pData[nIndex];
-        return element;
+        return array.m_pData[nIndex];
     }
 
     internal static CObject GetAt(CObArray array, int nIndex)
     {
-        CObject element = ElementAt(array, nIndex);
-        return element;
+        return ElementAt(array, nIndex);
     }
 
     internal static void DefaultOnKeyDown(CWnd wnd, uint nChar, uint nRepCnt, uint nFlags)
@@ -44,8 +41,7 @@ internal partial class Module1
     /// </summary>
     internal static int GetScrollInfo(CScrollBar scrollBar, ref tagSCROLLINFO lpScrollInfo, uint nMask)
     {
-        int result = scrollBar.GetScrollInfo(SB_CTL, ref lpScrollInfo, nMask);
-        return result;
+        return scrollBar.GetScrollInfo(SB_CTL, ref lpScrollInfo, nMask);
     }
 
     internal static void SetPos(CSliderCtrl slider, int nPos)
@@ -67,8 +63,7 @@ internal partial class Module1
     internal static CWnd SetCapture(CWnd wnd)
     {
         // Returns the window that held the mouse capture before this call, wrapped by FromHandle.
-        CWnd previous = CWnd.FromHandle(SetCapture(wnd.m_hWnd));
-        return previous;
+        return CWnd.FromHandle(SetCapture(wnd.m_hWnd));
     }
 
     internal static void ClientToScreen(CWnd wnd, ref tagPOINT lpPoint)
@@ -85,8 +80,7 @@ internal partial class Module1
     {
         // The resource handle is looked up by the same ID as a cursor group. The cursor must sit
         // in a module that holds that resource.
-        nint hCursor = LoadCursorW(AfxFindResourceHandle((ushort)nIDResource, RT_GROUP_CURSOR), (ushort)nIDResource);
-        return hCursor;
+        return LoadCursorW(AfxFindResourceHandle((ushort)nIDResource, RT_GROUP_CURSOR), (ushort)nIDResource);
     }
 
     internal static void DefaultOnSize(CWnd wnd, uint nType, int cx, int cy)
@@ -96,34 +90,29 @@ internal partial class Module1
 
     internal static int DrawEdge(CDC dc, ref tagRECT lpRect, uint nEdge, uint nFlags)
     {
-        int result = DrawEdge(dc.m_hDC, ref lpRect, nEdge, nFlags);
-        return result;
+        return DrawEdge(dc.m_hDC, ref lpRect, nEdge, nFlags);
     }
 
     internal static int CreateDC(ref CDC dc, string lpszDriverName, string lpszDeviceName, string lpszOutput, nint lpInitData)
     {
         // Attach binds the newly created device-context handle to dc. The result is Attach's
         // return value.
-        int result = dc.Attach(CreateDCW(lpszDriverName, lpszDeviceName, lpszOutput, lpInitData));
-        return result;
+        return dc.Attach(CreateDCW(lpszDriverName, lpszDeviceName, lpszOutput, lpInitData));
     }
 
     internal static int GetLineCount(CTextBuffer textBuffer)
     {
-        int count = textBuffer.m_nLineCount;
-        return count;
+        return textBuffer.m_nLineCount;
     }
 
     internal static int GetCurrentTrace(CTraceGraph graph)
     {
-        int trace = graph.m_nCurrentTrace;
-        return trace;
+        return graph.m_nCurrentTrace;
     }
 
     internal static EventMode GetEventMode(CTraceGraph graph)
     {
-        EventMode mode = graph.m_eventMode;
-        return mode;
+        return graph.m_eventMode;
     }
 
     /// <summary>
@@ -144,8 +133,7 @@ internal partial class Module1
 
     internal static int PostMessage(CWnd wnd, uint message, uint wParam, int lParam)
     {
-        int result = PostMessageW(wnd.m_hWnd, message, wParam, lParam);
-        return result;
+        return PostMessageW(wnd.m_hWnd, message, wParam, lParam);
     }
 
     internal static void MDIActivate(CMDIChildWnd childWnd)
@@ -157,48 +145,41 @@ internal partial class Module1
 
     internal static IAtlStringMgr GetStringManager()
     {
-        IAtlStringMgr manager = AfxGetStringManager();
-        return manager;
+        return AfxGetStringManager();
     }
 
     internal static POSITION AddTail(CTrcElementList list, CTrcListElement newElement)
     {
-        POSITION position = list.AddTail(newElement);
-        return position;
+        return list.AddTail(newElement);
     }
 
     internal static CTrcListElement RemoveHead(CTrcElementQueue queue)
     {
-        CTrcListElement element = (CTrcListElement)queue.RemoveHead();
-        return element;
+        return (CTrcListElement)queue.RemoveHead();
     }
 
     internal static int GetItemCount(CListCtrl listCtrl)
     {
-        int count = SendMessage(listCtrl.m_hWnd, LVM_GETITEMCOUNT, 0, 0);
-        return count;
+        return SendMessage(listCtrl.m_hWnd, LVM_GETITEMCOUNT, 0, 0);
     }
 
     internal static CListCtrl GetListCtrl(CListView listView)
     {
         // The view and its list control are one window, so the view is reinterpreted rather than
         // looked up.
-        CListCtrl listCtrl = (CListCtrl)(CWnd)listView;
-        return listCtrl;
+        return (CListCtrl)(CWnd)listView;
     }
 
     internal static nint GetStartPosition(CFileDialog dialog)
     {
         // The start position is the file-name buffer pointer from the dialog's OPENFILENAME
         // structure.
-        nint position = dialog.GetOFN().lpstrFile;
-        return position;
+        return dialog.GetOFN().lpstrFile;
     }
 
     internal static int IsEmpty(CObList list)
     {
         // Returns 1 for an empty list and 0 otherwise.
-        int result = list.m_nCount == 0 ? 1 : 0;
-        return result;
+        return list.m_nCount == 0 ? 1 : 0;
     }
 }

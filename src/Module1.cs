@@ -15,16 +15,14 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* fxc(CAboutDlg* self) {
-        AFX_MSGMAP* messageMap = fxd();
-        return messageMap;
+        return fxd();
     }
 
     /// <summary>
     /// The template ID is narrowed to 16 bits before the overload taking a ushort is called.
     /// </summary>
     internal static unsafe int fxh(CDialog* self, uint nIDTemplate, CWnd* pParentWnd) {
-        int result = fxh(self, (ushort)(nIDTemplate), pParentWnd);
-        return result;
+        return fxh(self, (ushort)nIDTemplate, pParentWnd);
     }
 
     internal static unsafe void fxi(CWnd* self) {
@@ -70,8 +68,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* fxt(CAnalysisPage* self) {
-        AFX_MSGMAP* messageMap = fxu();
-        return messageMap;
+        return fxu();
     }
 
     internal static unsafe void fxx(CAnalysisPage* self) {
@@ -81,11 +78,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe void fya(CTrcElementPtrList* self) {
-        fyb((CTrcElementPtrListBase*)(self));
+        fyb((CTrcElementPtrListBase*)self);
     }
 
     internal static unsafe void fyb(CTrcElementPtrListBase* self) {
-        jzf((CObList*)(self));
+        jzf((CObList*)self);
     }
 
     internal static unsafe void fyg(CAnalysisPage* self) {
@@ -95,21 +92,18 @@ internal partial class Module1 {
     }
 
     internal static int fyl() {
-        int result = 1;
-        return result;
+        return 1;
     }
 
     internal static unsafe int fym(CAnalysisPage* self, tagMSG* pMsg) {
-        int result = jyy((CDialog*)(self), pMsg);
-        return result;
+        return jyy((CDialog*)self, pMsg);
     }
 
     internal static unsafe void fyn(CAnalysisPage* self, int bAttach) {
     }
 
     internal static unsafe int fyo(CAnalysisPage* self, CPoint point) {
-        int result = 0;
-        return result;
+        return 0;
     }
 
     /// <summary>
@@ -185,8 +179,7 @@ internal partial class Module1 {
 
         // The default handling runs for every key, including Insert and Delete, and its result
         // goes back to the list box.
-        int result = jyl((CWnd*)(self), nKey, pListBox, nIndex);
-        return result;
+        return jyl((CWnd*)self, nKey, pListBox, nIndex);
     }
 
     /// <summary>
@@ -225,8 +218,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe __POSITION* fza(CTrcElementPtrList* self, CTrcListElement* newElement) {
-        __POSITION* position = jyk((CObList*)(self), (CObject*)(newElement));
-        return position;
+        return jyk((CObList*)self, (CObject*)newElement);
     }
 
     internal static unsafe void fze(CDC* self, tagRECT* lpRect) {
@@ -234,8 +226,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int fzf(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop) {
-        int result = BitBlt(*(int*)((nint)self + 4), x, y, nWidth, nHeight, fzi(pSrcDC), xSrc, ySrc, dwRop);
-        return result;
+        return BitBlt(*(int*)((nint)self + 4), x, y, nWidth, nHeight, fzi(pSrcDC), xSrc, ySrc, dwRop);
     }
 
     /// <summary>
@@ -250,13 +241,11 @@ internal partial class Module1 {
             handleValue = *(int*)((nint)self + 4);
         }
 
-        void* handle = (void*)handleValue;
-        return handle;
+        return (void*)handleValue;
     }
 
     internal static unsafe CBitmap* fzh(CDC* self, CBitmap* pBitmap) {
-        CBitmap* previous = (CBitmap*)(jyr(*(int*)((nint)self + 4), fzg((CGdiObject*)(pBitmap))));
-        return previous;
+        return (CBitmap*)(jyr(*(int*)((nint)self + 4), fzg((CGdiObject*)pBitmap)));
     }
 
     /// <summary>
@@ -272,36 +261,30 @@ internal partial class Module1 {
             handleValue = *(int*)((nint)self + 4);
         }
 
-        HDC__* handle = (HDC__*)handleValue;
-        return handle;
+        return (HDC__*)handleValue;
     }
 
     /// <summary>
     /// A null pDC gives a null handle, which makes a memory context compatible with the screen.
     /// </summary>
     internal static unsafe int fzj(CDC* self, CDC* pDC) {
-        int result = jys(self, CreateCompatibleDC(fzi(pDC)));
-        return result;
+        return jys(self, CreateCompatibleDC(fzi(pDC)));
     }
 
     internal static unsafe int fzk(CWnd* self, CDC* pDC) {
-        int result = ReleaseDC(*(int*)((nint)self + 32), *(int*)((nint)pDC + 4));
-        return result;
+        return ReleaseDC(*(int*)((nint)self + 32), *(int*)((nint)pDC + 4));
     }
 
     internal static unsafe int fzn(CFont* self, tagLOGFONTW* lpLogFont) {
-        int result = jza((CGdiObject*)(self), (void*)(CreateFontIndirectW(lpLogFont)));
-        return result;
+        return jza((CGdiObject*)self, (void*)(CreateFontIndirectW(lpLogFont)));
     }
 
     internal static unsafe void* fzr(uint nSize) {
-        void* block = @new(nSize);
-        return block;
+        return @new(nSize);
     }
 
     internal static unsafe int GetTextMetrics(HDC__* hdc, tagTEXTMETRICW* lptm) {
-        int result = GetTextMetricsW(hdc, lptm);
-        return result;
+        return GetTextMetricsW(hdc, lptm);
     }
 
     /// <summary>
@@ -309,31 +292,26 @@ internal partial class Module1 {
     /// metrics come from the attribute context.
     /// </summary>
     internal static unsafe int fzs(CDC* self, tagTEXTMETRICW* lpMetrics) {
-        int result = GetTextMetrics((HDC__*)*(int*)((nint)self + 8), lpMetrics);
-        return result;
+        return GetTextMetrics((HDC__*)*(int*)((nint)self + 8), lpMetrics);
     }
 
     internal static unsafe int fzt(CDC* self, tagTEXTMETRICW* lpMetrics) {
-        int result = fzs(self, lpMetrics);
-        return result;
+        return fzs(self, lpMetrics);
     }
 
     /// <summary>
     /// A context got here must be given back with fzk on the same window.
     /// </summary>
     internal static unsafe CDC* fzu(CWnd* self) {
-        CDC* deviceContext = jyw(GetDC(*(int*)((nint)self + 32)));
-        return deviceContext;
+        return jyw(GetDC(*(int*)((nint)self + 32)));
     }
 
     internal static unsafe int fzv(CWnd* self, uint message, uint wParam, int lParam) {
-        int result = SendMessage(*(int*)((nint)self + 32), message, wParam, lParam);
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), message, wParam, lParam);
     }
 
     internal static unsafe int fzw(CWnd* self, uint message, uint wParam, int lParam) {
-        int result = fzv(self, message, wParam, lParam);
-        return result;
+        return fzv(self, message, wParam, lParam);
     }
 
     /// <summary>
@@ -341,28 +319,23 @@ internal partial class Module1 {
     /// resources.
     /// </summary>
     internal static unsafe int fzx(CBitmap* self, uint nIDResource) {
-        int result = jza((CGdiObject*)(self), (void*)(LoadBitmapW(AfxFindResourceHandle((ushort)(nIDResource), 2), (ushort)(nIDResource))));
-        return result;
+        return jza((CGdiObject*)self, (void*)(LoadBitmapW(AfxFindResourceHandle((ushort)nIDResource, 2), (ushort)nIDResource)));
     }
 
     internal static unsafe int fzy(CListBox* self) {
-        int result = SendMessage(*(int*)((nint)self + 32), 392u, 0u, 0);
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), 392u, 0u, 0);
     }
 
     internal static unsafe int fzz(CListBox* self, int nSelect) {
-        int result = SendMessage(*(int*)((nint)self + 32), 390u, (uint)(nSelect), 0);
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), 390u, (uint)nSelect, 0);
     }
 
     internal static unsafe int gaa(CListBox* self, int nIndex, uint dwItemData) {
-        int result = SendMessage(*(int*)((nint)self + 32), 410u, (uint)(nIndex), (int)(dwItemData));
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), 410u, (uint)nIndex, (int)dwItemData);
     }
 
     internal static unsafe int gab(CListBox* self, char* lpszItem) {
-        int result = SendMessage(*(int*)((nint)self + 32), 384u, 0u, lpszItem);
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), 384u, 0u, lpszItem);
     }
 
     internal static unsafe void gac(CListBox* self) {
@@ -370,23 +343,19 @@ internal partial class Module1 {
     }
 
     internal static unsafe uint gad(CListBox* self, int nIndex) {
-        uint result = (uint)(SendMessage(*(int*)((nint)self + 32), 409u, (uint)(nIndex), 0));
-        return result;
+        return (uint)(SendMessage(*(int*)((nint)self + 32), 409u, (uint)nIndex, 0));
     }
 
     internal static unsafe int SendMessage(HWND__* hWnd, uint Msg, uint wParam, int lParam) {
-        int result = SendMessageW(hWnd, Msg, wParam, lParam);
-        return result;
+        return SendMessageW(hWnd, Msg, wParam, lParam);
     }
 
     internal static unsafe int gae(CListBox* self) {
-        int result = SendMessage(*(int*)((nint)self + 32), 395u, 0u, 0);
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), 395u, 0u, 0);
     }
 
     internal static unsafe tagRECT* gaf(CRect* self) {
-        tagRECT* rect = (tagRECT*)(self);
-        return rect;
+        return (tagRECT*)self;
     }
 
     internal static unsafe void gag(CWnd* self, tagRECT* lpRect) {
@@ -397,7 +366,7 @@ internal partial class Module1 {
     /// Zeroes all four edges and returns the same rect, so the call can be chained.
     /// </summary>
     internal static unsafe CRect* gah(CRect* self) {
-        *(int*)(self) = 0;
+        *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
         *(int*)((nint)self + 12) = 0;
@@ -405,12 +374,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe CDocument* gai(CView* self) {
-        CDocument* document = (CDocument*)(*(int*)((nint)self + 116));
-        return document;
+        return (CDocument*)(*(int*)((nint)self + 116));
     }
 
     internal static unsafe CObject* gap(CObject* self) {
-        return (CObject*)(self);
+        return (CObject*)self;
     }
 
     internal static unsafe void gas(CObject* self) {
@@ -423,13 +391,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gbb(CAnalysisProgress* self) {
-        AFX_MSGMAP* messageMap = gbc();
-        return messageMap;
+        return gbc();
     }
 
     internal static unsafe CRuntimeClass* gbg() {
-        CRuntimeClass* runtimeClass = jzy();
-        return runtimeClass;
+        return jzy();
     }
 
     /// <summary>
@@ -449,27 +415,23 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gbn(CAuto1BiAdvancedPage* self) {
-        AFX_MSGMAP* messageMap = gbo();
-        return messageMap;
+        return gbo();
     }
 
     internal static unsafe void gbs(CButton* self, int nCheck) {
-        SendMessage(*(int*)((nint)self + 32), 241u, (uint)(nCheck), 0);
+        SendMessage(*(int*)((nint)self + 32), 241u, (uint)nCheck, 0);
     }
 
     internal static unsafe CRuntimeClass* gbt() {
-        CRuntimeClass* runtimeClass = kad();
-        return runtimeClass;
+        return kad();
     }
 
     internal static unsafe AFX_MSGMAP* gbz(CAuto1BiDirDialog* self) {
-        AFX_MSGMAP* messageMap = gca();
-        return messageMap;
+        return gca();
     }
 
     internal static unsafe CRuntimeClass* gcd() {
-        CRuntimeClass* runtimeClass = jzy();
-        return runtimeClass;
+        return jzy();
     }
 
     internal static unsafe void gcj(CAuto1BiExceptPage* self, CDataExchange* pDX) {
@@ -532,8 +494,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gck(CAuto1BiExceptPage* self) {
-        AFX_MSGMAP* messageMap = gcl();
-        return messageMap;
+        return gcl();
     }
 
     internal static unsafe void gco(CAuto1BiExceptPage* self) {
@@ -558,25 +519,22 @@ internal partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool gcu(CString* str1, CString* str2) {
         int isEqual;
-        if (kae(str1, jya((CStringT*)(str2))) == 0) {
+        if (kae(str1, jya((CStringT*)str2)) == 0) {
             isEqual = 1;
         }
         else {
             isEqual = 0;
         }
 
-        bool result = isEqual != 0;
-        return result;
+        return isEqual != 0;
     }
 
     internal static unsafe int gcv(CButton* self) {
-        int result = SendMessage(*(int*)((nint)self + 32), 240u, 0u, 0);
-        return result;
+        return SendMessage(*(int*)((nint)self + 32), 240u, 0u, 0);
     }
 
     internal static unsafe CRuntimeClass* gcx() {
-        CRuntimeClass* runtimeClass = jzy();
-        return runtimeClass;
+        return jzy();
     }
 
     /// <summary>
@@ -620,26 +578,23 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gde(CAuto1BiGeneralPage* self) {
-        AFX_MSGMAP* messageMap = gdf();
-        return messageMap;
+        return gdf();
     }
 
     /// <summary>
     /// Returns 1 so the dialog's default focus handling is kept.
     /// </summary>
     internal static unsafe int gdh(CAuto1BiGeneralPage* self) {
-        jxy((CDialog*)(self));
+        jxy((CDialog*)self);
         if (*(int*)((nint)self + 168) != 0) {
-            jyz(jzb((CWnd*)(self), 1354), 0);
+            jyz(jzb((CWnd*)self, 1354), 0);
         }
 
-        int result = 1;
-        return result;
+        return 1;
     }
 
     internal static unsafe CRuntimeClass* gdk() {
-        CRuntimeClass* runtimeClass = jzy();
-        return runtimeClass;
+        return jzy();
     }
 
     internal static unsafe void gdq(CAuto1BiTemplatePage* self, CDataExchange* pDX) {
@@ -653,13 +608,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gdr(CAuto1BiTemplatePage* self) {
-        AFX_MSGMAP* messageMap = gds();
-        return messageMap;
+        return gds();
     }
 
     internal static unsafe CRuntimeClass* gdx() {
-        CRuntimeClass* runtimeClass = jzy();
-        return runtimeClass;
+        return jzy();
     }
 
     internal static unsafe void ged(CBatchPrintPage* self, CDataExchange* pDX) {
@@ -676,13 +629,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gee(CBatchPrintPage* self) {
-        AFX_MSGMAP* messageMap = gef();
-        return messageMap;
+        return gef();
     }
 
     internal static unsafe int geh(CTrcListElement* self) {
-        int value = *(int*)((nint)self + 12);
-        return value;
+        return *(int*)((nint)self + 12);
     }
 
     /// <summary>
@@ -698,13 +649,11 @@ internal partial class Module1 {
             isDifferent = 0;
         }
 
-        bool result = isDifferent != 0;
-        return result;
+        return isDifferent != 0;
     }
 
     internal static unsafe CTrcListElement** gep(CTrcElementPtrListBase* self, __POSITION** rPosition) {
-        CTrcListElement** element = (CTrcListElement**)(geq((CObList*)(self), rPosition));
-        return element;
+        return (CTrcListElement**)(geq((CObList*)self, rPosition));
     }
 
     /// <summary>
@@ -712,31 +661,28 @@ internal partial class Module1 {
     /// element it becomes null.
     /// </summary>
     internal static unsafe CObject** geq(CObList* self, __POSITION** rPosition) {
-        CObList.CNode* node = (CObList.CNode*)(*(int*)(rPosition));
+        CObList.CNode* node = (CObList.CNode*)(*(int*)rPosition);
         // A null position means iteration has already ended; it throws instead of reading through
         // a null node.
         if (node == null) {
             AfxThrowInvalidArgException();
         }
 
-        *(int*)(rPosition) = *(int*)(node);
+        *(int*)rPosition = *(int*)node;
         // The node holds the next link first and the data at offset 8, so the returned pointer
         // lets the caller change the stored element.
-        CObject** data = (CObject**)((nint)node + 8);
-        return data;
+        return (CObject**)((nint)node + 8);
     }
 
     /// <summary>
     /// Null when the list is empty.
     /// </summary>
     internal static unsafe __POSITION* ger(CObList* self) {
-        __POSITION* head = (__POSITION*)(*(int*)((nint)self + 4));
-        return head;
+        return (__POSITION*)(*(int*)((nint)self + 4));
     }
 
     internal static unsafe int ges(CWnd* self, char* lpszText, char* lpszCaption, uint nType) {
-        int result = kbb(self, lpszText, lpszCaption, nType);
-        return result;
+        return kbb(self, lpszText, lpszCaption, nType);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -749,23 +695,19 @@ internal partial class Module1 {
             isEqual = 0;
         }
 
-        bool result = isEqual != 0;
-        return result;
+        return isEqual != 0;
     }
 
     internal static unsafe int geu(CObList* self) {
-        int count = *(int*)((nint)self + 12);
-        return count;
+        return *(int*)((nint)self + 12);
     }
 
     internal static unsafe CString* gev(CDocument* self) {
-        CString* path = (CString*)((nint)self + 36);
-        return path;
+        return (CString*)((nint)self + 36);
     }
 
     internal static unsafe CRuntimeClass* gex() {
-        CRuntimeClass* runtimeClass = jzy();
-        return runtimeClass;
+        return jzy();
     }
 
     internal static unsafe void gfd(CBiDirPrintPage* self, CDataExchange* pDX) {
@@ -779,8 +721,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe AFX_MSGMAP* gfe(CBiDirPrintPage* self) {
-        AFX_MSGMAP* messageMap = gff();
-        return messageMap;
+        return gff();
     }
 
     /// <summary>
@@ -811,25 +752,23 @@ internal partial class Module1 {
         // The first int of a CDataExchange is its save flag, so the 1..9999 check runs only when
         // saving and only when jxp reports false for the text. When jxp reports true the int at
         // offset 200 is left as it was.
-        if (!jxp((CStringT*)((nint)self + 176)) && *(int*)(pDX) != 0) {
+        if (!jxp((CStringT*)((nint)self + 176)) && *(int*)pDX != 0) {
             DDX_Text(pDX, 1276, (int*)((nint)self + 200));
             DDV_MinMaxInt(pDX, *(int*)((nint)self + 200), 1, 9999);
         }
     }
 
     internal static unsafe AFX_MSGMAP* gfl(CBiDirPrintSpec* self) {
-        AFX_MSGMAP* messageMap = gfm();
-        return messageMap;
+        return gfm();
     }
 
     internal static unsafe int gfn(CBiDirPrintSpec* self) {
-        jxy((CDialog*)(self));
+        jxy((CDialog*)self);
         if (*(int*)((nint)self + 148) != 0) {
-            jyz(jzb((CWnd*)(self), 1354), 0);
+            jyz(jzb((CWnd*)self, 1354), 0);
         }
 
-        int result = 1;
-        return result;
+        return 1;
     }
 
     /// <summary>
@@ -843,7 +782,7 @@ internal partial class Module1 {
             isValid = 0;
         }
         else {
-            *(double*)(value) = measured;
+            *(double*)value = measured;
             isValid = 1;
         }
 
@@ -851,13 +790,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe double gfq(CTraceDoc* self) {
-        double result = kbh((CT6*)((nint)self + 216));
-        return result;
+        return kbh((CT6*)((nint)self + 216));
     }
 
     internal static unsafe double gfs(CTraceDoc* self, double dAPosition, double dBPosition, int bManual, int* nReflFlags) {
-        double result = kbg((CT6*)((nint)self + 216), dAPosition, dBPosition, bManual, nReflFlags);
-        return result;
+        return kbg((CT6*)((nint)self + 216), dAPosition, dBPosition, bManual, nReflFlags);
     }
 
     /// <summary>
@@ -873,17 +810,16 @@ internal partial class Module1 {
         // 0, not to the length.
         if (position == -1.23456e+31) {
             position = 0d;
-            *(double*)(firstResult) = 0d;
-            *(double*)(secondResult) = 0d;
+            *(double*)firstResult = 0d;
+            *(double*)secondResult = 0d;
         }
         else {
             position = length - position;
-            *(double*)(firstResult) = length - *(double*)(firstResult);
-            *(double*)(secondResult) = length - *(double*)(secondResult);
+            *(double*)firstResult = length - *(double*)firstResult;
+            *(double*)secondResult = length - *(double*)secondResult;
         }
 
-        double result = position;
-        return result;
+        return position;
     }
 
     /// <summary>
@@ -900,13 +836,11 @@ internal partial class Module1 {
             distance = index / (double)(*(int*)((nint)self + 2768));
         }
 
-        double result = distance;
-        return result;
+        return distance;
     }
 
     internal static int abs(int _X) {
-        int result = labs(_X);
-        return result;
+        return labs(_X);
     }
 
     /// <summary>
@@ -914,7 +848,7 @@ internal partial class Module1 {
     /// lines makes GetDIBits fill in only the header of bm.
     /// </summary>
     internal static unsafe void InitBitmapHeader(CBitmap* bm, tagBITMAPINFO* bmi, CDC* dc) {
-        *(int*)(bmi) = 40;
+        *(int*)bmi = 40;
         *(short*)((nint)bmi + 14) = 0;
         GetDIBits(ggm(dc), ggn(bm), 0u, 0u, 0, bmi, 0u);
     }
@@ -924,7 +858,7 @@ internal partial class Module1 {
     /// with nPrecision digits.
     /// </summary>
     internal static unsafe void DDX_Double(CDataExchange* pDX, int nIDC, double* value, int nPrecision) {
-        TextFloatFormat(pDX, nIDC, (void*)(value), (double)(*(double*)(value)), nPrecision);
+        TextFloatFormat(pDX, nIDC, (void*)value, (double)(*(double*)value), nPrecision);
     }
 
     /// <summary>
@@ -938,8 +872,7 @@ internal partial class Module1 {
         }
         while (1 << bits++ <= no_pts);
         --bits;
-        ushort result = bits;
-        return result;
+        return bits;
     }
 
     /// <summary>
@@ -954,7 +887,6 @@ internal partial class Module1 {
             UTCtime = 1;
         }
 
-        int result = UTCtime;
-        return result;
+        return UTCtime;
     }
 }
