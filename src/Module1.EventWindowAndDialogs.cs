@@ -330,17 +330,17 @@ partial class Module1
     /// </summary>
     internal unsafe static int ghu(CComboBox* pThis, int nSelect)
     {
-        return SendMessage(*(int*)((byte*)pThis + 32), 334U, (uint)nSelect, 0);
+        return SendMessage(*(int*)((byte*)pThis + 32), CB_SETCURSEL, (uint)nSelect, 0);
     }
 
     internal unsafe static int ghv(CComboBox* pThis, char* lpszString)
     {
-        return SendMessage(*(int*)((byte*)pThis + 32), 323U, 0U, lpszString);
+        return SendMessage(*(int*)((byte*)pThis + 32), CB_ADDSTRING, 0U, lpszString);
     }
 
     internal unsafe static int ghw(CComboBox* pThis)
     {
-        return SendMessage(*(int*)((byte*)pThis + 32), 327U, 0U, 0);
+        return SendMessage(*(int*)((byte*)pThis + 32), CB_GETCURSEL, 0U, 0);
     }
 
     internal unsafe static void ghz(CDlgApplyFASTemplate* pThis)
@@ -409,7 +409,7 @@ partial class Module1
         {
             return;
         }
-        SendMessage(*(int*) ((byte*)pThis + 560), 1127U, 1U, Module1.jya((ATL.CSimpleStringT*)((byte*)pThis + 552)));
+        SendMessage(*(int*) ((byte*)pThis + 560), BFFM_SETSELECTIONW, 1U, Module1.jya((ATL.CSimpleStringT*)((byte*)pThis + 552)));
     }
 
     /// <summary>
@@ -555,22 +555,22 @@ partial class Module1
     /// </summary>
     internal unsafe static uint gkb(CComboBox* pThis, int nIndex)
     {
-        return (uint)SendMessage(*(int*) ((byte*)pThis + 32), 336U, (uint)nIndex, 0);
+        return (uint)SendMessage(*(int*) ((byte*)pThis + 32), CB_GETITEMDATA, (uint)nIndex, 0);
     }
 
     internal unsafe static int gkc(CComboBox* pThis)
     {
-        return SendMessage(*(int*) ((byte*)pThis + 32), 326U, 0U, 0);
+        return SendMessage(*(int*) ((byte*)pThis + 32), CB_GETCOUNT, 0U, 0);
     }
 
     internal unsafe static int gkd(CComboBox* pThis, int nIndex, uint dwItemData)
     {
-        return SendMessage(*(int*) ((byte*)pThis + 32), 337U, (uint)nIndex, (int)dwItemData);
+        return SendMessage(*(int*) ((byte*)pThis + 32), CB_SETITEMDATA, (uint)nIndex, (int)dwItemData);
     }
 
     internal unsafe static void gke(CComboBox* pThis)
     {
-        SendMessage(*(int*) ((byte*)pThis + 32), 331U, 0U, 0);
+        SendMessage(*(int*) ((byte*)pThis + 32), CB_RESETCONTENT, 0U, 0);
     }
 
     internal unsafe static void gkk(CEventWindow* pThis, CDataExchange* pDX)

@@ -426,26 +426,26 @@ internal unsafe partial class Module1
 
     internal static int hdu(CListCtrl* listCtrl, tagLVITEMW* pItem)
     {
-        return SendMessage(*(int*)((nint)listCtrl + 32), 4173u, 0u, pItem);
+        return SendMessage(*(int*)((nint)listCtrl + 32), LVM_INSERTITEMW, 0u, pItem);
     }
 
 
     internal static int jsa(CListCtrl* listCtrl, int nCol, int cx)
     {
         // The width is masked to 16 bits because the message takes it in the low word.
-        return SendMessage(*(int*)((nint)listCtrl + 32), 4126u, (uint)nCol, (ushort)(cx & 65535));
+        return SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETCOLUMNWIDTH, (uint)nCol, (ushort)(cx & 65535));
     }
 
 
     internal static int jsb(CListCtrl* listCtrl, int nCol)
     {
-        return SendMessage(*(int*)((nint)listCtrl + 32), 4125u, (uint)nCol, 0);
+        return SendMessage(*(int*)((nint)listCtrl + 32), LVM_GETCOLUMNWIDTH, (uint)nCol, 0);
     }
 
 
     internal static int jsc(CListCtrl* listCtrl, tagLVITEMW* pItem)
     {
-        return SendMessage(*(int*)((nint)listCtrl + 32), 4172u, 0u, pItem);
+        return SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETITEMW, 0u, pItem);
     }
 
 
@@ -528,25 +528,25 @@ internal unsafe partial class Module1
 
     internal static CImageList* jsr(CListCtrl* listCtrl, CImageList* pImageList, int nImageList)
     {
-        return ksz(SendMessage(*(int*)((nint)listCtrl + 32), 4099u, (uint)nImageList, jsq(pImageList)));
+        return ksz(SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETIMAGELIST, (uint)nImageList, jsq(pImageList)));
     }
 
 
     internal static int jss(CListCtrl* listCtrl, int nItem, int nFlags)
     {
-        return SendMessage(*(int*)((nint)listCtrl + 32), 4108u, (uint)nItem, (ushort)(nFlags & 65535));
+        return SendMessage(*(int*)((nint)listCtrl + 32), LVM_GETNEXTITEM, (uint)nItem, (ushort)(nFlags & 65535));
     }
 
 
     internal static uint jst(CListCtrl* listCtrl)
     {
-        return (uint)SendMessage(*(int*)((nint)listCtrl + 32), 4146u, 0u, 0);
+        return (uint)SendMessage(*(int*)((nint)listCtrl + 32), LVM_GETSELECTEDCOUNT, 0u, 0);
     }
 
 
     internal static int jsu(CListCtrl* listCtrl, int nItem)
     {
-        return SendMessage(*(int*)((nint)listCtrl + 32), 4104u, (uint)nItem, 0);
+        return SendMessage(*(int*)((nint)listCtrl + 32), LVM_DELETEITEM, (uint)nItem, 0);
     }
 
 
@@ -792,7 +792,7 @@ internal unsafe partial class Module1
 
     internal static uint juh(CDialog* dialog)
     {
-        return (uint)SendMessage(*(int*)((nint)dialog + 32), 1024u, 0u, 0);
+        return (uint)SendMessage(*(int*)((nint)dialog + 32), DM_GETDEFID, 0u, 0);
     }
 
 

@@ -172,17 +172,17 @@ internal unsafe partial class Module1
 	internal unsafe static int hoh(CListBox* self, int nIndex, uint cyItemHeight)
 	{
 		// Only the low 16 bits of the item height are sent.
-		return SendMessage(*(int*)((nint)self + 32), 416u, (uint)nIndex, (ushort)(cyItemHeight & 0xFFFFu));
+		return SendMessage(*(int*)((nint)self + 32), LB_SETITEMHEIGHT, (uint)nIndex, (ushort)(cyItemHeight & 0xFFFFu));
 	}
 
 	internal unsafe static int hoi(CListBox* self, int nIndex)
 	{
-		return SendMessage(*(int*)((nint)self + 32), 417u, (uint)nIndex, 0);
+		return SendMessage(*(int*)((nint)self + 32), LB_GETITEMHEIGHT, (uint)nIndex, 0);
 	}
 
 	internal unsafe static CFont* hoj(CWnd* self)
 	{
-		return grn(SendMessage(*(int*)((nint)self + 32), 49u, 0u, 0));
+		return grn(SendMessage(*(int*)((nint)self + 32), WM_GETFONT, 0u, 0));
 	}
 
 	internal unsafe static void hok(CEdit* self, int nChars)
@@ -308,14 +308,14 @@ internal unsafe partial class Module1
 
 	internal unsafe static int hpq(CSpinButtonCtrl* self)
 	{
-		return SendMessage(*(int*)((nint)self + 32), 1128u, 0u, 0);
+		return SendMessage(*(int*)((nint)self + 32), UDM_GETPOS, 0u, 0);
 	}
 
 	internal unsafe static int hpr(CSpinButtonCtrl* self, int nPos)
 	{
 		// The position is sent as a 16-bit value and the reply is masked and sign-extended to
 		// short, so only -32768 to 32767 survive the round trip.
-		return (short)(SendMessage(*(int*)((nint)self + 32), 1127u, 0u, (ushort)(nPos & 0xFFFF)) & 0xFFFF);
+		return (short)(SendMessage(*(int*)((nint)self + 32), UDM_SETPOS, 0u, (ushort)(nPos & 0xFFFF)) & 0xFFFF);
 	}
 
 	internal static CRuntimeClass* hpt()
@@ -337,7 +337,7 @@ internal unsafe partial class Module1
 
 	internal unsafe static int hqe(CComboBox* self, int nStartAfter, char* lpszString)
 	{
-		return SendMessage(*(int*)((nint)self + 32), 333u, (uint)nStartAfter, lpszString);
+		return SendMessage(*(int*)((nint)self + 32), CB_SELECTSTRING, (uint)nStartAfter, lpszString);
 	}
 
 	internal static CRuntimeClass* hqg()

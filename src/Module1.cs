@@ -323,27 +323,27 @@ internal partial class Module1 {
     }
 
     internal static unsafe int fzy(CListBox* self) {
-        return SendMessage(*(int*)((nint)self + 32), 392u, 0u, 0);
+        return SendMessage(*(int*)((nint)self + 32), LB_GETCURSEL, 0u, 0);
     }
 
     internal static unsafe int fzz(CListBox* self, int nSelect) {
-        return SendMessage(*(int*)((nint)self + 32), 390u, (uint)nSelect, 0);
+        return SendMessage(*(int*)((nint)self + 32), LB_SETCURSEL, (uint)nSelect, 0);
     }
 
     internal static unsafe int gaa(CListBox* self, int nIndex, uint dwItemData) {
-        return SendMessage(*(int*)((nint)self + 32), 410u, (uint)nIndex, (int)dwItemData);
+        return SendMessage(*(int*)((nint)self + 32), LB_SETITEMDATA, (uint)nIndex, (int)dwItemData);
     }
 
     internal static unsafe int gab(CListBox* self, char* lpszItem) {
-        return SendMessage(*(int*)((nint)self + 32), 384u, 0u, lpszItem);
+        return SendMessage(*(int*)((nint)self + 32), LB_ADDSTRING, 0u, lpszItem);
     }
 
     internal static unsafe void gac(CListBox* self) {
-        SendMessage(*(int*)((nint)self + 32), 388u, 0u, 0);
+        SendMessage(*(int*)((nint)self + 32), LB_RESETCONTENT, 0u, 0);
     }
 
     internal static unsafe uint gad(CListBox* self, int nIndex) {
-        return (uint)(SendMessage(*(int*)((nint)self + 32), 409u, (uint)nIndex, 0));
+        return (uint)(SendMessage(*(int*)((nint)self + 32), LB_GETITEMDATA, (uint)nIndex, 0));
     }
 
     internal static unsafe int SendMessage(HWND__* hWnd, uint Msg, uint wParam, int lParam) {
@@ -351,7 +351,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int gae(CListBox* self) {
-        return SendMessage(*(int*)((nint)self + 32), 395u, 0u, 0);
+        return SendMessage(*(int*)((nint)self + 32), LB_GETCOUNT, 0u, 0);
     }
 
     internal static unsafe tagRECT* gaf(CRect* self) {
@@ -419,7 +419,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void gbs(CButton* self, int nCheck) {
-        SendMessage(*(int*)((nint)self + 32), 241u, (uint)nCheck, 0);
+        SendMessage(*(int*)((nint)self + 32), BM_SETCHECK, (uint)nCheck, 0);
     }
 
     internal static unsafe CRuntimeClass* gbt() {
@@ -530,7 +530,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int gcv(CButton* self) {
-        return SendMessage(*(int*)((nint)self + 32), 240u, 0u, 0);
+        return SendMessage(*(int*)((nint)self + 32), BM_GETCHECK, 0u, 0);
     }
 
     internal static unsafe CRuntimeClass* gcx() {
