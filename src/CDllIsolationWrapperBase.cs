@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The DLL wrapper's native image as Module1's jsl reads it: the module handle at +4, the
+/// The DLL wrapper's native image as Module1's GetModuleHandle reads it: the module handle at +4, the
 /// loaded-here flag at +8 and the module name (a CString slot) at +12.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 16)]

@@ -1,15 +1,15 @@
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The event editor: the event type combo at 148, the type at 392 (gju), the four controls shown by
-/// type at 400…412 (gjr) and the values at 420 and 440 (gjz, gka). The event's values, the trace
+/// The event editor: the event type combo at 148, the type at 392 (OnSelchangeType), the four controls shown by
+/// type at 400…412 (ShowTypeControls) and the values at 420 and 440 (gjz, gka). The event's values, the trace
 /// document, the analysis page that opened it and the event edited (0 for a new one) from 264 are
 /// the program's own: the first commit does not place them.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 444)]
 public unsafe struct CEditEvent
 {
-    /// <summary>The event type combo: its item data is the type (gju).</summary>
+    /// <summary>The event type combo: its item data is the type (OnSelchangeType).</summary>
     [FieldOffset(148)]
     public CComboBox m_comboType;
 

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// The power meter document's native image: the MFC document (path at +36), then its own
-/// members from +216. m_nValuesPerItem (1 to 4) is what hlq reports, m_bRawValues what hlc
+/// members from +216. m_nValuesPerItem (1 to 4) is what GetValuesPerItem reports, m_bRawValues what AreValuesRaw
 /// reports; m_VIIF holds 64 items of 32 bytes.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 2280)]

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// The power meter form view's native image: the MFC form view (document at +116), then its
 /// own members from +192, as CTraceView's pages start at +192. m_nCurrentItem is the item
-/// that next / previous (hnn) step through.
+/// that next / previous (StepItem) step through.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 220)]
 public unsafe struct CPowerMeterView

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The trace graph. Its image is what Module1's CTraceGraph routines read: origins and extents
 /// at 120/128/136/144 (km, dB), the document slot at 152, the width at 188, the grid at 228, the
-/// display mode at 240, the zoom stack at 588, the event mode at 620, the option read by kqx at
+/// display mode at 240, the zoom stack at 588, the event mode at 620, the option read by GetGraphOption at
 /// 628, the cursors at 648/656, the cursor mode at 664, the full X extent at 1312 and the zoom
 /// scale at 1328. A member with a twin among those routines calls it with the image.
 /// </summary>
@@ -39,11 +39,11 @@ public unsafe class CTraceGraph : CTraceGraphBase
 
     public CTraceGraph()
     {
-        // The zoom stack keeps at most this many levels (juu reads the limit at stack +28). The
+        // The zoom stack keeps at most this many levels (Push reads the limit at stack +28). The
         // view starts as the full view: 400 km, the zoom ceiling of ZoomToEvent, and 64 dB.
         SetImageInt(ZoomStackOffset + 28, ZoomStackDepth);
         m_dFullExtentX = 400d;
-        Module1.iwr((CTraceGraphBase*)m_pThis);
+        Module1.ResetView((CTraceGraphBase*)m_pThis);
     }
 
     protected override int ImageSize
@@ -130,7 +130,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
 
     private void Redraw()
     {
-        Module1.gln((CWnd*)m_pThis, 1);
+        Module1.Invalidate((CWnd*)m_pThis, 1);
     }
 
     // -1 toggles a state; any other value is stored, as Module1.SetGrid does.
@@ -206,12 +206,12 @@ public unsafe class CTraceGraph : CTraceGraphBase
 
     public void OnHScroll(uint nSBCode, uint nPos, CScrollBar pScrollBar)
     {
-        Module1.isy(Image, nSBCode, nPos, null);
+        Module1.OnHScroll(Image, nSBCode, nPos, null);
     }
 
     public void OnVScroll(uint nSBCode, uint nPos, CScrollBar pScrollBar)
     {
-        Module1.ita(Image, nSBCode, nPos, null);
+        Module1.OnVScroll(Image, nSBCode, nPos, null);
     }
 
     /// <summary>
@@ -223,13 +223,13 @@ public unsafe class CTraceGraph : CTraceGraphBase
     {
         if (bB != 0)
         {
-            Module1.juu(ZoomStack, m_dOriginX, m_dOriginY, m_dOriginX + m_dExtentX, m_dOriginY + m_dExtentY);
+            Module1.Push(ZoomStack, m_dOriginX, m_dOriginY, m_dOriginX + m_dExtentX, m_dOriginY + m_dExtentY);
             Module1.ZoomHorizontal(Image, 2u, 0u, null);
             Module1.ZoomVertical(Image, 2u, 0u, null);
         }
         else
         {
-            zoomstate* state = Module1.juv(ZoomStack);
+            zoomstate* state = Module1.Pop(ZoomStack);
             if (state != null)
             {
                 double* corners = (double*)state;
@@ -279,7 +279,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
     /// <summary>Empties the zoom stack and goes back to the full view (code 7).</summary>
     public void ResetZoom()
     {
-        Module1.juw(ZoomStack);
+        Module1.Clear(ZoomStack);
         Module1.ResetAndRedraw(Image);
     }
 
@@ -363,7 +363,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
             {
                 return null;
             }
-            return (CT6*)((byte*)Module1.jhr(m_nDocument, 0) + DocTraceOffset);
+            return (CT6*)((byte*)Module1.TraceDocFromSlot(m_nDocument, 0) + DocTraceOffset);
         }
     }
 
@@ -371,14 +371,14 @@ public unsafe class CTraceGraph : CTraceGraphBase
     public int GetEventCount()
     {
         CT6* trace = CurrentTrace;
-        return trace == null ? 0 : Module1.jzm(trace);
+        return trace == null ? 0 : Module1.GetEventCount(trace);
     }
 
     /// <summary>Makes the event current and puts the left cursor at its start, as ZoomToEvent does.</summary>
     private void SelectEvent(int nEvent)
     {
         m_nCurrentEvent = nEvent;
-        Module1.irm(Image, Module1.jzj(CurrentTrace, nEvent));
+        Module1.SetLeftCursor(Image, Module1.GetEventStart(CurrentTrace, nEvent));
     }
 
     /// <summary>Steps to the next event after nFrom; -1 steps from the current event.</summary>
@@ -426,7 +426,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
     {
         if (m_nDocument != 0)
         {
-            Module1.Recalculate(Module1.jhr(m_nDocument, 0), 1);
+            Module1.Recalculate(Module1.TraceDocFromSlot(m_nDocument, 0), 1);
         }
         Redraw();
     }
@@ -478,7 +478,7 @@ public unsafe class CTraceGraph : CTraceGraphBase
         int nCount = GetEventCount();
         for (int i = 0; i < m_adMarker.Length && i + 1 < nCount; i++)
         {
-            m_adMarker[i] = Module1.jzj(CurrentTrace, i + 1);
+            m_adMarker[i] = Module1.GetEventStart(CurrentTrace, i + 1);
         }
         Redraw();
     }

@@ -25,7 +25,7 @@ public partial class CTraceListFrame
 
     /// <summary>
     /// List insertion (and so cut and copy) is possible only while the document holds a trace, the
-    /// same check that gates the frame's trace paging (jjl).
+    /// same check that gates the frame's trace paging (HasTrace).
     /// </summary>
     public void OnUpdateListInsert(CCmdUI pCmdUI)
     {

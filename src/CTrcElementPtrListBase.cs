@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// A list of trace elements: a CObList image in its 32-bit layout (head at 4, tail at 8, count at
-/// 12); fyb empties it.
+/// 12); Destruct empties it.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 28)]
 public unsafe struct CTrcElementPtrListBase

@@ -1,7 +1,7 @@
 /// <summary>
 /// A trace of the trace list. Its image is what the routines read: the name (a CString slot) at +4
-/// (jqr), the marked-for-removal flag at +8 (IsMarkedForRemoval), the document slot at +12 (geh;
-/// jhr turns it into the CTraceDoc, jhs tells whether there is one) and the type at +16.
+/// (SetName), the marked-for-removal flag at +8 (IsMarkedForRemoval), the document slot at +12 (GetDocument;
+/// TraceDocFromSlot turns it into the CTraceDoc, HasDocument tells whether there is one) and the type at +16.
 /// </summary>
 public unsafe class CTrcListElement : CObject
 {

@@ -2,96 +2,96 @@ using System;
 
 internal unsafe partial class Module1
 {
-    /// <summary>Set while the event window is in use; gkw clears it on hide unless bia is set.</summary>
-    internal static int bhx;
+    /// <summary>Set while the event window is in use; DelayShow clears it on hide unless keepEventWindowInUse is set.</summary>
+    internal static int eventWindowInUse;
 
-    /// <summary>Keeps bhx set when the event window is hidden (gkw).</summary>
-    internal static int bia;
+    /// <summary>Keeps eventWindowInUse set when the event window is hidden (DelayShow).</summary>
+    internal static int keepEventWindowInUse;
 
     /// <summary>The consistency test flags that ConsistentInit stores.</summary>
-    internal static int arn;
+    internal static int consistentTestFlags;
 
     /// <summary>The consistency length, vertical and horizontal shifts as fractions (ConsistentInit).</summary>
-    internal static double aqw;
+    internal static double dConsistentLength;
 
-    internal static double aqx;
+    internal static double dConsistentVShift;
 
-    internal static double aqy;
+    internal static double dConsistentHShift;
 
     /// <summary>The event end limits that GetMinMaxEVEnd reports.</summary>
     internal static double dMinEVEnd;
 
     internal static double dMaxEVEnd;
 
-    /// <summary>Set once the trace-list views' one-time setup has run (jrx).</summary>
-    internal static int fqo;
+    /// <summary>Set once the trace-list views' one-time setup has run (OnCreate).</summary>
+    internal static int listViewSetupDone;
 
     /// <summary>
-    /// The backscatter coefficient limits that ggy checks with. Their values are not in the first
+    /// The backscatter coefficient limits that DoDataExchange checks with. Their values are not in the first
     /// commit: the whole double range until the host sets them.
     /// </summary>
     internal static double dMinBSCoef = double.MinValue;
 
     internal static double dMaxBSCoef = double.MaxValue;
 
-    /// <summary>The analysis page's trace document, through its view as fys reads it; none without a view.</summary>
+    /// <summary>The analysis page's trace document, through its view as RefreshAndSelect reads it; none without a view.</summary>
     private static CTraceDoc* PageDocument(CAnalysisPage* self)
     {
         int view = *(int*)((nint)self + 164);
-        return view == 0 ? null : (CTraceDoc*)gai((CView*)view);
+        return view == 0 ? null : (CTraceDoc*)GetDocument((CView*)view);
     }
 
     /// <summary>
     /// Refreshes the page: the members go to the controls and the event list shows the trace's
-    /// events after its first (list item i is event i + 1, as fyy counts them), each as its start,
-    /// end, loss and reflectance; in mode 3 the event that fys holds at offset 156 (0 for none) is
+    /// events after its first (list item i is event i + 1, as SelectEvent counts them), each as its start,
+    /// end, loss and reflectance; in mode 3 the event that RefreshAndSelect holds at offset 156 (0 for none) is
     /// selected.
     /// </summary>
-    internal static void fxv(CAnalysisPage* self, int nMode)
+    internal static void Refresh(CAnalysisPage* self, int nMode)
     {
-        jzl((CWnd*)self, 0);
+        UpdateData((CWnd*)self, 0);
         CTraceDoc* doc = PageDocument(self);
-        gac(&self->m_listEvents);
-        for (int i = 1; doc != null && i < jzm(&doc->m_trace); i++)
+        ResetContent(&self->m_listEvents);
+        for (int i = 1; doc != null && i < GetEventCount(&doc->m_trace); i++)
         {
-            string text = string.Join(" ", FormatReal(jzj(&doc->m_trace, i), 6), FormatReal(jzh(&doc->m_trace, i), 6),
-                FormatReal(jyp(&doc->m_trace, i), 6), FormatReal(koy(&doc->m_trace, i), 6));
+            string text = string.Join(" ", FormatReal(GetEventStart(&doc->m_trace, i), 6), FormatReal(GetEventEnd(&doc->m_trace, i), 6),
+                FormatReal(GetEventLoss(&doc->m_trace, i), 6), FormatReal(GetEventReflectance(&doc->m_trace, i), 6));
             fixed (char* p = text)
             {
-                gab(&self->m_listEvents, p);
+                AddString(&self->m_listEvents, p);
             }
         }
         if (nMode == 3 && *(int*)((nint)self + 156) != 0)
         {
-            fyy(self, *(int*)((nint)self + 156));
+            SelectEvent(self, *(int*)((nint)self + 156));
         }
     }
 
     /// <summary>The view's refresh command: the page refresh in mode 3.</summary>
-    internal static void fxz(CAnalysisPage* self)
+    internal static void Refresh(CAnalysisPage* self)
     {
-        fxv(self, 3);
+        Refresh(self, 3);
     }
 
-    /// <summary>The list's double-click (fyw) and the view's edit command: the selected event in the edit-event dialog.</summary>
-    internal static void fyc(CAnalysisPage* self)
+    /// <summary>The list's double-click (OnDblclkEventList) and the view's edit command: the selected event in the edit-event dialog.</summary>
+    internal static void EditEvent(CAnalysisPage* self)
     {
-        if (fyq(self) != 0)
+        if (HasSelection(self) != 0)
         {
-            WindowTemplates.EditEvent(PageDocument(self), self, fzy(&self->m_listEvents) + 1);
+            WindowTemplates.EditEvent(PageDocument(self), self, GetCurSel(&self->m_listEvents) + 1);
         }
     }
 
     /// <summary>The Insert action (key 45, the view's command): a new event in the edit-event dialog.</summary>
-    internal static void fye(CAnalysisPage* self)
+    internal static void InsertEvent(CAnalysisPage* self)
     {
         WindowTemplates.EditEvent(PageDocument(self), self, 0);
     }
 
     /// <summary>The Delete action (key 46, the view's command): the selected event leaves the trace.</summary>
-    internal static void fyf(CAnalysisPage* self)
+    internal static void DeleteEvent(CAnalysisPage* self)
     {
-        int nEvent = fzy(&self->m_listEvents) + 1;
+        int nEvent = GetCurSel(&self->m_listEvents) + 1;
         if (nEvent == 0)
         {
             return;
@@ -102,7 +102,7 @@ internal unsafe partial class Module1
             *CT6.Event(trace, i) = *CT6.Event(trace, i + 1);
         }
         trace->m_nEvents--;
-        fys(self, nEvent);
+        RefreshAndSelect(self, nEvent);
     }
 
     /// <summary>The edit-event dialog's DoDataExchange: its values, the span checked against the trace's other events.</summary>
@@ -118,21 +118,21 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The edit-event dialog's OnInitDialog: the controls get the values, the type combo the two
-    /// types that gjr tells apart (as its items' data), and the slots that gjr shows and hides the
+    /// types that ShowTypeControls tells apart (as its items' data), and the slots that ShowTypeControls shows and hides the
     /// start, end, loss and reflectance controls.
     /// </summary>
     internal static int EditEventInitDialog(CEditEvent* self)
     {
-        jxy((CDialog*)self);
+        OnInitDialog((CDialog*)self);
         char empty = '\0';
         for (uint type = 1; type <= 2; type++)
         {
-            gkd(&self->m_comboType, ghv(&self->m_comboType, &empty), type);
+            SetItemData(&self->m_comboType, AddString(&self->m_comboType, &empty), type);
         }
         int[] ids = { 1123, 1124, 1112, 1111 };
         for (int i = 0; i < 4; i++)
         {
-            *(int*)((nint)self + 400 + 4 * i) = (int)jzb((CWnd*)self, ids[i]);
+            *(int*)((nint)self + 400 + 4 * i) = (int)GetDlgItem((CWnd*)self, ids[i]);
         }
         return 1;
     }
@@ -145,7 +145,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void EditEventOK(CEditEvent* self)
     {
-        if (jzl((CWnd*)self, 1) == 0)
+        if (UpdateData((CWnd*)self, 1) == 0)
         {
             return;
         }
@@ -164,7 +164,7 @@ internal unsafe partial class Module1
         // It goes in its place by start after the first event; an empty trace gets its first event (at 0 km) too.
         trace->m_nEvents = Math.Max(trace->m_nEvents - (self->m_nEvent == 0 ? 0 : 1), 1) + 1;
         int nEvent = 1;
-        while (nEvent < trace->m_nEvents - 1 && jzj(trace, nEvent) <= self->m_dStart)
+        while (nEvent < trace->m_nEvents - 1 && GetEventStart(trace, nEvent) <= self->m_dStart)
         {
             nEvent++;
         }
@@ -180,62 +180,62 @@ internal unsafe partial class Module1
         Win32.EndDialog(Hwnd(self), IDOK);
         if (self->m_pPage != 0)
         {
-            fys((CAnalysisPage*)self->m_pPage, nEvent);
+            RefreshAndSelect((CAnalysisPage*)self->m_pPage, nEvent);
         }
     }
 
     /// <summary>
-    /// A new selection in the event list. The selection is the list box's own state (fyq reads it);
+    /// A new selection in the event list. The selection is the list box's own state (HasSelection reads it);
     /// nothing more is in the first commit.
     /// </summary>
-    internal static void fyi(CAnalysisPage* self)
+    internal static void OnSelchangeEventList(CAnalysisPage* self)
     {
     }
 
-    /// <summary>Chooses exception set 0…3 on the page (gco…gcr) and keeps the choice.</summary>
-    internal static void gcs(CAuto1BiExceptPage* self, int nSet)
+    /// <summary>Chooses exception set 0…3 on the page (OnExceptionSet0…OnExceptionSet3) and keeps the choice.</summary>
+    internal static void SetExceptionSet(CAuto1BiExceptPage* self, int nSet)
     {
         self->m_nExceptionSet = nSet;
     }
 
-    /// <summary>Chooses exception set 0…3 in the dialog (glw…glz) and keeps the choice.</summary>
-    internal static void gma(CExceptionDlg* self, int nSet)
+    /// <summary>Chooses exception set 0…3 in the dialog (OnExceptionSet0…OnExceptionSet3) and keeps the choice.</summary>
+    internal static void SetExceptionSet(CExceptionDlg* self, int nSet)
     {
         self->m_nExceptionSet = nSet;
     }
 
     /// <summary>
-    /// After a check box of the batch dialog changes (ghb…ghl): the controls' state is taken into
+    /// After a check box of the batch dialog changes (OnClickedCheck1…OnClickedCheck11): the controls' state is taken into
     /// the members.
     /// </summary>
-    internal static void gho(CDialogBatchTraceProc* self)
+    internal static void UpdateControls(CDialogBatchTraceProc* self)
     {
-        jzl((CWnd*)self, 1);
+        UpdateData((CWnd*)self, 1);
     }
 
-    /// <summary>After the dialog starts (gid) or a choice changes (gih, gii), as gho.</summary>
-    internal static void gie(CDlgApplyFASTemplate* self)
+    /// <summary>After the dialog starts (OnInitDialog) or a choice changes (OnClickedOption1, OnClickedOption2), as UpdateControls.</summary>
+    internal static void UpdateControls(CDlgApplyFASTemplate* self)
     {
-        jzl((CWnd*)self, 1);
+        UpdateData((CWnd*)self, 1);
     }
 
     /// <summary>
-    /// After the event changes (gkp, gkr…gkt): the texts at 244…256 take the event's start, end,
+    /// After the event changes (SetCurrentEvent, ReconstructTrace…ShowEvents): the texts at 244…256 take the event's start, end,
     /// loss and reflectance, in the order of the event's own values, and go to the controls.
     /// </summary>
-    internal static void gku(CEventWindow* self)
+    internal static void UpdateControls(CEventWindow* self)
     {
         CTraceDoc* doc = (CTraceDoc*)*(int*)((nint)self + 212);
         int nEvent = *(int*)((nint)self + 216);
         if (doc != null)
         {
-            double[] values = { jzj(&doc->m_trace, nEvent), jzh(&doc->m_trace, nEvent), GetEventLoss(doc, nEvent), GetEventReflectance(doc, nEvent) };
+            double[] values = { GetEventStart(&doc->m_trace, nEvent), GetEventEnd(&doc->m_trace, nEvent), GetEventLoss(doc, nEvent), GetEventReflectance(doc, nEvent) };
             for (int i = 0; i < 4; i++)
             {
                 CString.Set((CString*)((nint)self + 244 + 4 * i), FormatReal(values[i], 6));
             }
         }
-        jzl((CWnd*)self, 0);
+        UpdateData((CWnd*)self, 0);
     }
 
     /// <summary>
@@ -294,7 +294,7 @@ internal unsafe partial class Module1
     private static void FailFilename(CDataExchange* pDX)
     {
         AfxMessageBox(0xF100u, 0u, uint.MaxValue);
-        kbx(pDX);
+        Fail(pDX);
     }
 
     /// <summary>

@@ -35,10 +35,10 @@ partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool geo(CString* str1, CString* str2)
+    internal unsafe static bool OperatorNotEquals(CString* str1, CString* str2)
     {
         uint num;
-        if (Module1.kae(str1, Module1.jya((ATL.CSimpleStringT*)str2)) != 0)
+        if (Module1.Compare(str1, Module1.GetString((ATL.CSimpleStringT*)str2)) != 0)
         {
             num = 1;
         }
@@ -50,7 +50,7 @@ partial class Module1
     }
 
     /// <summary>
-    /// A null wrapper yields a null handle instead of faulting. The same holds for ggn and ght.
+    /// A null wrapper yields a null handle instead of faulting. The same holds for GetSafeHandle and GetSafeHwnd.
     /// </summary>
     internal unsafe static HDC__* ggm(CDC* pThis)
     {
@@ -66,7 +66,7 @@ partial class Module1
         return result;
     }
 
-    internal unsafe static HBITMAP__* ggn(CBitmap* pThis)
+    internal unsafe static HBITMAP__* GetSafeHandle(CBitmap* pThis)
     {
         HBITMAP__* result;
         if (pThis == null)
@@ -86,7 +86,7 @@ partial class Module1
     /// request and the remainder, so it never reads past the end. It returns 0 once the source is
     /// exhausted.
     /// </summary>
-    internal unsafe static uint ggo(sbyte* pcBuffer, uint* pnCount, void* pvParams)
+    internal unsafe static uint ReadBuf(sbyte* pcBuffer, uint* pnCount, void* pvParams)
     {
         CCompParams* ptr = (CCompParams*)pvParams;
         int num;
@@ -120,7 +120,7 @@ partial class Module1
     /// This is a write callback. Offset 4 is the write cursor, offset 12 the running total and
     /// offset 16 the capacity.
     /// </summary>
-    internal unsafe static void ggp(sbyte* pcBuffer, uint* pnCount, void* pvParams)
+    internal unsafe static void WriteBuf(sbyte* pcBuffer, uint* pnCount, void* pvParams)
     {
         CCompParams* ptr = (CCompParams*)pvParams;
         *(int*)((byte*)ptr + 12) += *(int*)pnCount;
@@ -169,19 +169,19 @@ partial class Module1
     /// </summary>
     internal static void ConsistentInit(int nInitTestFlags, double dHShiftPct, double dVShiftPct, double dLengthPct)
     {
-        arn = nInitTestFlags;
-        aqy = dHShiftPct / 100.0;
-        aqx = dVShiftPct / 100.0;
-        aqw = dLengthPct / 100.0;
+        consistentTestFlags = nInitTestFlags;
+        dConsistentHShift = dHShiftPct / 100.0;
+        dConsistentVShift = dVShiftPct / 100.0;
+        dConsistentLength = dLengthPct / 100.0;
     }
 
     /// <summary>
     /// The base exchange runs first. Each DDV check follows its DDX, so it validates the value just
     /// read. The two uint fields are limited to 0..63 and the two distances to 0..10,000,000.
     /// </summary>
-    internal unsafe static void ggy(CDialogBatchTraceProc* pThis, CDataExchange* pDX)
+    internal unsafe static void DoDataExchange(CDialogBatchTraceProc* pThis, CDataExchange* pDX)
     {
-        fxn((CWnd*)pThis, pDX);
+        DoDataExchange((CWnd*)pThis, pDX);
         DDX_Check(pDX, 1140, (int*) ((byte*)pThis + 148));
         DDX_Check(pDX, 1186, (int*) ((byte*)pThis + 152));
         DDX_Check(pDX, 1172, (int*) ((byte*)pThis + 156));
@@ -220,70 +220,70 @@ partial class Module1
         Module1.DDV_BackScatterCoef(pDX, *(double*) ((byte*)pThis + 232), Module1.dMinBSCoef, Module1.dMaxBSCoef);
     }
 
-    internal unsafe static AFX_MSGMAP* ggz(CDialogBatchTraceProc* pThis)
+    internal unsafe static AFX_MSGMAP* GetMessageMap(CDialogBatchTraceProc* pThis)
     {
-        return Module1.gha();
+        return Module1.GetDialogBatchTraceProcMessageMap();
     }
 
-    internal unsafe static void ghb(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck1(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghc(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck2(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghd(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck3(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghe(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck4(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghf(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck5(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghg(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck6(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghh(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck7(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghi(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck8(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghj(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck9(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghk(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck10(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
-    internal unsafe static void ghl(CDialogBatchTraceProc* pThis)
+    internal unsafe static void OnClickedCheck11(CDialogBatchTraceProc* pThis)
     {
-        Module1.gho((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
     }
 
     /// <summary>
     /// Show or hide pnIDs[0..nCount-1], last first. A count of zero or less does nothing.
     /// </summary>
-    internal unsafe static void ghp(CDialogBatchTraceProc* pThis, int nShow, int nCount, int* pnIDs)
+    internal unsafe static void ShowControls(CDialogBatchTraceProc* pThis, int nShow, int nCount, int* pnIDs)
     {
         while (true)
         {
@@ -292,11 +292,11 @@ partial class Module1
             {
                 break;
             }
-            jyz(jzb((CWnd*)pThis, *(int*)((byte*)pnIDs + nCount * 4)), nShow);
+            ShowWindow(GetDlgItem((CWnd*)pThis, *(int*)((byte*)pnIDs + nCount * 4)), nShow);
         }
     }
 
-    internal unsafe static void ghq(CDialogBatchTraceProc* pThis, int nType)
+    internal unsafe static void SetType(CDialogBatchTraceProc* pThis, int nType)
     {
         *(int*) ((byte*)pThis + 300) = nType;
     }
@@ -305,12 +305,12 @@ partial class Module1
     /// The combo index at 224 selects an int from a table at 304. An index of -1 (no selection)
     /// reads the slot before the table.
     /// </summary>
-    internal unsafe static int ghr(CDialogBatchTraceProc* pThis)
+    internal unsafe static int GetSelectedValue(CDialogBatchTraceProc* pThis)
     {
         return *(int*) ((byte*)pThis + 304 + *(int*) ((byte*)pThis + 224) * 4);
     }
 
-    internal unsafe static HWND__* ght(CWnd* pThis)
+    internal unsafe static HWND__* GetSafeHwnd(CWnd* pThis)
     {
         HWND__* result;
         if (pThis == null)
@@ -328,32 +328,32 @@ partial class Module1
     /// 334 is CB_SETCURSEL, 323 CB_ADDSTRING and 327 CB_GETCURSEL. They are sent straight to the
     /// handle at offset 32.
     /// </summary>
-    internal unsafe static int ghu(CComboBox* pThis, int nSelect)
+    internal unsafe static int SetCurSel(CComboBox* pThis, int nSelect)
     {
         return SendMessage(*(int*)((byte*)pThis + 32), CB_SETCURSEL, (uint)nSelect, 0);
     }
 
-    internal unsafe static int ghv(CComboBox* pThis, char* lpszString)
+    internal unsafe static int AddString(CComboBox* pThis, char* lpszString)
     {
         return SendMessage(*(int*)((byte*)pThis + 32), CB_ADDSTRING, 0U, lpszString);
     }
 
-    internal unsafe static int ghw(CComboBox* pThis)
+    internal unsafe static int GetCurSel(CComboBox* pThis)
     {
         return SendMessage(*(int*)((byte*)pThis + 32), CB_GETCURSEL, 0U, 0);
     }
 
-    internal unsafe static void ghz(CDlgApplyFASTemplate* pThis)
+    internal unsafe static void Destruct(CDlgApplyFASTemplate* pThis)
     {
-        jyh((CDialog*)pThis);
+        Destruct((CDialog*)pThis);
     }
 
     /// <summary>
     /// The first float is limited to 0..200 and the second to 0..1e8.
     /// </summary>
-    internal unsafe static void gia(CDlgApplyFASTemplate* pThis, CDataExchange* pDX)
+    internal unsafe static void DoDataExchange(CDlgApplyFASTemplate* pThis, CDataExchange* pDX)
     {
-        fxn((CWnd*)pThis, pDX);
+        DoDataExchange((CWnd*)pThis, pDX);
         DDX_Check(pDX, 1205, (int*) ((byte*)pThis + 148));
         DDX_Radio(pDX, 1134, (int*) ((byte*)pThis + 152));
         DDX_Check(pDX, 1210, (int*) ((byte*)pThis + 156));
@@ -364,19 +364,19 @@ partial class Module1
         DDX_Radio(pDX, 1133, (int*) ((byte*)pThis + 168));
     }
 
-    internal unsafe static AFX_MSGMAP* gib(CDlgApplyFASTemplate* pThis)
+    internal unsafe static AFX_MSGMAP* GetMessageMap(CDlgApplyFASTemplate* pThis)
     {
-        return Module1.gic();
+        return Module1.GetDlgApplyFASTemplateMessageMap();
     }
 
-    internal unsafe static int gid(CDlgApplyFASTemplate* pThis)
+    internal unsafe static int OnInitDialog(CDlgApplyFASTemplate* pThis)
     {
-        jxy((CDialog*)pThis);
-        Module1.gie((CDlgApplyFASTemplate*)pThis);
+        OnInitDialog((CDialog*)pThis);
+        Module1.UpdateControls((CDlgApplyFASTemplate*)pThis);
         return 1;
     }
 
-    internal unsafe static void gif(CDlgApplyFASTemplate* pThis, int nShow, int nCount, int* pnIDs)
+    internal unsafe static void ShowControls(CDlgApplyFASTemplate* pThis, int nShow, int nCount, int* pnIDs)
     {
         while (true)
         {
@@ -385,59 +385,59 @@ partial class Module1
             {
                 break;
             }
-            jyz(jzb((CWnd*)pThis, *(int*)((byte*)pnIDs + nCount * 4)), nShow);
+            ShowWindow(GetDlgItem((CWnd*)pThis, *(int*)((byte*)pnIDs + nCount * 4)), nShow);
         }
     }
 
-    internal unsafe static void gih(CDlgApplyFASTemplate* pThis)
+    internal unsafe static void OnClickedOption1(CDlgApplyFASTemplate* pThis)
     {
-        Module1.gie((CDlgApplyFASTemplate*)pThis);
+        Module1.UpdateControls((CDlgApplyFASTemplate*)pThis);
     }
 
-    internal unsafe static void gii(CDlgApplyFASTemplate* pThis)
+    internal unsafe static void OnClickedOption2(CDlgApplyFASTemplate* pThis)
     {
-        Module1.gie((CDlgApplyFASTemplate*)pThis);
+        Module1.UpdateControls((CDlgApplyFASTemplate*)pThis);
     }
 
     /// <summary>
     /// 1127 is BFFM_SETSELECTIONW with wParam 1, so the path at 552 is passed as a string. Nothing
     /// is done before the handle is known.
     /// </summary>
-    internal unsafe static void gio(CDirectorySelect* pThis)
+    internal unsafe static void SetInitialSelection(CDirectorySelect* pThis)
     {
         if (*(int*) ((byte*)pThis + 560) == 0)
         {
             return;
         }
-        SendMessage(*(int*) ((byte*)pThis + 560), BFFM_SETSELECTIONW, 1U, Module1.jya((ATL.CSimpleStringT*)((byte*)pThis + 552)));
+        SendMessage(*(int*) ((byte*)pThis + 560), BFFM_SETSELECTIONW, 1U, Module1.GetString((ATL.CSimpleStringT*)((byte*)pThis + 552)));
     }
 
     /// <summary>
     /// This is the browse-for-folder callback; lpData is the dialog object. The window handle is
     /// stored on every message. uMsg 1 (BFFM_INITIALIZED) triggers preselection.
     /// </summary>
-    internal unsafe static int gip(HWND__* hwnd, uint uMsg, int lParam, int lpData)
+    internal unsafe static int BrowseCallbackProc(HWND__* hwnd, uint uMsg, int lParam, int lpData)
     {
         CDirectorySelect* ptr = (CDirectorySelect*)lpData;
         *(int*) ((byte*)ptr + 560) = (int)hwnd;
         if (uMsg == 1U)
         {
-            Module1.gio(ptr);
+            Module1.SetInitialSelection(ptr);
         }
         return 0;
     }
 
-    internal unsafe static void giv(CDlgGenProgress* pThis, CDataExchange* pDX)
+    internal unsafe static void DoDataExchange(CDlgGenProgress* pThis, CDataExchange* pDX)
     {
-        fxn((CWnd*)pThis, pDX);
+        DoDataExchange((CWnd*)pThis, pDX);
         DDX_Control(pDX, 1201, (CWnd*) ((byte*)pThis + 148));
         DDX_Text(pDX, 1202, (CString*) ((byte*)pThis + 264));
         DDX_Text(pDX, 1203, (CString*) ((byte*)pThis + 268));
     }
 
-    internal unsafe static AFX_MSGMAP* giw(CDlgGenProgress* pThis)
+    internal unsafe static AFX_MSGMAP* GetMessageMap(CDlgGenProgress* pThis)
     {
-        return Module1.gix();
+        return Module1.GetDlgGenProgressMessageMap();
     }
 
     internal unsafe static int DispatchMessage(tagMSG* lpMsg)
@@ -452,7 +452,7 @@ partial class Module1
 
     internal unsafe static void gjb(CDlgUpgrade* pThis, CDataExchange* pDX)
     {
-        fxn((CWnd*)pThis, pDX);
+        DoDataExchange((CWnd*)pThis, pDX);
         DDX_Text(pDX, 1251, (CString*) ((byte*)pThis + 148));
         DDX_Text(pDX, 1248, (CString*) ((byte*)pThis + 152));
         DDX_Text(pDX, 1257, (CString*) ((byte*)pThis + 156));
@@ -468,8 +468,8 @@ partial class Module1
     /// </summary>
     internal unsafe static void gjk(CDlgUpgrade* pThis)
     {
-        jxv((CDialog*)pThis);
-        if (Module1.geo((CString*) ((byte*)pThis + 152), (CString*) ((byte*)pThis + 160)) || Module1.geo((CString*) ((byte*)pThis + 148), (CString*) ((byte*)pThis + 164)))
+        OnOK((CDialog*)pThis);
+        if (Module1.OperatorNotEquals((CString*) ((byte*)pThis + 152), (CString*) ((byte*)pThis + 160)) || Module1.OperatorNotEquals((CString*) ((byte*)pThis + 148), (CString*) ((byte*)pThis + 164)))
         {
             *(int*) ((byte*)pThis + 168) = -1;
         }
@@ -478,35 +478,35 @@ partial class Module1
     /// <summary>
     /// All four controls are shown first. Then, for event type 2, 408 and 412 are hidden again.
     /// </summary>
-    internal unsafe static void gjr(CEditEvent* pThis)
+    internal unsafe static void ShowTypeControls(CEditEvent* pThis)
     {
         int num = *(int*) ((byte*)pThis + 400);
-        jyz((CWnd*)num, 1);
+        ShowWindow((CWnd*)num, 1);
         int num2 = *(int*) ((byte*)pThis + 408);
-        jyz((CWnd*)num2, 1);
+        ShowWindow((CWnd*)num2, 1);
         int num3 = *(int*) ((byte*)pThis + 412);
-        jyz((CWnd*)num3, 1);
+        ShowWindow((CWnd*)num3, 1);
         int num4 = *(int*) ((byte*)pThis + 404);
-        jyz((CWnd*)num4, 1);
+        ShowWindow((CWnd*)num4, 1);
         if (*(int*) ((byte*)pThis + 392) == 2)
         {
-            jyz((CWnd*)*(int*) ((byte*)pThis + 408), 0);
-            jyz((CWnd*)*(int*) ((byte*)pThis + 412), 0);
+            ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), 0);
+            ShowWindow((CWnd*)*(int*) ((byte*)pThis + 412), 0);
         }
     }
 
-    internal unsafe static AFX_MSGMAP* gjs(CEditEvent* pThis)
+    internal unsafe static AFX_MSGMAP* GetMessageMap(CEditEvent* pThis)
     {
-        return Module1.gjt();
+        return Module1.GetEditEventMessageMap();
     }
 
     /// <summary>
     /// The type is taken from the item data of the current combo selection, not from the index.
     /// </summary>
-    internal unsafe static void gju(CEditEvent* pThis)
+    internal unsafe static void OnSelchangeType(CEditEvent* pThis)
     {
-        *(int*) ((byte*)pThis + 392) = (int)Module1.gkb((CComboBox*)((byte*)pThis + 148), Module1.ghw((CComboBox*)((byte*)pThis + 148)));
-        Module1.gjr((CEditEvent*)pThis);
+        *(int*) ((byte*)pThis + 392) = (int)Module1.GetItemData((CComboBox*)((byte*)pThis + 148), Module1.GetCurSel((CComboBox*)((byte*)pThis + 148)));
+        Module1.ShowTypeControls((CEditEvent*)pThis);
     }
 
     internal unsafe static int gjz(CEditEvent* pThis)
@@ -530,20 +530,20 @@ partial class Module1
         {
             return;
         }
-        int num = Module1.jzm((CT6*) ((byte*)pDoc + (ulong) 216*2/2));
+        int num = Module1.GetEventCount((CT6*) ((byte*)pDoc + (ulong) 216*2/2));
         int i = 1;
         while (i < num)
         {
             if (i != nEvent)
             {
-                double dEventFrom = Module1.jzj((CT6*) ((byte*)pDoc + (ulong) 216*2/2), i);
-                double dEventTo = Module1.jzh((CT6*) ((byte*)pDoc + (ulong) 216*2/2), i);
+                double dEventFrom = Module1.GetEventStart((CT6*) ((byte*)pDoc + (ulong) 216*2/2), i);
+                double dEventTo = Module1.GetEventEnd((CT6*) ((byte*)pDoc + (ulong) 216*2/2), i);
                 // Two ranges overlap unless one ends at or before the other starts. Each clash
                 // shows message 1072 and fails the exchange.
                 if (!(dTo <= dEventFrom) && !(dEventTo <= dFrom))
                 {
                     AfxMessageBox(1072U, 0U, uint.MaxValue);
-                    kbx(pDX);
+                    Fail(pDX);
                 }
             }
             i++;
@@ -553,29 +553,29 @@ partial class Module1
     /// <summary>
     /// 336 is CB_GETITEMDATA, 326 CB_GETCOUNT, 337 CB_SETITEMDATA and 331 CB_RESETCONTENT.
     /// </summary>
-    internal unsafe static uint gkb(CComboBox* pThis, int nIndex)
+    internal unsafe static uint GetItemData(CComboBox* pThis, int nIndex)
     {
         return (uint)SendMessage(*(int*) ((byte*)pThis + 32), CB_GETITEMDATA, (uint)nIndex, 0);
     }
 
-    internal unsafe static int gkc(CComboBox* pThis)
+    internal unsafe static int GetCount(CComboBox* pThis)
     {
         return SendMessage(*(int*) ((byte*)pThis + 32), CB_GETCOUNT, 0U, 0);
     }
 
-    internal unsafe static int gkd(CComboBox* pThis, int nIndex, uint dwItemData)
+    internal unsafe static int SetItemData(CComboBox* pThis, int nIndex, uint dwItemData)
     {
         return SendMessage(*(int*) ((byte*)pThis + 32), CB_SETITEMDATA, (uint)nIndex, (int)dwItemData);
     }
 
-    internal unsafe static void gke(CComboBox* pThis)
+    internal unsafe static void ResetContent(CComboBox* pThis)
     {
         SendMessage(*(int*) ((byte*)pThis + 32), CB_RESETCONTENT, 0U, 0);
     }
 
-    internal unsafe static void gkk(CEventWindow* pThis, CDataExchange* pDX)
+    internal unsafe static void DoDataExchange(CEventWindow* pThis, CDataExchange* pDX)
     {
-        fxn((CWnd*)pThis, pDX);
+        DoDataExchange((CWnd*)pThis, pDX);
         DDX_Text(pDX, 1120, (CString*) ((byte*)pThis + 240));
         DDX_Text(pDX, 1123, (CString*) ((byte*)pThis + 244));
         DDX_Text(pDX, 1124, (CString*) ((byte*)pThis + 248));
@@ -583,23 +583,23 @@ partial class Module1
         DDX_Text(pDX, 1112, (CString*) ((byte*)pThis + 252));
     }
 
-    internal unsafe static AFX_MSGMAP* gkl(CEventWindow* pThis)
+    internal unsafe static AFX_MSGMAP* GetMessageMap(CEventWindow* pThis)
     {
-        return Module1.gkm();
+        return Module1.GetEventWindowMessageMap();
     }
 
     /// <summary>
     /// Offset 204 records the owner kind: 0 for an analysis page and 1 for a graph view. Offset 208
-    /// holds the owner, which gkq and gkr–gkt pass on.
+    /// holds the owner, which GotoEvent and ReconstructTrace–ShowEvents pass on.
     /// </summary>
-    internal unsafe static void gkn(CEventWindow* pThis, CAnalysisPage* pPage)
+    internal unsafe static void AttachOwner(CEventWindow* pThis, CAnalysisPage* pPage)
     {
         *(int*) ((byte*)pThis + 200) = 1;
         *(int*) ((byte*)pThis + 204) = 0;
         *(int*) ((byte*)pThis + 208) = (int)pPage;
     }
 
-    internal unsafe static void gkn(CEventWindow* pThis, CTraceGraphView* pView)
+    internal unsafe static void AttachOwner(CEventWindow* pThis, CTraceGraphView* pView)
     {
         *(int*) ((byte*)pThis + 200) = 1;
         *(int*) ((byte*)pThis + 204) = 1;
@@ -607,12 +607,12 @@ partial class Module1
     }
 
     /// <summary>
-    /// The event is cleared before the target pointer is zeroed, because gkp still reads window
+    /// The event is cleared before the target pointer is zeroed, because SetCurrentEvent still reads window
     /// state.
     /// </summary>
-    internal unsafe static void gko(CEventWindow* pThis)
+    internal unsafe static void DetachOwner(CEventWindow* pThis)
     {
-        Module1.gkp((CEventWindow*)pThis, null, -1, 0U);
+        Module1.SetCurrentEvent((CEventWindow*)pThis, null, -1, 0U);
         *(int*) ((byte*)pThis + 208) = 0;
         *(int*) ((byte*)pThis + 200) = 0;
     }
@@ -623,60 +623,60 @@ partial class Module1
     /// are disabled. 134217728 is WS_DISABLED and 1 is BS_DEFPUSHBUTTON. 134217729 adds or removes
     /// both.
     /// </summary>
-    internal unsafe static void gkp(CEventWindow* pThis, CTraceDoc* pTrace, int nEvent, uint color)
+    internal unsafe static void SetCurrentEvent(CEventWindow* pThis, CTraceDoc* pTrace, int nEvent, uint color)
     {
         *(int*) ((byte*)pThis + 212) = (int)pTrace;
         *(int*) ((byte*)pThis + 216) = nEvent;
         *(int*) ((byte*)pThis + 220) = (int)color;
         if (*(int*) ((byte*)pThis + 216) == -1)
         {
-            jyd((CString*) ((byte*)pThis + 240), 346U);
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + 256));
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + 244));
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + 248));
-            kby((ATL.CSimpleStringT*) ((byte*)pThis + 252));
-            jzl((CWnd*)pThis, 0);
-            Module1.gky((CEventWindow*)pThis, 1112, 0U, 134217728U);
-            Module1.gky((CEventWindow*)pThis, 1179, 1U, 134217728U);
-            Module1.gky((CEventWindow*)pThis, 1103, 1U, 134217728U);
-            Module1.gky((CEventWindow*)pThis, 1116, 1U, 134217728U);
-            Module1.gky((CEventWindow*)pThis, 1118, 1U, 134217728U);
-            Module1.gky((CEventWindow*)pThis, 1104, 1U, 134217728U);
+            LoadString((CString*) ((byte*)pThis + 240), 346U);
+            Empty((ATL.CSimpleStringT*) ((byte*)pThis + 256));
+            Empty((ATL.CSimpleStringT*) ((byte*)pThis + 244));
+            Empty((ATL.CSimpleStringT*) ((byte*)pThis + 248));
+            Empty((ATL.CSimpleStringT*) ((byte*)pThis + 252));
+            UpdateData((CWnd*)pThis, 0);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1112, 0U, 134217728U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 1U, 134217728U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 1U, 134217728U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1116, 1U, 134217728U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1118, 1U, 134217728U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1104, 1U, 134217728U);
         }
         else
         {
-            Module1.gky((CEventWindow*)pThis, 1112, 134217728U, 0U);
-            Module1.gky((CEventWindow*)pThis, 1116, 134217729U, 0U);
-            Module1.gky((CEventWindow*)pThis, 1118, 134217729U, 0U);
-            Module1.gky((CEventWindow*)pThis, 1104, 134217729U, 0U);
-            Module1.gky((CEventWindow*)pThis, 1103, 134217729U, 0U);
-            Module1.gku((CEventWindow*)pThis);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1112, 134217728U, 0U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1116, 134217729U, 0U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1118, 134217729U, 0U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1104, 134217729U, 0U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 134217729U, 0U);
+            Module1.UpdateControls((CEventWindow*)pThis);
         }
-        // Only the marker rectangle computed in gla is invalidated, not the whole window.
-        Module1.glo((CWnd*)pThis, gaf((CRect*) ((byte*)pThis + 224)), 1);
+        // Only the marker rectangle computed in OnInitDialog is invalidated, not the whole window.
+        Module1.InvalidateRect((CWnd*)pThis, OperatorLPRECT((CRect*) ((byte*)pThis + 224)), 1);
     }
 
-    internal unsafe static void gkq(CEventWindow* pThis, int bPrevious, int bLimit)
+    internal unsafe static void GotoEvent(CEventWindow* pThis, int bPrevious, int bLimit)
     {
-        jcu(*(int*) ((byte*)pThis + 208), bPrevious, bLimit);
+        GotoEvent(*(int*) ((byte*)pThis + 208), bPrevious, bLimit);
     }
 
-    internal unsafe static void gkr(CEventWindow* pThis)
+    internal unsafe static void ReconstructTrace(CEventWindow* pThis)
     {
-        jcq(*(int*) ((byte*)pThis + 208));
-        Module1.gku((CEventWindow*)pThis);
+        OnEditReconstructtrace(*(int*) ((byte*)pThis + 208));
+        Module1.UpdateControls((CEventWindow*)pThis);
     }
 
-    internal unsafe static void gks(CEventWindow* pThis)
+    internal unsafe static void RecalcEvents(CEventWindow* pThis)
     {
-        jcr(*(int*) ((byte*)pThis + 208));
-        Module1.gku((CEventWindow*)pThis);
+        OnEventsRecalc(*(int*) ((byte*)pThis + 208));
+        Module1.UpdateControls((CEventWindow*)pThis);
     }
 
-    internal unsafe static void gkt(CEventWindow* pThis)
+    internal unsafe static void ShowEvents(CEventWindow* pThis)
     {
-        jcs(*(int*) ((byte*)pThis + 208));
-        Module1.gku((CEventWindow*)pThis);
+        OnViewEvents(*(int*) ((byte*)pThis + 208));
+        Module1.UpdateControls((CEventWindow*)pThis);
     }
 
     /// <summary>
@@ -684,7 +684,7 @@ partial class Module1
     /// (260), that is with Alt held, Left/Up and Right/Down step one event back or forward.
     /// Home/PgUp and End/PgDn jump to the first or last event.
     /// </summary>
-    internal unsafe static int gkv(CEventWindow* pThis, tagMSG* pMsg)
+    internal unsafe static int PreTranslateMessage(CEventWindow* pThis, tagMSG* pMsg)
     {
         int message = *(int*)((byte*)pMsg + 4);
         int wParam = *(int*)((byte*)pMsg + 8);
@@ -699,27 +699,27 @@ partial class Module1
             {
                 if (wParam == 37 || wParam == 38)
                 {
-                    Module1.gkq((CEventWindow*)pThis, 1, 0);
+                    Module1.GotoEvent((CEventWindow*)pThis, 1, 0);
                     return 1;
                 }
                 if (wParam == 39 || wParam == 40)
                 {
-                    Module1.gkq((CEventWindow*)pThis, 0, 0);
+                    Module1.GotoEvent((CEventWindow*)pThis, 0, 0);
                     return 1;
                 }
                 if (wParam == 36 || wParam == 33)
                 {
-                    Module1.gkq((CEventWindow*)pThis, 1, 1);
+                    Module1.GotoEvent((CEventWindow*)pThis, 1, 1);
                     return 1;
                 }
                 if (wParam == 35 || wParam == 34)
                 {
-                    Module1.gkq((CEventWindow*)pThis, 0, 1);
+                    Module1.GotoEvent((CEventWindow*)pThis, 0, 1);
                     return 1;
                 }
             }
             // Keys not handled here fall through to the control-bar handler.
-            if (kco((CControlBar*)pThis, pMsg) != 0)
+            if (PreTranslateMessage((CControlBar*)pThis, pMsg) != 0)
             {
                 result = 1;
             }
@@ -731,17 +731,17 @@ partial class Module1
         return result;
     }
 
-    internal unsafe static void gkw(CEventWindow* pThis, int bShow)
+    internal unsafe static void DelayShow(CEventWindow* pThis, int bShow)
     {
-        // bhx is cleared on hide only while bia is 0.
-        if (bShow == 0 && bhx != 0 && bia == 0)
+        // eventWindowInUse is cleared on hide only while keepEventWindowInUse is 0.
+        if (bShow == 0 && eventWindowInUse != 0 && keepEventWindowInUse == 0)
         {
-            bhx = 0;
+            eventWindowInUse = 0;
         }
-        kcn((CControlBar*)pThis, bShow);
+        DelayShow((CControlBar*)pThis, bShow);
     }
 
-    internal unsafe static void gkx(CEventWindow* pThis, CFrameWnd* pTarget, int bDisableIfNoHndler)
+    internal unsafe static void OnUpdateCmdUI(CEventWindow* pThis, CFrameWnd* pTarget, int bDisableIfNoHndler)
     {
     }
 
@@ -749,11 +749,11 @@ partial class Module1
     /// The style is changed and then the control is repainted, because a style change alone is not
     /// redrawn.
     /// </summary>
-    internal unsafe static void gky(CEventWindow* pThis, int nID, uint dwRemove, uint dwAdd)
+    internal unsafe static void ModifyItemStyle(CEventWindow* pThis, int nID, uint dwRemove, uint dwAdd)
     {
-        CWnd* pWnd = jzb((CWnd*)pThis, nID);
-        kcc(pWnd, dwRemove, dwAdd, 0U);
-        Module1.gln((CWnd*)pWnd, 1);
+        CWnd* pWnd = GetDlgItem((CWnd*)pThis, nID);
+        ModifyStyle(pWnd, dwRemove, dwAdd, 0U);
+        Module1.Invalidate((CWnd*)pWnd, 1);
     }
 
     /// <summary>
@@ -761,115 +761,115 @@ partial class Module1
     /// Example: top 10, bottom 30, left 100 gives half = 10. Right becomes 97, left 87, and bottom
     /// becomes top + 10 = 20.
     /// </summary>
-    internal unsafe static void gla(CEventWindow* pThis)
+    internal unsafe static void OnInitDialog(CEventWindow* pThis)
     {
-        CWnd* w = jzb((CWnd*)pThis, 1120);
-        Module1.gag((CWnd*)w, (tagRECT*) ((byte*)pThis + 224));
-        Module1.ivt((CWnd*)pThis, (tagRECT*) ((byte*)pThis + 224));
-        int num = Module1.glj((CRect*) ((byte*)pThis + 224)) / 2;
+        CWnd* w = GetDlgItem((CWnd*)pThis, 1120);
+        Module1.GetWindowRect((CWnd*)w, (tagRECT*) ((byte*)pThis + 224));
+        Module1.ScreenToClient((CWnd*)pThis, (tagRECT*) ((byte*)pThis + 224));
+        int num = Module1.Height((CRect*) ((byte*)pThis + 224)) / 2;
         *(int*) ((byte*)pThis + 224 + 8) = *(int*) ((byte*)pThis + 224) - 3;
         *(int*) ((byte*)pThis + 224) = *(int*) ((byte*)pThis + 224 + 8) - num;
         *(int*) ((byte*)pThis + 224 + 12) = *(int*) ((byte*)pThis + 224 + 4) + num;
         // Starting with no event selected leaves the buttons disabled until a trace is attached.
-        Module1.gkp((CEventWindow*)pThis, null, -1, 0U);
+        Module1.SetCurrentEvent((CEventWindow*)pThis, null, -1, 0U);
     }
 
     /// <summary>
     /// When disabling, focus is moved to the first tab item, so focus never stays on a disabled
     /// button.
     /// </summary>
-    internal unsafe static void glb(CEventWindow* pThis, int bEnable)
+    internal unsafe static void EnableButtons(CEventWindow* pThis, int bEnable)
     {
         if (bEnable != 0)
         {
-            Module1.gky((CEventWindow*)pThis, 1103, 134217728U, 1U);
-            Module1.gky((CEventWindow*)pThis, 1179, 134217728U, 0U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 134217728U, 1U);
+            Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 134217728U, 0U);
             return;
         }
-        Module1.gky((CEventWindow*)pThis, 1103, 1U, 134217728U);
-        Module1.gky((CEventWindow*)pThis, 1179, 1U, 134217728U);
-        kcd(Module1.gli((CWnd*)pThis, null, 0));
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 1U, 134217728U);
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 1U, 134217728U);
+        SetFocus(Module1.GetNextDlgTabItem((CWnd*)pThis, null, 0));
     }
 
     /// <summary>
     /// After each navigation the pressed button gets the default style and the focus back. This
     /// keeps repeated Enter presses working.
     /// </summary>
-    internal unsafe static void glc(CEventWindow* pThis)
+    internal unsafe static void OnReconstructTrace(CEventWindow* pThis)
     {
-        Module1.gkr((CEventWindow*)pThis);
-        Module1.gky((CEventWindow*)pThis, 1103, 134217728U, 1U);
-        kcd(jzb((CWnd*)pThis, 1103));
+        Module1.ReconstructTrace((CEventWindow*)pThis);
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 134217728U, 1U);
+        SetFocus(GetDlgItem((CWnd*)pThis, 1103));
     }
 
-    internal unsafe static void gld(CEventWindow* pThis)
+    internal unsafe static void OnNextEvent(CEventWindow* pThis)
     {
-        Module1.gkq((CEventWindow*)pThis, 0, 0);
-        Module1.gky((CEventWindow*)pThis, 1118, 134217728U, 1U);
-        kcd(jzb((CWnd*)pThis, 1118));
+        Module1.GotoEvent((CEventWindow*)pThis, 0, 0);
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1118, 134217728U, 1U);
+        SetFocus(GetDlgItem((CWnd*)pThis, 1118));
     }
 
-    internal unsafe static void gle(CEventWindow* pThis)
+    internal unsafe static void OnPreviousEvent(CEventWindow* pThis)
     {
-        Module1.gkq((CEventWindow*)pThis, 1, 0);
-        Module1.gky((CEventWindow*)pThis, 1116, 134217728U, 1U);
-        kcd(jzb((CWnd*)pThis, 1116));
+        Module1.GotoEvent((CEventWindow*)pThis, 1, 0);
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1116, 134217728U, 1U);
+        SetFocus(GetDlgItem((CWnd*)pThis, 1116));
     }
 
-    internal unsafe static void glf(CEventWindow* pThis)
+    internal unsafe static void OnRecalcEvents(CEventWindow* pThis)
     {
-        Module1.gks((CEventWindow*)pThis);
-        Module1.gky((CEventWindow*)pThis, 1104, 134217728U, 1U);
-        kcd(jzb((CWnd*)pThis, 1104));
+        Module1.RecalcEvents((CEventWindow*)pThis);
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1104, 134217728U, 1U);
+        SetFocus(GetDlgItem((CWnd*)pThis, 1104));
     }
 
-    internal unsafe static void glg(CEventWindow* pThis)
+    internal unsafe static void OnShowEvents(CEventWindow* pThis)
     {
-        Module1.gkt((CEventWindow*)pThis);
-        Module1.gky((CEventWindow*)pThis, 1179, 134217728U, 1U);
-        kcd(jzb((CWnd*)pThis, 1179));
+        Module1.ShowEvents((CEventWindow*)pThis);
+        Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 134217728U, 1U);
+        SetFocus(GetDlgItem((CWnd*)pThis, 1179));
     }
 
-    internal unsafe static CWnd* gli(CWnd* pThis, CWnd* pWndCtl, int bPrevious)
+    internal unsafe static CWnd* GetNextDlgTabItem(CWnd* pThis, CWnd* pWndCtl, int bPrevious)
     {
-        return kcl(GetNextDlgTabItem(*(int*) ((byte*)pThis + 32), Module1.ght(pWndCtl), bPrevious));
+        return WndFromHandle(GetNextDlgTabItem(*(int*) ((byte*)pThis + 32), Module1.GetSafeHwnd(pWndCtl), bPrevious));
     }
 
     /// <summary>
     /// This returns height as bottom minus top.
     /// </summary>
-    internal unsafe static int glj(CRect* pThis)
+    internal unsafe static int Height(CRect* pThis)
     {
         return *(int*) ((byte*)pThis + 12) - *(int*) ((byte*)pThis + 4);
     }
 
-    internal unsafe static int glk(CDC* pThis, tagRECT* lpRect)
+    internal unsafe static int Ellipse(CDC* pThis, tagRECT* lpRect)
     {
         return Ellipse(*(int*) ((byte*)pThis + 4), *(int*)lpRect, *(int*) ((byte*)lpRect + 4), *(int*) ((byte*)lpRect + 8), *(int*) ((byte*)lpRect + 12));
     }
 
-    internal unsafe static void gln(CWnd* pThis, int bErase)
+    internal unsafe static void Invalidate(CWnd* pThis, int bErase)
     {
         Module1.InvalidateRect(*(int*) ((byte*)pThis + 32), null, bErase);
     }
 
-    internal unsafe static void glo(CWnd* pThis, tagRECT* lpRect, int bErase)
+    internal unsafe static void InvalidateRect(CWnd* pThis, tagRECT* lpRect, int bErase)
     {
         Module1.InvalidateRect(*(int*) ((byte*)pThis + 32), lpRect, bErase);
     }
 
-    internal unsafe static void glr(CExceptionDlg* pThis)
+    internal unsafe static void Destruct(CExceptionDlg* pThis)
     {
-        jyh((CDialog*)pThis);
+        Destruct((CDialog*)pThis);
     }
 
     /// <summary>
     /// Most percentages are limited to 0..100. The offsets at 320 and 328 allow -999..999, and the
     /// counts are limited to 0..999 and 0..1,000,000.
     /// </summary>
-    internal unsafe static void gls(CExceptionDlg* pThis, CDataExchange* pDX)
+    internal unsafe static void DoDataExchange(CExceptionDlg* pThis, CDataExchange* pDX)
     {
-        fxn((CWnd*)pThis, pDX);
+        DoDataExchange((CWnd*)pThis, pDX);
         DDX_Check(pDX, 1134, (int*) ((byte*)pThis + 148));
         DDX_Check(pDX, 1135, (int*) ((byte*)pThis + 152));
         DDX_Check(pDX, 1136, (int*) ((byte*)pThis + 156));
@@ -926,29 +926,29 @@ partial class Module1
         DDX_Check(pDX, 1391, (int*) ((byte*)pThis + 372));
     }
 
-    internal unsafe static AFX_MSGMAP* glt(CExceptionDlg* pThis)
+    internal unsafe static AFX_MSGMAP* GetMessageMap(CExceptionDlg* pThis)
     {
-        return Module1.glu();
+        return Module1.GetExceptionDlgMessageMap();
     }
 
-    internal unsafe static void glw(CExceptionDlg* pThis)
+    internal unsafe static void OnExceptionSet0(CExceptionDlg* pThis)
     {
-        Module1.gma((CExceptionDlg*)pThis, 0);
+        Module1.SetExceptionSet((CExceptionDlg*)pThis, 0);
     }
 
-    internal unsafe static void glx(CExceptionDlg* pThis)
+    internal unsafe static void OnExceptionSet1(CExceptionDlg* pThis)
     {
-        Module1.gma((CExceptionDlg*)pThis, 1);
+        Module1.SetExceptionSet((CExceptionDlg*)pThis, 1);
     }
 
-    internal unsafe static void gly(CExceptionDlg* pThis)
+    internal unsafe static void OnExceptionSet2(CExceptionDlg* pThis)
     {
-        Module1.gma((CExceptionDlg*)pThis, 2);
+        Module1.SetExceptionSet((CExceptionDlg*)pThis, 2);
     }
 
-    internal unsafe static void glz(CExceptionDlg* pThis)
+    internal unsafe static void OnExceptionSet3(CExceptionDlg* pThis)
     {
-        Module1.gma((CExceptionDlg*)pThis, 3);
+        Module1.SetExceptionSet((CExceptionDlg*)pThis, 3);
     }
 
     internal unsafe static uint gmh(CDlgUpgrade* pThis)

@@ -9,369 +9,369 @@ using System.Threading;
 
 internal unsafe partial class Module1
 {
-    internal static void jnn(CTraceListFrame* frame, uint nChar, uint nRepCnt, uint nFlags)
+    internal static void OnKeyDown(CTraceListFrame* frame, uint nChar, uint nRepCnt, uint nFlags)
     {
-        ivk((CWnd*)frame, nChar, nRepCnt, nFlags);
+        OnKeyDown((CWnd*)frame, nChar, nRepCnt, nFlags);
     }
 
 
-    internal static void jno(CTraceListFrame* frame)
+    internal static void OnZoomOut(CTraceListFrame* frame)
     {
-        jdn(*(int*)((nint)frame + 536));
+        OnZoomOut(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jnp(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateZoomOut(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jdo(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateZoomOut(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jnq(CTraceListFrame* frame)
+    internal static void OnZoomIn(CTraceListFrame* frame)
     {
-        jdp(*(int*)((nint)frame + 536));
+        OnZoomIn(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jnr(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateZoomIn(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jdq(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateZoomIn(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jns(CTraceListFrame* frame)
+    internal static void OnViewGrid(CTraceListFrame* frame)
     {
-        jdl(*(int*)((nint)frame + 536));
+        ToggleGrid(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jnt(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateViewGrid(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jdm(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateGrid(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jnu(CTraceListFrame* frame)
+    internal static void OnZoomReset(CTraceListFrame* frame)
     {
-        jdj(*(int*)((nint)frame + 536));
+        ResetZoom(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jnv(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateZoomReset(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jdk(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateResetZoom(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jny(CTraceListFrame* frame)
+    internal static void OnToggleLabels(CTraceListFrame* frame)
     {
-        jdr(*(int*)((nint)frame + 536));
+        OnToggleLabels(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jnz(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateLabels(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jds(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateLabels(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void joa(CTraceListFrame* frame)
+    internal static void OnViewScale(CTraceListFrame* frame)
     {
-        jdv(*(int*)((nint)frame + 536));
+        ToggleScale(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void joc(CTraceListFrame* frame)
+    internal static void OnToggleCursor(CTraceListFrame* frame)
     {
-        jdw(*(int*)((nint)frame + 536));
+        OnToggleCursor(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void joe(CTraceListFrame* frame)
+    internal static void OnViewHeader(CTraceListFrame* frame)
     {
         // -1 is passed on purpose here; its meaning lies in the callee.
-        jdx(*(int*)((nint)frame + 536), -1);
+        ShowHeader(*(int*)((nint)frame + 536), -1);
     }
 
 
-    internal static void jog(CTraceListFrame* frame)
+    internal static void OnNextTrace(CTraceListFrame* frame)
     {
         // Paging through traces is only allowed when the check on the object at offset 540
         // succeeds.
-        if (jjl(*(int*)((nint)frame + 540)) != 0)
+        if (HasTrace(*(int*)((nint)frame + 540)) != 0)
         {
-            jec(*(int*)((nint)frame + 536), 1);
+            IncrementTrace(*(int*)((nint)frame + 536), 1);
         }
     }
 
 
-    internal static void joh(CTraceListFrame* frame)
+    internal static void OnPrevTrace(CTraceListFrame* frame)
     {
-        if (jjl(*(int*)((nint)frame + 540)) != 0)
+        if (HasTrace(*(int*)((nint)frame + 540)) != 0)
         {
-            jec(*(int*)((nint)frame + 536), -1);
+            IncrementTrace(*(int*)((nint)frame + 536), -1);
         }
     }
 
 
-    internal static void jom(CTraceListFrame* frame)
+    internal static void OnModeSelect(CTraceListFrame* frame)
     {
-        jei(*(int*)((nint)frame + 536));
+        OnModeSelect(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jon(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateModeSelect(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jej(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateModeSelect(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void joo(CTraceListFrame* frame)
+    internal static void OnModeEdit(CTraceListFrame* frame)
     {
-        jek(*(int*)((nint)frame + 536));
+        OnModeEdit(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jop(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateModeEdit(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jel(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateModeEdit(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void joq(CTraceListFrame* frame)
+    internal static void OnModeInsert(CTraceListFrame* frame)
     {
-        jem(*(int*)((nint)frame + 536));
+        OnModeInsert(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jor(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateModeInsert(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jen(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateModeInsert(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jot(CTraceListFrame* frame)
+    internal static void OnNextEvent(CTraceListFrame* frame)
     {
-        jcu(*(int*)((nint)frame + 536), 0);
+        GotoEvent(*(int*)((nint)frame + 536), 0);
     }
 
 
-    internal static void jou(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateNextEvent(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jeo(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateNextEvent(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jov(CTraceListFrame* frame)
+    internal static void OnPrevEvent(CTraceListFrame* frame)
     {
-        jcu(*(int*)((nint)frame + 536), 1);
+        GotoEvent(*(int*)((nint)frame + 536), 1);
     }
 
 
-    internal static void jow(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdatePrevEvent(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jeo(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateNextEvent(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void joy(CTraceListFrame* frame)
+    internal static void OnOverlayRefresh(CTraceListFrame* frame)
     {
-        jeq(*(int*)((nint)frame + 536));
+        OnOverlayRefresh(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void joz(CTraceListFrame* frame)
+    internal static void OnLsaLeftStart(CTraceListFrame* frame)
     {
-        jcw(*(int*)((nint)frame + 536), (LsaPart)1);
+        SetLsaMode(*(int*)((nint)frame + 536), (LsaPart)1);
     }
 
 
-    internal static void jpa(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateLsaLeftStart(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jcx(*(int*)((nint)frame + 536), (LsaPart)1, pCmdUI);
+        OnUpdateLsaMode(*(int*)((nint)frame + 536), (LsaPart)1, pCmdUI);
     }
 
 
-    internal static void jpb(CTraceListFrame* frame)
+    internal static void OnLsaRightEnd(CTraceListFrame* frame)
     {
-        jcw(*(int*)((nint)frame + 536), (LsaPart)4);
+        SetLsaMode(*(int*)((nint)frame + 536), (LsaPart)4);
     }
 
 
-    internal static void jpc(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateLsaRightEnd(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jcx(*(int*)((nint)frame + 536), (LsaPart)4, pCmdUI);
+        OnUpdateLsaMode(*(int*)((nint)frame + 536), (LsaPart)4, pCmdUI);
     }
 
 
-    internal static void jpd(CTraceListFrame* frame)
+    internal static void OnOverlayClear(CTraceListFrame* frame)
     {
-        jes(*(int*)((nint)frame + 536));
+        OnOverlayClear(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jpe(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateOverlayClear(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jeu(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateOverlayClear(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jpf(CTraceListFrame* frame)
+    internal static void OnToggleOverlay(CTraceListFrame* frame)
     {
-        jev(*(int*)((nint)frame + 536));
+        OnToggleOverlay(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jpg(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateOverlay(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jew(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateOverlay(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jpj(CTraceListFrame* frame)
+    internal static void OnMarkerClear(CTraceListFrame* frame)
     {
-        jey(*(int*)((nint)frame + 536));
+        OnMarkerClear(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jpk(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateMarkerClear(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jfa(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateMarkerClear(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jpl(CTraceListFrame* frame)
+    internal static void OnMarkerAutolocate(CTraceListFrame* frame)
     {
-        jez(*(int*)((nint)frame + 536));
+        OnMarkerAutolocate(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jpm(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateMarkerAutolocate(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jfa(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateMarkerClear(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jpn(CTraceListFrame* frame)
+    internal static void OnViewEvents(CTraceListFrame* frame)
     {
-        jcs(*(int*)((nint)frame + 536));
+        OnViewEvents(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jpq(CTraceListFrame* frame)
+    internal static void OnViewMarkers(CTraceListFrame* frame)
     {
-        jet(*(int*)((nint)frame + 536));
+        OnViewMarkers(*(int*)((nint)frame + 536));
     }
 
 
-    internal static void jqe(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateCursor(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jcl(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateCursor(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jqg(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateMarkerMode(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jcm(*(int*)((nint)frame + 536), pCmdUI);
+        OnUpdateMarkerMode(*(int*)((nint)frame + 536), pCmdUI);
     }
 
 
-    internal static void jql(CTraceListFrame* frame, CCmdUI* pCmdUI)
+    internal static void OnUpdateEditCut(CTraceListFrame* frame, CCmdUI* pCmdUI)
     {
-        jqk(frame, pCmdUI);
+        OnUpdateListInsert(frame, pCmdUI);
     }
 
 
-    internal static void jqm(CTraceListFrame* frame)
+    internal static void OnFileStore(CTraceListFrame* frame)
     {
-        jqo(frame, 1);
+        StoreTraces(frame, 1);
     }
 
 
-    internal static void jqp(CTraceListFrame* frame)
+    internal static void OnKeyboard(CTraceListFrame* frame)
     {
         RunSWKBD();
     }
 
 
-    internal static void jqr(CTrcListElement* element, CString* csName)
+    internal static void SetName(CTrcListElement* element, CString* csName)
     {
-        jyc((CString*)((nint)element + 4), csName);
+        Assign((CString*)((nint)element + 4), csName);
     }
 
 
-    internal static CRuntimeClass* jqz()
+    internal static CRuntimeClass* GetTraceListViewRuntimeClass()
     {
         CRuntimeClass* result;
-        result = ktd();
+        result = GetListViewRuntimeClass();
         return result;
     }
 
 
-    internal static AFX_MSGMAP* jrc(CTraceListView* view)
+    internal static AFX_MSGMAP* GetMessageMap(CTraceListView* view)
     {
         AFX_MSGMAP* result;
-        result = jrd();
+        result = GetTraceListViewMessageMap();
         return result;
     }
 
 
-    internal static void jrh(CTraceListView* view, CDC* pDC)
+    internal static void OnDraw(CTraceListView* view, CDC* pDC)
     {
         CTraceListDoc* doc;
-        doc = (CTraceListDoc*)gai((CView*)view);
+        doc = (CTraceListDoc*)GetDocument((CView*)view);
     }
 
 
-    internal static void jrj(CTraceListView* view, CObList* pList)
+    internal static void GetSelectedElements(CTraceListView* view, CObList* pList)
     {
-        CListCtrl* listCtrl = jje((CListView*)view);
-        int selectedCount = (int)jst(listCtrl);
+        CListCtrl* listCtrl = GetListCtrl((CListView*)view);
+        int selectedCount = (int)GetSelectedCount(listCtrl);
         int item = -1;
         // Each search starts after the previously found item, so the loop visits every selected
         // item once in list order.
         for (int i = 0; i < selectedCount; i++)
         {
-            item = jss(listCtrl, item, 2);
-            CTrcListElement* element = kta(listCtrl, item);
-            jyk(pList, (CObject*)element);
+            item = GetNextItem(listCtrl, item, 2);
+            CTrcListElement* element = GetItemData(listCtrl, item);
+            AddTail(pList, (CObject*)element);
         }
     }
 
 
-    internal static void jrk(CTraceListView* view)
+    internal static void SelectAll(CTraceListView* view)
     {
-        CListCtrl* listCtrl = jje((CListView*)view);
-        int itemCount = jjd(listCtrl);
+        CListCtrl* listCtrl = GetListCtrl((CListView*)view);
+        int itemCount = GetItemCount(listCtrl);
         for (int i = 0; i < itemCount; i++)
         {
             // Setting state 2 under mask 2 selects every item without touching other state bits.
-            ksl(listCtrl, i, 2u, 2u);
+            SetItemState(listCtrl, i, 2u, 2u);
         }
     }
 
 
-    internal static int jrs(CTraceListView* view)
+    internal static int HasItems(CTraceListView* view)
     {
-        CListCtrl* listCtrl = jje((CListView*)view);
-        return jjd(listCtrl) != 0 ? 1 : 0;
+        CListCtrl* listCtrl = GetListCtrl((CListView*)view);
+        return GetItemCount(listCtrl) != 0 ? 1 : 0;
     }
 
 
-    internal static int jru(CTraceListView* view)
+    internal static int GetSelectedCount(CTraceListView* view)
     {
-        CListCtrl* listCtrl = jje((CListView*)view);
-        return (int)jst(listCtrl);
+        CListCtrl* listCtrl = GetListCtrl((CListView*)view);
+        return (int)GetSelectedCount(listCtrl);
     }
 
 
-    internal static int jrv(CTraceListView* view, CTrcListElement* pElement)
+    internal static int FindElement(CTraceListView* view, CTrcListElement* pElement)
     {
-        CListCtrl* listCtrl = jje((CListView*)view);
-        int itemCount = jjd(listCtrl);
+        CListCtrl* listCtrl = GetListCtrl((CListView*)view);
+        int itemCount = GetItemCount(listCtrl);
         for (int i = 0; i < itemCount; i++)
         {
-            CTrcListElement* element = kta(listCtrl, i);
+            CTrcListElement* element = GetItemData(listCtrl, i);
             if ((nint)element == (nint)pElement)
             {
                 return i;
@@ -381,40 +381,40 @@ internal unsafe partial class Module1
     }
 
 
-    internal static CTrcListElement* jrw(CTraceListView* view, int nIndex)
+    internal static CTrcListElement* GetElement(CTraceListView* view, int nIndex)
     {
         CTrcListElement* result;
-        CListCtrl* listCtrl = jje((CListView*)view);
+        CListCtrl* listCtrl = GetListCtrl((CListView*)view);
         // Out-of-range indices, negative ones included, yield null instead of going to the
         // control.
-        if (nIndex < 0 || nIndex >= jjd(listCtrl))
+        if (nIndex < 0 || nIndex >= GetItemCount(listCtrl))
         {
             result = null;
         }
         else
         {
-            result = kta(listCtrl, nIndex);
+            result = GetItemData(listCtrl, nIndex);
         }
         return result;
     }
 
 
-    internal static int jrx(CTraceListView* view, tagCREATESTRUCTW* lpCreateStruct)
+    internal static int OnCreate(CTraceListView* view, tagCREATESTRUCTW* lpCreateStruct)
     {
         // The one-time setup runs only for the first view created; if it fails, creation is
         // aborted with -1.
-        if (fqo == 0)
+        if (listViewSetupDone == 0)
         {
-            if (jrn(view) != 0)
+            if (CreateImageLists(view) != 0)
             {
-                fqo = 1;
+                listViewSetupDone = 1;
             }
             else
             {
                 return -1;
             }
         }
-        return krt((CView*)view, lpCreateStruct) == -1 ? -1 : 0;
+        return OnCreate((CView*)view, lpCreateStruct) == -1 ? -1 : 0;
     }
 
 
@@ -424,42 +424,42 @@ internal unsafe partial class Module1
     }
 
 
-    internal static int hdu(CListCtrl* listCtrl, tagLVITEMW* pItem)
+    internal static int InsertItem(CListCtrl* listCtrl, tagLVITEMW* pItem)
     {
         return SendMessage(*(int*)((nint)listCtrl + 32), LVM_INSERTITEMW, 0u, pItem);
     }
 
 
-    internal static int jsa(CListCtrl* listCtrl, int nCol, int cx)
+    internal static int SetColumnWidth(CListCtrl* listCtrl, int nCol, int cx)
     {
         // The width is masked to 16 bits because the message takes it in the low word.
         return SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETCOLUMNWIDTH, (uint)nCol, (ushort)(cx & 65535));
     }
 
 
-    internal static int jsb(CListCtrl* listCtrl, int nCol)
+    internal static int GetColumnWidth(CListCtrl* listCtrl, int nCol)
     {
         return SendMessage(*(int*)((nint)listCtrl + 32), LVM_GETCOLUMNWIDTH, (uint)nCol, 0);
     }
 
 
-    internal static int jsc(CListCtrl* listCtrl, tagLVITEMW* pItem)
+    internal static int SetItem(CListCtrl* listCtrl, tagLVITEMW* pItem)
     {
         return SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETITEMW, 0u, pItem);
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jsd(CComCtlWrapper.ImageList_Add_Type* function)
+    internal static bool IsUnresolved(CComCtlWrapper.ImageList_Add_Type* function)
     {
         // A zero function pointer means the entry point was not resolved.
         return *(int*)function == 0;
     }
 
 
-    internal static int jsi(CImageList* imageList, CBitmap* pbmImage, CBitmap* pbmMask)
+    internal static int Add(CImageList* imageList, CBitmap* pbmImage, CBitmap* pbmMask)
     {
-        return AfxImageList_Add(*(int*)((nint)imageList + 4), (HBITMAP__*)fzg((CGdiObject*)pbmImage), (HBITMAP__*)fzg((CGdiObject*)pbmMask));
+        return AfxImageList_Add(*(int*)((nint)imageList + 4), (HBITMAP__*)GetSafeHandle((CGdiObject*)pbmImage), (HBITMAP__*)GetSafeHandle((CGdiObject*)pbmMask));
     }
 
 
@@ -472,22 +472,22 @@ internal unsafe partial class Module1
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jsj(CComCtlWrapper.ImageList_ReplaceIcon_Type* function)
+    internal static bool IsUnresolved(CComCtlWrapper.ImageList_ReplaceIcon_Type* function)
     {
         return *(int*)function == 0;
     }
 
 
-    internal static HINSTANCE__* jsl(CDllIsolationWrapperBase* wrapper)
+    internal static HINSTANCE__* GetModuleHandle(CDllIsolationWrapperBase* wrapper)
     {
         // The module handle is looked up lazily: an already loaded module is reused, and only a
         // module this code loads itself is flagged at offset 8.
         if (*(int*)((nint)wrapper + 4) == 0)
         {
-            *(int*)((nint)wrapper + 4) = GetModuleHandleW(ktg((ATL.CSimpleStringT*)((nint)wrapper + 12)));
+            *(int*)((nint)wrapper + 4) = GetModuleHandleW(OperatorPCXSTR((ATL.CSimpleStringT*)((nint)wrapper + 12)));
             if (*(int*)((nint)wrapper + 4) == 0)
             {
-                *(int*)((nint)wrapper + 4) = LoadLibraryW(ktg((ATL.CSimpleStringT*)((nint)wrapper + 12)));
+                *(int*)((nint)wrapper + 4) = LoadLibraryW(OperatorPCXSTR((ATL.CSimpleStringT*)((nint)wrapper + 12)));
                 // The flag records whether the module was loaded here.
                 int loaded = *(int*)((nint)wrapper + 4) != 0 ? 1 : 0;
                 *(sbyte*)((nint)wrapper + 8) = (sbyte)loaded;
@@ -497,20 +497,20 @@ internal unsafe partial class Module1
     }
 
 
-    internal static int jsi(CImageList* imageList, HICON__* hIcon)
+    internal static int Add(CImageList* imageList, HICON__* hIcon)
     {
         // -1 as the index appends the icon instead of replacing one.
         return AfxImageList_ReplaceIcon(*(int*)((nint)imageList + 4), -1, hIcon);
     }
 
 
-    internal static HICON__* jsp(CWinApp* app, uint nIDResource)
+    internal static HICON__* LoadIcon(CWinApp* app, uint nIDResource)
     {
         return LoadIconW(AfxFindResourceHandle((ushort)nIDResource, 14), (ushort)nIDResource);
     }
 
 
-    internal static _IMAGELIST* jsq(CImageList* imageList)
+    internal static _IMAGELIST* GetSafeHandle(CImageList* imageList)
     {
         _IMAGELIST* result;
         // A null image list maps to a null handle, which clears the list's image list.
@@ -526,59 +526,59 @@ internal unsafe partial class Module1
     }
 
 
-    internal static CImageList* jsr(CListCtrl* listCtrl, CImageList* pImageList, int nImageList)
+    internal static CImageList* SetImageList(CListCtrl* listCtrl, CImageList* pImageList, int nImageList)
     {
-        return ksz(SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETIMAGELIST, (uint)nImageList, jsq(pImageList)));
+        return ImageListFromHandle(SendMessage(*(int*)((nint)listCtrl + 32), LVM_SETIMAGELIST, (uint)nImageList, GetSafeHandle(pImageList)));
     }
 
 
-    internal static int jss(CListCtrl* listCtrl, int nItem, int nFlags)
+    internal static int GetNextItem(CListCtrl* listCtrl, int nItem, int nFlags)
     {
         return SendMessage(*(int*)((nint)listCtrl + 32), LVM_GETNEXTITEM, (uint)nItem, (ushort)(nFlags & 65535));
     }
 
 
-    internal static uint jst(CListCtrl* listCtrl)
+    internal static uint GetSelectedCount(CListCtrl* listCtrl)
     {
         return (uint)SendMessage(*(int*)((nint)listCtrl + 32), LVM_GETSELECTEDCOUNT, 0u, 0);
     }
 
 
-    internal static int jsu(CListCtrl* listCtrl, int nItem)
+    internal static int DeleteItem(CListCtrl* listCtrl, int nItem)
     {
         return SendMessage(*(int*)((nint)listCtrl + 32), LVM_DELETEITEM, (uint)nItem, 0);
     }
 
 
-    internal static void jsv(CListView* listView)
+    internal static void Destruct(CListView* listView)
     {
-        ktc((CCtrlView*)listView);
+        Destruct((CCtrlView*)listView);
     }
 
 
-    internal static CRuntimeClass* jsz()
+    internal static CRuntimeClass* GetTraceViewRuntimeClass()
     {
         CRuntimeClass* result;
-        result = kir();
+        result = GetFormViewRuntimeClass();
         return result;
     }
 
 
-    internal static void jtf(CTraceView* view, CDataExchange* pDX)
+    internal static void DoDataExchange(CTraceView* view, CDataExchange* pDX)
     {
-        fxn((CWnd*)view, pDX);
+        DoDataExchange((CWnd*)view, pDX);
     }
 
 
-    internal static AFX_MSGMAP* jtg(CTraceView* view)
+    internal static AFX_MSGMAP* GetMessageMap(CTraceView* view)
     {
         AFX_MSGMAP* result;
-        result = jth();
+        result = GetTraceViewMessageMap();
         return result;
     }
 
 
-    internal static void jto(CTraceView* view, PageIndex pageNew)
+    internal static void SelectPage(CTraceView* view, PageIndex pageNew)
     {
         CDialog* page;
         if ((int)pageNew == 0)
@@ -600,37 +600,37 @@ internal unsafe partial class Module1
         if ((nint)page != (nint)(uint)(*(int*)((nint)view + 304)))
         {
             // Hide the old page before showing the new one so two pages are never visible at once.
-            kcc((CWnd*)*(int*)((nint)view + 304), 268435456u, 134217728u, 0u);
-            jtr(view, page, pageNew);
-            gln((CWnd*)*(int*)((nint)view + 304), 1);
+            ModifyStyle((CWnd*)*(int*)((nint)view + 304), 268435456u, 134217728u, 0u);
+            ActivatePage(view, page, pageNew);
+            Invalidate((CWnd*)*(int*)((nint)view + 304), 1);
         }
     }
 
 
-    internal static void jtr(CTraceView* view, CDialog* pPage, PageIndex pageNew)
+    internal static void ActivatePage(CTraceView* view, CDialog* pPage, PageIndex pageNew)
     {
         *(int*)((nint)view + 308) = (int)pageNew;
         *(int*)((nint)view + 304) = (int)pPage;
         // The new page is made visible before the tab is selected so the tab and page stay in
         // step.
-        kcc((CWnd*)*(int*)((nint)view + 304), 134217728u, 268435456u, 0u);
-        CTabCtrl* tabCtrl = (CTabCtrl*)jzb((CWnd*)view, 1071);
-        hbz(tabCtrl, *(int*)((nint)view + 308));
-        CWnd* focus = gvz();
+        ModifyStyle((CWnd*)*(int*)((nint)view + 304), 134217728u, 268435456u, 0u);
+        CTabCtrl* tabCtrl = (CTabCtrl*)GetDlgItem((CWnd*)view, 1071);
+        SetCurSel(tabCtrl, *(int*)((nint)view + 308));
+        CWnd* focus = GetFocusWindow();
         // If the tab control already has focus it keeps it, so Ctrl+Tab cycling from the tabs does
         // not jump into the page.
         if (focus == null || *(int*)((nint)focus + 32) != *(int*)((nint)tabCtrl + 32))
         {
-            focus = gli((CWnd*)*(int*)((nint)view + 304), (CWnd*)0, 0);
+            focus = GetNextDlgTabItem((CWnd*)*(int*)((nint)view + 304), (CWnd*)0, 0);
             // Focus moves to the page's first control only when it exists and has the tab-stop
             // style (65536); otherwise the tab control gets focus.
-            if (*(int*)((nint)focus + 32) != 0 && (kil(focus) & 65536u) != 0u)
+            if (*(int*)((nint)focus + 32) != 0 && (GetStyle(focus) & 65536u) != 0u)
             {
-                kcd((CWnd*)*(int*)((nint)view + 304));
+                SetFocus((CWnd*)*(int*)((nint)view + 304));
             }
             else
             {
-                kcd((CWnd*)tabCtrl);
+                SetFocus((CWnd*)tabCtrl);
             }
         }
     }
@@ -642,7 +642,7 @@ internal unsafe partial class Module1
     }
 
 
-    internal static int jtt(CTraceView* view, tagMSG* pMsg, CDialog* pPage)
+    internal static int HandlePageKey(CTraceView* view, tagMSG* pMsg, CDialog* pPage)
     {
         // Only key-down messages (256) are considered; everything else goes to default processing.
         if (*(int*)((nint)pMsg + 4) != 256)
@@ -689,7 +689,7 @@ internal unsafe partial class Module1
             {
                 nextPage = currentPage == lastPage ? 0 : currentPage + 1;
             }
-            jto(view, (PageIndex)nextPage);
+            SelectPage(view, (PageIndex)nextPage);
             return 1;
         }
         if (pPage == null)
@@ -699,10 +699,10 @@ internal unsafe partial class Module1
 
         // Walk up from the focused window to the direct child of the page, so nested controls are
         // treated as their top-level child.
-        CWnd* focus = gvz();
+        CWnd* focus = GetFocusWindow();
         while (true)
         {
-            CWnd* parent = gxq(focus);
+            CWnd* parent = GetParent(focus);
             if (*(int*)((nint)parent + 32) == *(int*)((nint)pPage + 32))
             {
                 break;
@@ -716,41 +716,41 @@ internal unsafe partial class Module1
         }
         else
         {
-            target = gli((CWnd*)pPage, focus, 0);
+            target = GetNextDlgTabItem((CWnd*)pPage, focus, 0);
         }
         // The message is consumed only when focus would wrap past the first tab stop of the page;
         // inside the page the dialog navigates normally.
-        if (*(int*)((nint)gli((CWnd*)pPage, (CWnd*)0, 0) + 32) != *(int*)((nint)target + 32))
+        if (*(int*)((nint)GetNextDlgTabItem((CWnd*)pPage, (CWnd*)0, 0) + 32) != *(int*)((nint)target + 32))
         {
             return 0;
         }
-        kik((CFormView*)view, pMsg);
+        PreTranslateMessage((CFormView*)view, pMsg);
         return 1;
     }
 
 
-    internal static int jtu(CTraceView* view, tagMSG* pMsg)
+    internal static int PreTranslateMessage(CTraceView* view, tagMSG* pMsg)
     {
         int result;
-        if (jtt(view, pMsg, null) != 0)
+        if (HandlePageKey(view, pMsg, null) != 0)
         {
             result = 1;
         }
         else
         {
-            result = kik((CFormView*)view, pMsg);
+            result = PreTranslateMessage((CFormView*)view, pMsg);
         }
         return result;
     }
 
 
-    internal static int jtv(CTraceView* view, uint wParam, int lParam)
+    internal static int OnGetDefID(CTraceView* view, uint wParam, int lParam)
     {
         uint pageResult;
         // With no active page the answer is 0 instead of sending to a null window.
         if (*(int*)((nint)view + 304) != 0)
         {
-            pageResult = juh((CDialog*)*(int*)((nint)view + 304));
+            pageResult = GetDefID((CDialog*)*(int*)((nint)view + 304));
         }
         else
         {
@@ -760,50 +760,50 @@ internal unsafe partial class Module1
     }
 
 
-    internal static void jtw(CTraceView* view)
+    internal static void OnEventRefresh(CTraceView* view)
     {
-        fxz((CAnalysisPage*)*(int*)((nint)view + 196));
+        Refresh((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
-    internal static void jtx(CTraceView* view)
+    internal static void OnEventEdit(CTraceView* view)
     {
-        fyc((CAnalysisPage*)*(int*)((nint)view + 196));
+        EditEvent((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
-    internal static void jty(CTraceView* view)
+    internal static void OnEventDelete(CTraceView* view)
     {
-        fyf((CAnalysisPage*)*(int*)((nint)view + 196));
+        DeleteEvent((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
-    internal static void jtz(CTraceView* view)
+    internal static void OnEventInsert(CTraceView* view)
     {
-        fye((CAnalysisPage*)*(int*)((nint)view + 196));
+        InsertEvent((CAnalysisPage*)*(int*)((nint)view + 196));
     }
 
 
-    internal static void jue(CTraceView* view, uint nFlags, CPoint point)
+    internal static void OnLButtonDown(CTraceView* view, uint nFlags, CPoint point)
     {
-        guj((CWnd*)view, nFlags, point);
+        OnLButtonDown((CWnd*)view, nFlags, point);
     }
 
 
-    internal static uint juh(CDialog* dialog)
+    internal static uint GetDefID(CDialog* dialog)
     {
         return (uint)SendMessage(*(int*)((nint)dialog + 32), DM_GETDEFID, 0u, 0);
     }
 
 
-    internal static void jui(CExcpt* excpt, CTrcElementPtrList* pSelectedTraces)
+    internal static void AllocateTraceBuffer(CExcpt* excpt, CTrcElementPtrList* pSelectedTraces)
     {
         *(int*)((nint)excpt + 232) = 0;
         // The buffer is only allocated when the flag at offset 228 is set; otherwise the pointer
         // stays zero and the release routine skips it.
         if (*(int*)((nint)excpt + 228) != 0)
         {
-            uint traceCount = (uint)geu((CObList*)pSelectedTraces);
+            uint traceCount = (uint)GetCount((CObList*)pSelectedTraces);
             uint size;
             // The element count is doubled for a buffer of 16-bit values; counts above 2147483647
             // would overflow, so the size saturates to uint.MaxValue and the allocation fails
@@ -816,56 +816,56 @@ internal unsafe partial class Module1
             {
                 size = uint.MaxValue;
             }
-            ushort* buffer = (ushort*)kbs(size);
+            ushort* buffer = (ushort*)malloc(size);
             *(int*)((nint)excpt + 232) = (int)buffer;
         }
         *(int*)((nint)excpt + 236) = 0;
     }
 
 
-    internal static void juj(CExcpt* excpt)
+    internal static void FreeTraceBuffer(CExcpt* excpt)
     {
         if (*(int*)((nint)excpt + 232) != 0)
         {
             // The pointer is cleared after freeing so a second release call is harmless.
-            jxz(*(int*)((nint)excpt + 232));
+            free(*(int*)((nint)excpt + 232));
             *(int*)((nint)excpt + 232) = 0;
         }
     }
 
 
-    internal static int jun(CExcpt* excpt, int nSet, CString* csSetLabel)
+    internal static int GetSetLabel(CExcpt* excpt, int nSet, CString* csSetLabel)
     {
         int result;
         // Only sets 0 to 3 have labels, read from resource strings 1210 to 1213; other values
         // empty the label and return 0.
         if (nSet < 0 || nSet > 3)
         {
-            kby((ATL.CSimpleStringT*)csSetLabel);
+            Empty((ATL.CSimpleStringT*)csSetLabel);
             result = 0;
         }
         else
         {
-            jyd(csSetLabel, (uint)(nSet + 1210));
+            LoadString(csSetLabel, (uint)(nSet + 1210));
             result = 1;
         }
         return result;
     }
 
 
-    internal static void jur(CZoomStatePtrList* list)
+    internal static void Destruct(CZoomStatePtrList* list)
     {
-        jus((CZoomStatePtrListBase*)list);
+        Destruct((CZoomStatePtrListBase*)list);
     }
 
 
-    internal static void jus(CZoomStatePtrListBase* list)
+    internal static void Destruct(CZoomStatePtrListBase* list)
     {
-        kif((CPtrList*)list);
+        RemoveAll((CPtrList*)list);
     }
 
 
-    internal static void juu(CZoomStack* stack, double gX0, double gY0, double gX1, double gY1)
+    internal static void Push(CZoomStack* stack, double gX0, double gY0, double gX1, double gY1)
     {
         // Each entry is 32 bytes: the second corner at offset 0 and 8, the first corner at 16 and
         // 24.
@@ -876,104 +876,104 @@ internal unsafe partial class Module1
         *(double*)((nint)state + 8) = gY1;
         // The stack holds at most the limit at offset 28; at that size the oldest entry is removed
         // and freed before the new one is added.
-        if (hkd((CPtrList*)stack) == *(int*)((nint)stack + 28))
+        if (GetCount((CPtrList*)stack) == *(int*)((nint)stack + 28))
         {
-            __POSITION* oldestPosition = jvg((CPtrList*)stack);
-            zoomstate* oldest = *jvc((CZoomStatePtrListBase*)stack, oldestPosition);
-            ktt((CPtrList*)stack, oldestPosition);
+            __POSITION* oldestPosition = GetTailPosition((CPtrList*)stack);
+            zoomstate* oldest = *GetAt((CZoomStatePtrListBase*)stack, oldestPosition);
+            RemoveAt((CPtrList*)stack, oldestPosition);
             delete((void*)oldest);
         }
-        juz((CZoomStatePtrList*)stack, state);
+        AddHead((CZoomStatePtrList*)stack, state);
     }
 
 
-    internal static zoomstate* juv(CZoomStack* stack)
+    internal static zoomstate* Pop(CZoomStack* stack)
     {
         zoomstate* result;
         // An empty stack yields null instead of removing from an empty list.
-        if (iib((CPtrList*)stack) != 0)
+        if (IsEmpty((CPtrList*)stack) != 0)
         {
             result = null;
         }
         else
         {
-            result = jva((CZoomStatePtrListBase*)stack);
+            result = RemoveHead((CZoomStatePtrListBase*)stack);
         }
         return result;
     }
 
 
-    internal static void juw(CZoomStack* stack)
+    internal static void Clear(CZoomStack* stack)
     {
         // Entries are owned by the stack, so clearing must free each one as it is removed.
-        while (iib((CPtrList*)stack) == 0)
+        while (IsEmpty((CPtrList*)stack) == 0)
         {
-            zoomstate* state = jva((CZoomStatePtrListBase*)stack);
+            zoomstate* state = RemoveHead((CZoomStatePtrListBase*)stack);
             delete((void*)state);
         }
     }
 
 
-    internal static __POSITION* juz(CZoomStatePtrList* list, zoomstate* newElement)
+    internal static __POSITION* AddHead(CZoomStatePtrList* list, zoomstate* newElement)
     {
-        return kts((CPtrList*)list, (void*)newElement);
+        return AddHead((CPtrList*)list, (void*)newElement);
     }
 
 
-    internal static zoomstate* jva(CZoomStatePtrListBase* list)
+    internal static zoomstate* RemoveHead(CZoomStatePtrListBase* list)
     {
-        return (zoomstate*)kmr((CPtrList*)list);
+        return (zoomstate*)RemoveHead((CPtrList*)list);
     }
 
 
-    internal static zoomstate** jvb(CZoomStatePtrListBase* list, __POSITION** rPosition)
+    internal static zoomstate** GetNext(CZoomStatePtrListBase* list, __POSITION** rPosition)
     {
         return (zoomstate**)hwp((CPtrList*)list, rPosition);
     }
 
 
-    internal static zoomstate** jvc(CZoomStatePtrListBase* list, __POSITION* position)
+    internal static zoomstate** GetAt(CZoomStatePtrListBase* list, __POSITION* position)
     {
-        return (zoomstate**)hwo((CPtrList*)list, position);
+        return (zoomstate**)GetAt((CPtrList*)list, position);
     }
 
 
-    internal static __POSITION* jvg(CPtrList* list)
+    internal static __POSITION* GetTailPosition(CPtrList* list)
     {
         return (__POSITION*)*(int*)((nint)list + 8);
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jvh()
+    internal static bool IsInDllMain()
     {
         return __native_dllmain_reason != uint.MaxValue;
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jvi()
+    internal static bool IsInProcessAttach()
     {
         return __native_dllmain_reason == 1u;
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jvj()
+    internal static bool IsInProcessDetach()
     {
         return __native_dllmain_reason == 0u;
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jvk()
+    internal static bool IsInVcclrit()
     {
         return __native_vcclrit_reason != uint.MaxValue;
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jvl()
+    internal static bool IsSafeForManagedCode()
     {
         // Returns true when no native reason is recorded, when one is recorded for the runtime
         // path, or when the native reason is neither 0 nor 1.
@@ -989,32 +989,32 @@ internal unsafe partial class Module1
     }
 
 
-    internal static void jvm(Exception innerException, Exception nestedException)
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
     {
         throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
 
-    internal static void jvn(string errorMessage)
+    internal static void ThrowModuleLoadException(string errorMessage)
     {
         throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
 
-    internal static void jvn(string errorMessage, Exception innerException)
+    internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
     {
         throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
 
-    internal static void jvo(EventHandler handler)
+    internal static void RegisterModuleUninitializer(EventHandler handler)
     {
         CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
 
     [SecuritySafeCritical]
-    internal static Guid jvp(_GUID* guid)
+    internal static Guid FromGUID(_GUID* guid)
     {
         // The native GUID is read field by field: a 32-bit value, two 16-bit values, then eight
         // bytes in order.
@@ -1023,7 +1023,7 @@ internal unsafe partial class Module1
 
 
     [SecuritySafeCritical]
-    internal static int jvs(void* cookie)
+    internal static int DoNothing(void* cookie)
     {
         GC.KeepAlive((object)int.MaxValue);
         return 0;
@@ -1032,103 +1032,103 @@ internal unsafe partial class Module1
 
     [return: MarshalAs(UnmanagedType.U1)]
     [SecuritySafeCritical]
-    internal static bool jvv()
+    internal static bool NeedsInitialization()
     {
         // Returns true when either startup path was entered and not yet finished.
-        return (jvt() && !fvx) || (jvu() && !fvz && (int)__native_startup_state == 0);
+        return (HasPerProcess() && !defaultDomainInitializedPerProcess) || (HasNative() && !defaultDomainInitializedNative && (int)__native_startup_state == 0);
     }
 
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jvw()
+    internal static bool NeedsUninitialization()
     {
         bool result = default;
-        result = fvy;
+        result = defaultDomainEntered;
         return result;
     }
 
 
-    internal static void jvy()
+    internal static void InitCurrentDomainInitialized()
     {
-        fvp = 0;
+        currentDomainInitialized = 0;
     }
 
 
-    internal static void jvz()
+    internal static void InitCurrentDomainUninitialized()
     {
-        fvf = 0;
+        currentDomainUninitialized = 0;
     }
 
 
-    internal static void jwa()
+    internal static void InitIsDefaultDomain()
     {
-        fvk = false;
+        isDefaultDomain = false;
     }
 
 
-    internal static void jwb()
+    internal static void InitInitializedVtables()
     {
-        fvs = (CrtImplementationDetails.Progress.State)0;
+        initializedVtables = (CrtImplementationDetails.Progress.State)0;
     }
 
 
-    internal static void jwc()
+    internal static void InitInitializedNative()
     {
-        fvn = (CrtImplementationDetails.Progress.State)0;
+        initializedNative = (CrtImplementationDetails.Progress.State)0;
     }
 
 
-    internal static void jwd()
+    internal static void InitInitializedPerProcess()
     {
-        fvv = (CrtImplementationDetails.Progress.State)0;
+        initializedPerProcess = (CrtImplementationDetails.Progress.State)0;
     }
 
 
-    internal static void jwe()
+    internal static void InitInitializedPerAppDomain()
     {
-        fvi = (CrtImplementationDetails.Progress.State)0;
+        initializedPerAppDomain = (CrtImplementationDetails.Progress.State)0;
     }
 
 
     [SecurityCritical]
-    internal static void jwg(CrtImplementationDetails.LanguageSupport* support)
+    internal static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* support)
     {
-        jww((StringRoot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        jvx();
+        Assign((StringRoot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        InitializeDefaultDomain();
     }
 
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void jwk(CrtImplementationDetails.LanguageSupport* support)
+    internal static void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* support)
     {
-        jww((StringRoot*)support, "The C++ module failed to load during registration for the unload events.\n");
-        EventHandler handler = new EventHandler(jwp);
+        Assign((StringRoot*)support, "The C++ module failed to load during registration for the unload events.\n");
+        EventHandler handler = new EventHandler(DomainUnload);
         CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
 
     [SecurityCritical]
-    internal static void jwm()
+    internal static void UninitializeAppDomain()
     {
         _app_exit_callback();
     }
 
 
     [SecurityCritical]
-    internal static int jwn(void* cookie)
+    internal static int _UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
-        fvx = false;
+        defaultDomainInitializedPerProcess = false;
         // The C runtime is shut down only when this module started it, and then marked as not
         // started so it is not shut down twice.
-        if (fwi)
+        if (initializedNativeFromCctor)
         {
             _cexit();
             __native_startup_state = (__enative_startup_state)0;
-            fwi = false;
+            initializedNativeFromCctor = false;
         }
-        fvz = false;
+        defaultDomainInitializedNative = false;
         return 0;
     }
 
@@ -1136,20 +1136,20 @@ internal unsafe partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
     [PrePrepareMethod]
-    internal static void jwp(object source, EventArgs arguments)
+    internal static void DomainUnload(object source, EventArgs arguments)
     {
-        // The exchange on fvf makes this handler run its body at most once even if the unload
-        // event fires repeatedly or concurrently, and only after fvp marks initialization as
+        // The exchange on currentDomainUninitialized makes this handler run its body at most once even if the unload
+        // event fires repeatedly or concurrently, and only after currentDomainInitialized marks initialization as
         // begun.
-        if (fvp != 0 && Interlocked.Exchange(ref fvf, 1) == 0)
+        if (currentDomainInitialized != 0 && Interlocked.Exchange(ref currentDomainUninitialized, 1) == 0)
         {
             // Only the caller that drops the shared count to zero runs the final teardown; earlier
             // callers run just the per-domain exit callback.
-            bool lastUser = Interlocked.Decrement(ref fwa) == 0;
+            bool lastUser = Interlocked.Decrement(ref allDomainsCount) == 0;
             _app_exit_callback();
             if (lastUser)
             {
-                jwo();
+                UninitializeDefaultDomain();
             }
         }
     }
@@ -1158,55 +1158,55 @@ internal unsafe partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void jwq(CrtImplementationDetails.LanguageSupport* support, Exception innerException)
+    internal static void Cleanup(CrtImplementationDetails.LanguageSupport* support, Exception innerException)
     {
         // Any exception raised during rollback is wrapped together with the original failure so
         // the first cause is not lost.
         try
         {
-            bool lastUser = Interlocked.Decrement(ref fwa) == 0;
-            jwm();
+            bool lastUser = Interlocked.Decrement(ref allDomainsCount) == 0;
+            UninitializeAppDomain();
             if (lastUser)
             {
-                jwo();
+                UninitializeDefaultDomain();
             }
         }
         catch (Exception nestedException)
         {
-            jvm(innerException, nestedException);
+            ThrowNestedModuleLoadException(innerException, nestedException);
         }
         catch
         {
-            jvm(innerException, null);
+            ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
 
     [SecurityCritical]
-    internal static CrtImplementationDetails.LanguageSupport* jwr(CrtImplementationDetails.LanguageSupport* support)
+    internal static CrtImplementationDetails.LanguageSupport* Construct(CrtImplementationDetails.LanguageSupport* support)
     {
-        jwu((StringRoot*)support);
+        Construct((StringRoot*)support);
         return support;
     }
 
 
     [SecurityCritical]
-    internal static void jws(CrtImplementationDetails.LanguageSupport* support)
+    internal static void Destruct(CrtImplementationDetails.LanguageSupport* support)
     {
-        jwv((StringRoot*)support);
+        Destruct((StringRoot*)support);
     }
 
 
     [SecurityCritical]
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static void jwt(CrtImplementationDetails.LanguageSupport* support)
+    internal static void Initialize(CrtImplementationDetails.LanguageSupport* support)
     {
         bool counted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            jww((StringRoot*)support, "The C++ module failed to load.\n");
+            Assign((StringRoot*)support, "The C++ module failed to load.\n");
             // The increment sits in an empty try's finally so a thread abort cannot land between
             // the increment and setting the flag, which keeps the count and the flag in step.
             RuntimeHelpers.PrepareConstrainedRegions();
@@ -1215,10 +1215,10 @@ internal unsafe partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref fwa);
+                Interlocked.Increment(ref allDomainsCount);
                 counted = true;
             }
-            jwl(support);
+            _Initialize(support);
         }
         catch (Exception exception)
         {
@@ -1226,26 +1226,26 @@ internal unsafe partial class Module1
             // decremented once too often.
             if (counted)
             {
-                jwq(support, exception);
+                Cleanup(support, exception);
             }
             // Every failure during load, managed or not, is rethrown as a module-load exception
             // carrying the message set on the support object.
-            throw new CrtImplementationDetails.ModuleLoadException(jwx((StringRoot*)support), exception);
+            throw new CrtImplementationDetails.ModuleLoadException(GetTarget((StringRoot*)support), exception);
         }
         catch
         {
             if (counted)
             {
-                jwq(support, null);
+                Cleanup(support, null);
             }
-            throw new CrtImplementationDetails.ModuleLoadException(jwx((StringRoot*)support), (Exception)null);
+            throw new CrtImplementationDetails.ModuleLoadException(GetTarget((StringRoot*)support), (Exception)null);
         }
     }
 
 
     [SecuritySafeCritical]
     [DebuggerStepThrough]
-    internal static StringRoot* jwu(StringRoot* handle)
+    internal static StringRoot* Construct(StringRoot* handle)
     {
         // The handle wraps null; it reserves a slot that is filled in later.
         IntPtr gcHandle = (IntPtr)GCHandle.Alloc((object)null);

@@ -6,40 +6,40 @@ using System.Security;
 
 internal unsafe partial class Module1
 {
-	internal static int hlr(CPowerMeterDoc* self)
+	internal static int GetElapsedTime(CPowerMeterDoc* self)
 	{
 		return self->m_nElapsedTime;
 	}
 
-	internal static void hlw(CPowerMeterDoc* self, int nItemIndex, double* adItem)
+	internal static void GetItemValues(CPowerMeterDoc* self, int nItemIndex, double* adItem)
 	{
 		VALUE_ITEM_IN_FILE* item = &self->m_VIIF[nItemIndex];
 		for (int i = 0; i < 4; i++)
 		{
 			adItem[i] = -999.99;
 		}
-		// Slots 0 to 3 start at -999.99 and are filled only while hlq(self) reaches that slot's
+		// Slots 0 to 3 start at -999.99 and are filled only while GetValuesPerItem(self) reaches that slot's
 		// index plus one and the item's matching flag field is non-zero, so a slot left at -999.99
 		// means that value is absent.
-		if (hlq(self) >= 1 && item->sPEe != 0)
+		if (GetValuesPerItem(self) >= 1 && item->sPEe != 0)
 		{
 			*adItem = (double)item->fnPEVal;
 		}
-		if (hlq(self) >= 2 && item->sPEe_R != 0)
+		if (GetValuesPerItem(self) >= 2 && item->sPEe_R != 0)
 		{
 			adItem[1] = (double)item->fnPEVal_R;
 		}
-		if (hlq(self) >= 3 && item->sPEe_L != 0)
+		if (GetValuesPerItem(self) >= 3 && item->sPEe_L != 0)
 		{
 			adItem[2] = (double)item->fnPEVal_L;
 		}
-		if (hlq(self) >= 4 && item->sPEe_G != 0)
+		if (GetValuesPerItem(self) >= 4 && item->sPEe_G != 0)
 		{
 			adItem[3] = (double)item->fnPEVal_G;
 		}
-		// When hlc(self) is non-zero the values go back as stored, with no 888.88 or -888.88
+		// When AreValuesRaw(self) is non-zero the values go back as stored, with no 888.88 or -888.88
 		// substitution.
-		if (hlc(self) != 0)
+		if (AreValuesRaw(self) != 0)
 		{
 			return;
 		}
@@ -73,12 +73,12 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static long hly(tm* _Tm)
+	internal static long mktime(tm* _Tm)
 	{
 		return _mktime64(_Tm);
 	}
 
-	internal static int hlz(CArchive* self)
+	internal static int IsLoading(CArchive* self)
 	{
 		int result;
 		if ((*(int*)self & 1) != 0)
@@ -92,29 +92,29 @@ internal unsafe partial class Module1
 		return result;
 	}
 
-	internal static CRuntimeClass* hmc()
+	internal static CRuntimeClass* GetPowerMeterFrameRuntimeClass()
 	{
-		return kdp();
+		return GetMDIChildWndRuntimeClass();
 	}
 
-	internal static AFX_MSGMAP* hmi(CPowerMeterFrame* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPowerMeterFrame* self)
 	{
-		return hmj();
+		return GetPowerMeterFrameMessageMap();
 	}
 
-	internal static void hmn(CPMRPT* self, CPowerMeterDoc* pPMDoc)
+	internal static void SetPMDoc(CPMRPT* self, CPowerMeterDoc* pPMDoc)
 	{
 		self->m_pPMDoc = pPMDoc;
 	}
 
-	internal static CRuntimeClass* hmr()
+	internal static CRuntimeClass* GetPowerMeterViewRuntimeClass()
 	{
-		return kir();
+		return GetFormViewRuntimeClass();
 	}
 
-	internal static void hmx(CPowerMeterView* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPowerMeterView* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Text(pDX, 1316, &self->m_sCorrSuppl);
 		DDX_Text(pDX, 1320, &self->m_sCorrSply);
 		DDX_Text(pDX, 1315, &self->m_sATuniqueID);
@@ -123,41 +123,41 @@ internal unsafe partial class Module1
 		DDX_Text(pDX, 1318, &self->m_sDeviceName);
 	}
 
-	internal static AFX_MSGMAP* hmy(CPowerMeterView* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPowerMeterView* self)
 	{
-		return hmz();
+		return GetPowerMeterViewMessageMap();
 	}
 
-	internal static void hna(CPowerMeterView* self, CView* pSender, int lHint, CObject* pHint)
+	internal static void OnUpdate(CPowerMeterView* self, CView* pSender, int lHint, CObject* pHint)
 	{
 	}
 
-	internal static void hnk(CPowerMeterView* self)
+	internal static void OnNext(CPowerMeterView* self)
 	{
-		hnn(self, 1);
+		StepItem(self, 1);
 	}
 
-	internal static void hnl(CPowerMeterView* self)
+	internal static void OnPrevious(CPowerMeterView* self)
 	{
-		hnn(self, 0);
+		StepItem(self, 0);
 	}
 
-	internal static void hnm(CPowerMeterView* self)
+	internal static void OnFilePrint(CPowerMeterView* self)
 	{
-		kij((CView*)self);
+		OnFilePrint((CView*)self);
 	}
 
-	internal static int hno(CPowerMeterView* self, CPrintInfo* pInfo)
+	internal static int OnPreparePrinting(CPowerMeterView* self, CPrintInfo* pInfo)
 	{
-		return kih((CView*)self, pInfo);
+		return DoPreparePrinting((CView*)self, pInfo);
 	}
 
 	/// <summary>
 	/// Always runs the destructor; the object's memory is freed only when flag bit 1 is set.
 	/// </summary>
-	internal static void* hnw(CReportBase* self, uint flags)
+	internal static void* DeletingDestruct(CReportBase* self, uint flags)
 	{
-		hah(self);
+		Destruct(self);
 		if ((flags & 1) != 0)
 		{
 			delete((void*)self);
@@ -169,121 +169,121 @@ internal unsafe partial class Module1
 	{
 	}
 
-	internal unsafe static int hoh(CListBox* self, int nIndex, uint cyItemHeight)
+	internal unsafe static int SetItemHeight(CListBox* self, int nIndex, uint cyItemHeight)
 	{
 		// Only the low 16 bits of the item height are sent.
 		return SendMessage(*(int*)((nint)self + 32), LB_SETITEMHEIGHT, (uint)nIndex, (ushort)(cyItemHeight & 0xFFFFu));
 	}
 
-	internal unsafe static int hoi(CListBox* self, int nIndex)
+	internal unsafe static int GetItemHeight(CListBox* self, int nIndex)
 	{
 		return SendMessage(*(int*)((nint)self + 32), LB_GETITEMHEIGHT, (uint)nIndex, 0);
 	}
 
-	internal unsafe static CFont* hoj(CWnd* self)
+	internal unsafe static CFont* GetFont(CWnd* self)
 	{
-		return grn(SendMessage(*(int*)((nint)self + 32), WM_GETFONT, 0u, 0));
+		return FontFromHandle(SendMessage(*(int*)((nint)self + 32), WM_GETFONT, 0u, 0));
 	}
 
-	internal unsafe static void hok(CEdit* self, int nChars)
+	internal unsafe static void LimitText(CEdit* self, int nChars)
 	{
 		SendMessage(*(int*)((nint)self + 32), 197u, (uint)nChars, 0);
 	}
 
-	internal static CRuntimeClass* hoo()
+	internal static CRuntimeClass* GetPreferenceDisplayRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
-	internal static AFX_MSGMAP* hot(CPreferenceDisplay* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferenceDisplay* self)
 	{
-		return hou();
+		return GetPreferenceDisplayMessageMap();
 	}
 
-	internal unsafe static void how(CPreferenceDisplay* self)
+	internal unsafe static void OnOK(CPreferenceDisplay* self)
 	{
 		// Reads the spin position into a short before the base OnOK stores the page, so a larger
 		// position would be cut down to 16 bits.
-		self->m_nGraphPoints = (short)hpq(&self->m_ctrlPointSpin);
-		jzv((CPropertyPage*)self);
+		self->m_nGraphPoints = (short)GetPos(&self->m_ctrlPointSpin);
+		OnOK((CPropertyPage*)self);
 	}
 
 	internal static void hoy(CPreferenceDisplay* self)
 	{
-		hpo(self);
+		UpdateControls(self);
 	}
 
 	internal static void hoz(CPreferenceDisplay* self)
 	{
-		hpo(self);
+		UpdateControls(self);
 	}
 
 	internal static void hpa(CPreferenceDisplay* self)
 	{
-		hpo(self);
+		UpdateControls(self);
 	}
 
-	internal static void hpb(CPreferenceDisplay* self)
+	internal static void OnRelReflType1(CPreferenceDisplay* self)
 	{
-		hpm(self, 1);
-		hpo(self);
+		SetRelReflType(self, 1);
+		UpdateControls(self);
 	}
 
-	internal static void hpc(CPreferenceDisplay* self)
+	internal static void OnRelReflType2(CPreferenceDisplay* self)
 	{
-		hpm(self, 2);
-		hpo(self);
+		SetRelReflType(self, 2);
+		UpdateControls(self);
 	}
 
-	internal static void hpd(CPreferenceDisplay* self)
+	internal static void OnRelReflType3(CPreferenceDisplay* self)
 	{
-		hpm(self, 3);
-		hpo(self);
+		SetRelReflType(self, 3);
+		UpdateControls(self);
 	}
 
-	internal static void hpe(CPreferenceDisplay* self)
+	internal static void OnRelReflType4(CPreferenceDisplay* self)
 	{
-		hpm(self, 4);
-		hpo(self);
+		SetRelReflType(self, 4);
+		UpdateControls(self);
 	}
 
-	internal static void hpf(CPreferenceDisplay* self)
+	internal static void OnAbsReflType0(CPreferenceDisplay* self)
 	{
-		hpn(self, 0);
-		hpo(self);
+		SetAbsReflType(self, 0);
+		UpdateControls(self);
 	}
 
-	internal static void hpg(CPreferenceDisplay* self)
+	internal static void OnAbsReflType1(CPreferenceDisplay* self)
 	{
-		hpn(self, 1);
-		hpo(self);
+		SetAbsReflType(self, 1);
+		UpdateControls(self);
 	}
 
-	internal static void hph(CPreferenceDisplay* self)
+	internal static void OnAbsReflType2(CPreferenceDisplay* self)
 	{
-		hpn(self, 2);
-		hpo(self);
+		SetAbsReflType(self, 2);
+		UpdateControls(self);
 	}
 
-	internal static void hpi(CPreferenceDisplay* self)
+	internal static void OnAbsReflType3(CPreferenceDisplay* self)
 	{
-		hpn(self, 3);
-		hpo(self);
+		SetAbsReflType(self, 3);
+		UpdateControls(self);
 	}
 
-	internal static void hpj(CPreferenceDisplay* self)
+	internal static void OnAbsReflType4(CPreferenceDisplay* self)
 	{
-		hpn(self, 4);
-		hpo(self);
+		SetAbsReflType(self, 4);
+		UpdateControls(self);
 	}
 
-	internal static void hpk(CPreferenceDisplay* self)
+	internal static void OnAbsReflType5(CPreferenceDisplay* self)
 	{
-		hpn(self, 5);
-		hpo(self);
+		SetAbsReflType(self, 5);
+		UpdateControls(self);
 	}
 
-	internal static void hpl(CPreferenceDisplay* self)
+	internal static void OnToggleReflMode(CPreferenceDisplay* self)
 	{
 		// Toggles between NewMode and RefMode. Leaving NewMode sets both reflectance types to
 		// Point.
@@ -293,102 +293,102 @@ internal unsafe partial class Module1
 			self->m_RelReflType = ReflType.Point;
 			self->m_AbsReflType = ReflType.Point;
 		}
-		hpo(self);
+		UpdateControls(self);
 	}
 
-	internal unsafe static void hpp(CPreferenceDisplay* self, int nState, int nCount, int* pnIds)
+	internal unsafe static void ShowControls(CPreferenceDisplay* self, int nState, int nCount, int* pnIds)
 	{
 		// Walks pnIds from the last id to the first, passing nState to each control's window found
-		// through jzb; nCount 0 or below does nothing.
+		// through GetDlgItem; nCount 0 or below does nothing.
 		while (--nCount >= 0)
 		{
-			jyz(jzb((CWnd*)self, pnIds[nCount]), nState);
+			ShowWindow(GetDlgItem((CWnd*)self, pnIds[nCount]), nState);
 		}
 	}
 
-	internal unsafe static int hpq(CSpinButtonCtrl* self)
+	internal unsafe static int GetPos(CSpinButtonCtrl* self)
 	{
 		return SendMessage(*(int*)((nint)self + 32), UDM_GETPOS, 0u, 0);
 	}
 
-	internal unsafe static int hpr(CSpinButtonCtrl* self, int nPos)
+	internal unsafe static int SetPos(CSpinButtonCtrl* self, int nPos)
 	{
 		// The position is sent as a 16-bit value and the reply is masked and sign-extended to
 		// short, so only -32768 to 32767 survive the round trip.
 		return (short)(SendMessage(*(int*)((nint)self + 32), UDM_SETPOS, 0u, (ushort)(nPos & 0xFFFF)) & 0xFFFF);
 	}
 
-	internal static CRuntimeClass* hpt()
+	internal static CRuntimeClass* GetPreferenceLanguageRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
-	internal static void hpz(CPreferenceLanguage* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPreferenceLanguage* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_CBIndex(pDX, 1408, &self->m_nPMLanguageIndex);
 		DDX_CBIndex(pDX, 1210, &self->m_nPrintLanguageIndex);
 	}
 
-	internal static AFX_MSGMAP* hqa(CPreferenceLanguage* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferenceLanguage* self)
 	{
-		return hqb();
+		return GetPreferenceLanguageMessageMap();
 	}
 
-	internal unsafe static int hqe(CComboBox* self, int nStartAfter, char* lpszString)
+	internal unsafe static int SelectString(CComboBox* self, int nStartAfter, char* lpszString)
 	{
 		return SendMessage(*(int*)((nint)self + 32), CB_SELECTSTRING, (uint)nStartAfter, lpszString);
 	}
 
-	internal static CRuntimeClass* hqg()
+	internal static CRuntimeClass* GetPreferenceP6PMTRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
 	/// <summary>
 	/// The radio group's m_nDecimalPlaces is zero-based, so the setting is stored here minus one
-	/// and hqn adds the one back. Example: 2 places is stored as radio index 1.
+	/// and GetP6DBDecimalPlaces adds the one back. Example: 2 places is stored as radio index 1.
 	/// </summary>
-	internal static void hqm(CPreferenceP6PMT* self, int nP6DBDecimalPlaces)
+	internal static void SetP6DBDecimalPlaces(CPreferenceP6PMT* self, int nP6DBDecimalPlaces)
 	{
 		self->m_nDecimalPlaces = nP6DBDecimalPlaces - 1;
 	}
 
-	internal static int hqn(CPreferenceP6PMT* self)
+	internal static int GetP6DBDecimalPlaces(CPreferenceP6PMT* self)
 	{
 		return self->m_nDecimalPlaces + 1;
 	}
 
-	internal static void hqo(CPreferenceP6PMT* self, int bP6ShowReferences)
+	internal static void SetP6ShowReferences(CPreferenceP6PMT* self, int bP6ShowReferences)
 	{
 		self->m_nShowReferences = bP6ShowReferences;
 	}
 
-	internal static int hqp(CPreferenceP6PMT* self)
+	internal static int GetP6ShowReferences(CPreferenceP6PMT* self)
 	{
 		return self->m_nShowReferences;
 	}
 
-	internal static void hqq(CPreferenceP6PMT* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPreferenceP6PMT* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Radio(pDX, 1132, &self->m_nDecimalPlaces);
 		DDX_Check(pDX, 1135, &self->m_nShowReferences);
 	}
 
-	internal static AFX_MSGMAP* hqr(CPreferenceP6PMT* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferenceP6PMT* self)
 	{
-		return hqs();
+		return GetPreferenceP6PMTMessageMap();
 	}
 
-	internal static CRuntimeClass* hqu()
+	internal static CRuntimeClass* GetPreferencesAnalysisRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
-	internal static void hra(CPreferencesAnalysis* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPreferencesAnalysis* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Control(pDX, 1144, (CWnd*)&self->m_wndSpinDECIMALS);
 		DDX_Control(pDX, 1142, (CWnd*)&self->m_wndSpinSATUREEL);
 		DDX_Control(pDX, 1146, (CWnd*)&self->m_wndSpinSATURBEL);
@@ -413,22 +413,22 @@ internal unsafe partial class Module1
 		DDX_Check(pDX, 1134, &self->m_nOutLevel);
 	}
 
-	internal static AFX_MSGMAP* hrb(CPreferencesAnalysis* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferencesAnalysis* self)
 	{
-		return hrc();
+		return GetPreferencesAnalysisMessageMap();
 	}
 
 	/// <summary>
 	/// Copies the spin positions into the short fields before the base handler runs, so those
 	/// values are taken from the controls even though DDX does not bind them.
 	/// </summary>
-	internal unsafe static void hri(CPreferencesAnalysis* self)
+	internal unsafe static void OnOK(CPreferencesAnalysis* self)
 	{
-		self->m_nSelect = (short)hpq(&self->m_wndSpinSELECT);
-		self->m_nMeasDist = (short)hpq(&self->m_wndSpinMEASDIST);
-		self->m_nSmpExt = (short)hpq(&self->m_wndSpinSMPEXT);
-		self->m_nSmpRing = (short)hpq(&self->m_wndSpinSMPRING);
-		jzv((CPropertyPage*)self);
+		self->m_nSelect = (short)GetPos(&self->m_wndSpinSELECT);
+		self->m_nMeasDist = (short)GetPos(&self->m_wndSpinMEASDIST);
+		self->m_nSmpExt = (short)GetPos(&self->m_wndSpinSMPEXT);
+		self->m_nSmpRing = (short)GetPos(&self->m_wndSpinSMPRING);
+		OnOK((CPropertyPage*)self);
 	}
 
 	internal static void hrj(CPreferencesAnalysis* self)
@@ -441,169 +441,169 @@ internal unsafe partial class Module1
 		self->m_ReflMode = 1;
 	}
 
-	internal static CRuntimeClass* hrl()
+	internal static CRuntimeClass* GetPreferencesDialogRuntimeClass()
 	{
-		return kad();
+		return GetPropertySheetRuntimeClass();
 	}
 
-	internal static void hrr(CPreferencesDialog* self, int nLanguage)
+	internal static void SetPmLanguage(CPreferencesDialog* self, int nLanguage)
 	{
 		self->m_nPmLanguage = nLanguage;
 	}
 
-	internal static void hrs(CPreferencesDialog* self, int nThreshold)
+	internal static void SetEELPowerThreshold(CPreferencesDialog* self, int nThreshold)
 	{
 		self->m_nEELPowerThreshold = nThreshold;
 	}
 
-	internal static void hrt(CPreferencesDialog* self, int nThreshold)
+	internal static void SetEELLossThreshold(CPreferencesDialog* self, int nThreshold)
 	{
 		self->m_nEELLossThreshold = nThreshold;
 	}
 
-	internal static void hru(CPreferencesDialog* self, int nThreshold)
+	internal static void SetBreakPowerThreshold(CPreferencesDialog* self, int nThreshold)
 	{
 		self->m_nBreakPowerThreshold = nThreshold;
 	}
 
-	internal static void hrv(CPreferencesDialog* self, int nThreshold)
+	internal static void SetBreakLossThreshold(CPreferencesDialog* self, int nThreshold)
 	{
 		self->m_nBreakLossThreshold = nThreshold;
 	}
 
-	internal static void hrw(CPreferencesDialog* self, int nLoss)
+	internal static void SetLossSpliceThreshold(CPreferencesDialog* self, int nLoss)
 	{
 		self->m_nLossSpliceThreshold = nLoss;
 	}
 
-	internal static void hrx(CPreferencesDialog* self, int bReflCalcManual)
+	internal static void SetReflCalcManual(CPreferencesDialog* self, int bReflCalcManual)
 	{
 		self->m_bReflCalcManual = bReflCalcManual;
 	}
 
-	internal static void hry(CPreferencesDialog* self, int bORLRelOrigin)
+	internal static void SetORLRelOrigin(CPreferencesDialog* self, int bORLRelOrigin)
 	{
 		self->m_bORLRelOrigin = bORLRelOrigin;
 	}
 
-	internal static void hrz(CPreferencesDialog* self, int bAddStartConnEE)
+	internal static void SetAddStartConnEE(CPreferencesDialog* self, int bAddStartConnEE)
 	{
 		self->m_bAddStartConnEE = bAddStartConnEE;
 	}
 
-	internal static void hsa(CPreferencesDialog* self, int bAddEndConnEE)
+	internal static void SetAddEndConnEE(CPreferencesDialog* self, int bAddEndConnEE)
 	{
 		self->m_bAddEndConnEE = bAddEndConnEE;
 	}
 
-	internal static void hsb(CPreferencesDialog* self, int bEndNthReflON)
+	internal static void SetEndNthReflON(CPreferencesDialog* self, int bEndNthReflON)
 	{
 		self->m_bEndNthReflON = bEndNthReflON;
 	}
 
-	internal static void hsc(CPreferencesDialog* self, int nEndNthReflCnt)
+	internal static void SetEndNthReflCnt(CPreferencesDialog* self, int nEndNthReflCnt)
 	{
 		self->m_nEndNthReflCnt = nEndNthReflCnt;
 	}
 
-	internal static void hsd(CPreferencesDialog* self, double dEndNthReflThres)
+	internal static void SetEndNthReflThres(CPreferencesDialog* self, double dEndNthReflThres)
 	{
 		self->m_dEndNthReflThres = dEndNthReflThres;
 	}
 
-	internal static void hse(CPreferencesDialog* self, int bEndNthBreakON)
+	internal static void SetEndNthBreakON(CPreferencesDialog* self, int bEndNthBreakON)
 	{
 		self->m_bEndNthBreakON = bEndNthBreakON;
 	}
 
-	internal static void hsf(CPreferencesDialog* self, int nEndNthBreakCnt)
+	internal static void SetEndNthBreakCnt(CPreferencesDialog* self, int nEndNthBreakCnt)
 	{
 		self->m_nEndNthBreakCnt = nEndNthBreakCnt;
 	}
 
-	internal static void hsg(CPreferencesDialog* self, TimeFormat timeFormat)
+	internal static void SetTimeFormat(CPreferencesDialog* self, TimeFormat timeFormat)
 	{
 		self->m_TimeFormat = timeFormat;
 	}
 
-	internal static void hsh(CPreferencesDialog* self, DateFormat dateFormat)
+	internal static void SetDateFormat(CPreferencesDialog* self, DateFormat dateFormat)
 	{
 		self->m_DateFormat = dateFormat;
 	}
 
-	internal static void hsi(CPreferencesDialog* self, int bSaveTracePrompt)
+	internal static void SetSaveTracePrompt(CPreferencesDialog* self, int bSaveTracePrompt)
 	{
 		self->m_bSaveTracePrompt = bSaveTracePrompt;
 	}
 
-	internal static void hsj(CPreferencesDialog* self, int bEELForced)
+	internal static void SetEELForced(CPreferencesDialog* self, int bEELForced)
 	{
 		self->m_M9000bEELForced = bEELForced;
 	}
 
-	internal static void hsk(CPreferencesDialog* self, int nSize)
+	internal static void SetFOTAFontSize(CPreferencesDialog* self, int nSize)
 	{
 		self->m_nFOTAFontSize = nSize;
 	}
 
-	internal static void hsl(CPreferencesDialog* self, int bKeepPrimary)
+	internal static void SetKeepPrimary(CPreferencesDialog* self, int bKeepPrimary)
 	{
 		self->m_bKeepPrimary = bKeepPrimary;
 	}
 
-	internal static void hso(CPreferencesDialog* self, int ndBKm)
+	internal static void SetdBKm(CPreferencesDialog* self, int ndBKm)
 	{
 		self->m_ndBKm = ndBKm;
 	}
 
-	internal static void hsp(CPreferencesDialog* self, double ddBKm)
+	internal static void SetBackscatterLimit(CPreferencesDialog* self, double ddBKm)
 	{
 		self->m_dBackscatterLimit = ddBKm;
 	}
 
-	internal static AFX_MSGMAP* hss(CPreferencesDialog* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferencesDialog* self)
 	{
-		return hst();
+		return GetPreferencesDialogMessageMap();
 	}
 
-	internal static int hsv(CPreferencesDialog* self, tagCREATESTRUCTW* lpCreateStruct)
+	internal static int OnCreate(CPreferencesDialog* self, tagCREATESTRUCTW* lpCreateStruct)
 	{
-		return (hsy((CWnd*)self, lpCreateStruct) == -1) ? (-1) : 0;
+		return (OnCreate((CWnd*)self, lpCreateStruct) == -1) ? (-1) : 0;
 	}
 
 	internal static void hsw(CPreferencesDialog* self)
 	{
 	}
 
-	internal static int hsy(CWnd* self, tagCREATESTRUCTW* lpCreateStruct)
+	internal static int OnCreate(CWnd* self, tagCREATESTRUCTW* lpCreateStruct)
 	{
-		return ket(self);
+		return Default(self);
 	}
 
-	internal static CRuntimeClass* hta()
+	internal static CRuntimeClass* GetPreferencesTimeDateRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
-	internal static void htg(CPreferencesTimeDate* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPreferencesTimeDate* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Radio(pDX, 1132, &self->m_wTimeFormat);
 		DDX_Radio(pDX, 1135, &self->m_wDateFormat);
 		DDX_Check(pDX, 1134, &self->m_wFileDateTime);
 	}
 
-	internal static AFX_MSGMAP* hth(CPreferencesTimeDate* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferencesTimeDate* self)
 	{
-		return hti();
+		return GetPreferencesTimeDateMessageMap();
 	}
 
 	/// <summary>
 	/// m_nDateTimeFormat packs two flags: 2 means the second time format (m_wTimeFormat 1) and 1
-	/// means file date/time. Values 0 to 3 cover every combination, and htk builds the same value
+	/// means file date/time. Values 0 to 3 cover every combination, and OnOK builds the same value
 	/// back.
 	/// </summary>
-	internal static int htj(CPreferencesTimeDate* self)
+	internal static int OnInitDialog(CPreferencesTimeDate* self)
 	{
 		if (self->m_nDateTimeFormat > 1)
 		{
@@ -614,7 +614,7 @@ internal unsafe partial class Module1
 			self->m_wFileDateTime = 1;
 		}
 		self->m_wDateFormat = self->m_nDateFormat;
-		jxy((CDialog*)self);
+		OnInitDialog((CDialog*)self);
 		return 1;
 	}
 
@@ -622,7 +622,7 @@ internal unsafe partial class Module1
 	/// Builds the packed value again: 2 for time format 1, plus 1 when the file date/time box is
 	/// checked.
 	/// </summary>
-	internal static void htk(CPreferencesTimeDate* self)
+	internal static void OnOK(CPreferencesTimeDate* self)
 	{
 		self->m_nDateTimeFormat = ((self->m_wTimeFormat == 1) ? 2 : 0);
 		if (self->m_wFileDateTime != 0)
@@ -630,39 +630,39 @@ internal unsafe partial class Module1
 			self->m_nDateTimeFormat = self->m_nDateTimeFormat + 1;
 		}
 		self->m_nDateFormat = self->m_wDateFormat;
-		jzv((CPropertyPage*)self);
+		OnOK((CPropertyPage*)self);
 	}
 
-	internal static CRuntimeClass* htm()
+	internal static CRuntimeClass* GetPreferencesUnitsRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
-	internal static void hts(CPreferencesUnits* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPreferencesUnits* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Radio(pDX, 1060, &self->m_fUnits);
 	}
 
-	internal static AFX_MSGMAP* htt(CPreferencesUnits* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPreferencesUnits* self)
 	{
-		return htu();
+		return GetPreferencesUnitsMessageMap();
 	}
 
-	internal static int htv(CPreferencesUnits* self)
+	internal static int OnInitDialog(CPreferencesUnits* self)
 	{
-		jxy((CDialog*)self);
+		OnInitDialog((CDialog*)self);
 		return 1;
 	}
 
-	internal static CRuntimeClass* htx()
+	internal static CRuntimeClass* GetPrintViewPageRuntimeClass()
 	{
-		return jzy();
+		return GetPropertyPageRuntimeClass();
 	}
 
-	internal static void hud(CPrintViewPage* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPrintViewPage* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Check(pDX, 1149, &self->m_nPrintVDeviceOnly);
 		DDX_Check(pDX, 1153, &self->m_nPrintVProjectFolderOnly);
 		DDX_Check(pDX, 1152, &self->m_nPrintVTransparOnly);
@@ -672,19 +672,19 @@ internal unsafe partial class Module1
 		DDX_Radio(pDX, 1155, &self->m_nPrintVPlotOptions);
 	}
 
-	internal static AFX_MSGMAP* hue(CPrintViewPage* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPrintViewPage* self)
 	{
-		return huf();
+		return GetPrintViewPageMessageMap();
 	}
 
-	internal static int hug(CPrintViewPage* self)
+	internal static int OnSetActive(CPrintViewPage* self)
 	{
-		return kkw((CPropertyPage*)self);
+		return OnSetActive((CPropertyPage*)self);
 	}
 
-	internal static void hul(CPrintWhatDlg* self, CDataExchange* pDX)
+	internal static void DoDataExchange(CPrintWhatDlg* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 		DDX_Radio(pDX, 1170, &self->m_nPrintFormat);
 		DDX_Text(pDX, 1299, &self->m_dPlotStart);
 		// The plot start is allowed up to 6.0 but the plot end only up to 4.0; the two ranges are
@@ -699,12 +699,12 @@ internal unsafe partial class Module1
 		DDX_Check(pDX, 1134, &self->m_nbShowLossRef);
 	}
 
-	internal static void hum(CPrintWhatDlg* self, int nFormat)
+	internal static void SetPrintFormat(CPrintWhatDlg* self, int nFormat)
 	{
 		self->m_nPrintFormat = nFormat;
 	}
 
-	internal static int hun(CPrintWhatDlg* self)
+	internal static int GetPrintFormat(CPrintWhatDlg* self)
 	{
 		return self->m_nPrintFormat;
 	}
@@ -712,7 +712,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Each panel index maps to its own fixed control id. An index outside 0 to 4 changes nothing.
 	/// </summary>
-	internal static void huo(CPrintWhatDlg* self, int nPanel)
+	internal static void HidePanel(CPrintWhatDlg* self, int nPanel)
 	{
 		switch (nPanel)
 		{
@@ -734,28 +734,28 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static AFX_MSGMAP* hup(CPrintWhatDlg* self)
+	internal static AFX_MSGMAP* GetMessageMap(CPrintWhatDlg* self)
 	{
-		return huq();
+		return GetPrintWhatDlgMessageMap();
 	}
 
-	internal static void hur(CPrintWhatDlg* self)
+	internal static void OnOK(CPrintWhatDlg* self)
 	{
-		jxv((CDialog*)self);
+		OnOK((CDialog*)self);
 	}
 
 	/// <summary>
-	/// Any panel slot set by huo gets jzb and jyz with state 0 once the base dialog init has run;
+	/// Any panel slot set by HidePanel gets GetDlgItem and ShowWindow with state 0 once the base dialog init has run;
 	/// slots still 0 are skipped.
 	/// </summary>
-	internal static int hus(CPrintWhatDlg* self)
+	internal static int OnInitDialog(CPrintWhatDlg* self)
 	{
-		jxy((CDialog*)self);
+		OnInitDialog((CDialog*)self);
 		for (int index = 0; index < 5; index++)
 		{
 			if (self->m_nPnl[index] != 0)
 			{
-				jyz(jzb((CWnd*)self, self->m_nPnl[index]), 0);
+				ShowWindow(GetDlgItem((CWnd*)self, self->m_nPnl[index]), 0);
 			}
 		}
 		return 1;
@@ -763,12 +763,12 @@ internal unsafe partial class Module1
 
 	internal static void huv(CPurchaseDlg* self)
 	{
-		jyh((CDialog*)self);
+		Destruct((CDialog*)self);
 	}
 
 	internal static void huw(CPurchaseDlg* self, CDataExchange* pDX)
 	{
-		fxn((CWnd*)self, pDX);
+		DoDataExchange((CWnd*)self, pDX);
 	}
 
 	internal static AFX_MSGMAP* hux(CPurchaseDlg* self)
@@ -781,12 +781,12 @@ internal unsafe partial class Module1
 		return GetObjectW(hObject, cbBuffer, pv);
 	}
 
-	internal unsafe static int hva(CFont* self, tagLOGFONTW* pLogFont)
+	internal unsafe static int GetLogFont(CFont* self, tagLOGFONTW* pLogFont)
 	{
 		return GetObject((void*)*(int*)((nint)self + 4), 92, (void*)pLogFont);
 	}
 
-	internal static void hvf(CReportBase* self, CDC* pDC, CPrintInfo* pInfo)
+	internal static void OnPrepareDC(CReportBase* self, CDC* pDC, CPrintInfo* pInfo)
 	{
 		// The unsigned compare stops printing once m_nCurPage passes m_nPageCount; a negative page
 		// count turned unsigned becomes very large, so printing would not stop.
@@ -797,7 +797,7 @@ internal unsafe partial class Module1
 	{
 	}
 
-	internal static void hvm(CReportBase* self, CTrcElementPtrList* pSelectedTraces)
+	internal static void SetSelectedTraces(CReportBase* self, CTrcElementPtrList* pSelectedTraces)
 	{
 		self->m_pSelectedTraces = pSelectedTraces;
 	}
@@ -807,7 +807,7 @@ internal unsafe partial class Module1
 	/// field, so remainders are dropped one field at a time. Example: lengths 15 and 15 at 50
 	/// percent give 7 + 7 = 14, not 15.
 	/// </summary>
-	internal static int hvo(CReportBase* self, int nFields, TABLE_FIELD_DEF* pFields)
+	internal static int GetTableWidth(CReportBase* self, int nFields, TABLE_FIELD_DEF* pFields)
 	{
 		int width = 0;
 		for (int index = 0; index < nFields; index++)
@@ -824,7 +824,7 @@ internal unsafe partial class Module1
 	/// Example: section 10, table 12, orphan 3, widow 4 gives min(9, 10) = 9; with section 3 the
 	/// result is 0.
 	/// </summary>
-	internal static int hvq(CReportBase* self, int nSectionLines, int nTableLines, int nWidowLines, int nOrphanLines)
+	internal static int FitTableLines(CReportBase* self, int nSectionLines, int nTableLines, int nWidowLines, int nOrphanLines)
 	{
 		if (nSectionLines < nTableLines)
 		{
@@ -842,16 +842,16 @@ internal unsafe partial class Module1
 		return nSectionLines;
 	}
 
-	internal static int hvr(CReportBase* self)
+	internal static int GetPageIndexCount(CReportBase* self)
 	{
-		return hkd((CPtrList*)&self->m_PageIndexList);
+		return GetCount((CPtrList*)&self->m_PageIndexList);
 	}
 
 	/// <summary>
-	/// Appends a 20-byte record of five ints for the next page start; hvu reads them back in the
+	/// Appends a 20-byte record of five ints for the next page start; GetPageStart reads them back in the
 	/// same order, so both must keep that layout.
 	/// </summary>
-	internal static void hvt(CReportBase* self, int nTraceIndex, int nVar1, int nVar2, int nVar3, int nVar4)
+	internal static void AddPageStart(CReportBase* self, int nTraceIndex, int nVar1, int nVar2, int nVar3, int nVar4)
 	{
 		SReportPageStart* pageStart = (SReportPageStart*)@new(20u);
 		int* values = (int*)pageStart;
@@ -860,20 +860,20 @@ internal unsafe partial class Module1
 		values[2] = nVar2;
 		values[3] = nVar3;
 		values[4] = nVar4;
-		hwk((CPageStartPtrListBase*)&self->m_PageIndexList, pageStart);
+		AddTail((CPageStartPtrListBase*)&self->m_PageIndexList, pageStart);
 	}
 
 	/// <summary>
 	/// Page numbers start at 1. Zero or a negative number becomes int.MaxValue, which finds no
 	/// entry, so the outputs are reset and nTraceIndex is -1.
 	/// </summary>
-	internal static void hvu(CReportBase* self, int nPageNum, int* nTraceIndex, int* nVar1, int* nVar2, int* nVar3, int* nVar4)
+	internal static void GetPageStart(CReportBase* self, int nPageNum, int* nTraceIndex, int* nVar1, int* nVar2, int* nVar3, int* nVar4)
 	{
 		if (nPageNum <= 0)
 		{
 			nPageNum = int.MaxValue;
 		}
-		__POSITION* position = kkz((CPtrList*)&self->m_PageIndexList, nPageNum - 1);
+		__POSITION* position = FindIndex((CPtrList*)&self->m_PageIndexList, nPageNum - 1);
 		if (position == null)
 		{
 			*nTraceIndex = -1;
@@ -884,7 +884,7 @@ internal unsafe partial class Module1
 		}
 		else
 		{
-			SReportPageStart* pageStart = *hwm((CPageStartPtrList*)&self->m_PageIndexList, position);
+			SReportPageStart* pageStart = *GetAt((CPageStartPtrList*)&self->m_PageIndexList, position);
 			int* values = (int*)pageStart;
 			*nTraceIndex = values[0];
 			*nVar1 = values[1];
@@ -894,17 +894,17 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void hvv(CReportBase* self, _iobuf* pExportFile)
+	internal static void SetExportFile(CReportBase* self, _iobuf* pExportFile)
 	{
 		self->m_pExportFile = pExportFile;
 	}
 
-	internal static void hvw(CReportBase* self, FileInfo pExportFile)
+	internal static void SetExportFile(CReportBase* self, FileInfo pExportFile)
 	{
-		hwn((FileInfoRoot*)&self->m_ExportFile, pExportFile);
+		Assign((FileInfoRoot*)&self->m_ExportFile, pExportFile);
 	}
 
-	internal static void hvx(CReportBase* self, int bVal)
+	internal static void SetTestOnly(CReportBase* self, int bVal)
 	{
 		self->m_bTestOnly = bVal;
 	}
@@ -917,33 +917,33 @@ internal unsafe partial class Module1
 	{
 	}
 
-	internal static __POSITION* hwk(CPageStartPtrListBase* self, SReportPageStart* newElement)
+	internal static __POSITION* AddTail(CPageStartPtrListBase* self, SReportPageStart* newElement)
 	{
-		return kky((CPtrList*)self, (void*)newElement);
+		return AddTail((CPtrList*)self, (void*)newElement);
 	}
 
-	internal static SReportPageStart** hwl(CPageStartPtrList* self, __POSITION** rPosition)
+	internal static SReportPageStart** GetNext(CPageStartPtrList* self, __POSITION** rPosition)
 	{
 		return (SReportPageStart**)hwp((CPtrList*)self, rPosition);
 	}
 
-	internal static SReportPageStart** hwm(CPageStartPtrList* self, __POSITION* position)
+	internal static SReportPageStart** GetAt(CPageStartPtrList* self, __POSITION* position)
 	{
-		return (SReportPageStart**)hwo((CPtrList*)self, position);
+		return (SReportPageStart**)GetAt((CPtrList*)self, position);
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static FileInfoRoot* hwn(FileInfoRoot* self, FileInfo t)
+	internal unsafe static FileInfoRoot* Assign(FileInfoRoot* self, FileInfo t)
 	{
 		// The FileInfoRoot's pointer-wide slot holds a GCHandle, and the FileInfo is stored as its Target;
-		// iaf reads it back the same way. The handle must already be allocated.
+		// GetTarget reads it back the same way. The handle must already be allocated.
 		GCHandle handle = (GCHandle)new IntPtr(*(nint*)self);
 		handle.Target = t;
 		return self;
 	}
 
-	internal unsafe static void** hwo(CPtrList* self, __POSITION* position)
+	internal unsafe static void** GetAt(CPtrList* self, __POSITION* position)
 	{
 		CPtrList.CNode* node = (CPtrList.CNode*)position;
 		if (node == null)
@@ -969,37 +969,37 @@ internal unsafe partial class Module1
 		return (void**)((byte*)node + 8);
 	}
 
-	internal unsafe static __POSITION* hwq(CPtrList* self)
+	internal unsafe static __POSITION* GetHeadPosition(CPtrList* self)
 	{
 		return (__POSITION*)self->m_pNodeHead;
 	}
 
-	internal static void hxb(CBDSL* self, CDC* pDC, CPrintInfo* pInfo)
+	internal static void OnPrint(CBDSL* self, CDC* pDC, CPrintInfo* pInfo)
 	{
-		hvh((CReportBase*)self, pDC, pInfo);
+		OnPrint((CReportBase*)self, pDC, pInfo);
 	}
 
-	internal static void hxr(CTSUM* self, CDC* pDC, CPrintInfo* pInfo)
+	internal static void OnPrint(CTSUM* self, CDC* pDC, CPrintInfo* pInfo)
 	{
-		hvh((CReportBase*)self, pDC, pInfo);
+		OnPrint((CReportBase*)self, pDC, pInfo);
 	}
 
-	internal static void hya(CB1DSLS* self, CDC* pDC, CPrintInfo* pInfo)
+	internal static void OnPrint(CB1DSLS* self, CDC* pDC, CPrintInfo* pInfo)
 	{
-		hvh((CReportBase*)self, pDC, pInfo);
+		OnPrint((CReportBase*)self, pDC, pInfo);
 	}
 
-	internal static void hyv(CFBRACPT* self, CDC* pDC, CPrintInfo* pInfo)
+	internal static void OnPrint(CFBRACPT* self, CDC* pDC, CPrintInfo* pInfo)
 	{
-		hvh((CReportBase*)self, pDC, pInfo);
+		OnPrint((CReportBase*)self, pDC, pInfo);
 	}
 
 	/// <summary>
 	/// Adds dValue to the stats only for traces after m_nThumbTraceIndex. The layout is a double
 	/// sum at offset 0, an int count at offset 8, and doubles min at 16 and max at 24, matching
-	/// hze.
+	/// InitSCMM.
 	/// </summary>
-	internal static void hzd(CFBRACPT* self, double dValue, SCMM_DEF* sSCMM)
+	internal static void UpdateSCMM(CFBRACPT* self, double dValue, SCMM_DEF* sSCMM)
 	{
 		if (self->m_nTraceIndex > self->m_nThumbTraceIndex)
 		{
@@ -1016,9 +1016,9 @@ internal unsafe partial class Module1
 
 	/// <summary>
 	/// Seeds the sum, count, min and max block. To get a true minimum and maximum, min should start
-	/// above and max below any value later passed to hzd.
+	/// above and max below any value later passed to UpdateSCMM.
 	/// </summary>
-	internal static void hze(SCMM_DEF* sSCMM, double dSum, int nCnt, double dMin, double dMax)
+	internal static void InitSCMM(SCMM_DEF* sSCMM, double dSum, int nCnt, double dMin, double dMax)
 	{
 		double* values = (double*)sSCMM;
 		values[0] = dSum;
@@ -1033,7 +1033,7 @@ internal unsafe partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static FileInfo iaf(FileInfoRoot* self)
+	internal unsafe static FileInfo GetTarget(FileInfoRoot* self)
 	{
 		return (FileInfo)((GCHandle)new IntPtr(*(nint*)self)).Target;
 	}

@@ -4,14 +4,14 @@
 /// </summary>
 internal unsafe partial class Module1
 {
-    /// <summary>Non-zero when the document's values go back as stored (hlw skips substitution).</summary>
-    internal static int hlc(CPowerMeterDoc* self)
+    /// <summary>Non-zero when the document's values go back as stored (GetItemValues skips substitution).</summary>
+    internal static int AreValuesRaw(CPowerMeterDoc* self)
     {
         return self->m_bRawValues;
     }
 
     /// <summary>How many values an item of the document holds, 1 to 4.</summary>
-    internal static int hlq(CPowerMeterDoc* self)
+    internal static int GetValuesPerItem(CPowerMeterDoc* self)
     {
         return self->m_nValuesPerItem;
     }
@@ -20,7 +20,7 @@ internal unsafe partial class Module1
     /// Steps the view's current item: 1 to the next, 0 to the previous; it does not go below
     /// the first item.
     /// </summary>
-    internal static void hnn(CPowerMeterView* self, int bNext)
+    internal static void StepItem(CPowerMeterView* self, int bNext)
     {
         if (bNext != 0)
         {
@@ -33,44 +33,44 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Chooses the relative reflectance type (1 to 4).</summary>
-    internal static void hpm(CPreferenceDisplay* self, int nType)
+    internal static void SetRelReflType(CPreferenceDisplay* self, int nType)
     {
         self->m_RelReflType = (ReflType)nType;
     }
 
     /// <summary>Chooses the absolute reflectance type (0 to 5).</summary>
-    internal static void hpn(CPreferenceDisplay* self, int nType)
+    internal static void SetAbsReflType(CPreferenceDisplay* self, int nType)
     {
         self->m_AbsReflType = (ReflType)nType;
     }
 
     /// <summary>Refreshes the page's controls from its members (UpdateData without saving).</summary>
-    internal static void hpo(CPreferenceDisplay* self)
+    internal static void UpdateControls(CPreferenceDisplay* self)
     {
-        jzl((CWnd*)self, 0);
+        UpdateData((CWnd*)self, 0);
     }
 
     /// <summary>
-    /// The reports' base destructor: frees the page start records that hvt allocated and empties
+    /// The reports' base destructor: frees the page start records that AddPageStart allocated and empties
     /// the page index.
     /// </summary>
-    internal static void hah(CReportBase* self)
+    internal static void Destruct(CReportBase* self)
     {
-        __POSITION* position = hwq((CPtrList*)&self->m_PageIndexList);
+        __POSITION* position = GetHeadPosition((CPtrList*)&self->m_PageIndexList);
         while (position != null)
         {
-            delete((void*)*(int*)hwl(&self->m_PageIndexList, &position));
+            delete((void*)*(int*)GetNext(&self->m_PageIndexList, &position));
         }
-        kif((CPtrList*)&self->m_PageIndexList);
+        RemoveAll((CPtrList*)&self->m_PageIndexList);
     }
 
     /// <summary>The reports' base print step: nothing of its own to draw.</summary>
-    internal static void hvh(CReportBase* self, CDC* pDC, CPrintInfo* pInfo)
+    internal static void OnPrint(CReportBase* self, CDC* pDC, CPrintInfo* pInfo)
     {
     }
 
     /// <summary>Marks the event display in use (1) or not (0).</summary>
-    internal static void ijb(CEventDisplay* self, int bInUse)
+    internal static void SetInUse(CEventDisplay* self, int bInUse)
     {
         self->m_bInUse = bInUse;
     }
@@ -80,7 +80,7 @@ internal unsafe partial class Module1
     /// bitmaps and icons, which are resources not in the first commit, so there is nothing to
     /// build and the setup succeeds.
     /// </summary>
-    internal static int jrn(CTraceListView* view)
+    internal static int CreateImageLists(CTraceListView* view)
     {
         return 1;
     }

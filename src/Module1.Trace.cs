@@ -3,23 +3,23 @@ using System;
 internal unsafe partial class Module1
 {
     /// <summary>Set: the refractive index notice of SetRefractiveIndex is still to be shown.</summary>
-    internal static int esf = 1;
+    internal static int showRefractiveIndexNotice = 1;
 
     /// <summary>The display flags and option that SaveDisplaySettings keeps for RestoreDisplaySettings.</summary>
-    internal static int ese;
+    internal static int savedDisplayFlags;
 
-    internal static int esd;
+    internal static int savedDisplayOption;
 
     /// <summary>The CTraceDoc of a stored document slot: the slot holds the image address.</summary>
-    internal static CTraceDoc* jhr(int pDocument, int reserved)
+    internal static CTraceDoc* TraceDocFromSlot(int pDocument, int reserved)
     {
         return (CTraceDoc*)pDocument;
     }
 
-    /// <summary>Whether a list element has a document: its slot at +12 holds one (geh reads it).</summary>
-    internal static int jhs(CTrcListElement* element)
+    /// <summary>Whether a list element has a document: its slot at +12 holds one (GetDocument reads it).</summary>
+    internal static int HasDocument(CTrcListElement* element)
     {
-        return element != null && geh(element) != 0 ? 1 : 0;
+        return element != null && GetDocument(element) != 0 ? 1 : 0;
     }
 
     /// <summary>The trace numbers the display-from-end mode 3 (see GetDisplayMode).</summary>
@@ -28,22 +28,22 @@ internal unsafe partial class Module1
         return mode == _DISPLAY_FROM_MODE.DISPLAY_FROM_END ? 3 : (int)mode;
     }
 
-    internal static void ipa(CTraceDoc* doc, double dLeftCursor)
+    internal static void SetLeftCursor(CTraceDoc* doc, double dLeftCursor)
     {
         TraceOf(doc)->m_dLeftCursor = dLeftCursor;
     }
 
-    internal static void ipb(CTraceDoc* doc, double dRightCursor)
+    internal static void SetRightCursor(CTraceDoc* doc, double dRightCursor)
     {
         TraceOf(doc)->m_dRightCursor = dRightCursor;
     }
 
-    internal static void ipc(CTraceDoc* doc, int nCursorMode)
+    internal static void SetCursorMode(CTraceDoc* doc, int nCursorMode)
     {
         TraceOf(doc)->m_nCursorMode = nCursorMode;
     }
 
-    internal static void ipe(CTraceDoc* doc, _DISPLAY_FROM_MODE mode, double dDistanceOrigin, double dDistanceExtent, double dDBOrigin, double dDBExtent)
+    internal static void SetDisplayExtents(CTraceDoc* doc, _DISPLAY_FROM_MODE mode, double dDistanceOrigin, double dDistanceExtent, double dDBOrigin, double dDBExtent)
     {
         int index = TraceDisplayMode(mode);
         if (index < 0 || index > 3)
@@ -57,77 +57,77 @@ internal unsafe partial class Module1
         extents[3] = dDBExtent;
     }
 
-    internal static void ioz(CTraceDoc* doc, _DISPLAY_FROM_MODE mode)
+    internal static void SetDisplayMode(CTraceDoc* doc, _DISPLAY_FROM_MODE mode)
     {
         TraceOf(doc)->m_nDisplayMode = TraceDisplayMode(mode);
     }
 
-    internal static void iod(CTraceDoc* doc, int nOption)
+    internal static void SetGraphOption(CTraceDoc* doc, int nOption)
     {
         TraceOf(doc)->m_nGraphOption = nOption;
     }
 
-    internal static int jzm(CT6* trace)
+    internal static int GetEventCount(CT6* trace)
     {
         return Math.Min(trace->m_nEvents, CT6.MaxEvents);
     }
 
-    internal static double jzj(CT6* trace, int nEvent)
+    internal static double GetEventStart(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : evt->m_dStart;
     }
 
-    internal static double jzh(CT6* trace, int nEvent)
+    internal static double GetEventEnd(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : evt->m_dEnd;
     }
 
-    internal static double jyp(CT6* trace, int nEvent)
+    internal static double GetEventLoss(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : evt->m_dLoss;
     }
 
-    internal static int jyo(CT6* trace, int nEvent)
+    internal static int GetEventFlags(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? 0 : evt->m_nFlags;
     }
 
-    internal static double koy(CT6* trace, int nEvent)
+    internal static double GetEventReflectance(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : evt->m_dReflectance;
     }
 
-    internal static double kav(CT6* trace, int nEvent)
+    internal static double GetEventLeftCursor(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : evt->m_dLeftCursor;
     }
 
-    internal static double kcv(CT6* trace, int nEvent)
+    internal static double GetEventRightCursor(CT6* trace, int nEvent)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : evt->m_dRightCursor;
     }
 
     /// <summary>LSA start of an event's side: 1 the left, 0 the right.</summary>
-    internal static double kli(CT6* trace, int nEvent, int nSide)
+    internal static double GetEventLsaStart(CT6* trace, int nEvent, int nSide)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : nSide != 0 ? evt->m_dLeftLsaStart : evt->m_dRightLsaStart;
     }
 
-    internal static double klh(CT6* trace, int nEvent, int nSide)
+    internal static double GetEventLsaEnd(CT6* trace, int nEvent, int nSide)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         return evt == null ? UndefinedTraceValue : nSide != 0 ? evt->m_dLeftLsaEnd : evt->m_dRightLsaEnd;
     }
 
-    internal static void kls(CT6* trace, int nEvent, double dLeftCursor)
+    internal static void SetEventLeftCursor(CT6* trace, int nEvent, double dLeftCursor)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         if (evt != null)
@@ -136,7 +136,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void kll(CT6* trace, int nEvent, double dRightCursor)
+    internal static void SetEventRightCursor(CT6* trace, int nEvent, double dRightCursor)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         if (evt != null)
@@ -145,7 +145,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void klg(CT6* trace, int nEvent, double dLeftLSAStart, double dLeftLSAEnd, double dRightLSAStart, double dRightLSAEnd)
+    internal static void SetEventLsaCursors(CT6* trace, int nEvent, double dLeftLSAStart, double dLeftLSAEnd, double dRightLSAStart, double dRightLSAEnd)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         if (evt != null)
@@ -157,7 +157,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void klo(CT6* trace, int nEvent, int eLossMode)
+    internal static void SetEventLossMode(CT6* trace, int nEvent, int eLossMode)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         if (evt != null)
@@ -166,7 +166,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void kol(CT6* trace, int nEvent, char* pszComment)
+    internal static void SetEventComment(CT6* trace, int nEvent, char* pszComment)
     {
         CT6Event* evt = CT6.Event(trace, nEvent);
         if (evt != null)
@@ -175,42 +175,42 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static double kcx(CT6* trace, int nIndex)
+    internal static double GetRange(CT6* trace, int nIndex)
     {
         return trace->m_dRange;
     }
 
-    internal static int kpt(CT6* trace)
+    internal static int GetPulseWidth(CT6* trace)
     {
         return trace->m_nPulseWidth;
     }
 
-    internal static double kpo(CT6* trace)
+    internal static double GetAveragingTime(CT6* trace)
     {
         return trace->m_dAveragingTime;
     }
 
-    internal static int kcw(CT6* trace, int nIndex)
+    internal static int GetWavelength(CT6* trace, int nIndex)
     {
         return trace->m_nWavelength;
     }
 
-    internal static int kot(CT6* trace)
+    internal static int HasEndDistance(CT6* trace)
     {
         return trace->m_bHasEndDistance;
     }
 
-    internal static double kcs(CT6* trace)
+    internal static double GetEndDistance(CT6* trace)
     {
         return trace->m_dEndDistance;
     }
 
-    internal static int koj(CT6* trace, int nIndex)
+    internal static int GetLaserCode(CT6* trace, int nIndex)
     {
         return trace->m_nLaserCode;
     }
 
-    internal static double koi(CT6* trace, int nIndex)
+    internal static double GetBackscatterCoefficient(CT6* trace, int nIndex)
     {
         return trace->m_dBackscatter;
     }
@@ -225,45 +225,45 @@ internal unsafe partial class Module1
         return trace->m_adLsa + (nLossType * 2 + (nSide != 0 ? 1 : 0)) * 2;
     }
 
-    internal static double koa(CT6* trace, int nLossType, int nSide)
+    internal static double GetLsaStart(CT6* trace, int nLossType, int nSide)
     {
         double* range = LsaRange(trace, nLossType, nSide);
         return range == null ? UndefinedTraceValue : range[0];
     }
 
-    internal static double knz(CT6* trace, int nLossType, int nSide)
+    internal static double GetLsaEnd(CT6* trace, int nLossType, int nSide)
     {
         double* range = LsaRange(trace, nLossType, nSide);
         return range == null ? UndefinedTraceValue : range[1];
     }
 
-    internal static double knw(CT6* trace)
+    internal static double GetMaximumDistance(CT6* trace)
     {
         return trace->m_dMaximumDistance;
     }
 
-    internal static double knv(CT6* trace)
+    internal static double GetMaximumLoss(CT6* trace)
     {
         return trace->m_dMaximumLoss;
     }
 
     /// <summary>Recalculation: no analysis here.</summary>
-    internal static void knu(CT6* trace, int bForce)
+    internal static void Recalculate(CT6* trace, int bForce)
     {
     }
 
     /// <summary>The trace's loss at a distance, as stored (no samples are held).</summary>
-    internal static double kns(CT6* trace, double dDistance)
+    internal static double GetLossAtDistance(CT6* trace, double dDistance)
     {
         return trace->m_dLossAtDistance;
     }
 
-    internal static int knr(CT6* trace)
+    internal static int GetDisplayMode(CT6* trace)
     {
         return trace->m_nDisplayMode;
     }
 
-    internal static void knm(CT6* trace, int nMode, double* dDistanceOrigin, double* dDistanceExtent, double* dDBOrigin, double* dDBExtent)
+    internal static void GetDisplayExtents(CT6* trace, int nMode, double* dDistanceOrigin, double* dDistanceExtent, double* dDBOrigin, double* dDBExtent)
     {
         if (nMode < 0 || nMode > 3)
         {
@@ -276,22 +276,22 @@ internal unsafe partial class Module1
         *dDBExtent = extents[3];
     }
 
-    internal static double knj(CT6* trace, int nIndex)
+    internal static double GetRefractiveIndex(CT6* trace, int nIndex)
     {
         return trace->m_dRefractiveIndex;
     }
 
-    internal static void knk(CT6* trace, int nIndex, double dIndex)
+    internal static void SetRefractiveIndex(CT6* trace, int nIndex, double dIndex)
     {
         trace->m_dRefractiveIndex = dIndex;
     }
 
     /// <summary>Applies a changed refractive index: no analysis here.</summary>
-    internal static void kjf(CT6* trace)
+    internal static void ApplyRefractiveIndex(CT6* trace)
     {
     }
 
-    internal static double kbf(CT6* trace)
+    internal static double GetLength(CT6* trace)
     {
         return trace->m_dLength;
     }
@@ -325,22 +325,22 @@ internal unsafe partial class Module1
         return (ushort)trace->m_nResultKbc;
     }
 
-    internal static double kra(CT6* trace)
+    internal static double GetLeftCursor(CT6* trace)
     {
         return trace->m_dLeftCursor;
     }
 
-    internal static double kqz(CT6* trace)
+    internal static double GetRightCursor(CT6* trace)
     {
         return trace->m_dRightCursor;
     }
 
-    internal static int kqy(CT6* trace)
+    internal static int GetCursorMode(CT6* trace)
     {
         return trace->m_nCursorMode;
     }
 
-    internal static int kqx(CT6* trace)
+    internal static int GetGraphOption(CT6* trace)
     {
         return trace->m_nGraphOption;
     }

@@ -63,12 +63,12 @@ internal partial class Module1
 
     internal static unsafe CTraceDoc* GetTraceDocument(CTraceDisplay* b)
     {
-        return jhr(*IntAt(b, DisplayDocumentOffset), 0);
+        return TraceDocFromSlot(*IntAt(b, DisplayDocumentOffset), 0);
     }
 
     internal static unsafe __POSITION* FindEvent(CTraceDisplay* b, CEventDisplay* pEvent)
     {
-        return kmo((CPtrList*)((byte*)b + DisplayEventListOffset), (void*)pEvent, null);
+        return Find((CPtrList*)((byte*)b + DisplayEventListOffset), (void*)pEvent, null);
     }
 
     internal static unsafe CEventDisplay* GetEventDisplay(CTraceDisplay* b, int nEvent)
@@ -76,19 +76,19 @@ internal partial class Module1
         CPtrList* events = (CPtrList*)((byte*)b + DisplayEventListOffset);
         // Clamps the requested index to the list count; the list is walked with a zero-based index
         // one below it, so events are numbered from 1 and nEvent 0 or less returns null.
-        int index = nEvent < hkd(events) ? nEvent : hkd(events);
+        int index = nEvent < GetCount(events) ? nEvent : GetCount(events);
         __POSITION* position = null;
         if (index > 0)
         {
-            position = kkz(events, index - 1);
+            position = FindIndex(events, index - 1);
         }
         if (position == null)
         {
             return null;
         }
-        CEventDisplay* eventDisplay = *(CEventDisplay**)hwo(events, position);
-        // The returned event display is passed to ijb with 1 before the caller receives it.
-        ijb(eventDisplay, 1);
+        CEventDisplay* eventDisplay = *(CEventDisplay**)GetAt(events, position);
+        // The returned event display is passed to SetInUse with 1 before the caller receives it.
+        SetInUse(eventDisplay, 1);
         return eventDisplay;
     }
 
@@ -129,27 +129,27 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* GetTraceDocRuntimeClass()
     {
-        return kdl();
+        return GetDocumentRuntimeClass();
     }
 
     internal static unsafe AFX_MSGMAP* GetTraceDocMessageMap(CTraceDoc* b)
     {
-        return ikf();
+        return GetTraceDocMessageMap();
     }
 
     internal static unsafe int IsModified(CTraceDoc* b)
     {
-        return kdi((CDocument*)b) == 0 ? 0 : 1;
+        return IsModified((CDocument*)b) == 0 ? 0 : 1;
     }
 
     internal static unsafe void UpdateDocument(CTraceDoc* b)
     {
-        kqf((CDocument*)b);
+        UpdateAllViews((CDocument*)b);
     }
 
     internal static unsafe void SetTitle(CTraceDoc* b, char* lpszTitle)
     {
-        kqc((CDocument*)b, lpszTitle);
+        SetTitle((CDocument*)b, lpszTitle);
     }
 
     internal static unsafe void Save(CTraceDoc* b)
@@ -160,32 +160,32 @@ internal partial class Module1
     internal static unsafe void SaveInDefaultFormat(CTraceDoc* b)
     {
         *IntAt(b, DocSaveFormatOffset) = *IntAt(b, DocDefaultSaveFormatOffset);
-        khk((CDocument*)b);
+        DoFileSave((CDocument*)b);
     }
 
     internal static unsafe double GetRange(CTraceDoc* b)
     {
-        return kcx(TraceOf(b), 0);
+        return GetRange(TraceOf(b), 0);
     }
 
     internal static unsafe int GetPulseWidth(CTraceDoc* b)
     {
-        return (int)kpt(TraceOf(b));
+        return (int)GetPulseWidth(TraceOf(b));
     }
 
     internal static unsafe double GetAveragingTime(CTraceDoc* b)
     {
-        return kpo(TraceOf(b));
+        return GetAveragingTime(TraceOf(b));
     }
 
     internal static unsafe ushort GetWavelength(CTraceDoc* b)
     {
-        return (ushort)kcw(TraceOf(b), 0);
+        return (ushort)GetWavelength(TraceOf(b), 0);
     }
 
     internal static unsafe double GetEventReflectance(CTraceDoc* b, int nEvent)
     {
-        double reflectance = koy(TraceOf(b), nEvent);
+        double reflectance = GetEventReflectance(TraceOf(b), nEvent);
         // The trace layer reports a missing value with this sentinel; reflectance maps it to 32 so
         // callers receive an ordinary number.
         if (reflectance == UndefinedTraceValue)
@@ -197,34 +197,34 @@ internal partial class Module1
 
     internal static unsafe void SetEventLossMode(CTraceDoc* b, int nEvent, int eLossMode)
     {
-        klo(TraceOf(b), nEvent, eLossMode);
+        SetEventLossMode(TraceOf(b), nEvent, eLossMode);
     }
 
     internal static unsafe void GetEventCursors(CTraceDoc* b, int nEvent, double* dLeftCursor, double* dLeftLSAStart, double* dLeftLSAEnd, double* dRightCursor, double* dRightLSAStart, double* dRightLSAEnd)
     {
         CT6* trace = TraceOf(b);
-        *dLeftCursor = kav(trace, nEvent);
-        *dLeftLSAStart = kli(trace, nEvent, 1);
-        *dLeftLSAEnd = klh(trace, nEvent, 1);
-        *dRightCursor = kcv(trace, nEvent);
-        *dRightLSAStart = kli(trace, nEvent, 0);
-        *dRightLSAEnd = klh(trace, nEvent, 0);
+        *dLeftCursor = GetEventLeftCursor(trace, nEvent);
+        *dLeftLSAStart = GetEventLsaStart(trace, nEvent, 1);
+        *dLeftLSAEnd = GetEventLsaEnd(trace, nEvent, 1);
+        *dRightCursor = GetEventRightCursor(trace, nEvent);
+        *dRightLSAStart = GetEventLsaStart(trace, nEvent, 0);
+        *dRightLSAEnd = GetEventLsaEnd(trace, nEvent, 0);
     }
 
     internal static unsafe void SetEventCursors(CTraceDoc* b, int nEvent, double dLeftCursor, double dLeftLSAStart, double dLeftLSAEnd, double dRightCursor, double dRightLSAStart, double dRightLSAEnd)
     {
         CT6* trace = TraceOf(b);
-        kls(trace, nEvent, dLeftCursor);
-        kll(trace, nEvent, dRightCursor);
-        klg(trace, nEvent, dLeftLSAStart, dLeftLSAEnd, dRightLSAStart, dRightLSAEnd);
+        SetEventLeftCursor(trace, nEvent, dLeftCursor);
+        SetEventRightCursor(trace, nEvent, dRightCursor);
+        SetEventLsaCursors(trace, nEvent, dLeftLSAStart, dLeftLSAEnd, dRightLSAStart, dRightLSAEnd);
     }
 
     internal static unsafe double GetEventLoss(CTraceDoc* b, int nEvent)
     {
-        double loss = jyp(TraceOf(b), nEvent);
+        double loss = GetEventLoss(TraceOf(b), nEvent);
         // A set invalid bit in the event flags overrides whatever loss is stored, and the sentinel
         // goes back to the caller.
-        if ((jyo(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
+        if ((GetEventFlags(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
         {
             loss = UndefinedTraceValue;
         }
@@ -233,10 +233,10 @@ internal partial class Module1
 
     internal static unsafe double GetEventLossOrMaximum(CTraceDoc* b, int nEvent)
     {
-        double loss = jyp(TraceOf(b), nEvent);
+        double loss = GetEventLoss(TraceOf(b), nEvent);
         // Same test as GetEventLoss, but an invalid loss becomes 32767 so callers that take a
         // maximum or sort still see a finite number.
-        if ((jyo(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
+        if ((GetEventFlags(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
         {
             loss = 32767d;
         }
@@ -246,28 +246,28 @@ internal partial class Module1
     internal static unsafe double GetEndDistance(CTraceDoc* b)
     {
         double distance = 0d;
-        // Gives 0 when kot reports no end distance, so callers never read kcs for a trace that has
+        // Gives 0 when HasEndDistance reports no end distance, so callers never read GetEndDistance for a trace that has
         // none.
-        if (kot(TraceOf(b)) != 0)
+        if (HasEndDistance(TraceOf(b)) != 0)
         {
-            distance = kcs(TraceOf(b));
+            distance = GetEndDistance(TraceOf(b));
         }
         return distance;
     }
 
     internal static unsafe void SetEventComment(CTraceDoc* b, int nEvent, CString* comment)
     {
-        kol(TraceOf(b), nEvent, jya((ATL.CSimpleStringT*)comment));
+        SetEventComment(TraceOf(b), nEvent, GetString((ATL.CSimpleStringT*)comment));
     }
 
     internal static unsafe short GetLaserCode(CTraceDoc* b)
     {
-        return (short)koj(TraceOf(b), 0);
+        return (short)GetLaserCode(TraceOf(b), 0);
     }
 
     internal static unsafe double GetBackscatterCoefficient(CTraceDoc* b)
     {
-        return koi(TraceOf(b), 0);
+        return GetBackscatterCoefficient(TraceOf(b), 0);
     }
 
     private static int GetLsaLossType(_FCURSOR_LOSS eLsaType)
@@ -288,23 +288,23 @@ internal partial class Module1
         // The trace layer numbers the sides in reverse: 0 is the right LSA part and 1 the left,
         // the same order GetEventCursors uses.
         int side = eLsaPart == LsaCursorPart.Right ? 0 : 1;
-        return koa(TraceOf(b), GetLsaLossType(eLsaType), side);
+        return GetLsaStart(TraceOf(b), GetLsaLossType(eLsaType), side);
     }
 
     internal static unsafe double GetLsaEnd(CTraceDoc* b, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
     {
         int side = eLsaPart == LsaCursorPart.Right ? 0 : 1;
-        return knz(TraceOf(b), GetLsaLossType(eLsaType), side);
+        return GetLsaEnd(TraceOf(b), GetLsaLossType(eLsaType), side);
     }
 
     internal static unsafe int FindEventAtDistance(CTraceDoc* b, double dDistance)
     {
-        int eventCount = jzm(TraceOf(b));
+        int eventCount = GetEventCount(TraceOf(b));
         // Starts at 1, so event 0 is never returned; the first event whose position is at or
         // beyond the distance wins, and -1 means none is.
         for (int nEvent = 1; nEvent < eventCount; nEvent++)
         {
-            if (jzj(TraceOf(b), nEvent) >= dDistance)
+            if (GetEventStart(TraceOf(b), nEvent) >= dDistance)
             {
                 return nEvent;
             }
@@ -314,27 +314,27 @@ internal partial class Module1
 
     internal static unsafe double GetMaximumDistance(CTraceDoc* b)
     {
-        return knw(TraceOf(b));
+        return GetMaximumDistance(TraceOf(b));
     }
 
     internal static unsafe double GetMaximumLoss(CTraceDoc* b)
     {
-        return knv(TraceOf(b));
+        return GetMaximumLoss(TraceOf(b));
     }
 
     internal static unsafe void Recalculate(CTraceDoc* b, int bForce)
     {
-        knu(TraceOf(b), bForce);
+        Recalculate(TraceOf(b), bForce);
     }
 
     internal static unsafe void SetPathName(CTraceDoc* b, char* lpszPathName, int bAddToMRU)
     {
-        knt((CDocument*)b, lpszPathName, 0);
+        SetPathName((CDocument*)b, lpszPathName, 0);
     }
 
     internal static unsafe int GetLossAtDistance(CTraceDoc* b, double dDistance, double* dLoss)
     {
-        *dLoss = kns(TraceOf(b), dDistance);
+        *dLoss = GetLossAtDistance(TraceOf(b), dDistance);
         // An undefined loss yields 0 and return 0; the out value is still written, so callers must
         // test the return before using it.
         if (*dLoss == UndefinedTraceValue)
@@ -342,13 +342,13 @@ internal partial class Module1
             *dLoss = 0d;
             return 0;
         }
-        *dLoss = kbf(TraceOf(b)) - *dLoss;
+        *dLoss = GetLength(TraceOf(b)) - *dLoss;
         return 1;
     }
 
     internal static unsafe _DISPLAY_FROM_MODE GetDisplayMode(CTraceDoc* b)
     {
-        int mode = knr(TraceOf(b));
+        int mode = GetDisplayMode(TraceOf(b));
         // The trace stores this view mode as 3 and the display enum uses 4; GetDisplayExtents does
         // the reverse mapping, so the two must change together.
         if (mode == 3)
@@ -366,7 +366,7 @@ internal partial class Module1
         {
             mode = 3;
         }
-        knm(TraceOf(b), mode, dDistanceOrigin, dDistanceExtent, dDBOrigin, dDBExtent);
+        GetDisplayExtents(TraceOf(b), mode, dDistanceOrigin, dDistanceExtent, dDBOrigin, dDBExtent);
     }
 
     internal static unsafe void SetSaveFormat(CTraceDoc* b, int nSaveFormatType)
@@ -411,20 +411,20 @@ internal partial class Module1
 
     internal static unsafe double GetRefractiveIndex(CTraceDoc* b)
     {
-        return knj(TraceOf(b), 0);
+        return GetRefractiveIndex(TraceOf(b), 0);
     }
 
     internal static unsafe void SetRefractiveIndex(CTraceDoc* b, double index)
     {
-        double previous = knj(TraceOf(b), 0);
-        knk(TraceOf(b), 0, index);
-        kjf(TraceOf(b));
-        // The notice is shown only when the flag esf is set and the value actually changed, and
-        // clearing esf limits it to once until something sets the flag again.
-        if (esf != 0 && index != previous)
+        double previous = GetRefractiveIndex(TraceOf(b), 0);
+        SetRefractiveIndex(TraceOf(b), 0, index);
+        ApplyRefractiveIndex(TraceOf(b));
+        // The notice is shown only when the flag showRefractiveIndexNotice is set and the value actually changed, and
+        // clearing showRefractiveIndexNotice limits it to once until something sets the flag again.
+        if (showRefractiveIndexNotice != 0 && index != previous)
         {
             AfxMessageBox(2240u, 0u, uint.MaxValue);
-            esf = 0;
+            showRefractiveIndexNotice = 0;
         }
     }
 
@@ -436,15 +436,15 @@ internal partial class Module1
     {
         // Keeps only the bits in DisplaySettingsMask, so RestoreDisplaySettings leaves every other
         // flag of the target document as it is.
-        ese = *IntAt(b, DocDisplayFlagsOffset) & DisplaySettingsMask;
-        esd = *IntAt(b, DocDisplayOptionOffset);
+        savedDisplayFlags = *IntAt(b, DocDisplayFlagsOffset) & DisplaySettingsMask;
+        savedDisplayOption = *IntAt(b, DocDisplayOptionOffset);
     }
 
     internal static unsafe void RestoreDisplaySettings(CTraceDoc* b)
     {
         *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) & ~DisplaySettingsMask;
-        *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) | ese;
-        *IntAt(b, DocDisplayOptionOffset) = esd;
+        *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) | savedDisplayFlags;
+        *IntAt(b, DocDisplayOptionOffset) = savedDisplayOption;
     }
 
     internal static unsafe void StoreRange(CTraceDoc* b)
@@ -468,7 +468,7 @@ internal partial class Module1
 
     internal static unsafe int StretchCopy(CDC* b, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, int nSrcWidth, int nSrcHeight, uint dwRop)
     {
-        return StretchBlt(*IntAt(b, 4), x, y, nWidth, nHeight, fzi(pSrcDC), xSrc, ySrc, nSrcWidth, nSrcHeight, dwRop);
+        return StretchBlt(*IntAt(b, 4), x, y, nWidth, nHeight, GetSafeHdc(pSrcDC), xSrc, ySrc, nSrcWidth, nSrcHeight, dwRop);
     }
 
     internal static unsafe uint GetDCBackgroundColor(CDC* b)
@@ -493,25 +493,25 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* GetTraceFrameRuntimeClass()
     {
-        return kdp();
+        return GetMDIChildWndRuntimeClass();
     }
 
     internal static unsafe AFX_MSGMAP* GetTraceFrameMessageMap(CTraceFrame* b)
     {
-        return iqn();
+        return GetTraceFrameMessageMap();
     }
 
     internal static unsafe void CloseIfMarked(CTraceFrame* b)
     {
-        CTraceView* view = (CTraceView*)kqw((CFrameWnd*)b);
-        CDocument* document = gai((CView*)view);
+        CTraceView* view = (CTraceView*)GetActiveView((CFrameWnd*)b);
+        CDocument* document = GetDocument((CView*)view);
         CTrcListElement* element = (CTrcListElement*)*IntAt(b, 280);
         // The frame is closed only when it has a list element and that element is marked for
         // removal; the view is detached from its document before the frame goes.
-        if (jhs(element) != 0 && IsMarkedForRemoval(element) != 0)
+        if (HasDocument(element) != 0 && IsMarkedForRemoval(element) != 0)
         {
-            kqv(document, (CView*)view);
-            keq((CFrameWnd*)b);
+            RemoveView(document, (CView*)view);
+            DestroyWindow((CFrameWnd*)b);
         }
     }
 
@@ -522,12 +522,12 @@ internal partial class Module1
 
     internal static unsafe int GetZoomDepth(CZoomStack* b)
     {
-        return hkd((CPtrList*)b);
+        return GetCount((CPtrList*)b);
     }
 
     internal static unsafe AFX_MSGMAP* GetTraceGraphMessageMap(CTraceGraph* b)
     {
-        return iqz();
+        return GetTraceGraphMessageMap();
     }
 
     internal static unsafe void SetLeftCursorAtPoint(CTraceGraph* b, CPoint* point)
@@ -535,7 +535,7 @@ internal partial class Module1
         // Converts a pixel column to a distance: with an extent of 20 km over 400 pixels, pixel
         // 100 lands at the origin plus 5 km.
         double kmPerPixel = *DoubleAt(b, GraphXExtentOffset) / *IntAt(b, GraphWidthOffset);
-        irm(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
+        SetLeftCursor(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
     }
 
     internal static unsafe double GetLeftCursor(CTraceGraph* b)
@@ -551,12 +551,12 @@ internal partial class Module1
     internal static unsafe void SetRightCursorAtPoint(CTraceGraph* b, CPoint* point)
     {
         double kmPerPixel = *DoubleAt(b, GraphXExtentOffset) / *IntAt(b, GraphWidthOffset);
-        irp(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
+        SetRightCursor(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
     }
 
     internal static unsafe int PreTranslateGraphMessage(CTraceGraph* b, tagMSG* pMsg)
     {
-        return kre((CWnd*)b, pMsg);
+        return PreTranslateMessage((CWnd*)b, pMsg);
     }
 
     internal static unsafe int IsFullView(CTraceGraph* b)
@@ -585,13 +585,13 @@ internal partial class Module1
         {
             *grid = nState;
         }
-        gln((CWnd*)b, 1);
+        Invalidate((CWnd*)b, 1);
     }
 
     internal static unsafe void SetEventMode(CTraceGraph* b, EventMode mode)
     {
         *IntAt(b, 620) = (int)mode;
-        gln((CWnd*)b, 1);
+        Invalidate((CWnd*)b, 1);
     }
 
     internal static unsafe void ZoomHorizontal(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
@@ -709,7 +709,7 @@ internal partial class Module1
         {
             return 0;
         }
-        iux(b, step);
+        MoveMarker1(b, step);
         return 1;
     }
 
@@ -720,7 +720,7 @@ internal partial class Module1
         {
             return 0;
         }
-        iuy(b, step);
+        MoveMarker2(b, step);
         return 1;
     }
 
@@ -731,7 +731,7 @@ internal partial class Module1
         {
             return 0;
         }
-        iuz(b, step);
+        MoveMarker3(b, step);
         return 1;
     }
 
@@ -742,7 +742,7 @@ internal partial class Module1
         {
             return 0;
         }
-        iva(b, step);
+        MoveMarker4(b, step);
         return 1;
     }
 
@@ -753,7 +753,7 @@ internal partial class Module1
         {
             return 0;
         }
-        ivb(b, step);
+        MoveMarker5(b, step);
         return 1;
     }
 
@@ -764,7 +764,7 @@ internal partial class Module1
         {
             return 0;
         }
-        ivc(b, step);
+        MoveMarker6(b, step);
         return 1;
     }
 
@@ -776,16 +776,16 @@ internal partial class Module1
             case VK_LEFT:
                 // Without Ctrl, left and up use codes 2 and 3, halving or doubling the extent;
                 // with Ctrl they use 0 and 1, which scale by 0.8 or 1.2.
-                isy(b, fine ? 0u : 2u, 0u, null);
+                OnHScroll(b, fine ? 0u : 2u, 0u, null);
                 return 1;
             case VK_UP:
-                ita(b, fine ? 0u : 2u, 0u, null);
+                OnVScroll(b, fine ? 0u : 2u, 0u, null);
                 return 1;
             case VK_RIGHT:
-                isy(b, fine ? 1u : 3u, 0u, null);
+                OnHScroll(b, fine ? 1u : 3u, 0u, null);
                 return 1;
             case VK_DOWN:
-                ita(b, fine ? 1u : 3u, 0u, null);
+                OnVScroll(b, fine ? 1u : 3u, 0u, null);
                 return 1;
         }
         return 0;
@@ -797,16 +797,16 @@ internal partial class Module1
         switch (nChar)
         {
             case VK_LEFT:
-                ito(b, fine ? -1 : -10, 0);
+                PanByPixels(b, fine ? -1 : -10, 0);
                 return 1;
             case VK_UP:
-                ito(b, 0, fine ? 1 : 10);
+                PanByPixels(b, 0, fine ? 1 : 10);
                 return 1;
             case VK_RIGHT:
-                ito(b, fine ? 1 : 10, 0);
+                PanByPixels(b, fine ? 1 : 10, 0);
                 return 1;
             case VK_DOWN:
-                ito(b, 0, fine ? -1 : -10);
+                PanByPixels(b, 0, fine ? -1 : -10);
                 return 1;
         }
         return 0;
@@ -847,19 +847,19 @@ internal partial class Module1
         // Moves by a pixel count converted to distance: with 400 pixels over 20 km, 10 pixels move
         // the cursor by 0.5 km.
         double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
-        irm(b, *DoubleAt(b, GraphLeftCursorOffset) + nPixels / pixelsPerKm);
+        SetLeftCursor(b, *DoubleAt(b, GraphLeftCursorOffset) + nPixels / pixelsPerKm);
     }
 
     internal static unsafe void MoveRightCursor(CTraceGraph* b, int nPixels)
     {
         double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
-        irp(b, *DoubleAt(b, GraphRightCursorOffset) + nPixels / pixelsPerKm);
+        SetRightCursor(b, *DoubleAt(b, GraphRightCursorOffset) + nPixels / pixelsPerKm);
     }
 
     internal static unsafe void ResetAndRedraw(CTraceGraph* b)
     {
-        iwr((CTraceGraphBase*)b);
-        gln((CWnd*)b, 1);
+        ResetView((CTraceGraphBase*)b);
+        Invalidate((CWnd*)b, 1);
     }
 
     internal static unsafe void MoveLeftCursorKm(CTraceGraph* b, double dKm)
@@ -885,7 +885,7 @@ internal partial class Module1
 
     private static unsafe void StoreViewExtents(CTraceDoc* doc, _DISPLAY_FROM_MODE mode, CTraceGraph* graph, int offset)
     {
-        ipe(doc, mode, *DoubleAt(graph, offset), *DoubleAt(graph, offset + 16), *DoubleAt(graph, offset + 8), *DoubleAt(graph, offset + 24));
+        SetDisplayExtents(doc, mode, *DoubleAt(graph, offset), *DoubleAt(graph, offset + 16), *DoubleAt(graph, offset + 8), *DoubleAt(graph, offset + 24));
     }
 
     internal static unsafe void LoadSettingsFromDocument(CTraceGraph* b)
@@ -893,13 +893,13 @@ internal partial class Module1
         *IntAt(b, 236) = 0;
         // The zoom stack is reset before the document values load, so earlier zoom levels never
         // apply to the new settings.
-        juw((CZoomStack*)((byte*)b + 588));
-        CTraceDoc* doc = jhr(*IntAt(b, GraphDocumentOffset), 0);
+        Clear((CZoomStack*)((byte*)b + 588));
+        CTraceDoc* doc = TraceDocFromSlot(*IntAt(b, GraphDocumentOffset), 0);
         CT6* trace = TraceOf(doc);
-        *DoubleAt(b, GraphLeftCursorOffset) = kra(trace);
-        *DoubleAt(b, GraphRightCursorOffset) = kqz(trace);
-        *IntAt(b, GraphCursorModeOffset) = kqy(trace);
-        irq(b, kqx(trace));
+        *DoubleAt(b, GraphLeftCursorOffset) = GetLeftCursor(trace);
+        *DoubleAt(b, GraphRightCursorOffset) = GetRightCursor(trace);
+        *IntAt(b, GraphCursorModeOffset) = GetCursorMode(trace);
+        SetGraphOption(b, GetGraphOption(trace));
         *IntAt(b, GraphDisplayModeOffset) = (int)GetDisplayMode(doc);
         // The current mode is loaded into the live view first; the per-mode blocks after it are
         // loaded separately, and the live view is not overwritten.
@@ -915,20 +915,20 @@ internal partial class Module1
         // A null document means the graph's own document.
         if (pDoc == null)
         {
-            pDoc = jhr(*IntAt(b, GraphDocumentOffset), 0);
+            pDoc = TraceDocFromSlot(*IntAt(b, GraphDocumentOffset), 0);
         }
-        ipa(pDoc, *DoubleAt(b, GraphLeftCursorOffset));
-        ipb(pDoc, *DoubleAt(b, GraphRightCursorOffset));
-        ipc(pDoc, *IntAt(b, GraphCursorModeOffset));
+        SetLeftCursor(pDoc, *DoubleAt(b, GraphLeftCursorOffset));
+        SetRightCursor(pDoc, *DoubleAt(b, GraphRightCursorOffset));
+        SetCursorMode(pDoc, *IntAt(b, GraphCursorModeOffset));
         StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, b, 440);
         StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, b, 472);
         StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, b, 536);
         StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, b, 408);
         // The display mode must be stored before the live extents, since those are saved under the
         // same mode.
-        ioz(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)));
+        SetDisplayMode(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)));
         StoreViewExtents(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)), b, GraphXOriginOffset);
-        iod(pDoc, *IntAt(b, 628));
+        SetGraphOption(pDoc, *IntAt(b, 628));
     }
 
     internal static unsafe void ZoomToEvent(CTraceGraph* b, double dEventKM, double dExtentX, double dExtentY)
@@ -956,6 +956,6 @@ internal partial class Module1
             *extentY = 64d;
         }
         *IntAt(b, GraphDisplayModeOffset) = 1;
-        irm(b, dEventKM);
+        SetLeftCursor(b, dEventKM);
     }
 }

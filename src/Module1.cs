@@ -3,8 +3,8 @@ using Microsoft.VisualC;
 using System.Runtime.InteropServices;
 
 internal partial class Module1 {
-    internal static unsafe void fxb(CAboutDlg* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAboutDlg* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Text(pDX, 1011, (CString*)((nint)self + 148));
         DDX_Text(pDX, 1012, (CString*)((nint)self + 152));
         DDX_Text(pDX, 1013, (CString*)((nint)self + 156));
@@ -14,43 +14,43 @@ internal partial class Module1 {
         DDX_Text(pDX, 1403, (CString*)((nint)self + 172));
     }
 
-    internal static unsafe AFX_MSGMAP* fxc(CAboutDlg* self) {
-        return fxd();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAboutDlg* self) {
+        return GetAboutDlgMessageMap();
     }
 
     /// <summary>
     /// The template ID is narrowed to 16 bits before the overload taking a ushort is called.
     /// </summary>
-    internal static unsafe int fxh(CDialog* self, uint nIDTemplate, CWnd* pParentWnd) {
-        return fxh(self, (ushort)nIDTemplate, pParentWnd);
+    internal static unsafe int Create(CDialog* self, uint nIDTemplate, CWnd* pParentWnd) {
+        return Create(self, (ushort)nIDTemplate, pParentWnd);
     }
 
-    internal static unsafe void fxi(CWnd* self) {
+    internal static unsafe void Enable(CWnd* self) {
         EnableWindow(*(int*)((nint)self + 32), 1);
     }
 
-    internal static unsafe void fxj(CWnd* self) {
+    internal static unsafe void Disable(CWnd* self) {
         EnableWindow(*(int*)((nint)self + 32), 0);
     }
 
-    internal static unsafe void fxk(CObject* self, CDumpContext* dc) {
+    internal static unsafe void Dump(CObject* self, CDumpContext* dc) {
     }
 
-    internal static unsafe void fxl(CObject* self) {
+    internal static unsafe void AssertValid(CObject* self) {
     }
 
-    internal static unsafe void fxm(CObject* self, CArchive* ar) {
+    internal static unsafe void Serialize(CObject* self, CArchive* ar) {
     }
 
-    internal static unsafe void fxn(CWnd* self, CDataExchange* pDX) {
+    internal static unsafe void DoDataExchange(CWnd* self, CDataExchange* pDX) {
     }
 
-    internal static unsafe void fxo(void* p) {
+    internal static unsafe void OperatorDelete(void* p) {
         delete(p);
     }
 
-    internal static unsafe void fxs(CAnalysisPage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAnalysisPage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Control(pDX, 1166, (CWnd*)((nint)self + 188));
         DDX_Control(pDX, 1092, (CWnd*)((nint)self + 304));
         DDX_Control(pDX, 1167, (CWnd*)((nint)self + 420));
@@ -67,8 +67,8 @@ internal partial class Module1 {
         DDX_Text(pDX, 1102, (CString*)((nint)self + 952));
     }
 
-    internal static unsafe AFX_MSGMAP* fxt(CAnalysisPage* self) {
-        return fxu();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAnalysisPage* self) {
+        return GetAnalysisPageMessageMap();
     }
 
     internal static unsafe void fxx(CAnalysisPage* self) {
@@ -77,12 +77,12 @@ internal partial class Module1 {
     internal static unsafe void fxy(CAnalysisPage* self) {
     }
 
-    internal static unsafe void fya(CTrcElementPtrList* self) {
-        fyb((CTrcElementPtrListBase*)self);
+    internal static unsafe void Destruct(CTrcElementPtrList* self) {
+        Destruct((CTrcElementPtrListBase*)self);
     }
 
-    internal static unsafe void fyb(CTrcElementPtrListBase* self) {
-        jzf((CObList*)self);
+    internal static unsafe void Destruct(CTrcElementPtrListBase* self) {
+        RemoveAll((CObList*)self);
     }
 
     internal static unsafe void fyg(CAnalysisPage* self) {
@@ -95,8 +95,8 @@ internal partial class Module1 {
         return 1;
     }
 
-    internal static unsafe int fym(CAnalysisPage* self, tagMSG* pMsg) {
-        return jyy((CDialog*)self, pMsg);
+    internal static unsafe int PreTranslateMessage(CAnalysisPage* self, tagMSG* pMsg) {
+        return PreTranslateMessage((CDialog*)self, pMsg);
     }
 
     internal static unsafe void fyn(CAnalysisPage* self, int bAttach) {
@@ -109,9 +109,9 @@ internal partial class Module1 {
     /// <summary>
     /// The list box reports -1 when nothing is selected, so any other value counts as a selection.
     /// </summary>
-    internal static unsafe int fyq(CAnalysisPage* self) {
+    internal static unsafe int HasSelection(CAnalysisPage* self) {
         int result;
-        int selection = fzy((CListBox*)((nint)self + 768));
+        int selection = GetCurSel((CListBox*)((nint)self + 768));
         int hasSelection;
         if (selection != -1) {
             hasSelection = 1;
@@ -128,13 +128,13 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// nEvent is held at offset 156 only while fxv runs, and reset to 0 afterwards, so fxv sees it
+    /// nEvent is held at offset 156 only while Refresh runs, and reset to 0 afterwards, so Refresh sees it
     /// only during this call.
     /// </summary>
-    internal static unsafe void fys(CAnalysisPage* self, int nEvent) {
-        CTraceDoc* document = (CTraceDoc*)(gai((CView*)*(int*)((nint)self + 164)));
+    internal static unsafe void RefreshAndSelect(CAnalysisPage* self, int nEvent) {
+        CTraceDoc* document = (CTraceDoc*)(GetDocument((CView*)*(int*)((nint)self + 164)));
         *(int*)((nint)self + 156) = nEvent;
-        fxv(self, 3);
+        Refresh(self, 3);
         *(int*)((nint)self + 156) = 0;
     }
 
@@ -142,7 +142,7 @@ internal partial class Module1 {
     /// Sets the height of an owner-drawn item from the value at offset 172, doubled for entries
     /// whose flag at offset 200 is set.
     /// </summary>
-    internal static unsafe void fyt(CAnalysisPage* self, int nIDCtl, tagMEASUREITEMSTRUCT* lpMeasureItemStruct) {
+    internal static unsafe void OnMeasureItem(CAnalysisPage* self, int nIDCtl, tagMEASUREITEMSTRUCT* lpMeasureItemStruct) {
         _lbentry* entry = (_lbentry*)(*(int*)((nint)lpMeasureItemStruct + 20));
         // The item data points 8 bytes into the _lbentry; stepping back 8 recovers its start, so
         // the item data must always be stored with that offset.
@@ -156,38 +156,38 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe void fyw(CAnalysisPage* self) {
-        fyc(self);
+    internal static unsafe void OnDblclkEventList(CAnalysisPage* self) {
+        EditEvent(self);
     }
 
     /// <summary>
     /// 45 and 46 are the Win32 Insert and Delete virtual keys. Other keys go straight to the
     /// default handling.
     /// </summary>
-    internal static unsafe int fyx(CAnalysisPage* self, uint nKey, CListBox* pListBox, uint nIndex) {
+    internal static unsafe int OnVKeyToItem(CAnalysisPage* self, uint nKey, CListBox* pListBox, uint nIndex) {
         uint key = nKey;
         switch (key) {
             case 45:
-                fye(self);
+                InsertEvent(self);
                 break;
 
             case 46:
-                fyf(self);
+                DeleteEvent(self);
                 break;
 
         }
 
         // The default handling runs for every key, including Insert and Delete, and its result
         // goes back to the list box.
-        return jyl((CWnd*)self, nKey, pListBox, nIndex);
+        return OnVKeyToItem((CWnd*)self, nKey, pListBox, nIndex);
     }
 
     /// <summary>
     /// Selects the 1-based event nEvent in the list, clamped to 1..count. An empty list or a -1
     /// count does nothing.
     /// </summary>
-    internal static unsafe void fyy(CAnalysisPage* self, int nEvent) {
-        int count = gae((CListBox*)((nint)self + 768));
+    internal static unsafe void SelectEvent(CAnalysisPage* self, int nEvent) {
+        int count = GetCount((CListBox*)((nint)self + 768));
         if (count == -1 || count <= 0) {
         }
         else {
@@ -211,28 +211,28 @@ internal partial class Module1 {
             nEvent = upperBound;
             // The list is 0-based: with 5 items, nEvent 9 selects index 4 and nEvent 0 or less
             // selects index 0.
-            fzz((CListBox*)((nint)self + 768), nEvent - 1);
-            fyi(self);
+            SetCurSel((CListBox*)((nint)self + 768), nEvent - 1);
+            OnSelchangeEventList(self);
         }
 
     }
 
-    internal static unsafe __POSITION* fza(CTrcElementPtrList* self, CTrcListElement* newElement) {
-        return jyk((CObList*)self, (CObject*)newElement);
+    internal static unsafe __POSITION* AddTail(CTrcElementPtrList* self, CTrcListElement* newElement) {
+        return AddTail((CObList*)self, (CObject*)newElement);
     }
 
-    internal static unsafe void fze(CDC* self, tagRECT* lpRect) {
+    internal static unsafe void DrawFocusRect(CDC* self, tagRECT* lpRect) {
         DrawFocusRect(*(int*)((nint)self + 4), lpRect);
     }
 
-    internal static unsafe int fzf(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop) {
-        return BitBlt(*(int*)((nint)self + 4), x, y, nWidth, nHeight, fzi(pSrcDC), xSrc, ySrc, dwRop);
+    internal static unsafe int BitBlt(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, uint dwRop) {
+        return BitBlt(*(int*)((nint)self + 4), x, y, nWidth, nHeight, GetSafeHdc(pSrcDC), xSrc, ySrc, dwRop);
     }
 
     /// <summary>
     /// A null object gives a null handle, never a read through null.
     /// </summary>
-    internal static unsafe void* fzg(CGdiObject* self) {
+    internal static unsafe void* GetSafeHandle(CGdiObject* self) {
         int handleValue;
         if (self == null) {
             handleValue = 0;
@@ -244,15 +244,15 @@ internal partial class Module1 {
         return (void*)handleValue;
     }
 
-    internal static unsafe CBitmap* fzh(CDC* self, CBitmap* pBitmap) {
-        return (CBitmap*)(jyr(*(int*)((nint)self + 4), fzg((CGdiObject*)pBitmap)));
+    internal static unsafe CBitmap* SelectObject(CDC* self, CBitmap* pBitmap) {
+        return (CBitmap*)(SelectGdiObject(*(int*)((nint)self + 4), GetSafeHandle((CGdiObject*)pBitmap)));
     }
 
     /// <summary>
-    /// Same rule as fzg: null in, null handle out, so BitBlt from a null source gets a null source
+    /// Same rule as GetSafeHandle: null in, null handle out, so BitBlt from a null source gets a null source
     /// context.
     /// </summary>
-    internal static unsafe HDC__* fzi(CDC* self) {
+    internal static unsafe HDC__* GetSafeHdc(CDC* self) {
         int handleValue;
         if (self == null) {
             handleValue = 0;
@@ -267,19 +267,19 @@ internal partial class Module1 {
     /// <summary>
     /// A null pDC gives a null handle, which makes a memory context compatible with the screen.
     /// </summary>
-    internal static unsafe int fzj(CDC* self, CDC* pDC) {
-        return jys(self, CreateCompatibleDC(fzi(pDC)));
+    internal static unsafe int CreateCompatibleDC(CDC* self, CDC* pDC) {
+        return Attach(self, CreateCompatibleDC(GetSafeHdc(pDC)));
     }
 
-    internal static unsafe int fzk(CWnd* self, CDC* pDC) {
+    internal static unsafe int ReleaseDC(CWnd* self, CDC* pDC) {
         return ReleaseDC(*(int*)((nint)self + 32), *(int*)((nint)pDC + 4));
     }
 
-    internal static unsafe int fzn(CFont* self, tagLOGFONTW* lpLogFont) {
-        return jza((CGdiObject*)self, (void*)(CreateFontIndirectW(lpLogFont)));
+    internal static unsafe int CreateFontIndirect(CFont* self, tagLOGFONTW* lpLogFont) {
+        return Attach((CGdiObject*)self, (void*)(CreateFontIndirectW(lpLogFont)));
     }
 
-    internal static unsafe void* fzr(uint nSize) {
+    internal static unsafe void* OperatorNew(uint nSize) {
         return @new(nSize);
     }
 
@@ -291,58 +291,58 @@ internal partial class Module1 {
     /// Uses the handle at offset 8, not the output handle at offset 4 used by the drawing calls, so
     /// metrics come from the attribute context.
     /// </summary>
-    internal static unsafe int fzs(CDC* self, tagTEXTMETRICW* lpMetrics) {
+    internal static unsafe int GetTextMetrics(CDC* self, tagTEXTMETRICW* lpMetrics) {
         return GetTextMetrics((HDC__*)*(int*)((nint)self + 8), lpMetrics);
     }
 
-    internal static unsafe int fzt(CDC* self, tagTEXTMETRICW* lpMetrics) {
-        return fzs(self, lpMetrics);
+    internal static unsafe int GetTextMetricsW(CDC* self, tagTEXTMETRICW* lpMetrics) {
+        return GetTextMetrics(self, lpMetrics);
     }
 
     /// <summary>
-    /// A context got here must be given back with fzk on the same window.
+    /// A context got here must be given back with ReleaseDC on the same window.
     /// </summary>
-    internal static unsafe CDC* fzu(CWnd* self) {
-        return jyw(GetDC(*(int*)((nint)self + 32)));
+    internal static unsafe CDC* GetDC(CWnd* self) {
+        return DCFromHandle(GetDC(*(int*)((nint)self + 32)));
     }
 
-    internal static unsafe int fzv(CWnd* self, uint message, uint wParam, int lParam) {
+    internal static unsafe int SendMessage(CWnd* self, uint message, uint wParam, int lParam) {
         return SendMessage(*(int*)((nint)self + 32), message, wParam, lParam);
     }
 
-    internal static unsafe int fzw(CWnd* self, uint message, uint wParam, int lParam) {
-        return fzv(self, message, wParam, lParam);
+    internal static unsafe int SendMessageW(CWnd* self, uint message, uint wParam, int lParam) {
+        return SendMessage(self, message, wParam, lParam);
     }
 
     /// <summary>
     /// The resource ID is narrowed to 16 bits, so IDs above 65535 are truncated; 2 selects bitmap
     /// resources.
     /// </summary>
-    internal static unsafe int fzx(CBitmap* self, uint nIDResource) {
-        return jza((CGdiObject*)self, (void*)(LoadBitmapW(AfxFindResourceHandle((ushort)nIDResource, 2), (ushort)nIDResource)));
+    internal static unsafe int LoadBitmap(CBitmap* self, uint nIDResource) {
+        return Attach((CGdiObject*)self, (void*)(LoadBitmapW(AfxFindResourceHandle((ushort)nIDResource, 2), (ushort)nIDResource)));
     }
 
-    internal static unsafe int fzy(CListBox* self) {
+    internal static unsafe int GetCurSel(CListBox* self) {
         return SendMessage(*(int*)((nint)self + 32), LB_GETCURSEL, 0u, 0);
     }
 
-    internal static unsafe int fzz(CListBox* self, int nSelect) {
+    internal static unsafe int SetCurSel(CListBox* self, int nSelect) {
         return SendMessage(*(int*)((nint)self + 32), LB_SETCURSEL, (uint)nSelect, 0);
     }
 
-    internal static unsafe int gaa(CListBox* self, int nIndex, uint dwItemData) {
+    internal static unsafe int SetItemData(CListBox* self, int nIndex, uint dwItemData) {
         return SendMessage(*(int*)((nint)self + 32), LB_SETITEMDATA, (uint)nIndex, (int)dwItemData);
     }
 
-    internal static unsafe int gab(CListBox* self, char* lpszItem) {
+    internal static unsafe int AddString(CListBox* self, char* lpszItem) {
         return SendMessage(*(int*)((nint)self + 32), LB_ADDSTRING, 0u, lpszItem);
     }
 
-    internal static unsafe void gac(CListBox* self) {
+    internal static unsafe void ResetContent(CListBox* self) {
         SendMessage(*(int*)((nint)self + 32), LB_RESETCONTENT, 0u, 0);
     }
 
-    internal static unsafe uint gad(CListBox* self, int nIndex) {
+    internal static unsafe uint GetItemData(CListBox* self, int nIndex) {
         return (uint)(SendMessage(*(int*)((nint)self + 32), LB_GETITEMDATA, (uint)nIndex, 0));
     }
 
@@ -350,22 +350,22 @@ internal partial class Module1 {
         return SendMessageW(hWnd, Msg, wParam, lParam);
     }
 
-    internal static unsafe int gae(CListBox* self) {
+    internal static unsafe int GetCount(CListBox* self) {
         return SendMessage(*(int*)((nint)self + 32), LB_GETCOUNT, 0u, 0);
     }
 
-    internal static unsafe tagRECT* gaf(CRect* self) {
+    internal static unsafe tagRECT* OperatorLPRECT(CRect* self) {
         return (tagRECT*)self;
     }
 
-    internal static unsafe void gag(CWnd* self, tagRECT* lpRect) {
+    internal static unsafe void GetWindowRect(CWnd* self, tagRECT* lpRect) {
         GetWindowRect(*(int*)((nint)self + 32), lpRect);
     }
 
     /// <summary>
     /// Zeroes all four edges and returns the same rect, so the call can be chained.
     /// </summary>
-    internal static unsafe CRect* gah(CRect* self) {
+    internal static unsafe CRect* Construct(CRect* self) {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = 0;
         *(int*)((nint)self + 8) = 0;
@@ -373,36 +373,36 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe CDocument* gai(CView* self) {
+    internal static unsafe CDocument* GetDocument(CView* self) {
         return (CDocument*)(*(int*)((nint)self + 116));
     }
 
-    internal static unsafe CObject* gap(CObject* self) {
+    internal static unsafe CObject* Construct(CObject* self) {
         return (CObject*)self;
     }
 
-    internal static unsafe void gas(CObject* self) {
+    internal static unsafe void Destruct(CObject* self) {
     }
 
-    internal static unsafe void gba(CAnalysisProgress* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAnalysisProgress* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Control(pDX, 1156, (CWnd*)((nint)self + 148));
         DDX_Text(pDX, 1157, (CString*)((nint)self + 264));
     }
 
-    internal static unsafe AFX_MSGMAP* gbb(CAnalysisProgress* self) {
-        return gbc();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAnalysisProgress* self) {
+        return GetAnalysisProgressMessageMap();
     }
 
-    internal static unsafe CRuntimeClass* gbg() {
-        return jzy();
+    internal static unsafe CRuntimeClass* GetAuto1BiAdvancedPageRuntimeClass() {
+        return GetPropertyPageRuntimeClass();
     }
 
     /// <summary>
     /// Each range check follows its own exchange; the two floats allow 0..200 and 0..1e8.
     /// </summary>
-    internal static unsafe void gbm(CAuto1BiAdvancedPage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAuto1BiAdvancedPage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Check(pDX, 1136, (int*)((nint)self + 168));
         DDX_Check(pDX, 1135, (int*)((nint)self + 172));
         DDX_Radio(pDX, 1134, (int*)((nint)self + 176));
@@ -414,28 +414,28 @@ internal partial class Module1 {
         DDX_Radio(pDX, 1133, (int*)((nint)self + 192));
     }
 
-    internal static unsafe AFX_MSGMAP* gbn(CAuto1BiAdvancedPage* self) {
-        return gbo();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAuto1BiAdvancedPage* self) {
+        return GetAuto1BiAdvancedPageMessageMap();
     }
 
-    internal static unsafe void gbs(CButton* self, int nCheck) {
+    internal static unsafe void SetCheck(CButton* self, int nCheck) {
         SendMessage(*(int*)((nint)self + 32), BM_SETCHECK, (uint)nCheck, 0);
     }
 
-    internal static unsafe CRuntimeClass* gbt() {
-        return kad();
+    internal static unsafe CRuntimeClass* GetAuto1BiDirDialogRuntimeClass() {
+        return GetPropertySheetRuntimeClass();
     }
 
-    internal static unsafe AFX_MSGMAP* gbz(CAuto1BiDirDialog* self) {
-        return gca();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAuto1BiDirDialog* self) {
+        return GetAuto1BiDirDialogMessageMap();
     }
 
-    internal static unsafe CRuntimeClass* gcd() {
-        return jzy();
+    internal static unsafe CRuntimeClass* GetAuto1BiExceptPageRuntimeClass() {
+        return GetPropertyPageRuntimeClass();
     }
 
-    internal static unsafe void gcj(CAuto1BiExceptPage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAuto1BiExceptPage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Check(pDX, 1134, (int*)((nint)self + 168));
         DDX_Check(pDX, 1135, (int*)((nint)self + 172));
         DDX_Check(pDX, 1136, (int*)((nint)self + 176));
@@ -493,33 +493,33 @@ internal partial class Module1 {
         DDX_Check(pDX, 1391, (int*)((nint)self + 396));
     }
 
-    internal static unsafe AFX_MSGMAP* gck(CAuto1BiExceptPage* self) {
-        return gcl();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAuto1BiExceptPage* self) {
+        return GetAuto1BiExceptPageMessageMap();
     }
 
-    internal static unsafe void gco(CAuto1BiExceptPage* self) {
-        gcs(self, 0);
+    internal static unsafe void OnExceptionSet0(CAuto1BiExceptPage* self) {
+        SetExceptionSet(self, 0);
     }
 
-    internal static unsafe void gcp(CAuto1BiExceptPage* self) {
-        gcs(self, 1);
+    internal static unsafe void OnExceptionSet1(CAuto1BiExceptPage* self) {
+        SetExceptionSet(self, 1);
     }
 
-    internal static unsafe void gcq(CAuto1BiExceptPage* self) {
-        gcs(self, 2);
+    internal static unsafe void OnExceptionSet2(CAuto1BiExceptPage* self) {
+        SetExceptionSet(self, 2);
     }
 
-    internal static unsafe void gcr(CAuto1BiExceptPage* self) {
-        gcs(self, 3);
+    internal static unsafe void OnExceptionSet3(CAuto1BiExceptPage* self) {
+        SetExceptionSet(self, 3);
     }
 
     /// <summary>
-    /// Equal only when kae returns 0.
+    /// Equal only when Compare returns 0.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool gcu(CString* str1, CString* str2) {
+    internal static unsafe bool OperatorEquals(CString* str1, CString* str2) {
         int isEqual;
-        if (kae(str1, jya((CStringT*)str2)) == 0) {
+        if (Compare(str1, GetString((CStringT*)str2)) == 0) {
             isEqual = 1;
         }
         else {
@@ -529,20 +529,20 @@ internal partial class Module1 {
         return isEqual != 0;
     }
 
-    internal static unsafe int gcv(CButton* self) {
+    internal static unsafe int GetCheck(CButton* self) {
         return SendMessage(*(int*)((nint)self + 32), BM_GETCHECK, 0u, 0);
     }
 
-    internal static unsafe CRuntimeClass* gcx() {
-        return jzy();
+    internal static unsafe CRuntimeClass* GetAuto1BiGeneralPageRuntimeClass() {
+        return GetPropertyPageRuntimeClass();
     }
 
     /// <summary>
     /// Each range check directly follows the exchange for its field, as MFC requires, so a failing
     /// value leaves focus on its own control.
     /// </summary>
-    internal static unsafe void gdd(CAuto1BiGeneralPage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAuto1BiGeneralPage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Check(pDX, 1134, (int*)((nint)self + 172));
         DDX_Check(pDX, 1135, (int*)((nint)self + 176));
         DDX_Check(pDX, 1494, (int*)((nint)self + 180));
@@ -570,35 +570,35 @@ internal partial class Module1 {
         DDX_Text(pDX, 1283, (CString*)((nint)self + 268));
         DDX_Check(pDX, 1516, (int*)((nint)self + 272));
         // The filename checks on the text at offset 188 run only when the flag at offset 168 is 0;
-        // gdh uses the same flag to hand control 1354 to jyz with 0.
+        // OnInitDialog uses the same flag to hand control 1354 to ShowWindow with 0.
         if (*(int*)((nint)self + 168) == 0) {
             DDV_FilenameConv(pDX, (CString*)((nint)self + 188));
             DDV_FilenameConv2(pDX, (CString*)((nint)self + 188));
         }
     }
 
-    internal static unsafe AFX_MSGMAP* gde(CAuto1BiGeneralPage* self) {
-        return gdf();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAuto1BiGeneralPage* self) {
+        return GetAuto1BiGeneralPageMessageMap();
     }
 
     /// <summary>
     /// Returns 1 so the dialog's default focus handling is kept.
     /// </summary>
-    internal static unsafe int gdh(CAuto1BiGeneralPage* self) {
-        jxy((CDialog*)self);
+    internal static unsafe int OnInitDialog(CAuto1BiGeneralPage* self) {
+        OnInitDialog((CDialog*)self);
         if (*(int*)((nint)self + 168) != 0) {
-            jyz(jzb((CWnd*)self, 1354), 0);
+            ShowWindow(GetDlgItem((CWnd*)self, 1354), 0);
         }
 
         return 1;
     }
 
-    internal static unsafe CRuntimeClass* gdk() {
-        return jzy();
+    internal static unsafe CRuntimeClass* GetAuto1BiTemplatePageRuntimeClass() {
+        return GetPropertyPageRuntimeClass();
     }
 
-    internal static unsafe void gdq(CAuto1BiTemplatePage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CAuto1BiTemplatePage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Text(pDX, 1378, (double*)((nint)self + 168));
         DDV_MinMaxDouble(pDX, (double*)((nint)self + 168), 0d, 1d);
         DDX_Text(pDX, 1381, (int*)((nint)self + 176));
@@ -607,16 +607,16 @@ internal partial class Module1 {
         DDX_Radio(pDX, 1132, (int*)((nint)self + 184));
     }
 
-    internal static unsafe AFX_MSGMAP* gdr(CAuto1BiTemplatePage* self) {
-        return gds();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CAuto1BiTemplatePage* self) {
+        return GetAuto1BiTemplatePageMessageMap();
     }
 
-    internal static unsafe CRuntimeClass* gdx() {
-        return jzy();
+    internal static unsafe CRuntimeClass* GetBatchPrintPageRuntimeClass() {
+        return GetPropertyPageRuntimeClass();
     }
 
-    internal static unsafe void ged(CBatchPrintPage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CBatchPrintPage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Check(pDX, 1134, (int*)((nint)self + 168));
         DDX_Check(pDX, 1139, (int*)((nint)self + 172));
         DDX_Check(pDX, 1136, (int*)((nint)self + 176));
@@ -628,21 +628,21 @@ internal partial class Module1 {
         DDV_MinMaxInt(pDX, *(int*)((nint)self + 196), 1, 8);
     }
 
-    internal static unsafe AFX_MSGMAP* gee(CBatchPrintPage* self) {
-        return gef();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CBatchPrintPage* self) {
+        return GetBatchPrintPageMessageMap();
     }
 
-    internal static unsafe int geh(CTrcListElement* self) {
+    internal static unsafe int GetDocument(CTrcListElement* self) {
         return *(int*)((nint)self + 12);
     }
 
     /// <summary>
-    /// The opposite test of gcu: true when kae reports any difference.
+    /// The opposite test of OperatorEquals: true when Compare reports any difference.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool geo(CString* str1, char* psz2) {
+    internal static unsafe bool OperatorNotEquals(CString* str1, char* psz2) {
         int isDifferent;
-        if (kae(str1, psz2) != 0) {
+        if (Compare(str1, psz2) != 0) {
             isDifferent = 1;
         }
         else {
@@ -652,15 +652,15 @@ internal partial class Module1 {
         return isDifferent != 0;
     }
 
-    internal static unsafe CTrcListElement** gep(CTrcElementPtrListBase* self, __POSITION** rPosition) {
-        return (CTrcListElement**)(geq((CObList*)self, rPosition));
+    internal static unsafe CTrcListElement** GetNext(CTrcElementPtrListBase* self, __POSITION** rPosition) {
+        return (CTrcListElement**)(GetNext((CObList*)self, rPosition));
     }
 
     /// <summary>
     /// Returns the element at rPosition and advances rPosition to the next node, so after the last
     /// element it becomes null.
     /// </summary>
-    internal static unsafe CObject** geq(CObList* self, __POSITION** rPosition) {
+    internal static unsafe CObject** GetNext(CObList* self, __POSITION** rPosition) {
         CObList.CNode* node = (CObList.CNode*)(*(int*)rPosition);
         // A null position means iteration has already ended; it throws instead of reading through
         // a null node.
@@ -677,18 +677,18 @@ internal partial class Module1 {
     /// <summary>
     /// Null when the list is empty.
     /// </summary>
-    internal static unsafe __POSITION* ger(CObList* self) {
+    internal static unsafe __POSITION* GetHeadPosition(CObList* self) {
         return (__POSITION*)(*(int*)((nint)self + 4));
     }
 
-    internal static unsafe int ges(CWnd* self, char* lpszText, char* lpszCaption, uint nType) {
-        return kbb(self, lpszText, lpszCaption, nType);
+    internal static unsafe int MessageBoxW(CWnd* self, char* lpszText, char* lpszCaption, uint nType) {
+        return MessageBox(self, lpszText, lpszCaption, nType);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool gcu(CString* str1, char* psz2) {
+    internal static unsafe bool OperatorEquals(CString* str1, char* psz2) {
         int isEqual;
-        if (kae(str1, psz2) == 0) {
+        if (Compare(str1, psz2) == 0) {
             isEqual = 1;
         }
         else {
@@ -698,20 +698,20 @@ internal partial class Module1 {
         return isEqual != 0;
     }
 
-    internal static unsafe int geu(CObList* self) {
+    internal static unsafe int GetCount(CObList* self) {
         return *(int*)((nint)self + 12);
     }
 
-    internal static unsafe CString* gev(CDocument* self) {
+    internal static unsafe CString* GetPathName(CDocument* self) {
         return (CString*)((nint)self + 36);
     }
 
-    internal static unsafe CRuntimeClass* gex() {
-        return jzy();
+    internal static unsafe CRuntimeClass* GetBiDirPrintPageRuntimeClass() {
+        return GetPropertyPageRuntimeClass();
     }
 
-    internal static unsafe void gfd(CBiDirPrintPage* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CBiDirPrintPage* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Check(pDX, 1135, (int*)((nint)self + 168));
         DDX_Check(pDX, 1137, (int*)((nint)self + 172));
         DDX_Check(pDX, 1388, (int*)((nint)self + 176));
@@ -720,16 +720,16 @@ internal partial class Module1 {
         DDX_Radio(pDX, 1132, (int*)((nint)self + 188));
     }
 
-    internal static unsafe AFX_MSGMAP* gfe(CBiDirPrintPage* self) {
-        return gff();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CBiDirPrintPage* self) {
+        return GetBiDirPrintPageMessageMap();
     }
 
     /// <summary>
     /// The text of control 1276 is exchanged twice: as a string always, and as an int only under
     /// the test below.
     /// </summary>
-    internal static unsafe void gfk(CBiDirPrintSpec* self, CDataExchange* pDX) {
-        fxn((CWnd*)self, pDX);
+    internal static unsafe void DoDataExchange(CBiDirPrintSpec* self, CDataExchange* pDX) {
+        DoDataExchange((CWnd*)self, pDX);
         DDX_Text(pDX, 1269, (float*)((nint)self + 152));
         DDV_MinMaxFloat(pDX, (float*)((nint)self + 152), 0.001f, 99f);
         DDX_Text(pDX, 1354, (CString*)((nint)self + 156));
@@ -743,29 +743,29 @@ internal partial class Module1 {
         DDV_MinMaxDouble(pDX, (double*)((nint)self + 184), 0d, 5d);
         DDX_Text(pDX, 1293, (double*)((nint)self + 192));
         DDV_MinMaxDouble(pDX, (double*)((nint)self + 192), 0d, 5d);
-        // The filename check is skipped when the flag at offset 148 is nonzero, the same flag gfn
+        // The filename check is skipped when the flag at offset 148 is nonzero, the same flag OnInitDialog
         // uses for control 1354.
         if (*(int*)((nint)self + 148) == 0) {
             DDV_FilenameConv(pDX, (CString*)((nint)self + 156));
         }
 
         // The first int of a CDataExchange is its save flag, so the 1..9999 check runs only when
-        // saving and only when jxp reports false for the text. When jxp reports true the int at
+        // saving and only when IsEmpty reports false for the text. When IsEmpty reports true the int at
         // offset 200 is left as it was.
-        if (!jxp((CStringT*)((nint)self + 176)) && *(int*)pDX != 0) {
+        if (!IsEmpty((CStringT*)((nint)self + 176)) && *(int*)pDX != 0) {
             DDX_Text(pDX, 1276, (int*)((nint)self + 200));
             DDV_MinMaxInt(pDX, *(int*)((nint)self + 200), 1, 9999);
         }
     }
 
-    internal static unsafe AFX_MSGMAP* gfl(CBiDirPrintSpec* self) {
-        return gfm();
+    internal static unsafe AFX_MSGMAP* GetMessageMap(CBiDirPrintSpec* self) {
+        return GetBiDirPrintSpecMessageMap();
     }
 
-    internal static unsafe int gfn(CBiDirPrintSpec* self) {
-        jxy((CDialog*)self);
+    internal static unsafe int OnInitDialog(CBiDirPrintSpec* self) {
+        OnInitDialog((CDialog*)self);
         if (*(int*)((nint)self + 148) != 0) {
-            jyz(jzb((CWnd*)self, 1354), 0);
+            ShowWindow(GetDlgItem((CWnd*)self, 1354), 0);
         }
 
         return 1;
@@ -793,18 +793,18 @@ internal partial class Module1 {
         return kbh((CT6*)((nint)self + 216));
     }
 
-    internal static unsafe double gfs(CTraceDoc* self, double dAPosition, double dBPosition, int bManual, int* nReflFlags) {
+    internal static unsafe double GetReflectance(CTraceDoc* self, double dAPosition, double dBPosition, int bManual, int* nReflFlags) {
         return kbg((CT6*)((nint)self + 216), dAPosition, dBPosition, bManual, nReflFlags);
     }
 
     /// <summary>
     /// Turns the position and the two outputs from kbe into distances from the other end of the
-    /// trace by subtracting each from the length kbf reports. Example: length 20 and position 5
+    /// trace by subtracting each from the length GetLength reports. Example: length 20 and position 5
     /// give 15.
     /// </summary>
     internal static unsafe double gft(CTraceDoc* self, double first, double second, double third, double* firstResult, double* secondResult) {
         double position;
-        double length = kbf((CT6*)((nint)self + 216));
+        double length = GetLength((CT6*)((nint)self + 216));
         position = kbe((CT6*)((nint)self + 216), first, second, third, firstResult, secondResult);
         // -1.23456e+31 is the no-result value; then the return value and both outputs are set to
         // 0, not to the length.
@@ -850,7 +850,7 @@ internal partial class Module1 {
     internal static unsafe void InitBitmapHeader(CBitmap* bm, tagBITMAPINFO* bmi, CDC* dc) {
         *(int*)bmi = 40;
         *(short*)((nint)bmi + 14) = 0;
-        GetDIBits(ggm(dc), ggn(bm), 0u, 0u, 0, bmi, 0u);
+        GetDIBits(ggm(dc), GetSafeHandle(bm), 0u, 0u, 0, bmi, 0u);
     }
 
     /// <summary>

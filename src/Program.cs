@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -16,14 +17,14 @@ public static class Program
         // The C++/CLI module's start-up, as the runtime runs it before the program; its unload
         // handler runs when the process exits.
         CrtImplementationDetails.LanguageSupport support;
-        Module1.jwr(&support);
+        Module1.Construct(&support);
         try
         {
-            Module1.jwt(&support);
+            Module1.Initialize(&support);
         }
         finally
         {
-            Module1.jws(&support);
+            Module1.Destruct(&support);
         }
         CTraceListFrame frame = OpenWindow(args);
         PrintState(frame, Console.Out);
@@ -109,20 +110,35 @@ public static class Program
         }
         int dot = parts[0].IndexOf('.');
         string name = parts[0].Substring(dot + 1);
+        string prefix = parts[0].Substring(0, Math.Max(dot, 0));
         string found = null;
         for (int t = 0; t < targets.Count; t++)
         {
             object target = targets[t];
-            if (dot >= 0 && parts[0].Substring(0, dot) != names[t])
+            // A Module1 routine's overload may be named by its first parameter's type: CT6.GetRange.
+            bool overload = dot >= 0 && names[t] == "Module1" && prefix != "Module1";
+            if (dot >= 0 && prefix != names[t] && !overload)
             {
                 continue;
             }
-            foreach (MethodInfo method in Methods(target))
+            MethodInfo[] methods = Methods(target);
+            if (names[t] == "Module1")
             {
-                // Of Win32's members, under Module1's names too, only SetKeyState is typed.
+                List<(Type Type, nint Image)> known = Known(frame, open);
+                methods = methods.OrderBy(m => Rank(m, known)).ToArray();
+            }
+            foreach (MethodInfo method in methods)
+            {
+                if (overload && (method.GetParameters().Length == 0
+                    || method.GetParameters()[0].ParameterType.Name.TrimEnd('*') != prefix))
+                {
+                    continue;
+                }
+                // Of Win32's members, under Module1's names too, only SetKeyState is typed (and a
+                // Module1 overload named by its type).
                 bool win32 = typeof(Win32).GetMember(name, BindingFlags.Static | BindingFlags.Public
                     | BindingFlags.NonPublic).Length > 0;
-                if (method.Name != name || win32 && name != "SetKeyState")
+                if (method.Name != name || win32 && name != "SetKeyState" && !overload)
                 {
                     continue;
                 }
@@ -516,25 +532,11 @@ public static class Program
         return null;
     }
 
-    private static readonly Dictionary<Type, nint> s_made = new Dictionary<Type, nint>();
-
-    /// <summary>
-    /// Binds a Module1 routine's parameters. The type of an open object, or a base of it, gets that
-    /// object: the latest open window of the type (any for CWnd* and CDialog*), the power meter
-    /// view's document, the current trace's document and trace, the graph's zoom stack, the graph,
-    /// the graph view, the trace-list frame, list view and document, the current trace's element;
-    /// a routine needing one that is not open does not bind. A CCmdUI* gets a new command UI and a
-    /// pointer to numbers a zeroed buffer, both printed after the call; a pointer to another of the
-    /// program's types, or to a class with an image, the image of one that the start makes once
-    /// and keeps. The others take the typed arguments (a word for a text pointer or CString), and
-    /// pointers left out at the end are null (a CString empty).
-    /// </summary>
-    private static unsafe bool Bind(CTraceListFrame frame, string[] parts,
-        List<(Type Type, nint Image, int hWnd)> open, ParameterInfo[] parameters, object[] args,
-        List<Action<TextWriter>> after)
+    /// <summary>The open objects in the order they are found; an image 0 is one that is not open.</summary>
+    private static unsafe List<(Type Type, nint Image)> Known(CTraceListFrame frame,
+        List<(Type Type, nint Image, int hWnd)> open)
     {
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        // The open objects in the order they are found; an image 0 is one that is not open.
         var known = new List<(Type Type, nint Image)>();
         foreach (string name in WindowTemplates.Names)
         {
@@ -556,6 +558,41 @@ public static class Program
         }
         CTrcListElement current = frame.m_pDoc.m_traceList[graph.m_nCurrentTrace];
         known.Add((typeof(CTrcListElement), current == null ? 0 : current.m_pThis));
+        return known;
+    }
+
+    /// <summary>
+    /// Where a routine's first parameter finds its open object in that order (after them all when
+    /// it finds none): of a name's overloads, the one on the object found first is tried first.
+    /// </summary>
+    private static int Rank(MethodInfo method, List<(Type Type, nint Image)> known)
+    {
+        ParameterInfo[] parameters = method.GetParameters();
+        Type first = parameters.Length == 0 ? typeof(void) : parameters[0].ParameterType;
+        Type element = first.IsPointer ? first.GetElementType() : first;
+        int k = known.FindIndex(o => o.Image != 0 && element != typeof(CObject)
+            && element.IsAssignableFrom(o.Type));
+        return k < 0 ? known.Count : k;
+    }
+
+    private static readonly Dictionary<Type, nint> s_made = new Dictionary<Type, nint>();
+
+    /// <summary>
+    /// Binds a Module1 routine's parameters. The type of an open object, or a base of it, gets that
+    /// object: the latest open window of the type (any for CWnd* and CDialog*), the power meter
+    /// view's document, the current trace's document and trace, the graph's zoom stack, the graph,
+    /// the graph view, the trace-list frame, list view and document, the current trace's element;
+    /// a routine needing one that is not open does not bind. A CCmdUI* gets a new command UI and a
+    /// pointer to numbers a zeroed buffer, both printed after the call; a pointer to another of the
+    /// program's types, or to a class with an image, the image of one that the start makes once
+    /// and keeps. The others take the typed arguments (a word for a text pointer or CString), and
+    /// pointers left out at the end are null (a CString empty).
+    /// </summary>
+    private static unsafe bool Bind(CTraceListFrame frame, string[] parts,
+        List<(Type Type, nint Image, int hWnd)> open, ParameterInfo[] parameters, object[] args,
+        List<Action<TextWriter>> after)
+    {
+        List<(Type Type, nint Image)> known = Known(frame, open);
         var typed = new List<int>();
         for (int i = 0; i < parameters.Length; i++)
         {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Reflectance mode of the display preferences; hpl toggles between the two.
+/// Reflectance mode of the display preferences; OnToggleReflMode toggles between the two.
 /// </summary>
 public enum ReflMode
 {

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// One power meter item as stored in its file: up to four values (float) with their presence
-/// flags, and the characteristics bits that hlw tests.
+/// flags, and the characteristics bits that GetItemValues tests.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 32)]
 public unsafe struct VALUE_ITEM_IN_FILE

@@ -70,7 +70,7 @@ internal unsafe partial class Module1
     private static int* s_timezone;
 
     /// <summary>malloc over the arena: null when the arena cannot hold the block.</summary>
-    internal static void* kbs(uint size)
+    internal static void* malloc(uint size)
     {
         lock (typeof(Module1))
         {
@@ -83,8 +83,8 @@ internal unsafe partial class Module1
         return @new(size);
     }
 
-    /// <summary>free of a block that kbs gave, as an int slot holds it.</summary>
-    internal static void jxz(int p)
+    /// <summary>free of a block that malloc gave, as an int slot holds it.</summary>
+    internal static void free(int p)
     {
         delete((void*)p);
     }

@@ -1,5 +1,5 @@
 // Stand-in for the C++/CLI module support (vcclr, msclr): the CrtImplementationDetails types of the module's start-up
-// and shut-down, the gcroot StringRoot, the __native_* states and Module1's helpers jvt ... jwx.
+// and shut-down, the gcroot StringRoot, the __native_* states and Module1's helpers HasPerProcess ... GetTarget.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -106,61 +106,61 @@ internal unsafe partial class Module1
     internal static uint __native_vcclrit_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
 
-    /// <summary>fvx: default-domain start-up done; fvz: native start-up done; fwi: this module started the C runtime.</summary>
-    internal static bool fvx;
-    internal static bool fvy;
-    internal static bool fvz;
-    internal static bool fvk;
-    internal static bool fwi;
+    /// <summary>defaultDomainInitializedPerProcess: default-domain start-up done; defaultDomainInitializedNative: native start-up done; initializedNativeFromCctor: this module started the C runtime.</summary>
+    internal static bool defaultDomainInitializedPerProcess;
+    internal static bool defaultDomainEntered;
+    internal static bool defaultDomainInitializedNative;
+    internal static bool isDefaultDomain;
+    internal static bool initializedNativeFromCctor;
 
-    /// <summary>fvp: initialization begun; fvf: the unload handler has run; fwa: modules in use.</summary>
-    internal static int fvp;
-    internal static int fvf;
-    internal static int fwa;
+    /// <summary>currentDomainInitialized: initialization begun; currentDomainUninitialized: the unload handler has run; allDomainsCount: modules in use.</summary>
+    internal static int currentDomainInitialized;
+    internal static int currentDomainUninitialized;
+    internal static int allDomainsCount;
 
-    internal static CrtImplementationDetails.Progress.State fvi;
-    internal static CrtImplementationDetails.Progress.State fvn;
-    internal static CrtImplementationDetails.Progress.State fvs;
-    internal static CrtImplementationDetails.Progress.State fvv;
+    internal static CrtImplementationDetails.Progress.State initializedPerAppDomain;
+    internal static CrtImplementationDetails.Progress.State initializedNative;
+    internal static CrtImplementationDetails.Progress.State initializedVtables;
+    internal static CrtImplementationDetails.Progress.State initializedPerProcess;
 
     /// <summary>The default-domain start-up path applies: the current domain is the default one.</summary>
-    internal static bool jvt()
+    internal static bool HasPerProcess()
     {
         return AppDomain.CurrentDomain.IsDefaultAppDomain();
     }
 
     /// <summary>The native start-up path applies: a native DllMain reason is recorded.</summary>
-    internal static bool jvu()
+    internal static bool HasNative()
     {
-        return jvh();
+        return IsInDllMain();
     }
 
-    /// <summary>Initializes the default domain: marks that start-up path done and the default domain entered (fvy, jvw).</summary>
-    internal static void jvx()
+    /// <summary>Initializes the default domain: marks that start-up path done and the default domain entered (defaultDomainEntered, NeedsUninitialization).</summary>
+    internal static void InitializeDefaultDomain()
     {
-        fvx = true;
-        fvy = true;
+        defaultDomainInitializedPerProcess = true;
+        defaultDomainEntered = true;
     }
 
     /// <summary>The module's initialization: begun, the default domain, then the unload handler.</summary>
-    internal static void jwl(CrtImplementationDetails.LanguageSupport* support)
+    internal static void _Initialize(CrtImplementationDetails.LanguageSupport* support)
     {
-        fvp = 1;
-        jwg(support);
-        jwk(support);
+        currentDomainInitialized = 1;
+        InitializeDefaultAppDomain(support);
+        InitializeUninitializer(support);
     }
 
-    /// <summary>The last module's teardown: the domain exit callback, when the default domain was entered (jvw).</summary>
-    internal static void jwo()
+    /// <summary>The last module's teardown: the domain exit callback, when the default domain was entered (NeedsUninitialization).</summary>
+    internal static void UninitializeDefaultDomain()
     {
-        if (jvw())
+        if (NeedsUninitialization())
         {
-            jwn(null);
+            _UninitializeDefaultDomain(null);
         }
     }
 
     /// <summary>Frees the gcroot's handle.</summary>
-    internal static void jwv(StringRoot* root)
+    internal static void Destruct(StringRoot* root)
     {
         if (root->m_handle != 0)
         {
@@ -169,8 +169,8 @@ internal unsafe partial class Module1
         }
     }
 
-    /// <summary>Puts the message in the gcroot (allocating its handle when jwu has not).</summary>
-    internal static void jww(StringRoot* root, string message)
+    /// <summary>Puts the message in the gcroot (allocating its handle when Construct has not).</summary>
+    internal static void Assign(StringRoot* root, string message)
     {
         if (root->m_handle == 0)
         {
@@ -182,7 +182,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The gcroot's message, or null.</summary>
-    internal static string jwx(StringRoot* root)
+    internal static string GetTarget(StringRoot* root)
     {
         return root->m_handle == 0 ? null : (string)GCHandle.FromIntPtr(root->m_handle).Target;
     }

@@ -31,7 +31,7 @@ public unsafe class CObList : CObject
     /// <summary>Adds the element's image at the tail, as Module1's CObList routine does.</summary>
     public POSITION AddTail(CObject newElement)
     {
-        return new POSITION { m_pNode = (int)Module1.jyk((CObList*)m_pThis, (CObject*)newElement.m_pThis) };
+        return new POSITION { m_pNode = (int)Module1.AddTail((CObList*)m_pThis, (CObject*)newElement.m_pThis) };
     }
 
     /// <summary>Takes the head element off the list; an empty list throws.</summary>
@@ -71,7 +71,7 @@ public unsafe class CObList : CObject
 
     public void RemoveAll()
     {
-        Module1.jzf((CObList*)m_pThis);
+        Module1.RemoveAll((CObList*)m_pThis);
     }
 }
 

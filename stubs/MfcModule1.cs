@@ -27,13 +27,13 @@ internal unsafe partial class Module1
         { "CTraceGraphBase", "CWnd" },
     };
 
-    /// <summary>Registers the DoDataExchange that jzl (UpdateData) runs for a routine's window image.</summary>
+    /// <summary>Registers the DoDataExchange that UpdateData (UpdateData) runs for a routine's window image.</summary>
     internal static void RegisterDataExchange(CWnd* wnd, DataExchangeProc proc)
     {
         s_dataExchange[(nint)wnd] = proc;
     }
 
-    /// <summary>Records a frame image's active view, which kqw answers.</summary>
+    /// <summary>Records a frame image's active view, which GetActiveView answers.</summary>
     internal static void SetActiveView(CFrameWnd* frame, CView* view)
     {
         s_activeViews[(nint)frame] = (nint)view;
@@ -46,39 +46,39 @@ internal unsafe partial class Module1
 
     // ---- CWnd ----
 
-    internal static CWnd* jzb(CWnd* wnd, int nID)
+    internal static CWnd* GetDlgItem(CWnd* wnd, int nID)
     {
-        return kcl(Win32.FindChild(Hwnd(wnd), nID));
+        return WndFromHandle(Win32.FindChild(Hwnd(wnd), nID));
     }
 
-    internal static int jyz(CWnd* wnd, int nCmdShow)
+    internal static int ShowWindow(CWnd* wnd, int nCmdShow)
     {
         return ShowWindow(Hwnd(wnd), nCmdShow);
     }
 
-    internal static CWnd* kcd(CWnd* wnd)
+    internal static CWnd* SetFocus(CWnd* wnd)
     {
-        return kcl(SetFocus(Hwnd(wnd)));
+        return WndFromHandle(SetFocus(Hwnd(wnd)));
     }
 
-    internal static CWnd* gvz()
+    internal static CWnd* GetFocusWindow()
     {
-        return kcl(GetFocus());
+        return WndFromHandle(GetFocus());
     }
 
-    internal static CWnd* gxq(CWnd* wnd)
+    internal static CWnd* GetParent(CWnd* wnd)
     {
-        return kcl(GetParent(Hwnd(wnd)));
+        return WndFromHandle(GetParent(Hwnd(wnd)));
     }
 
     /// <summary>CWnd::FromHandle: the one CWnd image of the handle, null for no handle.</summary>
-    internal static CWnd* kcl(int hWnd)
+    internal static CWnd* WndFromHandle(int hWnd)
     {
         return hWnd == 0 ? null : (CWnd*)CWnd.FromHandle(hWnd).m_pThis;
     }
 
     /// <summary>The style as the window table holds it, with the visible and disabled bits in step.</summary>
-    internal static uint kil(CWnd* wnd)
+    internal static uint GetStyle(CWnd* wnd)
     {
         Win32Window w = Win32.Get(Hwnd(wnd));
         if (w == null)
@@ -89,14 +89,14 @@ internal unsafe partial class Module1
         return w.Enabled ? style & ~0x08000000u : style | 0x08000000u;
     }
 
-    internal static int kcc(CWnd* wnd, uint dwRemove, uint dwAdd, uint nFlags)
+    internal static int ModifyStyle(CWnd* wnd, uint dwRemove, uint dwAdd, uint nFlags)
     {
         Win32Window w = Win32.Get(Hwnd(wnd));
         if (w == null)
         {
             return 0;
         }
-        uint style = kil(wnd);
+        uint style = GetStyle(wnd);
         uint newStyle = (style & ~dwRemove) | dwAdd;
         if (style == newStyle)
         {
@@ -108,7 +108,7 @@ internal unsafe partial class Module1
         return 1;
     }
 
-    internal static void ivt(CWnd* wnd, tagRECT* lpRect)
+    internal static void ScreenToClient(CWnd* wnd, tagRECT* lpRect)
     {
         ScreenToClient(Hwnd(wnd), (tagPOINT*)lpRect);
         ScreenToClient(Hwnd(wnd), (tagPOINT*)lpRect + 1);
@@ -119,7 +119,7 @@ internal unsafe partial class Module1
     /// DoDataExchange. A failed exchange answers 0 (another MFC exception is reported first), as
     /// CWnd.UpdateData does.
     /// </summary>
-    internal static int jzl(CWnd* wnd, int bSaveAndValidate)
+    internal static int UpdateData(CWnd* wnd, int bSaveAndValidate)
     {
         CWnd obj = CObject.FromImage((nint)wnd) as CWnd;
         if (obj != null)
@@ -148,12 +148,12 @@ internal unsafe partial class Module1
         return 1;
     }
 
-    internal static int kbb(CWnd* wnd, char* lpszText, char* lpszCaption, uint nType)
+    internal static int MessageBox(CWnd* wnd, char* lpszText, char* lpszCaption, uint nType)
     {
         return MessageBoxW((HWND__*)Hwnd(wnd), lpszText, lpszCaption, nType);
     }
 
-    internal static void kbx(CDataExchange* pDX)
+    internal static void Fail(CDataExchange* pDX)
     {
         ((CDataExchange)CObject.FromImage((nint)pDX)).Fail();
     }
@@ -161,43 +161,43 @@ internal unsafe partial class Module1
     // ---- dialogs, pages, bars and default handlers ----
 
     /// <summary>CDialog::OnInitDialog: the controls get the members' values.</summary>
-    internal static int jxy(CDialog* dlg)
+    internal static int OnInitDialog(CDialog* dlg)
     {
-        jzl((CWnd*)dlg, 0);
+        UpdateData((CWnd*)dlg, 0);
         return 1;
     }
 
     /// <summary>CDialog::OnOK: the members get the controls' values; the dialog ends only if that succeeds.</summary>
-    internal static void jxv(CDialog* dlg)
+    internal static void OnOK(CDialog* dlg)
     {
-        if (jzl((CWnd*)dlg, 1) != 0)
+        if (UpdateData((CWnd*)dlg, 1) != 0)
         {
             Win32.EndDialog(Hwnd(dlg), IDOK);
         }
     }
 
     /// <summary>The base destructor: the window goes with the object.</summary>
-    internal static void jyh(CDialog* dlg)
+    internal static void Destruct(CDialog* dlg)
     {
         DestroyWindow(Hwnd(dlg));
         *(int*)((nint)dlg + 32) = 0;
     }
 
-    internal static void ktc(CCtrlView* view)
+    internal static void Destruct(CCtrlView* view)
     {
-        jyh((CDialog*)view);
+        Destruct((CDialog*)view);
     }
 
-    internal static void jzv(CPropertyPage* page)
+    internal static void OnOK(CPropertyPage* page)
     {
     }
 
     /// <summary>CPropertyPage::OnSetActive: the first activation leaves the controls; later ones reload them.</summary>
-    internal static int kkw(CPropertyPage* page)
+    internal static int OnSetActive(CPropertyPage* page)
     {
         if (!s_pagesActivated.Add((nint)page))
         {
-            jzl((CWnd*)page, 0);
+            UpdateData((CWnd*)page, 0);
         }
         return 1;
     }
@@ -207,7 +207,7 @@ internal unsafe partial class Module1
     /// answers the keys their callers see: Tab moves the focus to the window's next tab stop
     /// (Shift+Tab the previous) and is taken; other keys, Ctrl+Tab among them, are not.
     /// </summary>
-    internal static int jyy(CDialog* dlg, tagMSG* pMsg)
+    internal static int PreTranslateMessage(CDialog* dlg, tagMSG* pMsg)
     {
         if (pMsg->message != 256 || pMsg->wParam != 9 || GetKeyState(17) < 0)
         {
@@ -217,95 +217,95 @@ internal unsafe partial class Module1
         return 1;
     }
 
-    internal static int kre(CWnd* wnd, tagMSG* pMsg)
+    internal static int PreTranslateMessage(CWnd* wnd, tagMSG* pMsg)
     {
         return 0;
     }
 
-    internal static int kik(CFormView* view, tagMSG* pMsg)
+    internal static int PreTranslateMessage(CFormView* view, tagMSG* pMsg)
     {
-        return jyy((CDialog*)view, pMsg);
+        return PreTranslateMessage((CDialog*)view, pMsg);
     }
 
-    internal static int kco(CControlBar* bar, tagMSG* pMsg)
+    internal static int PreTranslateMessage(CControlBar* bar, tagMSG* pMsg)
     {
-        return jyy((CDialog*)bar, pMsg);
+        return PreTranslateMessage((CDialog*)bar, pMsg);
     }
 
     /// <summary>The bar's show step: the window is shown (without activation) or hidden.</summary>
-    internal static void kcn(CControlBar* bar, int bShow)
+    internal static void DelayShow(CControlBar* bar, int bShow)
     {
         ShowWindow(Hwnd(bar), bShow != 0 ? 4 : 0);
     }
 
     /// <summary>WM_VKEYTOITEM's default: -1, the list box does its own action.</summary>
-    internal static int jyl(CWnd* wnd, uint nKey, CListBox* pListBox, uint nIndex)
+    internal static int OnVKeyToItem(CWnd* wnd, uint nKey, CListBox* pListBox, uint nIndex)
     {
         return -1;
     }
 
-    internal static void guj(CWnd* wnd, uint nFlags, CPoint point)
+    internal static void OnLButtonDown(CWnd* wnd, uint nFlags, CPoint point)
     {
     }
 
-    internal static void ivk(CWnd* wnd, uint nChar, uint nRepCnt, uint nFlags)
+    internal static void OnKeyDown(CWnd* wnd, uint nChar, uint nRepCnt, uint nFlags)
     {
     }
 
-    internal static int ket(CWnd* wnd)
+    internal static int Default(CWnd* wnd)
     {
         return 0;
     }
 
-    internal static int krt(CView* view, tagCREATESTRUCTW* lpCreateStruct)
+    internal static int OnCreate(CView* view, tagCREATESTRUCTW* lpCreateStruct)
     {
         return 0;
     }
 
     // ---- CString ----
 
-    internal static bool jxp(CString* str)
+    internal static bool IsEmpty(CString* str)
     {
         return CString.Get(str).Length == 0;
     }
 
-    internal static void kby(ATL.CSimpleStringT* str)
+    internal static void Empty(ATL.CSimpleStringT* str)
     {
         CString.Set((CString*)str, "");
     }
 
-    internal static char* jya(ATL.CSimpleStringT* str)
+    internal static char* GetString(ATL.CSimpleStringT* str)
     {
         if (str->m_pszData == 0)
         {
-            kby(str);
+            Empty(str);
         }
         return (char*)str->m_pszData;
     }
 
-    internal static char* jya(CString* str)
+    internal static char* GetString(CString* str)
     {
-        return jya((ATL.CSimpleStringT*)str);
+        return GetString((ATL.CSimpleStringT*)str);
     }
 
-    internal static char* ktg(ATL.CSimpleStringT* str)
+    internal static char* OperatorPCXSTR(ATL.CSimpleStringT* str)
     {
-        return jya(str);
+        return GetString(str);
     }
 
-    internal static CString* jyc(CString* str, CString* source)
+    internal static CString* Assign(CString* str, CString* source)
     {
         CString.Set(str, CString.Get(source));
         return str;
     }
 
     /// <summary>LoadString: the program's string table is not present, so no string is found and the text stays.</summary>
-    internal static int jyd(CString* str, uint nID)
+    internal static int LoadString(CString* str, uint nID)
     {
         return 0;
     }
 
-    internal static int kae(CString* str, char* psz)
+    internal static int Compare(CString* str, char* psz)
     {
         return Math.Sign(string.CompareOrdinal(CString.Get(str), psz == null ? "" : new string(psz)));
     }
@@ -391,29 +391,29 @@ internal unsafe partial class Module1
         *(int*)((byte*)list + 12) = 0;
     }
 
-    internal static __POSITION* jyk(CObList* list, CObject* newElement)
+    internal static __POSITION* AddTail(CObList* list, CObject* newElement)
     {
         return ListAdd(list, newElement, true, 0, 4);
     }
 
-    internal static void jzf(CObList* list)
+    internal static void RemoveAll(CObList* list)
     {
         ListRemoveAll(list, 0);
     }
 
-    internal static int hkd(CPtrList* list)
+    internal static int GetCount(CPtrList* list)
     {
         return *(int*)((nint)list + 12);
     }
 
-    internal static int iib(CPtrList* list)
+    internal static int IsEmpty(CPtrList* list)
     {
-        return hkd(list) == 0 ? 1 : 0;
+        return GetCount(list) == 0 ? 1 : 0;
     }
 
-    internal static __POSITION* kkz(CPtrList* list, int nIndex)
+    internal static __POSITION* FindIndex(CPtrList* list, int nIndex)
     {
-        if (nIndex < 0 || nIndex >= hkd(list))
+        if (nIndex < 0 || nIndex >= GetCount(list))
         {
             return null;
         }
@@ -425,17 +425,17 @@ internal unsafe partial class Module1
         return (__POSITION*)node;
     }
 
-    internal static __POSITION* kky(CPtrList* list, void* newElement)
+    internal static __POSITION* AddTail(CPtrList* list, void* newElement)
     {
         return ListAdd(list, newElement, true, 4, 0);
     }
 
-    internal static __POSITION* kts(CPtrList* list, void* newElement)
+    internal static __POSITION* AddHead(CPtrList* list, void* newElement)
     {
         return ListAdd(list, newElement, false, 4, 0);
     }
 
-    internal static void* kmr(CPtrList* list)
+    internal static void* RemoveHead(CPtrList* list)
     {
         int head = *(int*)((nint)list + 4);
         if (head == 0)
@@ -447,17 +447,17 @@ internal unsafe partial class Module1
         return data;
     }
 
-    internal static void ktt(CPtrList* list, __POSITION* position)
+    internal static void RemoveAt(CPtrList* list, __POSITION* position)
     {
         ListRemove(list, position, 4, 0);
     }
 
-    internal static void kif(CPtrList* list)
+    internal static void RemoveAll(CPtrList* list)
     {
         ListRemoveAll(list, 4);
     }
 
-    internal static __POSITION* kmo(CPtrList* list, void* searchValue, __POSITION* startAfter)
+    internal static __POSITION* Find(CPtrList* list, void* searchValue, __POSITION* startAfter)
     {
         int node = startAfter == null ? *(int*)((nint)list + 4) : *(int*)((nint)startAfter + 4);
         while (node != 0 && *(int*)(node + 8) != (int)(nint)searchValue)
@@ -490,35 +490,35 @@ internal unsafe partial class Module1
         return (void*)image;
     }
 
-    internal static CGdiObject* jyr(int hDC, void* hObject)
+    internal static CGdiObject* SelectGdiObject(int hDC, void* hObject)
     {
         return (CGdiObject*)GdiWrapper(0, SelectObject(hDC, hObject), 8u);
     }
 
-    internal static int jys(CDC* dc, int hDC)
+    internal static int Attach(CDC* dc, int hDC)
     {
         *(int*)((nint)dc + 4) = hDC;
         *(int*)((nint)dc + 8) = hDC;
         return hDC != 0 ? 1 : 0;
     }
 
-    internal static CDC* jyw(int hDC)
+    internal static CDC* DCFromHandle(int hDC)
     {
         return (CDC*)GdiWrapper(1, hDC, 16u);
     }
 
-    internal static int jza(CGdiObject* obj, void* hObject)
+    internal static int Attach(CGdiObject* obj, void* hObject)
     {
         *(int*)((nint)obj + 4) = (int)(nint)hObject;
         return hObject != null ? 1 : 0;
     }
 
-    internal static CFont* grn(int hFont)
+    internal static CFont* FontFromHandle(int hFont)
     {
         return (CFont*)GdiWrapper(0, hFont, 8u);
     }
 
-    internal static CImageList* ksz(int hImageList)
+    internal static CImageList* ImageListFromHandle(int hImageList)
     {
         return (CImageList*)GdiWrapper(2, hImageList, 8u);
     }
@@ -538,17 +538,17 @@ internal unsafe partial class Module1
         return s_listItem;
     }
 
-    internal static CListCtrl* jje(CListView* view)
+    internal static CListCtrl* GetListCtrl(CListView* view)
     {
         return (CListCtrl*)view;
     }
 
-    internal static int jjd(CListCtrl* listCtrl)
+    internal static int GetItemCount(CListCtrl* listCtrl)
     {
         return SendMessage(Hwnd(listCtrl), 4100u, 0u, 0);
     }
 
-    internal static int ksl(CListCtrl* listCtrl, int nItem, uint nState, uint nMask)
+    internal static int SetItemState(CListCtrl* listCtrl, int nItem, uint nState, uint nMask)
     {
         int* item = ListItem(8, nItem);
         item[3] = (int)nState;
@@ -557,14 +557,14 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The element kept in the item's data (LVM_GETITEMW with LVIF_PARAM).</summary>
-    internal static CTrcListElement* kta(CListCtrl* listCtrl, int nItem)
+    internal static CTrcListElement* GetItemData(CListCtrl* listCtrl, int nItem)
     {
         int* item = ListItem(4, nItem);
         SendMessage(Hwnd(listCtrl), 4171u, 0u, (void*)item);
         return (CTrcListElement*)item[8];
     }
 
-    internal static int hbz(CTabCtrl* tabCtrl, int nItem)
+    internal static int SetCurSel(CTabCtrl* tabCtrl, int nItem)
     {
         return SendMessage(Hwnd(tabCtrl), 4876u, (uint)nItem, 0);
     }
@@ -577,13 +577,13 @@ internal unsafe partial class Module1
         return CObject.FromImage((nint)doc) as CDocument;
     }
 
-    internal static int kdi(CDocument* doc)
+    internal static int IsModified(CDocument* doc)
     {
         CDocument obj = DocumentObject(doc);
         return obj != null ? obj.IsModified() : *(int*)((nint)doc + 72);
     }
 
-    internal static void kqf(CDocument* doc)
+    internal static void UpdateAllViews(CDocument* doc)
     {
         CDocument obj = DocumentObject(doc);
         if (obj != null)
@@ -592,7 +592,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void kqc(CDocument* doc, char* lpszTitle)
+    internal static void SetTitle(CDocument* doc, char* lpszTitle)
     {
         CDocument obj = DocumentObject(doc);
         if (obj != null)
@@ -608,7 +608,7 @@ internal unsafe partial class Module1
     /// in the trace engine's form and clears the modified flag; without a path or when the file
     /// cannot be written the save is cancelled (0), as CDocument.DoFileSave's is.
     /// </summary>
-    internal static int khk(CDocument* doc)
+    internal static int DoFileSave(CDocument* doc)
     {
         CDocument obj = DocumentObject(doc);
         if (obj != null)
@@ -624,7 +624,7 @@ internal unsafe partial class Module1
         return 1;
     }
 
-    internal static void knt(CDocument* doc, char* lpszPathName, int bAddToMRU)
+    internal static void SetPathName(CDocument* doc, char* lpszPathName, int bAddToMRU)
     {
         CDocument obj = DocumentObject(doc);
         if (obj != null)
@@ -635,7 +635,7 @@ internal unsafe partial class Module1
         CString.Set((CString*)((nint)doc + 36), new string(lpszPathName));
     }
 
-    internal static void kqv(CDocument* doc, CView* view)
+    internal static void RemoveView(CDocument* doc, CView* view)
     {
         CDocument obj = DocumentObject(doc);
         if (obj != null)
@@ -643,22 +643,22 @@ internal unsafe partial class Module1
             obj.RemoveView((CView)CObject.FromImage((nint)view));
             return;
         }
-        __POSITION* position = kmo((CPtrList*)((nint)doc + 44), view, null);
+        __POSITION* position = Find((CPtrList*)((nint)doc + 44), view, null);
         if (position != null)
         {
-            ktt((CPtrList*)((nint)doc + 44), position);
+            RemoveAt((CPtrList*)((nint)doc + 44), position);
         }
         *(int*)((nint)view + 116) = 0;
     }
 
     /// <summary>Closing the frame destroys its window.</summary>
-    internal static void keq(CFrameWnd* frame)
+    internal static void DestroyWindow(CFrameWnd* frame)
     {
         DestroyWindow(Hwnd(frame));
         *(int*)((nint)frame + 32) = 0;
     }
 
-    internal static CView* kqw(CFrameWnd* frame)
+    internal static CView* GetActiveView(CFrameWnd* frame)
     {
         CFrameWnd obj = CObject.FromImage((nint)frame) as CFrameWnd;
         if (obj != null)
@@ -672,12 +672,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>No print dialog is shown: preparing always succeeds.</summary>
-    internal static int kih(CView* view, CPrintInfo* pInfo)
+    internal static int DoPreparePrinting(CView* view, CPrintInfo* pInfo)
     {
         return 1;
     }
 
-    internal static void kij(CView* view)
+    internal static void OnFilePrint(CView* view)
     {
     }
 
@@ -715,102 +715,102 @@ internal unsafe partial class Module1
         return (AFX_MSGMAP*)ClassImage("M", name, baseName);
     }
 
-    internal static CRuntimeClass* jzy()
+    internal static CRuntimeClass* GetPropertyPageRuntimeClass()
     {
         return RuntimeClassOf("CPropertyPage");
     }
 
-    internal static CRuntimeClass* kad()
+    internal static CRuntimeClass* GetPropertySheetRuntimeClass()
     {
         return RuntimeClassOf("CPropertySheet");
     }
 
-    internal static CRuntimeClass* kdl()
+    internal static CRuntimeClass* GetDocumentRuntimeClass()
     {
         return RuntimeClassOf("CDocument");
     }
 
-    internal static CRuntimeClass* kdp()
+    internal static CRuntimeClass* GetMDIChildWndRuntimeClass()
     {
         return RuntimeClassOf("CMDIChildWnd");
     }
 
-    internal static CRuntimeClass* kir()
+    internal static CRuntimeClass* GetFormViewRuntimeClass()
     {
         return RuntimeClassOf("CFormView");
     }
 
-    internal static CRuntimeClass* ktd()
+    internal static CRuntimeClass* GetListViewRuntimeClass()
     {
         return RuntimeClassOf("CListView");
     }
 
-    internal static AFX_MSGMAP* fxd()
+    internal static AFX_MSGMAP* GetAboutDlgMessageMap()
     {
         return MessageMap("CAboutDlg", "CDialog");
     }
 
-    internal static AFX_MSGMAP* fxu()
+    internal static AFX_MSGMAP* GetAnalysisPageMessageMap()
     {
         return MessageMap("CAnalysisPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gbc()
+    internal static AFX_MSGMAP* GetAnalysisProgressMessageMap()
     {
         return MessageMap("CAnalysisProgress", "CDialog");
     }
 
-    internal static AFX_MSGMAP* gbo()
+    internal static AFX_MSGMAP* GetAuto1BiAdvancedPageMessageMap()
     {
         return MessageMap("CAuto1BiAdvancedPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gca()
+    internal static AFX_MSGMAP* GetAuto1BiDirDialogMessageMap()
     {
         return MessageMap("CAuto1BiDirDialog", "CPropertySheet");
     }
 
-    internal static AFX_MSGMAP* gcl()
+    internal static AFX_MSGMAP* GetAuto1BiExceptPageMessageMap()
     {
         return MessageMap("CAuto1BiExceptPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gdf()
+    internal static AFX_MSGMAP* GetAuto1BiGeneralPageMessageMap()
     {
         return MessageMap("CAuto1BiGeneralPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gds()
+    internal static AFX_MSGMAP* GetAuto1BiTemplatePageMessageMap()
     {
         return MessageMap("CAuto1BiTemplatePage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gef()
+    internal static AFX_MSGMAP* GetBatchPrintPageMessageMap()
     {
         return MessageMap("CBatchPrintPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gff()
+    internal static AFX_MSGMAP* GetBiDirPrintPageMessageMap()
     {
         return MessageMap("CBiDirPrintPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* gfm()
+    internal static AFX_MSGMAP* GetBiDirPrintSpecMessageMap()
     {
         return MessageMap("CBiDirPrintSpec", "CDialog");
     }
 
-    internal static AFX_MSGMAP* gha()
+    internal static AFX_MSGMAP* GetDialogBatchTraceProcMessageMap()
     {
         return MessageMap("CDialogBatchTraceProc", "CDialog");
     }
 
-    internal static AFX_MSGMAP* gic()
+    internal static AFX_MSGMAP* GetDlgApplyFASTemplateMessageMap()
     {
         return MessageMap("CDlgApplyFASTemplate", "CDialog");
     }
 
-    internal static AFX_MSGMAP* gix()
+    internal static AFX_MSGMAP* GetDlgGenProgressMessageMap()
     {
         return MessageMap("CDlgGenProgress", "CDialog");
     }
@@ -820,72 +820,72 @@ internal unsafe partial class Module1
         return MessageMap("CDlgUpgrade", "CDialog");
     }
 
-    internal static AFX_MSGMAP* gjt()
+    internal static AFX_MSGMAP* GetEditEventMessageMap()
     {
         return MessageMap("CEditEvent", "CDialog");
     }
 
-    internal static AFX_MSGMAP* gkm()
+    internal static AFX_MSGMAP* GetEventWindowMessageMap()
     {
         return MessageMap("CEventWindow", "CDialogBar");
     }
 
-    internal static AFX_MSGMAP* glu()
+    internal static AFX_MSGMAP* GetExceptionDlgMessageMap()
     {
         return MessageMap("CExceptionDlg", "CDialog");
     }
 
-    internal static AFX_MSGMAP* hmj()
+    internal static AFX_MSGMAP* GetPowerMeterFrameMessageMap()
     {
         return MessageMap("CPowerMeterFrame", "CMDIChildWnd");
     }
 
-    internal static AFX_MSGMAP* hmz()
+    internal static AFX_MSGMAP* GetPowerMeterViewMessageMap()
     {
         return MessageMap("CPowerMeterView", "CFormView");
     }
 
-    internal static AFX_MSGMAP* hou()
+    internal static AFX_MSGMAP* GetPreferenceDisplayMessageMap()
     {
         return MessageMap("CPreferenceDisplay", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* hqb()
+    internal static AFX_MSGMAP* GetPreferenceLanguageMessageMap()
     {
         return MessageMap("CPreferenceLanguage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* hqs()
+    internal static AFX_MSGMAP* GetPreferenceP6PMTMessageMap()
     {
         return MessageMap("CPreferenceP6PMT", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* hrc()
+    internal static AFX_MSGMAP* GetPreferencesAnalysisMessageMap()
     {
         return MessageMap("CPreferencesAnalysis", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* hst()
+    internal static AFX_MSGMAP* GetPreferencesDialogMessageMap()
     {
         return MessageMap("CPreferencesDialog", "CPropertySheet");
     }
 
-    internal static AFX_MSGMAP* hti()
+    internal static AFX_MSGMAP* GetPreferencesTimeDateMessageMap()
     {
         return MessageMap("CPreferencesTimeDate", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* htu()
+    internal static AFX_MSGMAP* GetPreferencesUnitsMessageMap()
     {
         return MessageMap("CPreferencesUnits", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* huf()
+    internal static AFX_MSGMAP* GetPrintViewPageMessageMap()
     {
         return MessageMap("CPrintViewPage", "CPropertyPage");
     }
 
-    internal static AFX_MSGMAP* huq()
+    internal static AFX_MSGMAP* GetPrintWhatDlgMessageMap()
     {
         return MessageMap("CPrintWhatDlg", "CDialog");
     }
@@ -895,27 +895,27 @@ internal unsafe partial class Module1
         return MessageMap("CPurchaseDlg", "CDialog");
     }
 
-    internal static AFX_MSGMAP* ikf()
+    internal static AFX_MSGMAP* GetTraceDocMessageMap()
     {
         return MessageMap("CTraceDoc", "CDocument");
     }
 
-    internal static AFX_MSGMAP* iqn()
+    internal static AFX_MSGMAP* GetTraceFrameMessageMap()
     {
         return MessageMap("CTraceFrame", "CMDIChildWnd");
     }
 
-    internal static AFX_MSGMAP* iqz()
+    internal static AFX_MSGMAP* GetTraceGraphMessageMap()
     {
         return MessageMap("CTraceGraph", "CTraceGraphBase");
     }
 
-    internal static AFX_MSGMAP* jrd()
+    internal static AFX_MSGMAP* GetTraceListViewMessageMap()
     {
         return MessageMap("CTraceListView", "CListView");
     }
 
-    internal static AFX_MSGMAP* jth()
+    internal static AFX_MSGMAP* GetTraceViewMessageMap()
     {
         return MessageMap("CTraceView", "CFormView");
     }

@@ -70,7 +70,7 @@ internal static unsafe class TraceEngine
         {
             text.AppendLine(name + " " + (isInt ? *(int*)((byte*)trace + offset) : *(double*)((byte*)trace + offset)).ToString(CultureInfo.InvariantCulture));
         }
-        for (int i = 0; i < Module1.jzm(trace); i++)
+        for (int i = 0; i < Module1.GetEventCount(trace); i++)
         {
             CT6Event* evt = CT6.Event(trace, i);
             text.AppendLine(string.Format(CultureInfo.InvariantCulture, "Event {0} {1} {2} {3}{4}", evt->m_dStart, evt->m_dEnd, evt->m_dLoss, evt->m_dReflectance, evt->m_nCode == 0 ? "" : " " + (char)evt->m_nCode));

@@ -33,19 +33,19 @@ public unsafe class ModuleTests
     public void J21_Reports_PageIndexStoresAndRestoresPageStarts()
     {
         CReportBase* rep = (CReportBase*)New<CFBRACPT>();
-        Module1.hvt(rep, 0, 1, 2, 3, 4);
-        Module1.hvt(rep, 5, 6, 7, 8, 9);
-        Assert.Equal(2, Module1.hvr(rep));
+        Module1.AddPageStart(rep, 0, 1, 2, 3, 4);
+        Module1.AddPageStart(rep, 5, 6, 7, 8, 9);
+        Assert.Equal(2, Module1.GetPageIndexCount(rep));
         int t, a, b, c, d;
-        Module1.hvu(rep, 2, &t, &a, &b, &c, &d);
+        Module1.GetPageStart(rep, 2, &t, &a, &b, &c, &d);
         Assert.Equal(new[] { 5, 6, 7, 8, 9 }, new[] { t, a, b, c, d });
         foreach (int page in new[] { 0, 3 })
         {
-            Module1.hvu(rep, page, &t, &a, &b, &c, &d);
+            Module1.GetPageStart(rep, page, &t, &a, &b, &c, &d);
             Assert.Equal(new[] { -1, 0, 0, 0, 0 }, new[] { t, a, b, c, d });
         }
-        Assert.Equal((nint)rep, (nint)Module1.hnw(rep, 0));
-        Assert.Equal(0, Module1.hvr(rep));
+        Assert.Equal((nint)rep, (nint)Module1.DeletingDestruct(rep, 0));
+        Assert.Equal(0, Module1.GetPageIndexCount(rep));
     }
 
     [Fact]
@@ -57,7 +57,7 @@ public unsafe class ModuleTests
         {
             rep->m_nPageCount = count;
             info->m_nCurPage = page;
-            Module1.hvf(rep, null, info);
+            Module1.OnPrepareDC(rep, null, info);
             return info->m_bContinuePrinting != 0;
         }
         Assert.True(Continues(2, 2));
@@ -66,22 +66,22 @@ public unsafe class ModuleTests
         rep->m_nCurrentLeftMarginPct = 50;
         TABLE_FIELD_DEF* fields = stackalloc TABLE_FIELD_DEF[2];
         fields[0].nLen = fields[1].nLen = 15;
-        Assert.Equal(14, Module1.hvo(rep, 2, fields));
-        Assert.Equal(12, Module1.hvq(rep, 12, 12, 4, 3));
-        Assert.Equal(9, Module1.hvq(rep, 10, 12, 4, 3));
-        Assert.Equal(0, Module1.hvq(rep, 3, 12, 4, 3));
+        Assert.Equal(14, Module1.GetTableWidth(rep, 2, fields));
+        Assert.Equal(12, Module1.FitTableLines(rep, 12, 12, 4, 3));
+        Assert.Equal(9, Module1.FitTableLines(rep, 10, 12, 4, 3));
+        Assert.Equal(0, Module1.FitTableLines(rep, 3, 12, 4, 3));
     }
 
     [Fact]
     public void J21_Rules_ExportFileKeptThroughTheGcRoot()
     {
         CReportBase* rep = New<CReportBase>();
-        Module1.jwu((StringRoot*)&rep->m_ExportFile);
+        Module1.Construct((StringRoot*)&rep->m_ExportFile);
         var file = new FileInfo("export.txt");
-        Module1.hvw(rep, file);
+        Module1.SetExportFile(rep, file);
         GC.Collect();
-        Assert.Same(file, Module1.iaf(&rep->m_ExportFile));
-        Module1.jwv((StringRoot*)&rep->m_ExportFile);
+        Assert.Same(file, Module1.GetTarget(&rep->m_ExportFile));
+        Module1.Destruct((StringRoot*)&rep->m_ExportFile);
     }
 
     [Fact]
@@ -89,12 +89,12 @@ public unsafe class ModuleTests
     {
         CFBRACPT* rep = New<CFBRACPT>();
         SCMM_DEF* s = New<SCMM_DEF>();
-        Module1.hze(s, 0, 0, 1e9, -1e9);
+        Module1.InitSCMM(s, 0, 0, 1e9, -1e9);
         rep->m_nTraceIndex = 1;
-        Module1.hzd(rep, 3, s);
-        Module1.hzd(rep, 5, s);
+        Module1.UpdateSCMM(rep, 3, s);
+        Module1.UpdateSCMM(rep, 5, s);
         rep->m_nThumbTraceIndex = 1;
-        Module1.hzd(rep, 100, s);
+        Module1.UpdateSCMM(rep, 100, s);
         double* v = (double*)s;
         Assert.Equal(new[] { 8.0, 3, 5 }, new[] { v[0], v[2], v[3] });
         Assert.Equal(2, *(int*)((byte*)s + 8));
@@ -108,17 +108,17 @@ public unsafe class ModuleTests
     {
         CExcpt* ex = New<CExcpt>();
         CTrcElementPtrList* traces = New<CTrcElementPtrList>();
-        Module1.fza(traces, (CTrcListElement*)44);
+        Module1.AddTail(traces, (CTrcListElement*)44);
         *(int*)((byte*)ex + 236) = 7;
-        Module1.jui(ex, traces);
+        Module1.AllocateTraceBuffer(ex, traces);
         Assert.Equal(0, *(int*)((byte*)ex + 232));
         Assert.Equal(0, *(int*)((byte*)ex + 236));
         *(int*)((byte*)ex + 228) = 1;
-        Module1.jui(ex, traces);
+        Module1.AllocateTraceBuffer(ex, traces);
         Assert.NotEqual(0, *(int*)((byte*)ex + 232));
-        Module1.juj(ex);
+        Module1.FreeTraceBuffer(ex);
         Assert.Equal(0, *(int*)((byte*)ex + 232));
-        Module1.juj(ex);
+        Module1.FreeTraceBuffer(ex);
     }
 
     // ---- J22 power meter ----
@@ -134,7 +134,7 @@ public unsafe class ModuleTests
         item->fnPEVal = v0;
         item->fnPEVal_R = v1;
         double* values = stackalloc double[4];
-        Module1.hlw(doc, 1, values);
+        Module1.GetItemValues(doc, 1, values);
         return new[] { values[0], values[1], values[2], values[3] };
     }
 
@@ -143,18 +143,18 @@ public unsafe class ModuleTests
     {
         Assert.Equal(new[] { 1.5, 2.5, 0, -999.99 }, Values(3, 0, 0, 1.5f, 2.5f));
         CPowerMeterView* view = (CPowerMeterView*)WindowTemplates.Open("CPowerMeterView", 0, 0);
-        Module1.hnk(view);
-        Module1.hnk(view);
-        Module1.hnl(view);
+        Module1.OnNext(view);
+        Module1.OnNext(view);
+        Module1.OnPrevious(view);
         Assert.Equal(1, view->m_nCurrentItem);
-        Module1.hnl(view);
-        Module1.hnl(view);
+        Module1.OnPrevious(view);
+        Module1.OnPrevious(view);
         Assert.Equal(0, view->m_nCurrentItem);
         CPMRPT* rep = New<CPMRPT>();
         CPowerMeterDoc* doc = (CPowerMeterDoc*)*(int*)((byte*)view + 116);
         doc->m_nElapsedTime = 42;
-        Module1.hmn(rep, doc);
-        Assert.Equal(42, Module1.hlr(rep->m_pPMDoc));
+        Module1.SetPMDoc(rep, doc);
+        Assert.Equal(42, Module1.GetElapsedTime(rep->m_pPMDoc));
     }
 
     [Theory]
@@ -186,11 +186,11 @@ public unsafe class ModuleTests
         f[2] = 5;
         f[4] = 4;
         uint n = 4;
-        Assert.Equal(4u, Module1.ggo((sbyte*)buf, &n, f));
-        Module1.ggp((sbyte*)buf, &n, f);
-        Assert.Equal(1u, Module1.ggo((sbyte*)buf, &n, f));
-        Assert.Equal(0u, Module1.ggo((sbyte*)buf, &n, f));
-        Module1.ggp((sbyte*)buf, &n, f);
+        Assert.Equal(4u, Module1.ReadBuf((sbyte*)buf, &n, f));
+        Module1.WriteBuf((sbyte*)buf, &n, f);
+        Assert.Equal(1u, Module1.ReadBuf((sbyte*)buf, &n, f));
+        Assert.Equal(0u, Module1.ReadBuf((sbyte*)buf, &n, f));
+        Module1.WriteBuf((sbyte*)buf, &n, f);
         Assert.Equal("1234", System.Text.Encoding.ASCII.GetString(dst, f[1] - (int)(nint)dst));
         Assert.Equal(8, f[3]);
     }
@@ -205,14 +205,14 @@ public unsafe class ModuleTests
         Assert.Equal(1, Module1.UTCAdjustSub(-100000));
         tm t = new tm { tm_year = 70, tm_mon = 12, tm_mday = 1 };
         var local = new DateTime(1971, 1, 1);
-        Assert.Equal((long)(local - TimeZoneInfo.Local.GetUtcOffset(local) - DateTime.UnixEpoch).TotalSeconds, Module1.hly(&t));
+        Assert.Equal((long)(local - TimeZoneInfo.Local.GetUtcOffset(local) - DateTime.UnixEpoch).TotalSeconds, Module1.mktime(&t));
         Assert.Equal(71, t.tm_year);
         double* mma = stackalloc double[] { 1e9, -1e9, 0, 0, 0 };
         Module1.UpdateMMA(2, mma);
         Module1.UpdateMMA(4, mma);
         Assert.Equal(new[] { 2.0, 4, 3, 6, 2 }, new[] { mma[0], mma[1], mma[2], mma[3], mma[4] });
         Module1.ConsistentInit(3, 5, 10, 50);
-        Assert.Equal((3, 0.05, 0.1, 0.5), (Module1.arn, Module1.aqy, Module1.aqx, Module1.aqw));
+        Assert.Equal((3, 0.05, 0.1, 0.5), (Module1.consistentTestFlags, Module1.dConsistentHShift, Module1.dConsistentVShift, Module1.dConsistentLength));
         Module1.dMinEVEnd = 1;
         Module1.dMaxEVEnd = 2;
         double lo, hi;
@@ -235,13 +235,13 @@ public unsafe class ModuleTests
         int i = 0;
         load.Read(ref ch).Read(ref i);
         Assert.Equal((-1, -2), (ch, i));
-        Assert.Equal((0, 1), (Module1.hlz((CArchive*)store.m_pThis), Module1.hlz((CArchive*)load.m_pThis)));
+        Assert.Equal((0, 1), (Module1.IsLoading((CArchive*)store.m_pThis), Module1.IsLoading((CArchive*)load.m_pThis)));
 
         CPtrList* list = New<CPtrList>();
-        Module1.kky(list, (void*)11);
-        Module1.kky(list, (void*)22);
-        __POSITION* pos = Module1.hwq(list);
-        Assert.Equal(11, *(int*)Module1.hwo(list, pos));
+        Module1.AddTail(list, (void*)11);
+        Module1.AddTail(list, (void*)22);
+        __POSITION* pos = Module1.GetHeadPosition(list);
+        Assert.Equal(11, *(int*)Module1.GetAt(list, pos));
         Assert.Equal(11, *(int*)Module1.hwp(list, &pos));
         Assert.Equal(22, *(int*)Module1.GetNext(list, &pos));
         Assert.True(pos == null);
@@ -261,22 +261,22 @@ public unsafe class ModuleTests
         Assert.Equal("ab", strings.GetNext(ref p) + strings.GetNext(ref p));
         Assert.Throws<CInvalidArgException>(() => strings.GetNext(ref p));
         Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.hwp(null, &q); });
-        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.GetNext(null, &q); });
-        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.geq(null, &q); });
-        Assert.Throws<CInvalidArgException>(() => Module1.hwo(null, null));
+        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.GetNext((CPtrList*)null, &q); });
+        Assert.Throws<CInvalidArgException>(() => { __POSITION* q = null; Module1.GetNext((CObList*)null, &q); });
+        Assert.Throws<CInvalidArgException>(() => Module1.GetAt((CPtrList*)null, null));
     }
 
     [Fact]
     public void J24_Rules_ObjectListsAndArrays()
     {
         CTrcElementPtrList* list = New<CTrcElementPtrList>();
-        Assert.True(Module1.ger((CObList*)list) == null);
-        Module1.fza(list, (CTrcListElement*)33);
-        Module1.fza(list, (CTrcListElement*)44);
-        Assert.Equal(2, Module1.geu((CObList*)list));
-        __POSITION* pos = Module1.ger((CObList*)list);
-        Assert.Equal(33, (int)(nint)(*Module1.gep((CTrcElementPtrListBase*)list, &pos)));
-        Assert.Equal(44, (int)*(int*)Module1.geq((CObList*)list, &pos));
+        Assert.True(Module1.GetHeadPosition((CObList*)list) == null);
+        Module1.AddTail(list, (CTrcListElement*)33);
+        Module1.AddTail(list, (CTrcListElement*)44);
+        Assert.Equal(2, Module1.GetCount((CObList*)list));
+        __POSITION* pos = Module1.GetHeadPosition((CObList*)list);
+        Assert.Equal(33, (int)(nint)(*Module1.GetNext((CTrcElementPtrListBase*)list, &pos)));
+        Assert.Equal(44, (int)*(int*)Module1.GetNext((CObList*)list, &pos));
         Assert.True(pos == null);
 
         var elements = new CTrcElementList();
@@ -301,23 +301,23 @@ public unsafe class ModuleTests
     public void J25_DrawingHelpers_BitmapsFontsAndContexts()
     {
         CDC* dc = New<CDC>();
-        Assert.Equal(1, Module1.fzj(dc, null));
+        Assert.Equal(1, Module1.CreateCompatibleDC(dc, null));
         var bitmap = new CBitmap();
         Assert.Equal(1, bitmap.CreateCompatibleBitmap(*dc, 30, 20));
         tagBITMAPINFO bmi;
         Module1.InitBitmapHeader((CBitmap*)bitmap.m_pThis, &bmi, dc);
         Assert.Equal((40u, 30, 20), (bmi.bmiHeader.biSize, bmi.bmiHeader.biWidth, bmi.bmiHeader.biHeight));
-        Assert.True(Module1.fzh(dc, (CBitmap*)bitmap.m_pThis) == null);
-        Assert.True(Module1.fzh(dc, (CBitmap*)bitmap.m_pThis) != null);
+        Assert.True(Module1.SelectObject(dc, (CBitmap*)bitmap.m_pThis) == null);
+        Assert.True(Module1.SelectObject(dc, (CBitmap*)bitmap.m_pThis) != null);
 
         CFont* font = (CFont*)Module1.@new(8);
         tagLOGFONTW lf = new tagLOGFONTW { lfHeight = -12, lfWeight = 700 }, back;
-        Assert.Equal(1, Module1.fzn(font, &lf));
-        Assert.Equal(92, Module1.hva(font, &back));
+        Assert.Equal(1, Module1.CreateFontIndirect(font, &lf));
+        Assert.Equal(92, Module1.GetLogFont(font, &back));
         Assert.Equal(700, back.lfWeight);
         Module1.SelectObject(dc->m_hDC, (void*)*(int*)((byte*)font + 4));
         tagTEXTMETRICW tmw;
-        Assert.Equal(1, Module1.fzt(dc, &tmw));
+        Assert.Equal(1, Module1.GetTextMetricsW(dc, &tmw));
         Assert.Equal(12, tmw.tmHeight);
 
         Assert.Equal((0xFFFFFFu, 0u), (Module1.GetDCBackgroundColor(dc), Module1.GetDCTextColor(dc)));
@@ -331,11 +331,11 @@ public unsafe class ModuleTests
     {
         CDC* none = New<CDC>();
         tagRECT r = default;
-        Assert.Equal(0, Module1.glk(none, &r));
-        Assert.Equal(0, Module1.fzf(none, 0, 0, 1, 1, null, 0, 0, 0));
+        Assert.Equal(0, Module1.Ellipse(none, &r));
+        Assert.Equal(0, Module1.BitBlt(none, 0, 0, 1, 1, null, 0, 0, 0));
         CWnd* wnd = (CWnd*)Program.OpenWindow([]).m_pThis;
-        CDC* wdc = Module1.fzu(wnd);
-        Assert.Equal((1, 0), (Module1.fzk(wnd, wdc), Module1.fzk(wnd, wdc)));
+        CDC* wdc = Module1.GetDC(wnd);
+        Assert.Equal((1, 0), (Module1.ReleaseDC(wnd, wdc), Module1.ReleaseDC(wnd, wdc)));
         tagBITMAPINFO bmi = default;
         Module1.InitBitmapHeader(null, &bmi, null);
         Assert.Equal((40u, 0), (bmi.bmiHeader.biSize, bmi.bmiHeader.biWidth));
@@ -347,28 +347,28 @@ public unsafe class ModuleTests
     public void J26_ModuleLifetime_LoadsAndUnloadsOnce()
     {
         CrtImplementationDetails.LanguageSupport* support = New<CrtImplementationDetails.LanguageSupport>();
-        int fwa = Module1.fwa = 0;
-        Module1.fvy = false;
+        int allDomainsCount = Module1.allDomainsCount = 0;
+        Module1.defaultDomainEntered = false;
         try
         {
-            Module1.jwr(support);
-            Assert.Null(Module1.jwx((StringRoot*)support));
-            Module1.jwt(support);
-            Assert.Equal((1, true, true, fwa + 1), (Module1.fvp, Module1.fvx, Module1.jvw(), Module1.fwa));
-            Assert.Contains("unload events", Module1.jwx((StringRoot*)support));
-            Assert.False(Module1.jvv());
-            Module1.jwp(null, EventArgs.Empty);
-            Module1.jwp(null, EventArgs.Empty);
-            Assert.Equal((1, fwa), (Module1.fvf, Module1.fwa));
-            Assert.True(Module1.jvv());
+            Module1.Construct(support);
+            Assert.Null(Module1.GetTarget((StringRoot*)support));
+            Module1.Initialize(support);
+            Assert.Equal((1, true, true, allDomainsCount + 1), (Module1.currentDomainInitialized, Module1.defaultDomainInitializedPerProcess, Module1.NeedsUninitialization(), Module1.allDomainsCount));
+            Assert.Contains("unload events", Module1.GetTarget((StringRoot*)support));
+            Assert.False(Module1.NeedsInitialization());
+            Module1.DomainUnload(null, EventArgs.Empty);
+            Module1.DomainUnload(null, EventArgs.Empty);
+            Assert.Equal((1, allDomainsCount), (Module1.currentDomainUninitialized, Module1.allDomainsCount));
+            Assert.True(Module1.NeedsInitialization());
         }
         finally
         {
-            Module1.jws(support);
-            Module1.jvy();
-            Module1.jvz();
-            Module1.fvx = false;
-            Module1.fwa = fwa;
+            Module1.Destruct(support);
+            Module1.InitCurrentDomainInitialized();
+            Module1.InitCurrentDomainUninitialized();
+            Module1.defaultDomainInitializedPerProcess = false;
+            Module1.allDomainsCount = allDomainsCount;
         }
     }
 
@@ -380,29 +380,29 @@ public unsafe class ModuleTests
             foreach (uint reason in new[] { uint.MaxValue, 0u, 1u, 2u })
             {
                 Module1.__native_dllmain_reason = reason;
-                Assert.Equal((reason != uint.MaxValue, reason == 1, reason == 0), (Module1.jvh(), Module1.jvi(), Module1.jvj()));
-                Assert.Equal(reason == uint.MaxValue || reason > 1, Module1.jvl());
+                Assert.Equal((reason != uint.MaxValue, reason == 1, reason == 0), (Module1.IsInDllMain(), Module1.IsInProcessAttach(), Module1.IsInProcessDetach()));
+                Assert.Equal(reason == uint.MaxValue || reason > 1, Module1.IsSafeForManagedCode());
             }
             Module1.__native_vcclrit_reason = 1;
-            Assert.True(Module1.jvk() && Module1.jvl());
+            Assert.True(Module1.IsInVcclrit() && Module1.IsSafeForManagedCode());
 
-            Module1.fwa = 1;
-            Module1.fwi = Module1.fvy = true;
-            Module1.jwq(null, new Exception("first"));
-            Assert.Equal((0, false), (Module1.fwa, Module1.fwi));
+            Module1.allDomainsCount = 1;
+            Module1.initializedNativeFromCctor = Module1.defaultDomainEntered = true;
+            Module1.Cleanup(null, new Exception("first"));
+            Assert.Equal((0, false), (Module1.allDomainsCount, Module1.initializedNativeFromCctor));
 
             byte* g = (byte*)Module1.@new(16);
             for (int i = 0; i < 16; i++)
             {
                 g[i] = (byte)(i + 1);
             }
-            Assert.Equal(new Guid(new ReadOnlySpan<byte>(g, 16)), Module1.jvp((_GUID*)g));
+            Assert.Equal(new Guid(new ReadOnlySpan<byte>(g, 16)), Module1.FromGUID((_GUID*)g));
         }
         finally
         {
             Module1.__native_dllmain_reason = uint.MaxValue;
             Module1.__native_vcclrit_reason = uint.MaxValue;
-            Module1.fwa = 0;
+            Module1.allDomainsCount = 0;
         }
     }
 }

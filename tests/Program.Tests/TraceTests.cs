@@ -72,12 +72,12 @@ public unsafe class TraceTests
     public void J14_RefractiveIndexNotice_ShowsOnceWhileTheFlagIsSet()
     {
         CTraceDoc* doc = Doc();
-        esf = 1;
+        showRefractiveIndexNotice = 1;
         int shown = AfxMessageBoxPromptIds.Count;
         SetRefractiveIndex(doc, 1.4682);
         SetRefractiveIndex(doc, 1.47);
         Assert.Equal(new uint[] { 2240 }, AfxMessageBoxPromptIds.GetRange(shown, AfxMessageBoxPromptIds.Count - shown));
-        esf = 1;
+        showRefractiveIndexNotice = 1;
         SetRefractiveIndex(doc, 1.47);
         Assert.Equal(shown + 1, AfxMessageBoxPromptIds.Count);
         Assert.Equal(1.47, GetRefractiveIndex(doc));
@@ -172,26 +172,26 @@ public unsafe class TraceTests
     [Fact]
     public void J15_TraceListView_CollectsAndFindsTheSelectedTraces()
     {
-        Assert.Equal(0, jrs((CTraceListView*)Program.OpenWindow(new string[0]).m_pListView.m_pThis));
+        Assert.Equal(0, HasItems((CTraceListView*)Program.OpenWindow(new string[0]).m_pListView.m_pThis));
         CTraceListFrame frame = Program.OpenWindow(new[] { "a", "b", "c" });
         CTraceListView* v = (CTraceListView*)frame.m_pListView.m_pThis;
         var e = new CTrcListElement*[3];
         for (int i = 0; i < 3; i++)
         {
             e[i] = (CTrcListElement*)frame.m_pDoc.m_traceList[i].m_pThis;
-            ksl((CListCtrl*)v, i, i != 1 ? 2u : 0u, 2u);
+            SetItemState((CListCtrl*)v, i, i != 1 ? 2u : 0u, 2u);
         }
         var list = new CObList();
-        jrj(v, (CObList*)list.m_pThis);
+        GetSelectedElements(v, (CObList*)list.m_pThis);
         Assert.Equal(2, list.m_nCount);
         Assert.Equal((int)e[2], Slot((void*)Slot((void*)list.m_pThis, 8), 8));
-        Assert.Equal(new[] { 1, 2, 1, -1 }, new[] { jrs(v), jru(v), jrv(v, e[1]), jrv(v, null) });
-        Assert.True(jrw(v, 1) == e[1] && jrw(v, -1) == null && jrw(v, 3) == null);
-        jrk(v);
-        Assert.Equal(3, jru(v));
-        fqo = 0;
-        Assert.Equal(0, jrx(v, null));
-        Assert.Equal(1, fqo);
+        Assert.Equal(new[] { 1, 2, 1, -1 }, new[] { HasItems(v), GetSelectedCount(v), FindElement(v, e[1]), FindElement(v, null) });
+        Assert.True(GetElement(v, 1) == e[1] && GetElement(v, -1) == null && GetElement(v, 3) == null);
+        SelectAll(v);
+        Assert.Equal(3, GetSelectedCount(v));
+        listViewSetupDone = 0;
+        Assert.Equal(0, OnCreate(v, null));
+        Assert.Equal(1, listViewSetupDone);
     }
 
     [Fact]
@@ -199,7 +199,7 @@ public unsafe class TraceTests
     {
         CTraceListFrame list = Run([0], "Open CTraceFrame");
         var (_, frame, hFrame) = WindowTemplates.Windows.FindLast(w => w.Type == typeof(CTraceFrame));
-        byte* view = (byte*)kqw((CFrameWnd*)frame);
+        byte* view = (byte*)GetActiveView((CFrameWnd*)frame);
         CTraceDoc* doc = (CTraceDoc*)Slot(view, 116);
         Assert.Equal(1, Slot(doc, 56));
         CloseIfMarked((CTraceFrame*)frame);
@@ -218,7 +218,7 @@ public unsafe class TraceTests
         for (int i = 0; i < 3; i++)
         {
             events[i] = (CEventDisplay*)@new(16);
-            kky((CPtrList*)((byte*)d + 128), events[i]);
+            AddTail((CPtrList*)((byte*)d + 128), events[i]);
         }
         Assert.True(GetEventDisplay(d, 0) == null);
         Assert.True(GetEventDisplay(d, 1) == events[0] && events[0]->m_bInUse == 1 && events[1]->m_bInUse == 0);
@@ -233,18 +233,18 @@ public unsafe class TraceTests
         CTraceListFrame frame = Program.OpenWindow(new[] { "a.trc", "b.trc" });
         CTraceListFrame* f = (CTraceListFrame*)frame.m_pThis;
         CTraceGraph graph = frame.m_pView.m_pGraph;
-        jog(f);
+        OnNextTrace(f);
         Assert.Equal(1, graph.m_nCurrentTrace);
-        joh(f);
+        OnPrevTrace(f);
         Assert.Equal(0, graph.m_nCurrentTrace);
         var ui = new CCmdUI();
-        jnt(f, (CCmdUI*)ui.m_pThis);
+        OnUpdateViewGrid(f, (CCmdUI*)ui.m_pThis);
         int grid = ui.m_nCheck;
-        jns(f);
-        jnt(f, (CCmdUI*)ui.m_pThis);
+        OnViewGrid(f);
+        OnUpdateViewGrid(f, (CCmdUI*)ui.m_pThis);
         Assert.Equal(1 - grid, ui.m_nCheck);
-        joq(f);
-        jor(f, (CCmdUI*)ui.m_pThis);
+        OnModeInsert(f);
+        OnUpdateModeInsert(f, (CCmdUI*)ui.m_pThis);
         Assert.Equal(EventMode.Insert, GetEventMode(graph));
         Assert.Equal(1, ui.m_bRadio);
     }
@@ -282,7 +282,7 @@ public unsafe class TraceTests
     static int Key(CTraceView* view, uint message, int key, byte* page = null)
     {
         var msg = new tagMSG { message = message, wParam = (uint)key };
-        return page == null ? jtu(view, &msg) : jtt(view, &msg, (CDialog*)page);
+        return page == null ? PreTranslateMessage(view, &msg) : HandlePageKey(view, &msg, (CDialog*)page);
     }
 
     [Fact]
@@ -292,7 +292,7 @@ public unsafe class TraceTests
         CTraceView* v = Last<CTraceView>(out int hView);
         int tab = Win32.FindChild(hView, 1071), first = Slot((void*)Slot(v, 192), 32), analysis = Slot((void*)Slot(v, 196), 32);
         Assert.True(Win32.Get(first).Visible && !Win32.Get(analysis).Visible);
-        jto(v, (PageIndex)1);
+        SelectPage(v, (PageIndex)1);
         Assert.False(Win32.Get(first).Visible);
         Assert.Equal(new[] { 1, 1, analysis }, new[] { Slot(v, 308), Win32.Get(tab).CurSel, Win32.Focus });
         Keys(1, 0);
@@ -312,7 +312,7 @@ public unsafe class TraceTests
     {
         Run([0], "Open CTraceView");
         CTraceView* v = Last<CTraceView>(out _);
-        jto(v, (PageIndex)start);
+        SelectPage(v, (PageIndex)start);
         Keys(ctrl, shift);
         int handled = Key(v, (uint)message, key);
         Keys(0, 0);
@@ -326,7 +326,7 @@ public unsafe class TraceTests
         CTraceView* v = Last<CTraceView>(out int hView);
         byte* page = (byte*)Page();
         int tab = Win32.FindChild(hView, 1071), first = Win32.FindChild(Slot(page, 32), 1109), last = Win32.FindChild(Slot(page, 32), 1102);
-        jto(v, (PageIndex)1);
+        SelectPage(v, (PageIndex)1);
         Win32.SetFocus(last);
         Assert.Equal(1, Key(v, 256, 9, page));
         Assert.Equal(tab, Win32.Focus);
@@ -336,7 +336,7 @@ public unsafe class TraceTests
         Assert.Equal(1, Key(v, 256, 9, page));
         Keys(0, 0);
         Win32.SetFocus(tab);
-        jto(v, 0);
+        SelectPage(v, 0);
         Assert.Equal(tab, Win32.Focus);
     }
 
@@ -346,50 +346,50 @@ public unsafe class TraceTests
         Run([0, 10], "Open CTraceView");
         CTraceView* v = Last<CTraceView>(out _);
         Win32Window list = Win32.Get(Slot(Page(), 800));
-        Assert.Equal(0, jtv(v, 0, 0));
-        jto(v, (PageIndex)1);
+        Assert.Equal(0, OnGetDefID(v, 0, 0));
+        SelectPage(v, (PageIndex)1);
         Win32.Get(Slot(Page(), 32)).DefaultId = 1103;
-        Assert.Equal(1103 | (DC_HASDEFID << 16), jtv(v, 0, 0));
+        Assert.Equal(1103 | (DC_HASDEFID << 16), OnGetDefID(v, 0, 0));
         list.Items.Clear();
-        jtw(v);
+        OnEventRefresh(v);
         list.CurSel = 0;
-        jtx(v);
+        OnEventEdit(v);
         Assert.Equal((1, 10d), (Last<CEditEvent>(out _)->m_nEvent, Last<CEditEvent>(out _)->m_dStart));
-        jtz(v);
+        OnEventInsert(v);
         Assert.Equal(0, Last<CEditEvent>(out _)->m_nEvent);
-        jty(v);
+        OnEventDelete(v);
         Assert.Empty(list.Items);
     }
 
     [Fact]
     public void J17_AnalysisPage_SelectsTheEventItIsSetClamped()
     {
-        Run([0, 10, 20, 30, 40, 50], "Open CTraceView", "Open CEventWindow", "gkn");
+        Run([0, 10, 20, 30, 40, 50], "Open CTraceView", "Open CEventWindow", "AttachOwner");
         CAnalysisPage* page = Page();
         Win32Window list = Win32.Get(Slot(page, 800));
-        Assert.Equal(0, fyq(page));
-        fys(page, 3);
-        Assert.Equal(new[] { 2, 1, 0 }, new[] { list.CurSel, fyq(page), Slot(page, 156) });
-        fys(page, 9);
+        Assert.Equal(0, HasSelection(page));
+        RefreshAndSelect(page, 3);
+        Assert.Equal(new[] { 2, 1, 0 }, new[] { list.CurSel, HasSelection(page), Slot(page, 156) });
+        RefreshAndSelect(page, 9);
         Assert.Equal(4, list.CurSel);
-        fyy(page, -3);
+        SelectEvent(page, -3);
         Assert.Equal(0, list.CurSel);
         CEventWindow* w = Last<CEventWindow>(out _);
         Assert.Equal((int)page, Slot(w, 208));
-        gkq(w, 0, 0);
-        gkq(w, 0, 0);
-        gkq(w, 1, 0);
-        gkr(w);
-        gks(w);
-        gkt(w);
+        GotoEvent(w, 0, 0);
+        GotoEvent(w, 0, 0);
+        GotoEvent(w, 1, 0);
+        ReconstructTrace(w);
+        RecalcEvents(w);
+        ShowEvents(w);
         Assert.Equal(1, list.CurSel);
-        gkq(w, 0, 1);
+        GotoEvent(w, 0, 1);
         int last = list.CurSel;
-        gkq(w, 1, 1);
+        GotoEvent(w, 1, 1);
         Assert.Equal((4, 0), (last, list.CurSel));
         Run([0], "Open CTraceView");
-        fyy(Page(), 2);
-        Assert.Equal(0, fyq(Page()));
+        SelectEvent(Page(), 2);
+        Assert.Equal(0, HasSelection(Page()));
     }
 
     [Theory]
@@ -403,7 +403,7 @@ public unsafe class TraceTests
         *(ushort*)(entry + 200) = (ushort)flag;
         int* measure = stackalloc int[6];
         measure[5] = (int)(entry + 8);
-        fyt(Page(), 1109, (tagMEASUREITEMSTRUCT*)measure);
+        OnMeasureItem(Page(), 1109, (tagMEASUREITEMSTRUCT*)measure);
         Assert.Equal(height, measure[4]);
     }
 
@@ -414,45 +414,45 @@ public unsafe class TraceTests
         CAnalysisPage* page = Page();
         Win32Window list = Win32.Get(Slot(page, 800));
         int open = WindowTemplates.Windows.Count;
-        Assert.Equal(-1, fyx(page, 65, null, 0));
+        Assert.Equal(-1, OnVKeyToItem(page, 65, null, 0));
         Assert.Equal(open, WindowTemplates.Windows.Count);
-        Assert.Equal(-1, fyx(page, 45, null, 0));
+        Assert.Equal(-1, OnVKeyToItem(page, 45, null, 0));
         Assert.Equal((open + 1, 0), (WindowTemplates.Windows.Count, Last<CEditEvent>(out _)->m_nEvent));
-        fys(page, 1);
-        Assert.Equal(-1, fyx(page, 46, null, 0));
+        RefreshAndSelect(page, 1);
+        Assert.Equal(-1, OnVKeyToItem(page, 46, null, 0));
         Assert.Equal(new[] { "20 25 0 0" }, list.Items.ConvertAll(i => i.Text));
     }
 
     [Fact]
     public void J17_EditEvent_StoresTheEventInItsPlaceUnlessItOverlapsAnother()
     {
-        CTraceListFrame frame = Run([0, 10, 30], "Open CTraceView", "jtz", "Type 1123 12", "Type 1124 16", "EditEventOK");
+        CTraceListFrame frame = Run([0, 10, 30], "Open CTraceView", "OnEventInsert", "Type 1123 12", "Type 1124 16", "EditEventOK");
         Win32Window list = Win32.Get(Slot(Page(), 800));
         Assert.Equal(1072u, AfxMessageBoxPromptIds[^1]);
         Assert.Equal(2, list.Items.Count);
-        foreach (string command in new[] { "Type 1123 20", "Type 1124 25", "EditEventOK", "jtx", "Type 1124 31", "EditEventOK", "Type 1124 30", "EditEventOK" })
+        foreach (string command in new[] { "Type 1123 20", "Type 1124 25", "EditEventOK", "OnEventEdit", "Type 1124 31", "EditEventOK", "Type 1124 30", "EditEventOK" })
         {
             Program.Execute(frame, command, TextWriter.Null);
         }
         Assert.Equal(new[] { "10 15 0 0", "20 30 0 0", "30 35 0 0" }, list.Items.ConvertAll(i => i.Text));
         Assert.Equal(1, list.CurSel);
-        foreach (string command in new[] { "jtx", "Type 1123 40", "Type 1124 41", "EditEventOK" })
+        foreach (string command in new[] { "OnEventEdit", "Type 1123 40", "Type 1124 41", "EditEventOK" })
         {
             Program.Execute(frame, command, TextWriter.Null);
         }
         Assert.Equal(new[] { "10 15 0 0", "30 35 0 0", "40 41 0 0" }, list.Items.ConvertAll(i => i.Text));
-        frame = Run(Enumerable.Range(0, CT6.MaxEvents).Select(i => i * 10d).ToArray(), "Open CTraceView", "jtz", "Type 1123 636", "Type 1124 637", "EditEventOK");
+        frame = Run(Enumerable.Range(0, CT6.MaxEvents).Select(i => i * 10d).ToArray(), "Open CTraceView", "OnEventInsert", "Type 1123 636", "Type 1124 637", "EditEventOK");
         Assert.Equal(CT6.MaxEvents, frame.m_pView.m_pGraph.CurrentTrace->m_nEvents);
     }
 
     [Fact]
     public void J17_EventWindow_ShowsAnEventAndMinusOneClearsIt()
     {
-        Run([0], "Open CEditEvent", "Type 1123 8", "Type 1124 8.5", "Type 1112 0.35", "Type 1111 -40", "EditEventOK", "Open CEventWindow", "gkp 1 255");
+        Run([0], "Open CEditEvent", "Type 1123 8", "Type 1124 8.5", "Type 1112 0.35", "Type 1111 -40", "EditEventOK", "Open CEventWindow", "SetCurrentEvent 1 255");
         CEventWindow* w = Last<CEventWindow>(out int h);
         Assert.Equal(new[] { "8", "8.5", "0.35", "-40" }, System.Array.ConvertAll(new[] { 1123, 1124, 1112, 1111 }, id => Child(h, id).Text));
         Assert.True(Enabled(h, 1116) && Enabled(h, 1112));
-        gkp(w, null, -1, 0);
+        SetCurrentEvent(w, null, -1, 0);
         Assert.Equal("", Child(h, 1123).Text);
         Assert.False(Enabled(h, 1116) || Enabled(h, 1112) || Enabled(h, 1104));
     }
@@ -462,27 +462,27 @@ public unsafe class TraceTests
     [Fact]
     public void J17_EventWindow_StepsThroughTheOwnersEvents()
     {
-        CTraceListFrame frame = Run([0, 10, 20, 30], "Open CEventWindow", "gkn");
+        CTraceListFrame frame = Run([0, 10, 20, 30], "Open CEventWindow", "AttachOwner");
         CTraceGraph graph = frame.m_pView.m_pGraph;
         CEventWindow* w = Last<CEventWindow>(out int h);
-        gld(w);
-        gld(w);
+        OnNextEvent(w);
+        OnNextEvent(w);
         Assert.Equal(new[] { 2, Win32.FindChild(h, 1118), 1 }, new[] { graph.m_nCurrentEvent, Win32.Focus, (int)(Child(h, 1118).Style & 1) });
-        gle(w);
+        OnPreviousEvent(w);
         Assert.Equal(1, graph.m_nCurrentEvent);
         var keys = new List<int>();
         foreach (var (message, key) in new[] { (260, 39), (256, 27), (260, 65), (260, 37), (260, 35), (260, 36), (256, 9) })
         {
             var msg = new tagMSG { message = (uint)message, wParam = (uint)key };
-            keys.Add(gkv(w, &msg));
+            keys.Add(PreTranslateMessage(w, &msg));
             keys.Add(graph.m_nCurrentEvent);
         }
         Assert.Equal(new[] { 1, 2, 1, 2, 0, 2, 1, 1, 1, 3, 1, 1, 1, 1 }, keys);
         Assert.Equal(Win32.FindChild(h, 1118), Win32.Focus);
-        gko(w);
+        DetachOwner(w);
         Assert.Equal(new[] { 0, 0, -1 }, new[] { Slot(w, 200), Slot(w, 208), Slot(w, 216) });
         var right = new tagMSG { message = 260, wParam = 39 };
-        Assert.Equal(1, gkv(w, &right));
+        Assert.Equal(1, PreTranslateMessage(w, &right));
     }
 
     [Fact]
@@ -490,18 +490,18 @@ public unsafe class TraceTests
     {
         Run([0], "Open CEventWindow");
         CEventWindow* w = Last<CEventWindow>(out int h);
-        glb(w, 1);
+        EnableButtons(w, 1);
         Assert.True(Enabled(h, 1103) && Enabled(h, 1179));
         Win32.SetFocus(Win32.FindChild(h, 1103));
-        glb(w, 0);
+        EnableButtons(w, 0);
         Assert.False(Enabled(h, 1103) || Enabled(h, 1179));
         Assert.Equal(Win32.FindChild(h, 1120), Win32.Focus);
         Child(h, 1120).Rect = new tagRECT { left = 100, top = 10, right = 150, bottom = 30 };
-        gla(w);
+        OnInitDialog(w);
         Assert.Equal(new[] { 87, 10, 97, 20 }, new[] { Slot(w, 224), Slot(w, 228), Slot(w, 232), Slot(w, 236) });
-        bhx = 1;
-        gkw(w, 0);
-        Assert.Equal(0, bhx);
+        eventWindowInUse = 1;
+        DelayShow(w, 0);
+        Assert.Equal(0, eventWindowInUse);
         Assert.False(Win32.Get(h).Visible);
     }
 
@@ -512,7 +512,7 @@ public unsafe class TraceTests
     {
         Run([0], "Open CEditEvent", $"Pick 1105 {type - 1}");
         CEditEvent* edit = Last<CEditEvent>(out int h);
-        gju(edit);
+        OnSelchangeType(edit);
         Assert.Equal(type, Slot(edit, 392));
         Assert.Equal(new[] { true, true, all, all }, System.Array.ConvertAll(new[] { 1123, 1124, 1112, 1111 }, id => Child(h, id).Visible));
     }
