@@ -37,16 +37,16 @@ partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static bool OperatorNotEquals(CString* str1, CString* str2)
     {
-        uint num;
+        uint isDifferent;
         if (Module1.Compare(str1, Module1.GetString((ATL.CSimpleStringT*)str2)) != 0)
         {
-            num = 1;
+            isDifferent = 1;
         }
         else
         {
-            num = 0;
+            isDifferent = 0;
         }
-        return num != 0U;
+        return isDifferent != 0U;
     }
 
     /// <summary>
@@ -88,30 +88,29 @@ partial class Module1
     /// </summary>
     internal unsafe static uint ReadBuf(sbyte* pcBuffer, uint* pnCount, void* pvParams)
     {
-        CCompParams* ptr = (CCompParams*)pvParams;
-        int num;
+        CCompParams* compParams = (CCompParams*)pvParams;
+        int count;
         // Example: a request of 4096 with 1000 bytes left copies 1000. The remainder drops to 0
         // and the next call returns 0.
-        if (*(int*)pnCount < *(int*)((byte*)ptr + 8))
+        if (*(int*)pnCount < *(int*)((byte*)compParams + 8))
         {
-            num = *(int*)pnCount;
+            count = *(int*)pnCount;
         }
         else
         {
-            num = *(int*)((byte*)ptr + 8);
+            count = *(int*)((byte*)compParams + 8);
         }
-        int num2 = num;
         uint result;
-        if (num2 == 0)
+        if (count == 0)
         {
             result = 0U;
         }
         else
         {
-            *(int*)((byte*)ptr + 8) -= num2;
-            memcpy((void*)pcBuffer, (void*)(*(int*)ptr), (uint)num2);
-            *(int*)ptr += num2;
-            result = (uint)num2;
+            *(int*)((byte*)compParams + 8) -= count;
+            memcpy((void*)pcBuffer, (void*)(*(int*)compParams), (uint)count);
+            *(int*)compParams += count;
+            result = (uint)count;
         }
         return result;
     }
@@ -122,14 +121,14 @@ partial class Module1
     /// </summary>
     internal unsafe static void WriteBuf(sbyte* pcBuffer, uint* pnCount, void* pvParams)
     {
-        CCompParams* ptr = (CCompParams*)pvParams;
-        *(int*)((byte*)ptr + 12) += *(int*)pnCount;
-        if (*(int*)((byte*)ptr + 12) > *(int*)((byte*)ptr + 16))
+        CCompParams* compParams = (CCompParams*)pvParams;
+        *(int*)((byte*)compParams + 12) += *(int*)pnCount;
+        if (*(int*)((byte*)compParams + 12) > *(int*)((byte*)compParams + 16))
         {
             return;
         }
-        memcpy((void*)(*(int*)((byte*)ptr + 4)), (void*)pcBuffer, (uint)(*(int*)pnCount));
-        *(int*)((byte*)ptr + 4) += *(int*)pnCount;
+        memcpy((void*)(*(int*)((byte*)compParams + 4)), (void*)pcBuffer, (uint)(*(int*)pnCount));
+        *(int*)((byte*)compParams + 4) += *(int*)pnCount;
     }
 
     /// <summary>
@@ -140,7 +139,7 @@ partial class Module1
     /// </summary>
     internal unsafe static ushort crc16(sbyte* pcBuffer, int nLength)
     {
-        ushort num = 0;
+        ushort crc = 0;
         for (int i = 0; i < nLength; i++)
         {
             byte data = (byte)(*(pcBuffer + i));
@@ -148,20 +147,20 @@ partial class Module1
             {
                 // The top bit must be captured before the shift, because the XOR depends on the
                 // bit that falls out.
-                int num2 = num & 32768;
-                num = (ushort)(num << 1);
+                int topBit = crc & 32768;
+                crc = (ushort)(crc << 1);
                 if ((data & 128) != 0)
                 {
-                    num |= 1;
+                    crc |= 1;
                 }
                 data = (byte)(data << 1);
-                if (num2 != 0)
+                if (topBit != 0)
                 {
-                    num ^= 4129;
+                    crc ^= 4129;
                 }
             }
         }
-        return num;
+        return crc;
     }
 
     /// <summary>
@@ -227,57 +226,57 @@ partial class Module1
 
     internal unsafe static void OnClickedCheck1(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck2(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck3(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck4(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck5(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck6(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck7(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck8(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck9(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck10(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedCheck11(CDialogBatchTraceProc* pThis)
     {
-        Module1.UpdateControls((CDialogBatchTraceProc*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     /// <summary>
@@ -372,7 +371,7 @@ partial class Module1
     internal unsafe static int OnInitDialog(CDlgApplyFASTemplate* pThis)
     {
         OnInitDialog((CDialog*)pThis);
-        Module1.UpdateControls((CDlgApplyFASTemplate*)pThis);
+        Module1.UpdateControls(pThis);
         return 1;
     }
 
@@ -391,12 +390,12 @@ partial class Module1
 
     internal unsafe static void OnClickedOption1(CDlgApplyFASTemplate* pThis)
     {
-        Module1.UpdateControls((CDlgApplyFASTemplate*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void OnClickedOption2(CDlgApplyFASTemplate* pThis)
     {
-        Module1.UpdateControls((CDlgApplyFASTemplate*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     /// <summary>
@@ -480,14 +479,10 @@ partial class Module1
     /// </summary>
     internal unsafe static void ShowTypeControls(CEditEvent* pThis)
     {
-        int num = *(int*) ((byte*)pThis + 400);
-        ShowWindow((CWnd*)num, 1);
-        int num2 = *(int*) ((byte*)pThis + 408);
-        ShowWindow((CWnd*)num2, 1);
-        int num3 = *(int*) ((byte*)pThis + 412);
-        ShowWindow((CWnd*)num3, 1);
-        int num4 = *(int*) ((byte*)pThis + 404);
-        ShowWindow((CWnd*)num4, 1);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 400), 1);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), 1);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 412), 1);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 404), 1);
         if (*(int*) ((byte*)pThis + 392) == 2)
         {
             ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), 0);
@@ -506,7 +501,7 @@ partial class Module1
     internal unsafe static void OnSelchangeType(CEditEvent* pThis)
     {
         *(int*) ((byte*)pThis + 392) = (int)Module1.GetItemData((CComboBox*)((byte*)pThis + 148), Module1.GetCurSel((CComboBox*)((byte*)pThis + 148)));
-        Module1.ShowTypeControls((CEditEvent*)pThis);
+        Module1.ShowTypeControls(pThis);
     }
 
     internal unsafe static int gjz(CEditEvent* pThis)
@@ -530,14 +525,14 @@ partial class Module1
         {
             return;
         }
-        int num = Module1.GetEventCount((CT6*) ((byte*)pDoc + (ulong) 216*2/2));
+        int count = Module1.GetEventCount((CT6*) ((byte*)pDoc + 216));
         int i = 1;
-        while (i < num)
+        while (i < count)
         {
             if (i != nEvent)
             {
-                double dEventFrom = Module1.GetEventStart((CT6*) ((byte*)pDoc + (ulong) 216*2/2), i);
-                double dEventTo = Module1.GetEventEnd((CT6*) ((byte*)pDoc + (ulong) 216*2/2), i);
+                double dEventFrom = Module1.GetEventStart((CT6*) ((byte*)pDoc + 216), i);
+                double dEventTo = Module1.GetEventEnd((CT6*) ((byte*)pDoc + 216), i);
                 // Two ranges overlap unless one ends at or before the other starts. Each clash
                 // shows message 1072 and fails the exchange.
                 if (!(dTo <= dEventFrom) && !(dEventTo <= dFrom))
@@ -612,7 +607,7 @@ partial class Module1
     /// </summary>
     internal unsafe static void DetachOwner(CEventWindow* pThis)
     {
-        Module1.SetCurrentEvent((CEventWindow*)pThis, null, -1, 0U);
+        Module1.SetCurrentEvent(pThis, null, -1, 0U);
         *(int*) ((byte*)pThis + 208) = 0;
         *(int*) ((byte*)pThis + 200) = 0;
     }
@@ -636,21 +631,21 @@ partial class Module1
             Empty((ATL.CSimpleStringT*) ((byte*)pThis + 248));
             Empty((ATL.CSimpleStringT*) ((byte*)pThis + 252));
             UpdateData((CWnd*)pThis, 0);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1112, 0U, 134217728U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 1U, 134217728U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 1U, 134217728U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1116, 1U, 134217728U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1118, 1U, 134217728U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1104, 1U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1112, 0U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1179, 1U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1103, 1U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1116, 1U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1118, 1U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1104, 1U, 134217728U);
         }
         else
         {
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1112, 134217728U, 0U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1116, 134217729U, 0U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1118, 134217729U, 0U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1104, 134217729U, 0U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 134217729U, 0U);
-            Module1.UpdateControls((CEventWindow*)pThis);
+            Module1.ModifyItemStyle(pThis, 1112, 134217728U, 0U);
+            Module1.ModifyItemStyle(pThis, 1116, 134217729U, 0U);
+            Module1.ModifyItemStyle(pThis, 1118, 134217729U, 0U);
+            Module1.ModifyItemStyle(pThis, 1104, 134217729U, 0U);
+            Module1.ModifyItemStyle(pThis, 1103, 134217729U, 0U);
+            Module1.UpdateControls(pThis);
         }
         // Only the marker rectangle computed in OnInitDialog is invalidated, not the whole window.
         Module1.InvalidateRect((CWnd*)pThis, OperatorLPRECT((CRect*) ((byte*)pThis + 224)), 1);
@@ -664,19 +659,19 @@ partial class Module1
     internal unsafe static void ReconstructTrace(CEventWindow* pThis)
     {
         OnEditReconstructtrace(*(int*) ((byte*)pThis + 208));
-        Module1.UpdateControls((CEventWindow*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void RecalcEvents(CEventWindow* pThis)
     {
         OnEventsRecalc(*(int*) ((byte*)pThis + 208));
-        Module1.UpdateControls((CEventWindow*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     internal unsafe static void ShowEvents(CEventWindow* pThis)
     {
         OnViewEvents(*(int*) ((byte*)pThis + 208));
-        Module1.UpdateControls((CEventWindow*)pThis);
+        Module1.UpdateControls(pThis);
     }
 
     /// <summary>
@@ -699,22 +694,22 @@ partial class Module1
             {
                 if (wParam == 37 || wParam == 38)
                 {
-                    Module1.GotoEvent((CEventWindow*)pThis, 1, 0);
+                    Module1.GotoEvent(pThis, 1, 0);
                     return 1;
                 }
                 if (wParam == 39 || wParam == 40)
                 {
-                    Module1.GotoEvent((CEventWindow*)pThis, 0, 0);
+                    Module1.GotoEvent(pThis, 0, 0);
                     return 1;
                 }
                 if (wParam == 36 || wParam == 33)
                 {
-                    Module1.GotoEvent((CEventWindow*)pThis, 1, 1);
+                    Module1.GotoEvent(pThis, 1, 1);
                     return 1;
                 }
                 if (wParam == 35 || wParam == 34)
                 {
-                    Module1.GotoEvent((CEventWindow*)pThis, 0, 1);
+                    Module1.GotoEvent(pThis, 0, 1);
                     return 1;
                 }
             }
@@ -753,7 +748,7 @@ partial class Module1
     {
         CWnd* pWnd = GetDlgItem((CWnd*)pThis, nID);
         ModifyStyle(pWnd, dwRemove, dwAdd, 0U);
-        Module1.Invalidate((CWnd*)pWnd, 1);
+        Module1.Invalidate(pWnd, 1);
     }
 
     /// <summary>
@@ -764,14 +759,14 @@ partial class Module1
     internal unsafe static void OnInitDialog(CEventWindow* pThis)
     {
         CWnd* w = GetDlgItem((CWnd*)pThis, 1120);
-        Module1.GetWindowRect((CWnd*)w, (tagRECT*) ((byte*)pThis + 224));
+        Module1.GetWindowRect(w, (tagRECT*) ((byte*)pThis + 224));
         Module1.ScreenToClient((CWnd*)pThis, (tagRECT*) ((byte*)pThis + 224));
-        int num = Module1.Height((CRect*) ((byte*)pThis + 224)) / 2;
+        int halfHeight = Module1.Height((CRect*) ((byte*)pThis + 224)) / 2;
         *(int*) ((byte*)pThis + 224 + 8) = *(int*) ((byte*)pThis + 224) - 3;
-        *(int*) ((byte*)pThis + 224) = *(int*) ((byte*)pThis + 224 + 8) - num;
-        *(int*) ((byte*)pThis + 224 + 12) = *(int*) ((byte*)pThis + 224 + 4) + num;
+        *(int*) ((byte*)pThis + 224) = *(int*) ((byte*)pThis + 224 + 8) - halfHeight;
+        *(int*) ((byte*)pThis + 224 + 12) = *(int*) ((byte*)pThis + 224 + 4) + halfHeight;
         // Starting with no event selected leaves the buttons disabled until a trace is attached.
-        Module1.SetCurrentEvent((CEventWindow*)pThis, null, -1, 0U);
+        Module1.SetCurrentEvent(pThis, null, -1, 0U);
     }
 
     /// <summary>
@@ -782,12 +777,12 @@ partial class Module1
     {
         if (bEnable != 0)
         {
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 134217728U, 1U);
-            Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 134217728U, 0U);
+            Module1.ModifyItemStyle(pThis, 1103, 134217728U, 1U);
+            Module1.ModifyItemStyle(pThis, 1179, 134217728U, 0U);
             return;
         }
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 1U, 134217728U);
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 1U, 134217728U);
+        Module1.ModifyItemStyle(pThis, 1103, 1U, 134217728U);
+        Module1.ModifyItemStyle(pThis, 1179, 1U, 134217728U);
         SetFocus(Module1.GetNextDlgTabItem((CWnd*)pThis, null, 0));
     }
 
@@ -797,36 +792,36 @@ partial class Module1
     /// </summary>
     internal unsafe static void OnReconstructTrace(CEventWindow* pThis)
     {
-        Module1.ReconstructTrace((CEventWindow*)pThis);
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1103, 134217728U, 1U);
+        Module1.ReconstructTrace(pThis);
+        Module1.ModifyItemStyle(pThis, 1103, 134217728U, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1103));
     }
 
     internal unsafe static void OnNextEvent(CEventWindow* pThis)
     {
-        Module1.GotoEvent((CEventWindow*)pThis, 0, 0);
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1118, 134217728U, 1U);
+        Module1.GotoEvent(pThis, 0, 0);
+        Module1.ModifyItemStyle(pThis, 1118, 134217728U, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1118));
     }
 
     internal unsafe static void OnPreviousEvent(CEventWindow* pThis)
     {
-        Module1.GotoEvent((CEventWindow*)pThis, 1, 0);
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1116, 134217728U, 1U);
+        Module1.GotoEvent(pThis, 1, 0);
+        Module1.ModifyItemStyle(pThis, 1116, 134217728U, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1116));
     }
 
     internal unsafe static void OnRecalcEvents(CEventWindow* pThis)
     {
-        Module1.RecalcEvents((CEventWindow*)pThis);
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1104, 134217728U, 1U);
+        Module1.RecalcEvents(pThis);
+        Module1.ModifyItemStyle(pThis, 1104, 134217728U, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1104));
     }
 
     internal unsafe static void OnShowEvents(CEventWindow* pThis)
     {
-        Module1.ShowEvents((CEventWindow*)pThis);
-        Module1.ModifyItemStyle((CEventWindow*)pThis, 1179, 134217728U, 1U);
+        Module1.ShowEvents(pThis);
+        Module1.ModifyItemStyle(pThis, 1179, 134217728U, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1179));
     }
 
@@ -933,22 +928,22 @@ partial class Module1
 
     internal unsafe static void OnExceptionSet0(CExceptionDlg* pThis)
     {
-        Module1.SetExceptionSet((CExceptionDlg*)pThis, 0);
+        Module1.SetExceptionSet(pThis, 0);
     }
 
     internal unsafe static void OnExceptionSet1(CExceptionDlg* pThis)
     {
-        Module1.SetExceptionSet((CExceptionDlg*)pThis, 1);
+        Module1.SetExceptionSet(pThis, 1);
     }
 
     internal unsafe static void OnExceptionSet2(CExceptionDlg* pThis)
     {
-        Module1.SetExceptionSet((CExceptionDlg*)pThis, 2);
+        Module1.SetExceptionSet(pThis, 2);
     }
 
     internal unsafe static void OnExceptionSet3(CExceptionDlg* pThis)
     {
-        Module1.SetExceptionSet((CExceptionDlg*)pThis, 3);
+        Module1.SetExceptionSet(pThis, 3);
     }
 
     internal unsafe static uint gmh(CDlgUpgrade* pThis)

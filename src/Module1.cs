@@ -378,7 +378,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe CObject* Construct(CObject* self) {
-        return (CObject*)self;
+        return self;
     }
 
     internal static unsafe void Destruct(CObject* self) {
@@ -782,7 +782,7 @@ internal partial class Module1 {
             isValid = 0;
         }
         else {
-            *(double*)value = measured;
+            *value = measured;
             isValid = 1;
         }
 
@@ -810,13 +810,13 @@ internal partial class Module1 {
         // 0, not to the length.
         if (position == -1.23456e+31) {
             position = 0d;
-            *(double*)firstResult = 0d;
-            *(double*)secondResult = 0d;
+            *firstResult = 0d;
+            *secondResult = 0d;
         }
         else {
             position = length - position;
-            *(double*)firstResult = length - *(double*)firstResult;
-            *(double*)secondResult = length - *(double*)secondResult;
+            *firstResult = length - *firstResult;
+            *secondResult = length - *secondResult;
         }
 
         return position;
@@ -858,7 +858,7 @@ internal partial class Module1 {
     /// with nPrecision digits.
     /// </summary>
     internal static unsafe void DDX_Double(CDataExchange* pDX, int nIDC, double* value, int nPrecision) {
-        TextFloatFormat(pDX, nIDC, (void*)value, (double)(*(double*)value), nPrecision);
+        TextFloatFormat(pDX, nIDC, (void*)value, *value, nPrecision);
     }
 
     /// <summary>
