@@ -7,103 +7,103 @@ internal unsafe partial class Module1
     internal static int graphSizeFlag;
 
     /// <summary>Sets the left cursor (km) and redraws.</summary>
-    internal static void SetLeftCursor(CTraceGraph* b, double dKm)
+    internal static void SetLeftCursor(CTraceGraph* self, double dKm)
     {
-        *(double*)((byte*)b + 648) = dKm;
-        Invalidate((CWnd*)b, 1);
+        *(double*)((byte*)self + 648) = dKm;
+        Invalidate((CWnd*)self, 1);
     }
 
     /// <summary>Sets the right cursor (km) and redraws.</summary>
-    internal static void SetRightCursor(CTraceGraph* b, double dKm)
+    internal static void SetRightCursor(CTraceGraph* self, double dKm)
     {
-        *(double*)((byte*)b + 656) = dKm;
-        Invalidate((CWnd*)b, 1);
+        *(double*)((byte*)self + 656) = dKm;
+        Invalidate((CWnd*)self, 1);
     }
 
     /// <summary>Sets the mode at +628 that the trace keeps (GetGraphOption reads it back, SetGraphOption stores it).</summary>
-    internal static void SetGraphOption(CTraceGraph* b, int nMode)
+    internal static void SetGraphOption(CTraceGraph* self, int nMode)
     {
-        *(int*)((byte*)b + 628) = nMode;
-        Invalidate((CWnd*)b, 1);
+        *(int*)((byte*)self + 628) = nMode;
+        Invalidate((CWnd*)self, 1);
     }
 
     /// <summary>The graph's horizontal scroll handler: the zoom codes of ZoomHorizontal.</summary>
-    internal static void OnHScroll(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
+    internal static void OnHScroll(CTraceGraph* self, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
     {
-        ZoomHorizontal(b, nSBCode, nPos, pScrollBar);
-        Invalidate((CWnd*)b, 1);
+        ZoomHorizontal(self, nSBCode, nPos, pScrollBar);
+        Invalidate((CWnd*)self, 1);
     }
 
     /// <summary>The graph's vertical scroll handler: the zoom codes of ZoomVertical.</summary>
-    internal static void OnVScroll(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
+    internal static void OnVScroll(CTraceGraph* self, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
     {
-        ZoomVertical(b, nSBCode, nPos, pScrollBar);
-        Invalidate((CWnd*)b, 1);
+        ZoomVertical(self, nSBCode, nPos, pScrollBar);
+        Invalidate((CWnd*)self, 1);
     }
 
     /// <summary>
     /// Pans the view by pixels: the origins move by the pixels' share of the extents over the
     /// client width (+188) and height (+192). An axis without a size does not move.
     /// </summary>
-    internal static void PanByPixels(CTraceGraph* b, int nPixelsX, int nPixelsY)
+    internal static void PanByPixels(CTraceGraph* self, int nPixelsX, int nPixelsY)
     {
-        int width = *(int*)((byte*)b + 188);
-        int height = *(int*)((byte*)b + 192);
+        int width = *(int*)((byte*)self + 188);
+        int height = *(int*)((byte*)self + 192);
         if (width > 0)
         {
-            *(double*)((byte*)b + 120) += nPixelsX * *(double*)((byte*)b + 136) / width;
+            *(double*)((byte*)self + 120) += nPixelsX * *(double*)((byte*)self + 136) / width;
         }
         if (height > 0)
         {
-            *(double*)((byte*)b + 128) += nPixelsY * *(double*)((byte*)b + 144) / height;
+            *(double*)((byte*)self + 128) += nPixelsY * *(double*)((byte*)self + 144) / height;
         }
-        Invalidate((CWnd*)b, 1);
+        Invalidate((CWnd*)self, 1);
     }
 
-    private static void MoveGraphMarker(CTraceGraph* b, int nMarker, int nPixels)
+    private static void MoveGraphMarker(CTraceGraph* self, int nMarker, int nPixels)
     {
-        ((CTraceGraph)CObject.FromImage((nint)b)).MoveMarker(nMarker, nPixels);
+        ((CTraceGraph)CObject.FromImage((nint)self)).MoveMarker(nMarker, nPixels);
     }
 
-    internal static void MoveMarker1(CTraceGraph* b, int nPixels)
+    internal static void MoveMarker1(CTraceGraph* self, int nPixels)
     {
-        MoveGraphMarker(b, 0, nPixels);
+        MoveGraphMarker(self, 0, nPixels);
     }
 
-    internal static void MoveMarker2(CTraceGraph* b, int nPixels)
+    internal static void MoveMarker2(CTraceGraph* self, int nPixels)
     {
-        MoveGraphMarker(b, 1, nPixels);
+        MoveGraphMarker(self, 1, nPixels);
     }
 
-    internal static void MoveMarker3(CTraceGraph* b, int nPixels)
+    internal static void MoveMarker3(CTraceGraph* self, int nPixels)
     {
-        MoveGraphMarker(b, 2, nPixels);
+        MoveGraphMarker(self, 2, nPixels);
     }
 
-    internal static void MoveMarker4(CTraceGraph* b, int nPixels)
+    internal static void MoveMarker4(CTraceGraph* self, int nPixels)
     {
-        MoveGraphMarker(b, 3, nPixels);
+        MoveGraphMarker(self, 3, nPixels);
     }
 
-    internal static void MoveMarker5(CTraceGraph* b, int nPixels)
+    internal static void MoveMarker5(CTraceGraph* self, int nPixels)
     {
-        MoveGraphMarker(b, 4, nPixels);
+        MoveGraphMarker(self, 4, nPixels);
     }
 
-    internal static void MoveMarker6(CTraceGraph* b, int nPixels)
+    internal static void MoveMarker6(CTraceGraph* self, int nPixels)
     {
-        MoveGraphMarker(b, 5, nPixels);
+        MoveGraphMarker(self, 5, nPixels);
     }
 
     /// <summary>
     /// Resets the view to the full view: both extents to their maxima (code 7 of ZoomHorizontal
     /// and ZoomVertical) and both origins to 0, as IsFullView checks.
     /// </summary>
-    internal static void ResetView(CTraceGraphBase* b)
+    internal static void ResetView(CTraceGraphBase* self)
     {
-        ZoomHorizontal((CTraceGraph*)b, 7u, 0u, null);
-        ZoomVertical((CTraceGraph*)b, 7u, 0u, null);
-        *(double*)((byte*)b + 120) = 0d;
-        *(double*)((byte*)b + 128) = 0d;
+        ZoomHorizontal((CTraceGraph*)self, 7u, 0u, null);
+        ZoomVertical((CTraceGraph*)self, 7u, 0u, null);
+        *(double*)((byte*)self + 120) = 0d;
+        *(double*)((byte*)self + 128) = 0d;
     }
 }

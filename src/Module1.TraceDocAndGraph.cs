@@ -51,29 +51,29 @@ internal partial class Module1
         return (CT6*)((byte*)doc + DocTraceOffset);
     }
 
-    internal static unsafe void SetOKToAlign(CTraceDisplay* b, int bOKToAlign)
+    internal static unsafe void SetOKToAlign(CTraceDisplay* self, int bOKToAlign)
     {
-        *IntAt(b, 12) = bOKToAlign;
+        *IntAt(self, 12) = bOKToAlign;
     }
 
-    internal static unsafe void SetOKToStack(CTraceDisplay* b, int bOKToStack)
+    internal static unsafe void SetOKToStack(CTraceDisplay* self, int bOKToStack)
     {
-        *IntAt(b, 16) = bOKToStack;
+        *IntAt(self, 16) = bOKToStack;
     }
 
-    internal static unsafe CTraceDoc* GetTraceDocument(CTraceDisplay* b)
+    internal static unsafe CTraceDoc* GetTraceDocument(CTraceDisplay* self)
     {
-        return TraceDocFromSlot(*IntAt(b, DisplayDocumentOffset), 0);
+        return TraceDocFromSlot(*IntAt(self, DisplayDocumentOffset), 0);
     }
 
-    internal static unsafe __POSITION* FindEvent(CTraceDisplay* b, CEventDisplay* pEvent)
+    internal static unsafe __POSITION* FindEvent(CTraceDisplay* self, CEventDisplay* pEvent)
     {
-        return Find((CPtrList*)((byte*)b + DisplayEventListOffset), (void*)pEvent, null);
+        return Find((CPtrList*)((byte*)self + DisplayEventListOffset), (void*)pEvent, null);
     }
 
-    internal static unsafe CEventDisplay* GetEventDisplay(CTraceDisplay* b, int nEvent)
+    internal static unsafe CEventDisplay* GetEventDisplay(CTraceDisplay* self, int nEvent)
     {
-        CPtrList* events = (CPtrList*)((byte*)b + DisplayEventListOffset);
+        CPtrList* events = (CPtrList*)((byte*)self + DisplayEventListOffset);
         // Clamps the requested index to the list count; the list is walked with a zero-based index
         // one below it, so events are numbered from 1 and nEvent 0 or less returns null.
         int index = nEvent < GetCount(events) ? nEvent : GetCount(events);
@@ -92,7 +92,7 @@ internal partial class Module1
         return eventDisplay;
     }
 
-    internal static unsafe void** GetNext(CPtrList* b, __POSITION** rPosition)
+    internal static unsafe void** GetNext(CPtrList* self, __POSITION** rPosition)
     {
         // The position handle is the list node itself: the next link sits 4 bytes in and the
         // stored element 8 bytes in.
@@ -107,24 +107,24 @@ internal partial class Module1
         return (void**)((byte*)node + 8);
     }
 
-    internal static unsafe void** GetHead(CPtrList* b)
+    internal static unsafe void** GetHead(CPtrList* self)
     {
         // Reads the head node pointer at offset 4 of the list without checking it, so an empty
         // list must not reach here.
-        return (void**)((byte*)*(int*)((byte*)b + 4) + 8);
+        return (void**)((byte*)*(int*)((byte*)self + 4) + 8);
     }
 
-    internal static unsafe void** GetTail(CPtrList* b)
+    internal static unsafe void** GetTail(CPtrList* self)
     {
         // Same as GetHead but through the tail node pointer at offset 8; an empty list must not
         // reach here either.
-        return (void**)((byte*)*(int*)((byte*)b + 8) + 8);
+        return (void**)((byte*)*(int*)((byte*)self + 8) + 8);
     }
 
-    internal static unsafe int DrawRectangle(CDC* b, tagRECT* lpRect)
+    internal static unsafe int DrawRectangle(CDC* self, tagRECT* lpRect)
     {
         int* rect = (int*)lpRect;
-        return Rectangle(*IntAt(b, 4), rect[0], rect[1], rect[2], rect[3]);
+        return Rectangle(*IntAt(self, 4), rect[0], rect[1], rect[2], rect[3]);
     }
 
     internal static unsafe CRuntimeClass* GetTraceDocRuntimeClass()
@@ -132,60 +132,60 @@ internal partial class Module1
         return GetDocumentRuntimeClass();
     }
 
-    internal static unsafe AFX_MSGMAP* GetTraceDocMessageMap(CTraceDoc* b)
+    internal static unsafe AFX_MSGMAP* GetTraceDocMessageMap(CTraceDoc* self)
     {
         return GetTraceDocMessageMap();
     }
 
-    internal static unsafe int IsModified(CTraceDoc* b)
+    internal static unsafe int IsModified(CTraceDoc* self)
     {
-        return IsModified((CDocument*)b) == 0 ? 0 : 1;
+        return IsModified((CDocument*)self) == 0 ? 0 : 1;
     }
 
-    internal static unsafe void UpdateDocument(CTraceDoc* b)
+    internal static unsafe void UpdateDocument(CTraceDoc* self)
     {
-        UpdateAllViews((CDocument*)b);
+        UpdateAllViews((CDocument*)self);
     }
 
-    internal static unsafe void SetTitle(CTraceDoc* b, char* lpszTitle)
+    internal static unsafe void SetTitle(CTraceDoc* self, char* lpszTitle)
     {
-        SetTitle((CDocument*)b, lpszTitle);
+        SetTitle((CDocument*)self, lpszTitle);
     }
 
-    internal static unsafe void Save(CTraceDoc* b)
+    internal static unsafe void Save(CTraceDoc* self)
     {
-        SaveInDefaultFormat(b);
+        SaveInDefaultFormat(self);
     }
 
-    internal static unsafe void SaveInDefaultFormat(CTraceDoc* b)
+    internal static unsafe void SaveInDefaultFormat(CTraceDoc* self)
     {
-        *IntAt(b, DocSaveFormatOffset) = *IntAt(b, DocDefaultSaveFormatOffset);
-        DoFileSave((CDocument*)b);
+        *IntAt(self, DocSaveFormatOffset) = *IntAt(self, DocDefaultSaveFormatOffset);
+        DoFileSave((CDocument*)self);
     }
 
-    internal static unsafe double GetRange(CTraceDoc* b)
+    internal static unsafe double GetRange(CTraceDoc* self)
     {
-        return GetRange(TraceOf(b), 0);
+        return GetRange(TraceOf(self), 0);
     }
 
-    internal static unsafe int GetPulseWidth(CTraceDoc* b)
+    internal static unsafe int GetPulseWidth(CTraceDoc* self)
     {
-        return (int)GetPulseWidth(TraceOf(b));
+        return (int)GetPulseWidth(TraceOf(self));
     }
 
-    internal static unsafe double GetAveragingTime(CTraceDoc* b)
+    internal static unsafe double GetAveragingTime(CTraceDoc* self)
     {
-        return GetAveragingTime(TraceOf(b));
+        return GetAveragingTime(TraceOf(self));
     }
 
-    internal static unsafe ushort GetWavelength(CTraceDoc* b)
+    internal static unsafe ushort GetWavelength(CTraceDoc* self)
     {
-        return (ushort)GetWavelength(TraceOf(b), 0);
+        return (ushort)GetWavelength(TraceOf(self), 0);
     }
 
-    internal static unsafe double GetEventReflectance(CTraceDoc* b, int nEvent)
+    internal static unsafe double GetEventReflectance(CTraceDoc* self, int nEvent)
     {
-        double reflectance = GetEventReflectance(TraceOf(b), nEvent);
+        double reflectance = GetEventReflectance(TraceOf(self), nEvent);
         // The trace layer reports a missing value with this sentinel; reflectance maps it to 32 so
         // callers receive an ordinary number.
         if (reflectance == UndefinedTraceValue)
@@ -195,14 +195,14 @@ internal partial class Module1
         return reflectance;
     }
 
-    internal static unsafe void SetEventLossMode(CTraceDoc* b, int nEvent, int eLossMode)
+    internal static unsafe void SetEventLossMode(CTraceDoc* self, int nEvent, int eLossMode)
     {
-        SetEventLossMode(TraceOf(b), nEvent, eLossMode);
+        SetEventLossMode(TraceOf(self), nEvent, eLossMode);
     }
 
-    internal static unsafe void GetEventCursors(CTraceDoc* b, int nEvent, double* dLeftCursor, double* dLeftLSAStart, double* dLeftLSAEnd, double* dRightCursor, double* dRightLSAStart, double* dRightLSAEnd)
+    internal static unsafe void GetEventCursors(CTraceDoc* self, int nEvent, double* dLeftCursor, double* dLeftLSAStart, double* dLeftLSAEnd, double* dRightCursor, double* dRightLSAStart, double* dRightLSAEnd)
     {
-        CT6* trace = TraceOf(b);
+        CT6* trace = TraceOf(self);
         *dLeftCursor = GetEventLeftCursor(trace, nEvent);
         *dLeftLSAStart = GetEventLsaStart(trace, nEvent, 1);
         *dLeftLSAEnd = GetEventLsaEnd(trace, nEvent, 1);
@@ -211,63 +211,63 @@ internal partial class Module1
         *dRightLSAEnd = GetEventLsaEnd(trace, nEvent, 0);
     }
 
-    internal static unsafe void SetEventCursors(CTraceDoc* b, int nEvent, double dLeftCursor, double dLeftLSAStart, double dLeftLSAEnd, double dRightCursor, double dRightLSAStart, double dRightLSAEnd)
+    internal static unsafe void SetEventCursors(CTraceDoc* self, int nEvent, double dLeftCursor, double dLeftLSAStart, double dLeftLSAEnd, double dRightCursor, double dRightLSAStart, double dRightLSAEnd)
     {
-        CT6* trace = TraceOf(b);
+        CT6* trace = TraceOf(self);
         SetEventLeftCursor(trace, nEvent, dLeftCursor);
         SetEventRightCursor(trace, nEvent, dRightCursor);
         SetEventLsaCursors(trace, nEvent, dLeftLSAStart, dLeftLSAEnd, dRightLSAStart, dRightLSAEnd);
     }
 
-    internal static unsafe double GetEventLoss(CTraceDoc* b, int nEvent)
+    internal static unsafe double GetEventLoss(CTraceDoc* self, int nEvent)
     {
-        double loss = GetEventLoss(TraceOf(b), nEvent);
+        double loss = GetEventLoss(TraceOf(self), nEvent);
         // A set invalid bit in the event flags overrides whatever loss is stored, and the sentinel
         // goes back to the caller.
-        if ((GetEventFlags(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
+        if ((GetEventFlags(TraceOf(self), nEvent) & EventLossInvalidFlag) != 0)
         {
             loss = UndefinedTraceValue;
         }
         return loss;
     }
 
-    internal static unsafe double GetEventLossOrMaximum(CTraceDoc* b, int nEvent)
+    internal static unsafe double GetEventLossOrMaximum(CTraceDoc* self, int nEvent)
     {
-        double loss = GetEventLoss(TraceOf(b), nEvent);
+        double loss = GetEventLoss(TraceOf(self), nEvent);
         // Same test as GetEventLoss, but an invalid loss becomes 32767 so callers that take a
         // maximum or sort still see a finite number.
-        if ((GetEventFlags(TraceOf(b), nEvent) & EventLossInvalidFlag) != 0)
+        if ((GetEventFlags(TraceOf(self), nEvent) & EventLossInvalidFlag) != 0)
         {
             loss = 32767d;
         }
         return loss;
     }
 
-    internal static unsafe double GetEndDistance(CTraceDoc* b)
+    internal static unsafe double GetEndDistance(CTraceDoc* self)
     {
         double distance = 0d;
         // Gives 0 when HasEndDistance reports no end distance, so callers never read GetEndDistance for a trace that has
         // none.
-        if (HasEndDistance(TraceOf(b)) != 0)
+        if (HasEndDistance(TraceOf(self)) != 0)
         {
-            distance = GetEndDistance(TraceOf(b));
+            distance = GetEndDistance(TraceOf(self));
         }
         return distance;
     }
 
-    internal static unsafe void SetEventComment(CTraceDoc* b, int nEvent, CString* comment)
+    internal static unsafe void SetEventComment(CTraceDoc* self, int nEvent, CString* comment)
     {
-        SetEventComment(TraceOf(b), nEvent, GetString((ATL.CSimpleStringT*)comment));
+        SetEventComment(TraceOf(self), nEvent, GetString((ATL.CSimpleStringT*)comment));
     }
 
-    internal static unsafe short GetLaserCode(CTraceDoc* b)
+    internal static unsafe short GetLaserCode(CTraceDoc* self)
     {
-        return (short)GetLaserCode(TraceOf(b), 0);
+        return (short)GetLaserCode(TraceOf(self), 0);
     }
 
-    internal static unsafe double GetBackscatterCoefficient(CTraceDoc* b)
+    internal static unsafe double GetBackscatterCoefficient(CTraceDoc* self)
     {
-        return GetBackscatterCoefficient(TraceOf(b), 0);
+        return GetBackscatterCoefficient(TraceOf(self), 0);
     }
 
     private static int GetLsaLossType(_FCURSOR_LOSS eLsaType)
@@ -283,28 +283,28 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe double GetLsaStart(CTraceDoc* b, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
+    internal static unsafe double GetLsaStart(CTraceDoc* self, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
     {
         // The trace layer numbers the sides in reverse: 0 is the right LSA part and 1 the left,
         // the same order GetEventCursors uses.
         int side = eLsaPart == LsaCursorPart.Right ? 0 : 1;
-        return GetLsaStart(TraceOf(b), GetLsaLossType(eLsaType), side);
+        return GetLsaStart(TraceOf(self), GetLsaLossType(eLsaType), side);
     }
 
-    internal static unsafe double GetLsaEnd(CTraceDoc* b, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
+    internal static unsafe double GetLsaEnd(CTraceDoc* self, LsaCursorPart eLsaPart, _FCURSOR_LOSS eLsaType)
     {
         int side = eLsaPart == LsaCursorPart.Right ? 0 : 1;
-        return GetLsaEnd(TraceOf(b), GetLsaLossType(eLsaType), side);
+        return GetLsaEnd(TraceOf(self), GetLsaLossType(eLsaType), side);
     }
 
-    internal static unsafe int FindEventAtDistance(CTraceDoc* b, double dDistance)
+    internal static unsafe int FindEventAtDistance(CTraceDoc* self, double dDistance)
     {
-        int eventCount = GetEventCount(TraceOf(b));
+        int eventCount = GetEventCount(TraceOf(self));
         // Starts at 1, so event 0 is never returned; the first event whose position is at or
         // beyond the distance wins, and -1 means none is.
         for (int nEvent = 1; nEvent < eventCount; nEvent++)
         {
-            if (GetEventStart(TraceOf(b), nEvent) >= dDistance)
+            if (GetEventStart(TraceOf(self), nEvent) >= dDistance)
             {
                 return nEvent;
             }
@@ -312,29 +312,29 @@ internal partial class Module1
         return -1;
     }
 
-    internal static unsafe double GetMaximumDistance(CTraceDoc* b)
+    internal static unsafe double GetMaximumDistance(CTraceDoc* self)
     {
-        return GetMaximumDistance(TraceOf(b));
+        return GetMaximumDistance(TraceOf(self));
     }
 
-    internal static unsafe double GetMaximumLoss(CTraceDoc* b)
+    internal static unsafe double GetMaximumLoss(CTraceDoc* self)
     {
-        return GetMaximumLoss(TraceOf(b));
+        return GetMaximumLoss(TraceOf(self));
     }
 
-    internal static unsafe void Recalculate(CTraceDoc* b, int bForce)
+    internal static unsafe void Recalculate(CTraceDoc* self, int bForce)
     {
-        Recalculate(TraceOf(b), bForce);
+        Recalculate(TraceOf(self), bForce);
     }
 
-    internal static unsafe void SetPathName(CTraceDoc* b, char* lpszPathName, int bAddToMRU)
+    internal static unsafe void SetPathName(CTraceDoc* self, char* lpszPathName, int bAddToMRU)
     {
-        SetPathName((CDocument*)b, lpszPathName, 0);
+        SetPathName((CDocument*)self, lpszPathName, 0);
     }
 
-    internal static unsafe int GetLossAtDistance(CTraceDoc* b, double dDistance, double* dLoss)
+    internal static unsafe int GetLossAtDistance(CTraceDoc* self, double dDistance, double* dLoss)
     {
-        *dLoss = GetLossAtDistance(TraceOf(b), dDistance);
+        *dLoss = GetLossAtDistance(TraceOf(self), dDistance);
         // An undefined loss yields 0 and return 0; the out value is still written, so callers must
         // test the return before using it.
         if (*dLoss == UndefinedTraceValue)
@@ -342,13 +342,13 @@ internal partial class Module1
             *dLoss = 0d;
             return 0;
         }
-        *dLoss = GetLength(TraceOf(b)) - *dLoss;
+        *dLoss = GetLength(TraceOf(self)) - *dLoss;
         return 1;
     }
 
-    internal static unsafe _DISPLAY_FROM_MODE GetDisplayMode(CTraceDoc* b)
+    internal static unsafe _DISPLAY_FROM_MODE GetDisplayMode(CTraceDoc* self)
     {
-        int mode = GetDisplayMode(TraceOf(b));
+        int mode = GetDisplayMode(TraceOf(self));
         // The trace stores this view mode as 3 and the display enum uses 4; GetDisplayExtents does
         // the reverse mapping, so the two must change together.
         if (mode == 3)
@@ -358,7 +358,7 @@ internal partial class Module1
         return (_DISPLAY_FROM_MODE)mode;
     }
 
-    internal static unsafe void GetDisplayExtents(CTraceDoc* b, _DISPLAY_FROM_MODE eViewMode, double* dDistanceOrigin, double* dDistanceExtent, double* dDBOrigin, double* dDBExtent)
+    internal static unsafe void GetDisplayExtents(CTraceDoc* self, _DISPLAY_FROM_MODE eViewMode, double* dDistanceOrigin, double* dDistanceExtent, double* dDBOrigin, double* dDBExtent)
     {
         int mode = (int)eViewMode;
         // Maps display mode 4 back to the trace's 3 before the call, mirroring GetDisplayMode.
@@ -366,12 +366,12 @@ internal partial class Module1
         {
             mode = 3;
         }
-        GetDisplayExtents(TraceOf(b), mode, dDistanceOrigin, dDistanceExtent, dDBOrigin, dDBExtent);
+        GetDisplayExtents(TraceOf(self), mode, dDistanceOrigin, dDistanceExtent, dDBOrigin, dDBExtent);
     }
 
-    internal static unsafe void SetSaveFormat(CTraceDoc* b, int nSaveFormatType)
+    internal static unsafe void SetSaveFormat(CTraceDoc* self, int nSaveFormatType)
     {
-        int* saveFormat = IntAt(b, DocSaveFormatOffset);
+        int* saveFormat = IntAt(self, DocSaveFormatOffset);
         // Converts the caller's format number to the document's internal save format code; 0, 1
         // and every unlisted value fall back to the default format.
         switch (nSaveFormatType)
@@ -404,21 +404,21 @@ internal partial class Module1
                 *saveFormat = 15;
                 break;
             default:
-                *saveFormat = *IntAt(b, DocDefaultSaveFormatOffset);
+                *saveFormat = *IntAt(self, DocDefaultSaveFormatOffset);
                 break;
         }
     }
 
-    internal static unsafe double GetRefractiveIndex(CTraceDoc* b)
+    internal static unsafe double GetRefractiveIndex(CTraceDoc* self)
     {
-        return GetRefractiveIndex(TraceOf(b), 0);
+        return GetRefractiveIndex(TraceOf(self), 0);
     }
 
-    internal static unsafe void SetRefractiveIndex(CTraceDoc* b, double index)
+    internal static unsafe void SetRefractiveIndex(CTraceDoc* self, double index)
     {
-        double previous = GetRefractiveIndex(TraceOf(b), 0);
-        SetRefractiveIndex(TraceOf(b), 0, index);
-        ApplyRefractiveIndex(TraceOf(b));
+        double previous = GetRefractiveIndex(TraceOf(self), 0);
+        SetRefractiveIndex(TraceOf(self), 0, index);
+        ApplyRefractiveIndex(TraceOf(self));
         // The notice is shown only when the flag showRefractiveIndexNotice is set and the value actually changed, and
         // clearing showRefractiveIndexNotice limits it to once until something sets the flag again.
         if (showRefractiveIndexNotice != 0 && index != previous)
@@ -428,67 +428,67 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Rename(CTraceDoc* b, CString* csNewName, ushort nType)
+    internal static unsafe void Rename(CTraceDoc* self, CString* csNewName, ushort nType)
     {
     }
 
-    internal static unsafe void SaveDisplaySettings(CTraceDoc* b)
+    internal static unsafe void SaveDisplaySettings(CTraceDoc* self)
     {
         // Keeps only the bits in DisplaySettingsMask, so RestoreDisplaySettings leaves every other
         // flag of the target document as it is.
-        savedDisplayFlags = *IntAt(b, DocDisplayFlagsOffset) & DisplaySettingsMask;
-        savedDisplayOption = *IntAt(b, DocDisplayOptionOffset);
+        savedDisplayFlags = *IntAt(self, DocDisplayFlagsOffset) & DisplaySettingsMask;
+        savedDisplayOption = *IntAt(self, DocDisplayOptionOffset);
     }
 
-    internal static unsafe void RestoreDisplaySettings(CTraceDoc* b)
+    internal static unsafe void RestoreDisplaySettings(CTraceDoc* self)
     {
-        *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) & ~DisplaySettingsMask;
-        *IntAt(b, DocDisplayFlagsOffset) = *IntAt(b, DocDisplayFlagsOffset) | savedDisplayFlags;
-        *IntAt(b, DocDisplayOptionOffset) = savedDisplayOption;
+        *IntAt(self, DocDisplayFlagsOffset) = *IntAt(self, DocDisplayFlagsOffset) & ~DisplaySettingsMask;
+        *IntAt(self, DocDisplayFlagsOffset) = *IntAt(self, DocDisplayFlagsOffset) | savedDisplayFlags;
+        *IntAt(self, DocDisplayOptionOffset) = savedDisplayOption;
     }
 
-    internal static unsafe void StoreRange(CTraceDoc* b)
+    internal static unsafe void StoreRange(CTraceDoc* self)
     {
-        *DoubleAt(b, DocStoredRangeOffset) = GetRange(b);
+        *DoubleAt(self, DocStoredRangeOffset) = GetRange(self);
     }
 
-    internal static unsafe double GetStoredRange(CTraceDoc* b)
+    internal static unsafe double GetStoredRange(CTraceDoc* self)
     {
-        return *DoubleAt(b, DocStoredRangeOffset);
+        return *DoubleAt(self, DocStoredRangeOffset);
     }
 
-    internal static unsafe void Refresh(CTraceDoc* b)
+    internal static unsafe void Refresh(CTraceDoc* self)
     {
     }
 
-    internal static unsafe void ShowKeyboard(CTraceDoc* b)
+    internal static unsafe void ShowKeyboard(CTraceDoc* self)
     {
         RunSWKBD();
     }
 
-    internal static unsafe int StretchCopy(CDC* b, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, int nSrcWidth, int nSrcHeight, uint dwRop)
+    internal static unsafe int StretchCopy(CDC* self, int x, int y, int nWidth, int nHeight, CDC* pSrcDC, int xSrc, int ySrc, int nSrcWidth, int nSrcHeight, uint dwRop)
     {
-        return StretchBlt(*IntAt(b, 4), x, y, nWidth, nHeight, GetSafeHdc(pSrcDC), xSrc, ySrc, nSrcWidth, nSrcHeight, dwRop);
+        return StretchBlt(*IntAt(self, 4), x, y, nWidth, nHeight, GetSafeHdc(pSrcDC), xSrc, ySrc, nSrcWidth, nSrcHeight, dwRop);
     }
 
-    internal static unsafe uint GetDCBackgroundColor(CDC* b)
+    internal static unsafe uint GetDCBackgroundColor(CDC* self)
     {
-        return GetBkColor(*IntAt(b, 8));
+        return GetBkColor(*IntAt(self, 8));
     }
 
-    internal static unsafe uint GetDCTextColor(CDC* b)
+    internal static unsafe uint GetDCTextColor(CDC* self)
     {
-        return GetTextColor(*IntAt(b, 8));
+        return GetTextColor(*IntAt(self, 8));
     }
 
-    internal static unsafe int DrawRectangle(CDC* b, int x1, int y1, int x2, int y2)
+    internal static unsafe int DrawRectangle(CDC* self, int x1, int y1, int x2, int y2)
     {
-        return Rectangle(*IntAt(b, 4), x1, y1, x2, y2);
+        return Rectangle(*IntAt(self, 4), x1, y1, x2, y2);
     }
 
-    internal static unsafe int IsMarkedForRemoval(CTrcListElement* b)
+    internal static unsafe int IsMarkedForRemoval(CTrcListElement* self)
     {
-        return *IntAt(b, 8);
+        return *IntAt(self, 8);
     }
 
     internal static unsafe CRuntimeClass* GetTraceFrameRuntimeClass()
@@ -496,86 +496,86 @@ internal partial class Module1
         return GetMDIChildWndRuntimeClass();
     }
 
-    internal static unsafe AFX_MSGMAP* GetTraceFrameMessageMap(CTraceFrame* b)
+    internal static unsafe AFX_MSGMAP* GetTraceFrameMessageMap(CTraceFrame* self)
     {
         return GetTraceFrameMessageMap();
     }
 
-    internal static unsafe void CloseIfMarked(CTraceFrame* b)
+    internal static unsafe void CloseIfMarked(CTraceFrame* self)
     {
-        CTraceView* view = (CTraceView*)GetActiveView((CFrameWnd*)b);
+        CTraceView* view = (CTraceView*)GetActiveView((CFrameWnd*)self);
         CDocument* document = GetDocument((CView*)view);
-        CTrcListElement* element = (CTrcListElement*)*IntAt(b, 280);
+        CTrcListElement* element = (CTrcListElement*)*IntAt(self, 280);
         // The frame is closed only when it has a list element and that element is marked for
         // removal; the view is detached from its document before the frame goes.
         if (HasDocument(element) != 0 && IsMarkedForRemoval(element) != 0)
         {
             RemoveView(document, (CView*)view);
-            DestroyWindow((CFrameWnd*)b);
+            DestroyWindow((CFrameWnd*)self);
         }
     }
 
-    internal static unsafe int GetGraphState(CTraceGraphBase* b)
+    internal static unsafe int GetGraphState(CTraceGraphBase* self)
     {
-        return *IntAt(b, 184);
+        return *IntAt(self, 184);
     }
 
-    internal static unsafe int GetZoomDepth(CZoomStack* b)
+    internal static unsafe int GetZoomDepth(CZoomStack* self)
     {
-        return GetCount((CPtrList*)b);
+        return GetCount((CPtrList*)self);
     }
 
-    internal static unsafe AFX_MSGMAP* GetTraceGraphMessageMap(CTraceGraph* b)
+    internal static unsafe AFX_MSGMAP* GetTraceGraphMessageMap(CTraceGraph* self)
     {
         return GetTraceGraphMessageMap();
     }
 
-    internal static unsafe void SetLeftCursorAtPoint(CTraceGraph* b, CPoint* point)
+    internal static unsafe void SetLeftCursorAtPoint(CTraceGraph* self, CPoint* point)
     {
         // Converts a pixel column to a distance: with an extent of 20 km over 400 pixels, pixel
         // 100 lands at the origin plus 5 km.
-        double kmPerPixel = *DoubleAt(b, GraphXExtentOffset) / *IntAt(b, GraphWidthOffset);
-        SetLeftCursor(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
+        double kmPerPixel = *DoubleAt(self, GraphXExtentOffset) / *IntAt(self, GraphWidthOffset);
+        SetLeftCursor(self, *DoubleAt(self, GraphXOriginOffset) + kmPerPixel * *(int*)point);
     }
 
-    internal static unsafe double GetLeftCursor(CTraceGraph* b)
+    internal static unsafe double GetLeftCursor(CTraceGraph* self)
     {
-        return *DoubleAt(b, GraphLeftCursorOffset);
+        return *DoubleAt(self, GraphLeftCursorOffset);
     }
 
-    internal static unsafe double GetRightCursor(CTraceGraph* b)
+    internal static unsafe double GetRightCursor(CTraceGraph* self)
     {
-        return *DoubleAt(b, GraphRightCursorOffset);
+        return *DoubleAt(self, GraphRightCursorOffset);
     }
 
-    internal static unsafe void SetRightCursorAtPoint(CTraceGraph* b, CPoint* point)
+    internal static unsafe void SetRightCursorAtPoint(CTraceGraph* self, CPoint* point)
     {
-        double kmPerPixel = *DoubleAt(b, GraphXExtentOffset) / *IntAt(b, GraphWidthOffset);
-        SetRightCursor(b, *DoubleAt(b, GraphXOriginOffset) + kmPerPixel * *(int*)point);
+        double kmPerPixel = *DoubleAt(self, GraphXExtentOffset) / *IntAt(self, GraphWidthOffset);
+        SetRightCursor(self, *DoubleAt(self, GraphXOriginOffset) + kmPerPixel * *(int*)point);
     }
 
-    internal static unsafe int PreTranslateGraphMessage(CTraceGraph* b, tagMSG* pMsg)
+    internal static unsafe int PreTranslateGraphMessage(CTraceGraph* self, tagMSG* pMsg)
     {
-        return PreTranslateMessage((CWnd*)b, pMsg);
+        return PreTranslateMessage((CWnd*)self, pMsg);
     }
 
-    internal static unsafe int IsFullView(CTraceGraph* b)
+    internal static unsafe int IsFullView(CTraceGraph* self)
     {
         // Counts as the full view only when both extents equal their maxima (the full X extent and
         // 64 dB) and both origins are exactly 0; these are exact floating point comparisons.
-        if (*DoubleAt(b, GraphXExtentOffset) == *DoubleAt(b, GraphFullXExtentOffset)
-            && *DoubleAt(b, GraphYExtentOffset) == 64d
-            && *DoubleAt(b, GraphXOriginOffset) == 0d
-            && *DoubleAt(b, GraphYOriginOffset) == 0d)
+        if (*DoubleAt(self, GraphXExtentOffset) == *DoubleAt(self, GraphFullXExtentOffset)
+            && *DoubleAt(self, GraphYExtentOffset) == 64d
+            && *DoubleAt(self, GraphXOriginOffset) == 0d
+            && *DoubleAt(self, GraphYOriginOffset) == 0d)
         {
             return 1;
         }
         return 0;
     }
 
-    internal static unsafe void SetGrid(CTraceGraph* b, int nState)
+    internal static unsafe void SetGrid(CTraceGraph* self, int nState)
     {
-        int* grid = IntAt(b, GraphGridOffset);
+        int* grid = IntAt(self, GraphGridOffset);
         // -1 toggles the grid; any other value is stored as the new state.
         if (nState == -1)
         {
@@ -585,21 +585,21 @@ internal partial class Module1
         {
             *grid = nState;
         }
-        Invalidate((CWnd*)b, 1);
+        Invalidate((CWnd*)self, 1);
     }
 
-    internal static unsafe void SetEventMode(CTraceGraph* b, EventMode mode)
+    internal static unsafe void SetEventMode(CTraceGraph* self, EventMode mode)
     {
-        *IntAt(b, 620) = (int)mode;
-        Invalidate((CWnd*)b, 1);
+        *IntAt(self, 620) = (int)mode;
+        Invalidate((CWnd*)self, 1);
     }
 
-    internal static unsafe void ZoomHorizontal(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
+    internal static unsafe void ZoomHorizontal(CTraceGraph* self, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
     {
-        double* extent = DoubleAt(b, GraphXExtentOffset);
+        double* extent = DoubleAt(self, GraphXExtentOffset);
         // The centre is taken before the extent changes, so a zoom in a non-zero display mode
         // stays centred on the same distance.
-        double center = *DoubleAt(b, GraphXOriginOffset) + *extent / 2d;
+        double center = *DoubleAt(self, GraphXOriginOffset) + *extent / 2d;
         switch (nSBCode)
         {
             case 0:
@@ -616,32 +616,32 @@ internal partial class Module1
                 break;
             case 4:
             case 5:
-                *extent = 6d * Math.Exp(nPos * *DoubleAt(b, GraphZoomScaleOffset)) - 5.99;
+                *extent = 6d * Math.Exp(nPos * *DoubleAt(self, GraphZoomScaleOffset)) - 5.99;
                 break;
             case 6:
                 *extent = 0.01;
                 break;
             case 7:
-                *extent = *DoubleAt(b, GraphFullXExtentOffset);
+                *extent = *DoubleAt(self, GraphFullXExtentOffset);
                 break;
             default:
                 return;
         }
         // In display mode 0 the view stays pinned to 0; any other mode keeps the old centre.
-        if (*IntAt(b, GraphDisplayModeOffset) == 0)
+        if (*IntAt(self, GraphDisplayModeOffset) == 0)
         {
-            *DoubleAt(b, GraphXOriginOffset) = 0d;
+            *DoubleAt(self, GraphXOriginOffset) = 0d;
         }
         else
         {
-            *DoubleAt(b, GraphXOriginOffset) = center - *extent / 2d;
+            *DoubleAt(self, GraphXOriginOffset) = center - *extent / 2d;
         }
     }
 
-    internal static unsafe void ZoomVertical(CTraceGraph* b, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
+    internal static unsafe void ZoomVertical(CTraceGraph* self, uint nSBCode, uint nPos, CScrollBar* pScrollBar)
     {
-        double* extent = DoubleAt(b, GraphYExtentOffset);
-        double center = *DoubleAt(b, GraphYOriginOffset) + *extent / 2d;
+        double* extent = DoubleAt(self, GraphYExtentOffset);
+        double center = *DoubleAt(self, GraphYOriginOffset) + *extent / 2d;
         switch (nSBCode)
         {
             case 0:
@@ -669,13 +669,13 @@ internal partial class Module1
             default:
                 return;
         }
-        if (*IntAt(b, GraphDisplayModeOffset) == 0)
+        if (*IntAt(self, GraphDisplayModeOffset) == 0)
         {
-            *DoubleAt(b, GraphYOriginOffset) = 0d;
+            *DoubleAt(self, GraphYOriginOffset) = 0d;
         }
         else
         {
-            *DoubleAt(b, GraphYOriginOffset) = center - *extent / 2d;
+            *DoubleAt(self, GraphYOriginOffset) = center - *extent / 2d;
         }
     }
 
@@ -701,7 +701,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int HandleMarkerKeys1(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleMarkerKeys1(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         int step = GetArrowKeyStep(nChar, nRepCnt);
         // A 0 return tells the caller the key was not handled and must be passed on.
@@ -709,66 +709,66 @@ internal partial class Module1
         {
             return 0;
         }
-        MoveMarker1(b, step);
+        MoveMarker1(self, step);
         return 1;
     }
 
-    internal static unsafe int HandleMarkerKeys2(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleMarkerKeys2(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         int step = GetArrowKeyStep(nChar, nRepCnt);
         if (step == 0)
         {
             return 0;
         }
-        MoveMarker2(b, step);
+        MoveMarker2(self, step);
         return 1;
     }
 
-    internal static unsafe int HandleMarkerKeys3(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleMarkerKeys3(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         int step = GetArrowKeyStep(nChar, nRepCnt);
         if (step == 0)
         {
             return 0;
         }
-        MoveMarker3(b, step);
+        MoveMarker3(self, step);
         return 1;
     }
 
-    internal static unsafe int HandleMarkerKeys4(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleMarkerKeys4(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         int step = GetArrowKeyStep(nChar, nRepCnt);
         if (step == 0)
         {
             return 0;
         }
-        MoveMarker4(b, step);
+        MoveMarker4(self, step);
         return 1;
     }
 
-    internal static unsafe int HandleMarkerKeys5(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleMarkerKeys5(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         int step = GetArrowKeyStep(nChar, nRepCnt);
         if (step == 0)
         {
             return 0;
         }
-        MoveMarker5(b, step);
+        MoveMarker5(self, step);
         return 1;
     }
 
-    internal static unsafe int HandleMarkerKeys6(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleMarkerKeys6(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         int step = GetArrowKeyStep(nChar, nRepCnt);
         if (step == 0)
         {
             return 0;
         }
-        MoveMarker6(b, step);
+        MoveMarker6(self, step);
         return 1;
     }
 
-    internal static unsafe int HandleZoomKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleZoomKeys(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         bool fine = IsControlDown();
         switch (nChar)
@@ -776,104 +776,104 @@ internal partial class Module1
             case VK_LEFT:
                 // Without Ctrl, left and up use codes 2 and 3, halving or doubling the extent;
                 // with Ctrl they use 0 and 1, which scale by 0.8 or 1.2.
-                OnHScroll(b, fine ? 0u : 2u, 0u, null);
+                OnHScroll(self, fine ? 0u : 2u, 0u, null);
                 return 1;
             case VK_UP:
-                OnVScroll(b, fine ? 0u : 2u, 0u, null);
+                OnVScroll(self, fine ? 0u : 2u, 0u, null);
                 return 1;
             case VK_RIGHT:
-                OnHScroll(b, fine ? 1u : 3u, 0u, null);
+                OnHScroll(self, fine ? 1u : 3u, 0u, null);
                 return 1;
             case VK_DOWN:
-                OnVScroll(b, fine ? 1u : 3u, 0u, null);
+                OnVScroll(self, fine ? 1u : 3u, 0u, null);
                 return 1;
         }
         return 0;
     }
 
-    internal static unsafe int HandleScrollKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleScrollKeys(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         bool fine = IsControlDown();
         switch (nChar)
         {
             case VK_LEFT:
-                PanByPixels(b, fine ? -1 : -10, 0);
+                PanByPixels(self, fine ? -1 : -10, 0);
                 return 1;
             case VK_UP:
-                PanByPixels(b, 0, fine ? 1 : 10);
+                PanByPixels(self, 0, fine ? 1 : 10);
                 return 1;
             case VK_RIGHT:
-                PanByPixels(b, fine ? 1 : 10, 0);
+                PanByPixels(self, fine ? 1 : 10, 0);
                 return 1;
             case VK_DOWN:
-                PanByPixels(b, 0, fine ? -1 : -10);
+                PanByPixels(self, 0, fine ? -1 : -10);
                 return 1;
         }
         return 0;
     }
 
-    internal static unsafe int HandleLeftCursorKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleLeftCursorKeys(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         bool fine = IsControlDown();
         switch (nChar)
         {
             case VK_LEFT:
-                MoveLeftCursor(b, (int)nRepCnt * (fine ? -1 : -10));
+                MoveLeftCursor(self, (int)nRepCnt * (fine ? -1 : -10));
                 return 1;
             case VK_RIGHT:
-                MoveLeftCursor(b, (int)nRepCnt * (fine ? 1 : 10));
+                MoveLeftCursor(self, (int)nRepCnt * (fine ? 1 : 10));
                 return 1;
         }
         return 0;
     }
 
-    internal static unsafe int HandleRightCursorKeys(CTraceGraph* b, uint nChar, uint nRepCnt, uint nFlags)
+    internal static unsafe int HandleRightCursorKeys(CTraceGraph* self, uint nChar, uint nRepCnt, uint nFlags)
     {
         bool fine = IsControlDown();
         switch (nChar)
         {
             case VK_LEFT:
-                MoveRightCursor(b, (int)nRepCnt * (fine ? -1 : -10));
+                MoveRightCursor(self, (int)nRepCnt * (fine ? -1 : -10));
                 return 1;
             case VK_RIGHT:
-                MoveRightCursor(b, (int)nRepCnt * (fine ? 1 : 10));
+                MoveRightCursor(self, (int)nRepCnt * (fine ? 1 : 10));
                 return 1;
         }
         return 0;
     }
 
-    internal static unsafe void MoveLeftCursor(CTraceGraph* b, int nPixels)
+    internal static unsafe void MoveLeftCursor(CTraceGraph* self, int nPixels)
     {
         // Moves by a pixel count converted to distance: with 400 pixels over 20 km, 10 pixels move
         // the cursor by 0.5 km.
-        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
-        SetLeftCursor(b, *DoubleAt(b, GraphLeftCursorOffset) + nPixels / pixelsPerKm);
+        double pixelsPerKm = *IntAt(self, GraphWidthOffset) / *DoubleAt(self, GraphXExtentOffset);
+        SetLeftCursor(self, *DoubleAt(self, GraphLeftCursorOffset) + nPixels / pixelsPerKm);
     }
 
-    internal static unsafe void MoveRightCursor(CTraceGraph* b, int nPixels)
+    internal static unsafe void MoveRightCursor(CTraceGraph* self, int nPixels)
     {
-        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
-        SetRightCursor(b, *DoubleAt(b, GraphRightCursorOffset) + nPixels / pixelsPerKm);
+        double pixelsPerKm = *IntAt(self, GraphWidthOffset) / *DoubleAt(self, GraphXExtentOffset);
+        SetRightCursor(self, *DoubleAt(self, GraphRightCursorOffset) + nPixels / pixelsPerKm);
     }
 
-    internal static unsafe void ResetAndRedraw(CTraceGraph* b)
+    internal static unsafe void ResetAndRedraw(CTraceGraph* self)
     {
-        ResetView((CTraceGraphBase*)b);
-        Invalidate((CWnd*)b, 1);
+        ResetView((CTraceGraphBase*)self);
+        Invalidate((CWnd*)self, 1);
     }
 
-    internal static unsafe void MoveLeftCursorKm(CTraceGraph* b, double dKm)
+    internal static unsafe void MoveLeftCursorKm(CTraceGraph* self, double dKm)
     {
-        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
+        double pixelsPerKm = *IntAt(self, GraphWidthOffset) / *DoubleAt(self, GraphXExtentOffset);
         // Goes through whole pixels, so any distance shorter than one pixel is truncated toward
         // zero and the cursor does not move.
-        MoveLeftCursor(b, (int)(dKm * pixelsPerKm));
+        MoveLeftCursor(self, (int)(dKm * pixelsPerKm));
     }
 
-    internal static unsafe void MoveRightCursorKm(CTraceGraph* b, double dKm)
+    internal static unsafe void MoveRightCursorKm(CTraceGraph* self, double dKm)
     {
-        double pixelsPerKm = *IntAt(b, GraphWidthOffset) / *DoubleAt(b, GraphXExtentOffset);
-        MoveRightCursor(b, (int)(dKm * pixelsPerKm));
+        double pixelsPerKm = *IntAt(self, GraphWidthOffset) / *DoubleAt(self, GraphXExtentOffset);
+        MoveRightCursor(self, (int)(dKm * pixelsPerKm));
     }
 
     private static unsafe void LoadViewExtents(CTraceDoc* doc, _DISPLAY_FROM_MODE mode, CTraceGraph* graph, int offset)
@@ -888,52 +888,52 @@ internal partial class Module1
         SetDisplayExtents(doc, mode, *DoubleAt(graph, offset), *DoubleAt(graph, offset + 16), *DoubleAt(graph, offset + 8), *DoubleAt(graph, offset + 24));
     }
 
-    internal static unsafe void LoadSettingsFromDocument(CTraceGraph* b)
+    internal static unsafe void LoadSettingsFromDocument(CTraceGraph* self)
     {
-        *IntAt(b, 236) = 0;
+        *IntAt(self, 236) = 0;
         // The zoom stack is reset before the document values load, so earlier zoom levels never
         // apply to the new settings.
-        Clear((CZoomStack*)((byte*)b + 588));
-        CTraceDoc* doc = TraceDocFromSlot(*IntAt(b, GraphDocumentOffset), 0);
+        Clear((CZoomStack*)((byte*)self + 588));
+        CTraceDoc* doc = TraceDocFromSlot(*IntAt(self, GraphDocumentOffset), 0);
         CT6* trace = TraceOf(doc);
-        *DoubleAt(b, GraphLeftCursorOffset) = GetLeftCursor(trace);
-        *DoubleAt(b, GraphRightCursorOffset) = GetRightCursor(trace);
-        *IntAt(b, GraphCursorModeOffset) = GetCursorMode(trace);
-        SetGraphOption(b, GetGraphOption(trace));
-        *IntAt(b, GraphDisplayModeOffset) = (int)GetDisplayMode(doc);
+        *DoubleAt(self, GraphLeftCursorOffset) = GetLeftCursor(trace);
+        *DoubleAt(self, GraphRightCursorOffset) = GetRightCursor(trace);
+        *IntAt(self, GraphCursorModeOffset) = GetCursorMode(trace);
+        SetGraphOption(self, GetGraphOption(trace));
+        *IntAt(self, GraphDisplayModeOffset) = (int)GetDisplayMode(doc);
         // The current mode is loaded into the live view first; the per-mode blocks after it are
         // loaded separately, and the live view is not overwritten.
-        LoadViewExtents(doc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)), b, GraphXOriginOffset);
-        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, b, 440);
-        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, b, 472);
-        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, b, 536);
-        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, b, 408);
+        LoadViewExtents(doc, (_DISPLAY_FROM_MODE)(*IntAt(self, GraphDisplayModeOffset)), self, GraphXOriginOffset);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, self, 440);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, self, 472);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, self, 536);
+        LoadViewExtents(doc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, self, 408);
     }
 
-    internal static unsafe void SaveSettingsToDocument(CTraceGraph* b, CTraceDoc* pDoc)
+    internal static unsafe void SaveSettingsToDocument(CTraceGraph* self, CTraceDoc* pDoc)
     {
         // A null document means the graph's own document.
         if (pDoc == null)
         {
-            pDoc = TraceDocFromSlot(*IntAt(b, GraphDocumentOffset), 0);
+            pDoc = TraceDocFromSlot(*IntAt(self, GraphDocumentOffset), 0);
         }
-        SetLeftCursor(pDoc, *DoubleAt(b, GraphLeftCursorOffset));
-        SetRightCursor(pDoc, *DoubleAt(b, GraphRightCursorOffset));
-        SetCursorMode(pDoc, *IntAt(b, GraphCursorModeOffset));
-        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, b, 440);
-        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, b, 472);
-        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, b, 536);
-        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, b, 408);
+        SetLeftCursor(pDoc, *DoubleAt(self, GraphLeftCursorOffset));
+        SetRightCursor(pDoc, *DoubleAt(self, GraphRightCursorOffset));
+        SetCursorMode(pDoc, *IntAt(self, GraphCursorModeOffset));
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_EVENT, self, 440);
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_CURSOR, self, 472);
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_END, self, 536);
+        StoreViewExtents(pDoc, _DISPLAY_FROM_MODE.DISPLAY_FROM_START, self, 408);
         // The display mode must be stored before the live extents, since those are saved under the
         // same mode.
-        SetDisplayMode(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)));
-        StoreViewExtents(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(b, GraphDisplayModeOffset)), b, GraphXOriginOffset);
-        SetGraphOption(pDoc, *IntAt(b, 628));
+        SetDisplayMode(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(self, GraphDisplayModeOffset)));
+        StoreViewExtents(pDoc, (_DISPLAY_FROM_MODE)(*IntAt(self, GraphDisplayModeOffset)), self, GraphXOriginOffset);
+        SetGraphOption(pDoc, *IntAt(self, 628));
     }
 
-    internal static unsafe void ZoomToEvent(CTraceGraph* b, double dEventKM, double dExtentX, double dExtentY)
+    internal static unsafe void ZoomToEvent(CTraceGraph* self, double dEventKM, double dExtentX, double dExtentY)
     {
-        double* extentX = DoubleAt(b, GraphXExtentOffset);
+        double* extentX = DoubleAt(self, GraphXExtentOffset);
         *extentX = dExtentX;
         // Clamps the requested extents to 0.01 to 400 km and 0.1 to 64 dB, the same limits the
         // zoom code uses at its ends.
@@ -945,7 +945,7 @@ internal partial class Module1
         {
             *extentX = 400d;
         }
-        double* extentY = DoubleAt(b, GraphYExtentOffset);
+        double* extentY = DoubleAt(self, GraphYExtentOffset);
         *extentY = dExtentY;
         if (*extentY < 0.1)
         {
@@ -955,7 +955,7 @@ internal partial class Module1
         {
             *extentY = 64d;
         }
-        *IntAt(b, GraphDisplayModeOffset) = 1;
-        SetLeftCursor(b, dEventKM);
+        *IntAt(self, GraphDisplayModeOffset) = 1;
+        SetLeftCursor(self, dEventKM);
     }
 }

@@ -68,7 +68,7 @@ public unsafe class DialogTests
     [Fact]
     public void J18_DataExchange_ControlsAndDoubleFormat()
     {
-        // DDX_Control binds the wrapper once; OnOK then reads the bound spin (J19 preferences).
+        // DDX_Control binds the wrapper once; OnOK then reads the bound spin (the preferences).
         var d = Open<CPreferencesAnalysis>(out int h);
         d->m_nEELforORL = 5;
         d->m_dAttProgThr = -20;

@@ -8,7 +8,7 @@ public unsafe class ModuleTests
 {
     private static T* New<T>() where T : unmanaged => (T*)Module1.@new((uint)sizeof(T));
 
-    // ---- J20 licence features ----
+    // ---- licence features ----
 
     [Fact]
     public void J20_LicenceFeatures_FreshImageGrantsNoFeatureAndIsUnregistered()
@@ -27,7 +27,7 @@ public unsafe class ModuleTests
         Assert.All(new uint[] { 1, 512, 8192 }, c => Assert.Equal(0, Module1.ValidFeatureCode(c)));
     }
 
-    // ---- J21 reports ----
+    // ---- reports ----
 
     [Fact]
     public void J21_Reports_PageIndexStoresAndRestoresPageStarts()
@@ -121,7 +121,7 @@ public unsafe class ModuleTests
         Module1.FreeTraceBuffer(ex);
     }
 
-    // ---- J22 power meter ----
+    // ---- power meter ----
 
     private static double[] Values(int perItem, int raw, short chars, float v0, float v1)
     {
@@ -169,7 +169,7 @@ public unsafe class ModuleTests
         Assert.Equal(new[] { v0, v1 }, new[] { values[0], values[1] });
     }
 
-    // ---- J23 checksums, buffers, time, statistics ----
+    // ---- checksums, buffers, time, statistics ----
 
     [Fact]
     public void J23_Checksums_Crc16AndCopyCallbacks()
@@ -221,7 +221,7 @@ public unsafe class ModuleTests
         Assert.Equal(new ushort[] { 0, 1, 3, 4, 16 }, Array.ConvertAll(new ushort[] { 0, 1, 5, 8, 65535 }, Module1.log2_ceil));
     }
 
-    // ---- J24 archives and lists ----
+    // ---- archives and lists ----
 
     [Fact]
     public void J24_ArchivesAndLists_ValuesRoundTripAndListsWalk()
@@ -295,7 +295,7 @@ public unsafe class ModuleTests
         Assert.Throws<CInvalidArgException>(() => Module1.GetAt(array, -1));
     }
 
-    // ---- J25 drawing helpers ----
+    // ---- drawing helpers ----
 
     [Fact]
     public void J25_DrawingHelpers_BitmapsFontsAndContexts()
@@ -341,7 +341,7 @@ public unsafe class ModuleTests
         Assert.Equal((40u, 0), (bmi.bmiHeader.biSize, bmi.bmiHeader.biWidth));
     }
 
-    // ---- J26 module start-up and shut-down ----
+    // ---- module start-up and shut-down ----
 
     [Fact]
     public void J26_ModuleLifetime_LoadsAndUnloadsOnce()
