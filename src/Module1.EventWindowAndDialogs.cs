@@ -479,14 +479,14 @@ partial class Module1
     /// </summary>
     internal unsafe static void ShowTypeControls(CEditEvent* pThis)
     {
-        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 400), 1);
-        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), 1);
-        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 412), 1);
-        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 404), 1);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 400), SW_SHOWNORMAL);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), SW_SHOWNORMAL);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 412), SW_SHOWNORMAL);
+        ShowWindow((CWnd*)*(int*) ((byte*)pThis + 404), SW_SHOWNORMAL);
         if (*(int*) ((byte*)pThis + 392) == 2)
         {
-            ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), 0);
-            ShowWindow((CWnd*)*(int*) ((byte*)pThis + 412), 0);
+            ShowWindow((CWnd*)*(int*) ((byte*)pThis + 408), SW_HIDE);
+            ShowWindow((CWnd*)*(int*) ((byte*)pThis + 412), SW_HIDE);
         }
     }
 

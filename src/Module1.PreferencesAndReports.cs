@@ -755,7 +755,7 @@ internal unsafe partial class Module1
 		{
 			if (self->m_nPnl[index] != 0)
 			{
-				ShowWindow(GetDlgItem((CWnd*)self, self->m_nPnl[index]), 0);
+				ShowWindow(GetDlgItem((CWnd*)self, self->m_nPnl[index]), SW_HIDE);
 			}
 		}
 		return 1;

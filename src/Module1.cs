@@ -587,7 +587,7 @@ internal partial class Module1 {
     internal static unsafe int OnInitDialog(CAuto1BiGeneralPage* self) {
         OnInitDialog((CDialog*)self);
         if (*(int*)((nint)self + 168) != 0) {
-            ShowWindow(GetDlgItem((CWnd*)self, 1354), 0);
+            ShowWindow(GetDlgItem((CWnd*)self, 1354), SW_HIDE);
         }
 
         return 1;
@@ -765,7 +765,7 @@ internal partial class Module1 {
     internal static unsafe int OnInitDialog(CBiDirPrintSpec* self) {
         OnInitDialog((CDialog*)self);
         if (*(int*)((nint)self + 148) != 0) {
-            ShowWindow(GetDlgItem((CWnd*)self, 1354), 0);
+            ShowWindow(GetDlgItem((CWnd*)self, 1354), SW_HIDE);
         }
 
         return 1;
