@@ -116,6 +116,18 @@ public unsafe class TraceTests
     }
 
     [Fact]
+    public void J14_TypedOverloads_TakeTheOpenObjectFirstOrTheNamedType()
+    {
+        CTraceListFrame frame = Run(new[] { 0d, 8 }, "Open CPrintWhatDlg", "Type 1299 5.5", "OnOK");
+        CPrintWhatDlg* d = Last<CPrintWhatDlg>(out int h);
+        Assert.Equal((5.5, false), (d->m_dPlotStart, Win32.Get(h).Visible));
+        var output = new StringWriter();
+        Program.Execute(frame, "CT6.GetEventCount", output);
+        Program.Execute(frame, "CObList.GetCount", output);
+        Assert.Matches("^CT6.GetEventCount = 2\\s(.|\\s)*CObList.GetCount = 0\\s", output.ToString());
+    }
+
+    [Fact]
     public void J14_DisplaySettings_RestoreOnlyTheMaskedFlagsAndTheStoredRange()
     {
         CTraceDoc* from = Doc(), to = Doc();
