@@ -631,16 +631,16 @@ partial class Module1
             Empty((ATL.CSimpleStringT*) ((byte*)pThis + 248));
             Empty((ATL.CSimpleStringT*) ((byte*)pThis + 252));
             UpdateData((CWnd*)pThis, 0);
-            Module1.ModifyItemStyle(pThis, 1112, 0U, 134217728U);
-            Module1.ModifyItemStyle(pThis, 1179, 1U, 134217728U);
-            Module1.ModifyItemStyle(pThis, 1103, 1U, 134217728U);
-            Module1.ModifyItemStyle(pThis, 1116, 1U, 134217728U);
-            Module1.ModifyItemStyle(pThis, 1118, 1U, 134217728U);
-            Module1.ModifyItemStyle(pThis, 1104, 1U, 134217728U);
+            Module1.ModifyItemStyle(pThis, 1112, 0U, WS_DISABLED);
+            Module1.ModifyItemStyle(pThis, 1179, 1U, WS_DISABLED);
+            Module1.ModifyItemStyle(pThis, 1103, 1U, WS_DISABLED);
+            Module1.ModifyItemStyle(pThis, 1116, 1U, WS_DISABLED);
+            Module1.ModifyItemStyle(pThis, 1118, 1U, WS_DISABLED);
+            Module1.ModifyItemStyle(pThis, 1104, 1U, WS_DISABLED);
         }
         else
         {
-            Module1.ModifyItemStyle(pThis, 1112, 134217728U, 0U);
+            Module1.ModifyItemStyle(pThis, 1112, WS_DISABLED, 0U);
             Module1.ModifyItemStyle(pThis, 1116, 134217729U, 0U);
             Module1.ModifyItemStyle(pThis, 1118, 134217729U, 0U);
             Module1.ModifyItemStyle(pThis, 1104, 134217729U, 0U);
@@ -777,12 +777,12 @@ partial class Module1
     {
         if (bEnable != 0)
         {
-            Module1.ModifyItemStyle(pThis, 1103, 134217728U, 1U);
-            Module1.ModifyItemStyle(pThis, 1179, 134217728U, 0U);
+            Module1.ModifyItemStyle(pThis, 1103, WS_DISABLED, 1U);
+            Module1.ModifyItemStyle(pThis, 1179, WS_DISABLED, 0U);
             return;
         }
-        Module1.ModifyItemStyle(pThis, 1103, 1U, 134217728U);
-        Module1.ModifyItemStyle(pThis, 1179, 1U, 134217728U);
+        Module1.ModifyItemStyle(pThis, 1103, 1U, WS_DISABLED);
+        Module1.ModifyItemStyle(pThis, 1179, 1U, WS_DISABLED);
         SetFocus(Module1.GetNextDlgTabItem((CWnd*)pThis, null, 0));
     }
 
@@ -793,35 +793,35 @@ partial class Module1
     internal unsafe static void OnReconstructTrace(CEventWindow* pThis)
     {
         Module1.ReconstructTrace(pThis);
-        Module1.ModifyItemStyle(pThis, 1103, 134217728U, 1U);
+        Module1.ModifyItemStyle(pThis, 1103, WS_DISABLED, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1103));
     }
 
     internal unsafe static void OnNextEvent(CEventWindow* pThis)
     {
         Module1.GotoEvent(pThis, 0, 0);
-        Module1.ModifyItemStyle(pThis, 1118, 134217728U, 1U);
+        Module1.ModifyItemStyle(pThis, 1118, WS_DISABLED, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1118));
     }
 
     internal unsafe static void OnPreviousEvent(CEventWindow* pThis)
     {
         Module1.GotoEvent(pThis, 1, 0);
-        Module1.ModifyItemStyle(pThis, 1116, 134217728U, 1U);
+        Module1.ModifyItemStyle(pThis, 1116, WS_DISABLED, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1116));
     }
 
     internal unsafe static void OnRecalcEvents(CEventWindow* pThis)
     {
         Module1.RecalcEvents(pThis);
-        Module1.ModifyItemStyle(pThis, 1104, 134217728U, 1U);
+        Module1.ModifyItemStyle(pThis, 1104, WS_DISABLED, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1104));
     }
 
     internal unsafe static void OnShowEvents(CEventWindow* pThis)
     {
         Module1.ShowEvents(pThis);
-        Module1.ModifyItemStyle(pThis, 1179, 134217728U, 1U);
+        Module1.ModifyItemStyle(pThis, 1179, WS_DISABLED, 1U);
         SetFocus(GetDlgItem((CWnd*)pThis, 1179));
     }
 

@@ -623,8 +623,8 @@ internal unsafe partial class Module1
         {
             focus = GetNextDlgTabItem((CWnd*)*(int*)((nint)view + 304), (CWnd*)0, 0);
             // Focus moves to the page's first control only when it exists and has the tab-stop
-            // style (65536); otherwise the tab control gets focus.
-            if (*(int*)((nint)focus + 32) != 0 && (GetStyle(focus) & 65536u) != 0u)
+            // style (WS_TABSTOP); otherwise the tab control gets focus.
+            if (*(int*)((nint)focus + 32) != 0 && (GetStyle(focus) & WS_TABSTOP) != 0u)
             {
                 SetFocus((CWnd*)*(int*)((nint)view + 304));
             }

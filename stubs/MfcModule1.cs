@@ -545,7 +545,7 @@ internal unsafe partial class Module1
 
     internal static int GetItemCount(CListCtrl* listCtrl)
     {
-        return SendMessage(Hwnd(listCtrl), 4100u, 0u, 0);
+        return SendMessage(Hwnd(listCtrl), LVM_GETITEMCOUNT, 0u, 0);
     }
 
     internal static int SetItemState(CListCtrl* listCtrl, int nItem, uint nState, uint nMask)
@@ -553,20 +553,20 @@ internal unsafe partial class Module1
         int* item = ListItem(8, nItem);
         item[3] = (int)nState;
         item[4] = (int)nMask;
-        return SendMessage(Hwnd(listCtrl), 4139u, (uint)nItem, (void*)item);
+        return SendMessage(Hwnd(listCtrl), LVM_SETITEMSTATE, (uint)nItem, (void*)item);
     }
 
     /// <summary>The element kept in the item's data (LVM_GETITEMW with LVIF_PARAM).</summary>
     internal static CTrcListElement* GetItemData(CListCtrl* listCtrl, int nItem)
     {
         int* item = ListItem(4, nItem);
-        SendMessage(Hwnd(listCtrl), 4171u, 0u, (void*)item);
+        SendMessage(Hwnd(listCtrl), LVM_GETITEMW, 0u, (void*)item);
         return (CTrcListElement*)item[8];
     }
 
     internal static int SetCurSel(CTabCtrl* tabCtrl, int nItem)
     {
-        return SendMessage(Hwnd(tabCtrl), 4876u, (uint)nItem, 0);
+        return SendMessage(Hwnd(tabCtrl), TCM_SETCURSEL, (uint)nItem, 0);
     }
 
     // ---- CDocument (an object runs its own; an image: title +32, path +36, views CPtrList +44,
